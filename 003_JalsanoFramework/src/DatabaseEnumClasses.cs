@@ -81,7 +81,15 @@ namespace Jalsano.Framework
         [HumanReadable("Form27E")]
         Form27E = 4,
         [HumanReadable("Form24G")]
-        Form24G = 5
+        Form24G = 5,
+        [HumanReadable("Section26Alt")]
+        _Section26Alt = 6,
+        [HumanReadable("Section27Alt")]
+        _Section27Alt = 7,
+        [HumanReadable("Section26G")]
+        _Section26G = 8,
+        [HumanReadable("Section26GAlt")]
+        _Section26GAlt = 9
     }
     public enum ModeOfPayment
     {
@@ -94,6 +102,8 @@ namespace Jalsano.Framework
     }
     public enum NonDeductionReasonForForm24
     {
+        [HumanReadable("")]
+        None = 0,
         [HumanReadable("LOWER DEDUCTION U/S 197")]
         LowerDeductionUS197 = 1,
         [HumanReadable("NO DEDUCTION U/S 197")]
@@ -125,6 +135,8 @@ namespace Jalsano.Framework
     }
     public enum NonDeductionReasonForForm27
     {
+        [HumanReadable("")]
+        None = 0,
         [HumanReadable("LOWER DEDUCTION/NO DEDUCTION U/S 195/197")]
         LowerDeductionNoDeductionUS195197 = 1,
         [HumanReadable("NO DEDUCTION U/S 197A")]
@@ -139,6 +151,8 @@ namespace Jalsano.Framework
 
     public enum NonDeductionReasonForForm27E
     {
+        [HumanReadable("")]
+        None = 0,
         [HumanReadable("AS PER SECTION 206C(9)")]
         ASPERSECTION206C9 = 1,
         [HumanReadable("AS PER SECTION 206C(1A)")]
@@ -290,7 +304,9 @@ namespace Jalsano.Framework
         [HumanReadable("Quarter3")]
         Quarter3 = 3,
         [HumanReadable("Quarter4")]
-        Quarter4 = 4
+        Quarter4 = 4,
+        [HumanReadable("PreviousYear")]
+        PreviousYear = 5
     }
     public enum Month
     {

@@ -35,7 +35,12 @@ namespace Jalsano.Framework
         Delete = 4,
         Add =5,
         Cancellation = 6,
-        Existing = 7
+        Existing = 7,
+        M = 8,
+        C = 9,
+        ChallanToBeCreated = 10,
+        ChallanSerialNoModified = 11,
+        AmountMatched = 12
     }
     /// <summary>
     /// Values match CorrectionStatus for the shared members, so the two enums can be cast to each
@@ -281,6 +286,17 @@ namespace Jalsano.Framework
         C5 = 5,
         C9 = 9,
         Y = 10,
+        ReplaceAll = 11,
+        ChallanAmount = 12,
+        Misc = 13,
+        ChallanNumberBSRDateDeducteeAmount = 14,
+        ReplaceAllWithChallanDemandNotFound = 15,
+        DeducteePANDetails = 16,
+        DeducteeDeductionDetails = 17,
+        Challan = 18,
+        ReportGeneration = 19,
+        S = 20,
+        D = 21,
 
 
     }

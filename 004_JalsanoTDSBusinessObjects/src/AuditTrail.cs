@@ -109,7 +109,7 @@ namespace Jalsano.TDS.BusinessObjects
 
     /// <summary>
     /// Audit entry for a customer tax payment. It has the same extra members as CustomerAuditTrail,
-    /// but the two are unrelated types.
+    /// but the two are unrelated types, plus a copy of the payment's details and the checker.
     /// </summary>
     public class CustomerTaxPaymentAuditTrail : AuditTrail
     {
@@ -138,6 +138,25 @@ namespace Jalsano.TDS.BusinessObjects
             get { return _userName; }
             set { _userName = value; }
         }
+
+        public int CustomerId { get; set; }
+        public int ActionId { get; set; }
+        public string Name { get; set; }
+        public string Branch { get; set; }
+        public string Pan { get; set; }
+        public string Tan { get; set; }
+        public string StaxReg { get; set; }
+        public int Challan { get; set; }
+        public int TypeOfPayment { get; set; }
+        public double AmountPaid { get; set; }
+        public DateTime PaidDate { get; set; }
+        public DateTime RemittedDate { get; set; }
+        public string AckNo { get; set; }
+        public byte[] RefDocument { get; set; }
+        public int ContentType { get; set; }
+        public string Filename { get; set; }
+        public bool IsChecker { get; set; }
+        public int CheckerId { get; set; }
         #endregion
 
     }

@@ -119,48 +119,46 @@ namespace Jalsano.TDS.BusinessObjects
             set { _title = value; }
         }
         /// <summary>
-        /// Not_selected exports as an empty string, and any other value exports as the enum name.
+        /// None exports as an empty string, and any other value exports as the enum name.
         /// The setter accepts only the exact mixed-case spellings listed and maps everything else,
-        /// including null, to Not_selected.
+        /// including null, to None.
         /// </summary>
         public string TitleExport
         {
             get
             {
-                if (Title == Salutation.Not_selected)
+                if (Title == Salutation.None)
                     return "";
                 else return Title.ToString();
             }
-            // The match is case-sensitive, so "MR" or "mr" become Not_selected. Whether an
-            // exported name reads back depends on the enum names matching these cases, which is
-            // not shown here.
+            // The match is case-sensitive, so "MR" or "mr" become None.
             set
             {
                 switch (value)
                 {
                     case "Kum":
-                        Title = Salutation.KUM;
+                        Title = Salutation.Kum;
                         break;
                     case "Mr":
-                        Title = Salutation.MR;
+                        Title = Salutation.Mr;
                         break;
                     case "Mrs":
-                        Title = Salutation.MRS;
+                        Title = Salutation.Mrs;
                         break;
                     case "Ms":
-                        Title = Salutation.MS;
+                        Title = Salutation.Ms;
                         break;
                     case "Shri":
-                        Title = Salutation.SHRI;
+                        Title = Salutation.Shri;
                         break;
                     case "Smt":
-                        Title = Salutation.SMT;
+                        Title = Salutation.Smt;
                         break;
                     case "Sri":
-                        Title = Salutation.SRI;
+                        Title = Salutation.Sri;
                         break;
                     default:
-                        Title = Salutation.Not_selected;
+                        Title = Salutation.None;
                         break;
                 }
             }
@@ -192,23 +190,21 @@ namespace Jalsano.TDS.BusinessObjects
         }
         public string GenderExport
         {
-            // Only N and F are ever produced. Any value other than N, including a male value if
-            // the enum has one, exports as F.
+            // Only Male and Female are ever produced. Any value other than Male exports as Female.
             get
             {
-                if (Gender == Gender.N)
-                    return Convert.ToString(Gender.N);
+                if (Gender == Gender.Male)
+                    return Convert.ToString(Gender.Male);
                 else
-                    return Convert.ToString(Gender.F);
+                    return Convert.ToString(Gender.Female);
             }
-            // Only the exact text "Female" maps to F; every other input maps to N. The getter
-            // treats anything other than N as F, so the two directions are not mirror images.
+            // Only the exact text "Female" maps to Female; every other input maps to Male.
             set
             {
                 if (value == "Female")
-                    Gender = Gender.F;
+                    Gender = Gender.Female;
                 else
-                    Gender = Gender.N;
+                    Gender = Gender.Male;
             }
         }
         public Int32 SeniorCitizen
@@ -441,18 +437,18 @@ namespace Jalsano.TDS.BusinessObjects
 
         /// <summary>
         /// Only three reasons have text. Any other enum value exports as empty and reads back as
-        /// Not_selected. The strings must match exactly, including case and "(20%)", for a round
+        /// None. The strings must match exactly, including case and "(20%)", for a round
         /// trip to work.
         /// </summary>
         public string NonDeductionReasonExport
         {
             get
             {
-                if (NonDeductionReason == NonDeductionReasonForForm24.LowerDeductionU197)
+                if (NonDeductionReason == NonDeductionReasonForForm24.LowerDeductionUS197)
                     return "LOWER DEDUCTION U/S 197";
-                else if (NonDeductionReason == NonDeductionReasonForForm24.NoDeductionU197)
+                else if (NonDeductionReason == NonDeductionReasonForForm24.NoDeductionUS197)
                     return "NO DEDUCTION U/S 197";
-                else if (NonDeductionReason == NonDeductionReasonForForm24.PANNotAvailableHigherRate)
+                else if (NonDeductionReason == NonDeductionReasonForForm24.PANNotAvailable)
                     return "PAN Not available - Higher Rate (20%)";
                 else
                     return "";
@@ -462,16 +458,16 @@ namespace Jalsano.TDS.BusinessObjects
                 switch (value)
                 {
                     case "LOWER DEDUCTION U/S 197":
-                        NonDeductionReason = NonDeductionReasonForForm24.LowerDeductionU197;
+                        NonDeductionReason = NonDeductionReasonForForm24.LowerDeductionUS197;
                         break;
                     case "NO DEDUCTION U/S 197":
-                        NonDeductionReason = NonDeductionReasonForForm24.NoDeductionU197;
+                        NonDeductionReason = NonDeductionReasonForForm24.NoDeductionUS197;
                         break;
                     case "PAN Not available - Higher Rate (20%)":
-                        NonDeductionReason = NonDeductionReasonForForm24.PANNotAvailableHigherRate;
+                        NonDeductionReason = NonDeductionReasonForForm24.PANNotAvailable;
                         break;
                     default:
-                        NonDeductionReason = NonDeductionReasonForForm24.Not_selected;
+                        NonDeductionReason = NonDeductionReasonForForm24.None;
                         break;
                 }
             }

@@ -426,11 +426,11 @@ namespace Jalsano.TDS.BusinessObjects
             {
                 switch (NonDeductionReason)
                 {
-                    case NonDeductionReasonForForm24.LowerDeductionU197:
+                    case NonDeductionReasonForForm24.LowerDeductionUS197:
                         return "LOWER DEDUCTION U/S 197";
-                    case NonDeductionReasonForForm24.NoDeductionU197:
+                    case NonDeductionReasonForForm24.NoDeductionUS197:
                         return "NO DEDUCTION U/S 197";
-                    case NonDeductionReasonForForm24.PANNotAvailableHigherRateU206AA:
+                    case NonDeductionReasonForForm24.PANNotAvailable:
                         return "PAN Not available - Higher Rate (20%)";
                     default:
                         return "";
@@ -443,13 +443,13 @@ namespace Jalsano.TDS.BusinessObjects
                 switch (value)
                 {
                     case "LOWER DEDUCTION U/S 197":
-                        NonDeductionReason = NonDeductionReasonForForm24.LowerDeductionU197;
+                        NonDeductionReason = NonDeductionReasonForForm24.LowerDeductionUS197;
                         break;
                     case "NO DEDUCTION U/S 197":
-                        NonDeductionReason = NonDeductionReasonForForm24.NoDeductionU197;
+                        NonDeductionReason = NonDeductionReasonForForm24.NoDeductionUS197;
                         break;
                     case "PAN Not available - Higher Rate (20%)":
-                        NonDeductionReason = NonDeductionReasonForForm24.PANNotAvailableHigherRateU206AA;
+                        NonDeductionReason = NonDeductionReasonForForm24.PANNotAvailable;
                         break;
                     default:
                         NonDeductionReason = NonDeductionReasonForForm24.None;

@@ -206,25 +206,23 @@ namespace Jalsano.TDS.BusinessObjects
                 switch (NonDeductionReason)
                  {
 
-                    case NonDeductionReasonForForm26.BelowTDSRate:
+                    case NonDeductionReasonForForm26.LowerDeductionNoDeductionUS197:
                         return "LOWER DEDUCTION/NO DEDUCTION U/S 197";
-                    case NonDeductionReasonForForm26.NoDedcutionU_S_197A:
+                    case NonDeductionReasonForForm26.NoDeductionUS197A:
                         return "NO DEDUCTION U/S 197A";
                     case NonDeductionReasonForForm26.PANNotAvailable:
                         return "PAN Not available - Higher Rate (20%)";
-                    case NonDeductionReasonForForm26.TransporterWithPAN:
+                    case NonDeductionReasonForForm26.Transporter:
                         return "Transporter with valid PAN (0%)";
-                    case NonDeductionReasonForForm26.UnderThreshold:
+                    case NonDeductionReasonForForm26.AmountPaidCreditedisUnderThreshold:
                         return "Amount Paid/Credited is Under Threshold";
-                    case NonDeductionReasonForForm26.SoftwareVendorNoAgreement:
+                    case NonDeductionReasonForForm26.SoftwareVendorTransaction:
                         return "Software Vendor Transaction";
-                    // This member's name cites 194J while its text cites 197A(1F); import and
-                    // export go by the text, so keep the pairing as it stands.
-                    case NonDeductionReasonForForm26.NoDeductionU_S_194J_1F:
+                    case NonDeductionReasonForForm26.NODEDUCTIONUS197A1F:
                          return "NO DEDUCTION U/S 197A(1F)";
-                    case NonDeductionReasonForForm26.InterestIncomeForSeniorCitizens:
+                    case NonDeductionReasonForForm26.DeductionInterestIncomeForSeniorCitizen:
                         return "Deduction on Interest Income for Senior Citizens";
-                    case NonDeductionReasonForForm26.Sect194N:
+                    case NonDeductionReasonForForm26.NoDeductionUS194N:
                         return "No deduction on account of Section 194N clause (iii) or (iv) or (v)";
                     
                     // A reason of 0, or any value not listed, exports as an empty string, and the
@@ -241,31 +239,31 @@ namespace Jalsano.TDS.BusinessObjects
                 switch (value)
                 {
                     case "LOWER DEDUCTION/NO DEDUCTION U/S 197":
-                        NonDeductionReason = NonDeductionReasonForForm26.BelowTDSRate;
+                        NonDeductionReason = NonDeductionReasonForForm26.LowerDeductionNoDeductionUS197;
                         break;
                     case "NO DEDUCTION U/S 197A":
-                        NonDeductionReason = NonDeductionReasonForForm26.NoDedcutionU_S_197A;
+                        NonDeductionReason = NonDeductionReasonForForm26.NoDeductionUS197A;
                         break;
                     case "PAN Not available - Higher Rate (20%)":
                         NonDeductionReason = NonDeductionReasonForForm26.PANNotAvailable;
                         break;
                     case "Transporter with valid PAN (0%)":
-                        NonDeductionReason = NonDeductionReasonForForm26.TransporterWithPAN;
+                        NonDeductionReason = NonDeductionReasonForForm26.Transporter;
                         break;
                     case "Amount Paid/Credited is Under Threshold":
-                        NonDeductionReason = NonDeductionReasonForForm26.UnderThreshold;
+                        NonDeductionReason = NonDeductionReasonForForm26.AmountPaidCreditedisUnderThreshold;
                         break;
                     case "Software Vendor Transaction":
-                        NonDeductionReason = NonDeductionReasonForForm26.SoftwareVendorNoAgreement;
+                        NonDeductionReason = NonDeductionReasonForForm26.SoftwareVendorTransaction;
                         break;
                     case "NO DEDUCTION U/S 197A(1F)":
-                        NonDeductionReason = NonDeductionReasonForForm26.NoDeductionU_S_194J_1F;
+                        NonDeductionReason = NonDeductionReasonForForm26.NODEDUCTIONUS197A1F;
                         break;
                     case "Deduction on Interest Income for Senior Citizens":
-                        NonDeductionReason = NonDeductionReasonForForm26.InterestIncomeForSeniorCitizens;
+                        NonDeductionReason = NonDeductionReasonForForm26.DeductionInterestIncomeForSeniorCitizen;
                         break;
                     case "No deduction on account of Section 194N clause (iii) or (iv) or (v)":
-                        NonDeductionReason = NonDeductionReasonForForm26.Sect194N;
+                        NonDeductionReason = NonDeductionReasonForForm26.NoDeductionUS194N;
                         break;
                     default:
                             NonDeductionReason = 0;

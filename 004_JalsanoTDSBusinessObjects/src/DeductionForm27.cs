@@ -100,7 +100,7 @@ namespace Jalsano.TDS.BusinessObjects
             {
                 // The match is exact and case-sensitive, so "mr", "MR." or a title with stray
                 // spaces falls to the default. Any text that is not one of the seven listed
-                // spellings sets Title to Salutation.ZERO instead of throwing an error.
+                // spellings sets Title to Salutation.None instead of throwing an error.
                 switch (value)
                 {
                     case "Kum":
@@ -125,13 +125,13 @@ namespace Jalsano.TDS.BusinessObjects
                         Title = Salutation.Sri;
                         break;
                     default:
-                        Title = Salutation.ZERO;
+                        Title = Salutation.None;
                         break;
                 }
             }
-            // Title reads back as an empty string when it is Salutation.ZERO, so an unset or
-            // unrecognised title is written out as a blank field rather than as the word "ZERO".
-            get { return Title == Salutation.ZERO ? "" : Title.ToString(); }
+            // Title reads back as an empty string when it is Salutation.None, so an unset or
+            // unrecognised title is written out as a blank field rather than as the word "None".
+            get { return Title == Salutation.None ? "" : Title.ToString(); }
         }
         
         private string _DeducteeName;
@@ -503,19 +503,19 @@ namespace Jalsano.TDS.BusinessObjects
         {
             get
             {
-                // Reasons without a case here, including ZERO, export as an empty string. The
-                // setter below maps an empty string back to ZERO.
+                // Reasons without a case here, including None, export as an empty string. The
+                // setter below maps an empty string back to None.
                 switch (NonDeductionReason)
                 {
-                    case NonDeductionReasonForForm27.LowerDeductionUS195197:
+                    case NonDeductionReasonForForm27.LowerDeductionNoDeductionUS195197:
                         return "LOWER DEDUCTION/NO DEDUCTION U/S 195/197";
                     case NonDeductionReasonForForm27.NoDeductionUS197A:
                         return "NO DEDUCTION U/S 197A";
-                    case NonDeductionReasonForForm27.NoPAN:
+                    case NonDeductionReasonForForm27.PANNotAvailable:
                         // The "20%" in this label is part of the matched text only. It does not
                         // set or check IncomeTaxRate.
                         return "PAN Not available - Higher Rate (20%)";
-                    case NonDeductionReasonForForm27.SoftwareVendor:
+                    case NonDeductionReasonForForm27.SoftwareVendorTransaction:
                         return "Software Vendor Transaction";
                     case NonDeductionReasonForForm27.NoDeductionUS194N:
                         return "No deduction on account of Section 194N clause (iii) or (iv) or (v)";
@@ -526,26 +526,26 @@ namespace Jalsano.TDS.BusinessObjects
             {
                 // The strings must match the getter's text exactly, character for character, so
                 // that an exported value re-imports to the same enum member. Any other text resets
-                // the reason to ZERO.
+                // the reason to None.
                 switch (value)
                 {
                     case "LOWER DEDUCTION/NO DEDUCTION U/S 195/197":
-                        NonDeductionReason = NonDeductionReasonForForm27.LowerDeductionUS195197;
+                        NonDeductionReason = NonDeductionReasonForForm27.LowerDeductionNoDeductionUS195197;
                         break;
                     case "NO DEDUCTION U/S 197A":
                         NonDeductionReason = NonDeductionReasonForForm27.NoDeductionUS197A;
                         break;
                     case "PAN Not available - Higher Rate (20%)":
-                        NonDeductionReason = NonDeductionReasonForForm27.NoPAN;
+                        NonDeductionReason = NonDeductionReasonForForm27.PANNotAvailable;
                         break;
                     case "Software Vendor Transaction":
-                        NonDeductionReason = NonDeductionReasonForForm27.SoftwareVendor;
+                        NonDeductionReason = NonDeductionReasonForForm27.SoftwareVendorTransaction;
                         break;
                     case "No deduction on account of Section 194N clause (iii) or (iv) or (v)":
                         NonDeductionReason = NonDeductionReasonForForm27.NoDeductionUS194N;
                         break;
                     default:
-                        NonDeductionReason = NonDeductionReasonForForm27.ZERO;
+                        NonDeductionReason = NonDeductionReasonForForm27.None;
                         break;
                 }
             }
@@ -564,12 +564,12 @@ namespace Jalsano.TDS.BusinessObjects
             get
             {
                 // This works like NonDeductionReasonString but for the 27E reason enum. Unlisted
-                // values export blank, and blank or unknown text imports as ZERO.
+                // values export blank, and blank or unknown text imports as None.
                 switch (NonDedReason)
                 {
-                    case NonDeductionReasonForForm27E.NoCollectionUS206C9:
+                    case NonDeductionReasonForForm27E.ASPERSECTION206C9:
                         return "AS PER SECTION 206C(9)";
-                    case NonDeductionReasonForForm27E.LowerCollectionUS206C1A:
+                    case NonDeductionReasonForForm27E.ASPERSECTION206C1A:
                         return "AS PER SECTION 206C(1A)";
                 }
                 return "";
@@ -579,13 +579,13 @@ namespace Jalsano.TDS.BusinessObjects
                 switch (value)
                 {
                     case "AS PER SECTION 206C(9)":
-                        NonDedReason = NonDeductionReasonForForm27E.NoCollectionUS206C9;
+                        NonDedReason = NonDeductionReasonForForm27E.ASPERSECTION206C9;
                         break;
                     case "AS PER SECTION 206C(1A)":
-                        NonDedReason = NonDeductionReasonForForm27E.LowerCollectionUS206C1A;
+                        NonDedReason = NonDeductionReasonForForm27E.ASPERSECTION206C1A;
                         break;
                     default:
-                        NonDedReason = NonDeductionReasonForForm27E.ZERO;
+                        NonDedReason = NonDeductionReasonForForm27E.None;
                         break;
                 }
             }
@@ -873,7 +873,7 @@ namespace Jalsano.TDS.BusinessObjects
 
         /// <summary>
         /// All fields start at their defaults: zero numbers, null strings, DateTime.MinValue dates,
-        /// and ZERO for the enums.
+        /// and None for the enums.
         /// </summary>
         public DeductionForm27()
         {

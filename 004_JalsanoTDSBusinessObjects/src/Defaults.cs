@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Jalsano.Framework.Areas;
 
 namespace Jalsano.TDS.BusinessObjects
 {

@@ -33,6 +33,10 @@ namespace Jalsano.TDS.BusinessObjects.Customer
             set { _branchID = value; }
         }
 
+        public string Branch { get; set; }
+
+        public bool IsChecker { get; set; }
+
         private int _challanType;
 
         public int ChallanType
@@ -59,6 +63,8 @@ namespace Jalsano.TDS.BusinessObjects.Customer
             get { return _amountPaid; }
             set { _amountPaid = value; }
         }
+
+        public string AmountPaidInformation { get; set; }
 
         /// <summary>
         /// DateTime is a value type, so an unset date reads as DateTime.MinValue rather than null;

@@ -443,7 +443,7 @@ namespace Jalsano.TDS.BusinessObjects.Customization
 			set
 			{
 				// Matching is exact and case-sensitive, so "cash" or " Cash" is not recognised.
-				// Any unrecognised text, empty or null, is stored as TranferVoucher rather than
+				// Any unrecognised text, empty or null, is stored as TransferVoucher rather than
 				// rejected.
 				if (value == "Cheque")
 				{
@@ -455,7 +455,7 @@ namespace Jalsano.TDS.BusinessObjects.Customization
 				}
 				else
 				{
-					ModeOfPayment = ModeOfPayment.TranferVoucher;
+					ModeOfPayment = ModeOfPayment.TransferVoucher;
 				}
 			}
 		}

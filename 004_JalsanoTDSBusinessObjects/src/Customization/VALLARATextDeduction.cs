@@ -1,4 +1,3 @@
-using Jalsano.Framework.Areas;
 
 namespace Jalsano.TDS.BusinessObjects.Customization
 {

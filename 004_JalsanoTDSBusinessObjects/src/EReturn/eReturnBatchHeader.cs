@@ -241,13 +241,13 @@ namespace Jalsano.TDS.BusinessObjects.EReturn
 
             // The form code is written as text. A form outside the four listed gives an empty
             // field, so the column stays in place.
-            if (FormNumber == FormType.Form_24Q)
+            if (FormNumber == FormType.Form24)
                 batchheader.Append(this.TextWithDelimeter("24Q"));
-            else if (FormNumber == FormType.Form_26Q)
+            else if (FormNumber == FormType.Form26)
                 batchheader.Append(this.TextWithDelimeter("26Q"));
-            else if (FormNumber == FormType.Form_27Q)
+            else if (FormNumber == FormType.Form27)
                 batchheader.Append(this.TextWithDelimeter("27Q"));
-           else if (FormNumber == FormType.Form_27EQ)
+           else if (FormNumber == FormType.Form27E)
                 batchheader.Append(this.TextWithDelimeter("27EQ"));
             else
                 batchheader.Append(this.TextWithDelimeter(String.Empty));
@@ -340,7 +340,7 @@ namespace Jalsano.TDS.BusinessObjects.EReturn
                 // Outside the fourth quarter only the salary count is written, and the amount
                 // column stays empty. In the fourth quarter the total salary amount follows,
                 // rounded to two decimals. For example, 125000.456 → "125000.46".
-                if (this.Quarter != Quarter.Quarter_4)
+                if (this.Quarter != Quarter.Quarter4)
                 {
                     batchheader.Append(this.TextWithDelimeter( this.SalaryCount.ToString()));
                     batchheader.Append(this.TextWithDelimeter(string.Empty));
@@ -487,7 +487,7 @@ namespace Jalsano.TDS.BusinessObjects.EReturn
         string message;
             switch (correctionType)
             {
-                case CorrectionType.BatchHeader:
+                case CorrectionType.C1:
                      batchheader = new StringBuilder();
                      
                     batchheader.Append(this.TextWithDelimeter(String.Empty));
@@ -499,11 +499,11 @@ namespace Jalsano.TDS.BusinessObjects.EReturn
 
                     // The correction layouts map only 24Q, 26Q and 27Q. Any other form, 27EQ
                     // included, falls to the empty field.
-                    if (FormNumber == FormType.Form_24Q)
+                    if (FormNumber == FormType.Form24)
                         batchheader.Append(this.TextWithDelimeter("24Q"));
-                    else if (FormNumber == FormType.Form_26Q)
+                    else if (FormNumber == FormType.Form26)
                         batchheader.Append(this.TextWithDelimeter("26Q"));
-                    else if (FormNumber == FormType.Form_27Q)
+                    else if (FormNumber == FormType.Form27)
                         batchheader.Append(this.TextWithDelimeter("27Q"));
                     else
                         batchheader.Append(this.TextWithDelimeter(String.Empty));
@@ -640,7 +640,7 @@ namespace Jalsano.TDS.BusinessObjects.EReturn
                 // responsible-person details. "0" leaves those columns empty but still emits one
                 // field for each. Deductor name, state ID, deductor type, challan total and the
                 // contact fields for later years are written whatever the indicator.
-                case CorrectionType.ChallanLocationUpdation:
+                case CorrectionType.C2:
                      batchheader = new StringBuilder();
                     // Appending the bare delimiter gives the same leading empty field as
                     // TextWithDelimeter(String.Empty) in RegularString.
@@ -649,11 +649,11 @@ namespace Jalsano.TDS.BusinessObjects.EReturn
                     batchheader.Append(this.TextWithDelimeter( this.BatchNumber.ToString()));
                     batchheader.Append(this.TextWithDelimeter(this.ChallanCount.ToString()));
 
-                    if (FormNumber == FormType.Form_24Q)
+                    if (FormNumber == FormType.Form24)
                         batchheader.Append(this.TextWithDelimeter("24Q"));
-                    else if (FormNumber == FormType.Form_26Q)
+                    else if (FormNumber == FormType.Form26)
                         batchheader.Append(this.TextWithDelimeter("26Q"));
-                    else if (FormNumber == FormType.Form_27Q)
+                    else if (FormNumber == FormType.Form27)
                         batchheader.Append(this.TextWithDelimeter("27Q"));
                     else
                         batchheader.Append(this.TextWithDelimeter(String.Empty));
@@ -950,18 +950,18 @@ namespace Jalsano.TDS.BusinessObjects.EReturn
                     return message.Substring(0, message.Length - 1);
                 // C3 layout. Its columns and indicator handling match C2 field for field. Only the
                 // transaction code differs.
-                case CorrectionType.ReturnDataCorrections:
+                case CorrectionType.C3:
                     batchheader = new StringBuilder();
                     batchheader.Append(this.Delimiter);
                     batchheader.Append(this.TextWithDelimeter(this.RecordType));
                     batchheader.Append(this.TextWithDelimeter(this.BatchNumber.ToString()));
                     batchheader.Append(this.TextWithDelimeter(this.ChallanCount.ToString()));
 
-                    if (FormNumber == FormType.Form_24Q)
+                    if (FormNumber == FormType.Form24)
                         batchheader.Append(this.TextWithDelimeter("24Q"));
-                    else if (FormNumber == FormType.Form_26Q)
+                    else if (FormNumber == FormType.Form26)
                         batchheader.Append(this.TextWithDelimeter("26Q"));
-                    else if (FormNumber == FormType.Form_27Q)
+                    else if (FormNumber == FormType.Form27)
                         batchheader.Append(this.TextWithDelimeter("27Q"));
                     else
                         batchheader.Append(this.TextWithDelimeter(String.Empty));
@@ -1247,18 +1247,18 @@ namespace Jalsano.TDS.BusinessObjects.EReturn
                 // TAN, years, quarter, deductor name, state ID, deductor type, salary columns,
                 // Filler2 and GSTIN are filled. Every other column is an empty field held in its
                 // place.
-                case CorrectionType.SalaryCorrections:
+                case CorrectionType.C4:
                     batchheader = new StringBuilder();
                     batchheader.Append(this.Delimiter);
                     batchheader.Append(this.TextWithDelimeter(this.RecordType));
                     batchheader.Append(this.TextWithDelimeter(this.BatchNumber.ToString()));
                     batchheader.Append(this.TextWithDelimeter(String.Empty));
 
-                    if (FormNumber == FormType.Form_24Q)
+                    if (FormNumber == FormType.Form24)
                         batchheader.Append(this.TextWithDelimeter("24Q"));
-                    else if (FormNumber == FormType.Form_26Q)
+                    else if (FormNumber == FormType.Form26)
                         batchheader.Append(this.TextWithDelimeter("26Q"));
-                    else if (FormNumber == FormType.Form_27Q)
+                    else if (FormNumber == FormType.Form27)
                         batchheader.Append(this.TextWithDelimeter("27Q"));
                     else
                         batchheader.Append(this.TextWithDelimeter(String.Empty));
@@ -1360,18 +1360,18 @@ namespace Jalsano.TDS.BusinessObjects.EReturn
                     return message.Substring(0, message.Length - 1);
                 // C5 layout. It fills the challan count, last TAN and salary count, and leaves
                 // both the TAN and the deductor PAN columns empty.
-                case CorrectionType.PANUpdation:
+                case CorrectionType.C5:
                     batchheader = new StringBuilder();
                     batchheader.Append(this.Delimiter);
                     batchheader.Append(this.TextWithDelimeter(this.RecordType));
                     batchheader.Append(this.TextWithDelimeter(this.BatchNumber.ToString()));
                     batchheader.Append(this.TextWithDelimeter(this.ChallanCount.ToString()));
 
-                    if (FormNumber == FormType.Form_24Q)
+                    if (FormNumber == FormType.Form24)
                         batchheader.Append(this.TextWithDelimeter("24Q"));
-                    else if (FormNumber == FormType.Form_26Q)
+                    else if (FormNumber == FormType.Form26)
                         batchheader.Append(this.TextWithDelimeter("26Q"));
-                    else if (FormNumber == FormType.Form_27Q)
+                    else if (FormNumber == FormType.Form27)
                         batchheader.Append(this.TextWithDelimeter("27Q"));
                     else
                         batchheader.Append(this.TextWithDelimeter(String.Empty));
@@ -1471,18 +1471,18 @@ namespace Jalsano.TDS.BusinessObjects.EReturn
                     return message.Substring(0, message.Length - 1);
                 // C9 layout. It adds the challan count and challan total to the fixed columns
                 // shared with C4.
-                case CorrectionType.BookAdjustment:
+                case CorrectionType.C9:
                      batchheader = new StringBuilder();
                     batchheader.Append(this.Delimiter);
                     batchheader.Append(this.TextWithDelimeter(this.RecordType));
                     batchheader.Append(this.TextWithDelimeter(this.BatchNumber.ToString()));
                     batchheader.Append(this.TextWithDelimeter(this.ChallanCount.ToString()));
 
-                    if (FormNumber == FormType.Form_24Q)
+                    if (FormNumber == FormType.Form24)
                         batchheader.Append(this.TextWithDelimeter("24Q"));
-                    else if (FormNumber == FormType.Form_26Q)
+                    else if (FormNumber == FormType.Form26)
                         batchheader.Append(this.TextWithDelimeter("26Q"));
-                    else if (FormNumber == FormType.Form_27Q)
+                    else if (FormNumber == FormType.Form27)
                         batchheader.Append(this.TextWithDelimeter("27Q"));
                     else
                         batchheader.Append(this.TextWithDelimeter(String.Empty));
@@ -1568,20 +1568,20 @@ namespace Jalsano.TDS.BusinessObjects.EReturn
                     message = batchheader.ToString();
 
                     return message.Substring(0, message.Length - 1);
-                // Layout for IncomeTaxReturnFiling. It writes "Y" in the transaction-type column,
+                // Layout for Y. It writes "Y" in the transaction-type column,
                 // and the challan count, salary and challan-total columns are all empty.
-                case CorrectionType.IncomeTaxReturnFiling:
+                case CorrectionType.Y:
                      batchheader = new StringBuilder();
                     batchheader.Append(this.Delimiter);
                     batchheader.Append(this.TextWithDelimeter(this.RecordType));
                     batchheader.Append(this.TextWithDelimeter(this.BatchNumber.ToString()));
                     batchheader.Append(this.TextWithDelimeter(String.Empty));
 
-                    if (FormNumber == FormType.Form_24Q)
+                    if (FormNumber == FormType.Form24)
                         batchheader.Append(this.TextWithDelimeter("24Q"));
-                    else if (FormNumber == FormType.Form_26Q)
+                    else if (FormNumber == FormType.Form26)
                         batchheader.Append(this.TextWithDelimeter("26Q"));
-                    else if (FormNumber == FormType.Form_27Q)
+                    else if (FormNumber == FormType.Form27)
                         batchheader.Append(this.TextWithDelimeter("27Q"));
                     else
                         batchheader.Append(this.TextWithDelimeter(String.Empty));

@@ -710,7 +710,7 @@ namespace Jalsano.TDS.BusinessObjects.EReturn
             StringBuilder strTemp = null;
             switch (correctionType)
             {
-                case CorrectionType.ModifyBatchHeader:
+                case CorrectionType.C1:
                     strTemp = new StringBuilder();
 
                     strTemp.Append(TextWithDelimeter(string.Empty));
@@ -720,11 +720,11 @@ namespace Jalsano.TDS.BusinessObjects.EReturn
 
                     // Only 24Q, 26Q and 27Q are mapped. Any other FormType writes an empty form
                     // column rather than failing.
-                    if (FormNumber == FormType.Form24Q)
+                    if (FormNumber == FormType.Form24)
                         strTemp.Append(TextWithDelimeter("24Q"));
-                    else if (FormNumber == FormType.Form26Q)
+                    else if (FormNumber == FormType.Form26)
                         strTemp.Append(TextWithDelimeter("26Q"));
-                    else if (FormNumber == FormType.Form27Q)
+                    else if (FormNumber == FormType.Form27)
                         strTemp.Append(TextWithDelimeter("27Q"));
                     else
                         strTemp.Append(TextWithDelimeter(string.Empty));
@@ -899,7 +899,7 @@ namespace Jalsano.TDS.BusinessObjects.EReturn
 
 
                     break;
-                case CorrectionType.ModifyChallan:
+                case CorrectionType.C2:
                     strTemp = new StringBuilder();
                     // Writing the bare delimiter gives the same leading empty token as
                     // TextWithDelimeter(string.Empty) in the C1 case.
@@ -909,11 +909,11 @@ namespace Jalsano.TDS.BusinessObjects.EReturn
                     // C2, C3, C9 and C5 carry the challan count here. C1, C4 and the
                     // cancel-without-flag case leave this column empty.
                     strTemp.Append(TextWithDelimeter(ChallanCount.ToString()));
-                    if (FormNumber == FormType.Form24Q)
+                    if (FormNumber == FormType.Form24)
                         strTemp.Append(TextWithDelimeter("24Q"));
-                    else if (FormNumber == FormType.Form26Q)
+                    else if (FormNumber == FormType.Form26)
                         strTemp.Append(TextWithDelimeter("26Q"));
-                    else if (FormNumber == FormType.Form27Q)
+                    else if (FormNumber == FormType.Form27)
                         strTemp.Append(TextWithDelimeter("27Q"));
                     else
                         strTemp.Append(TextWithDelimeter(string.Empty));
@@ -1244,17 +1244,17 @@ namespace Jalsano.TDS.BusinessObjects.EReturn
                     strTemp.Append(TextWithDelimeter(string.Empty));
                     
                     break;
-                case CorrectionType.ModifyDeductees:
+                case CorrectionType.C3:
                     strTemp = new StringBuilder();
                     strTemp.Append(Delimiter);
                     strTemp.Append(TextWithDelimeter(RecordType));
                     strTemp.Append(TextWithDelimeter(BatchNumber.ToString()));
                     strTemp.Append(TextWithDelimeter(ChallanCount.ToString()));
-                    if (FormNumber == FormType.Form24Q)
+                    if (FormNumber == FormType.Form24)
                         strTemp.Append(TextWithDelimeter("24Q"));
-                    else if (FormNumber == FormType.Form26Q)
+                    else if (FormNumber == FormType.Form26)
                         strTemp.Append(TextWithDelimeter("26Q"));
-                    else if (FormNumber == FormType.Form27Q)
+                    else if (FormNumber == FormType.Form27)
                         strTemp.Append(TextWithDelimeter("27Q"));
                     else
                         strTemp.Append(TextWithDelimeter(string.Empty));
@@ -1576,17 +1576,17 @@ namespace Jalsano.TDS.BusinessObjects.EReturn
                     break;
                 // The layout below mirrors C2, with every deductor and responsible-person column
                 // blanked.
-                case CorrectionType.ModifySAlaryDetail:
+                case CorrectionType.C4:
                     strTemp = new StringBuilder();
                     strTemp.Append(Delimiter);
                     strTemp.Append(TextWithDelimeter(RecordType));
                     strTemp.Append(TextWithDelimeter(BatchNumber.ToString()));
                     strTemp.Append(TextWithDelimeter(string.Empty));
-                    if (FormNumber == FormType.Form24Q)
+                    if (FormNumber == FormType.Form24)
                         strTemp.Append(TextWithDelimeter("24Q"));
-                    else if (FormNumber == FormType.Form26Q)
+                    else if (FormNumber == FormType.Form26)
                         strTemp.Append(TextWithDelimeter("26Q"));
-                    else if (FormNumber == FormType.Form27Q)
+                    else if (FormNumber == FormType.Form27)
                         strTemp.Append(TextWithDelimeter("27Q"));
                     else
                         strTemp.Append(TextWithDelimeter(string.Empty));
@@ -1677,17 +1677,17 @@ namespace Jalsano.TDS.BusinessObjects.EReturn
                     break;
                 // The layout below mirrors C4, but it writes the challan count and leaves the TAN
                 // and salary total columns empty.
-                case CorrectionType.RectifyNotupdated:
+                case CorrectionType.C5:
                     strTemp = new StringBuilder();
                     strTemp.Append(Delimiter);
                     strTemp.Append(TextWithDelimeter(RecordType));
                     strTemp.Append(TextWithDelimeter(BatchNumber.ToString()));
                     strTemp.Append(TextWithDelimeter(ChallanCount.ToString()));
-                    if (FormNumber == FormType.Form24Q)
+                    if (FormNumber == FormType.Form24)
                         strTemp.Append(TextWithDelimeter("24Q"));
-                    else if (FormNumber == FormType.Form26Q)
+                    else if (FormNumber == FormType.Form26)
                         strTemp.Append(TextWithDelimeter("26Q"));
-                    else if (FormNumber == FormType.Form27Q)
+                    else if (FormNumber == FormType.Form27)
                         strTemp.Append(TextWithDelimeter("27Q"));
                     else
                         strTemp.Append(TextWithDelimeter(string.Empty));
@@ -1749,7 +1749,7 @@ namespace Jalsano.TDS.BusinessObjects.EReturn
 
                     // In this case only the salary count is written, and the total-salary column
                     // stays empty.
-                    if (FormNumber == FormType.Form24Q)
+                    if (FormNumber == FormType.Form24)
                     {
                         strTemp.Append(TextWithDelimeter(SalaryCount.ToString()));
                         strTemp.Append(TextWithDelimeter(string.Empty));
@@ -1776,18 +1776,18 @@ namespace Jalsano.TDS.BusinessObjects.EReturn
                     break;
                 // The layout below mirrors C2, with deductor details blanked and the challan
                 // amount kept.
-                case CorrectionType.CancelBatch:
+                case CorrectionType.C9:
                     strTemp = new StringBuilder();
                     strTemp.Append(Delimiter);
                     strTemp.Append(TextWithDelimeter(RecordType));
                     strTemp.Append(TextWithDelimeter(BatchNumber.ToString()));
                     strTemp.Append(TextWithDelimeter(ChallanCount.ToString()));
 
-                    if (FormNumber == FormType.Form24Q)
+                    if (FormNumber == FormType.Form24)
                         strTemp.Append(TextWithDelimeter("24Q"));
-                    else if (FormNumber == FormType.Form26Q)
+                    else if (FormNumber == FormType.Form26)
                         strTemp.Append(TextWithDelimeter("26Q"));
-                    else if (FormNumber == FormType.Form27Q)
+                    else if (FormNumber == FormType.Form27)
                         strTemp.Append(TextWithDelimeter("27Q"));
                     else
                         strTemp.Append(TextWithDelimeter(string.Empty));
@@ -1867,20 +1867,20 @@ namespace Jalsano.TDS.BusinessObjects.EReturn
                     break;
                 // The layout below mirrors C9, but it writes no challan count, no challan amount
                 // and "Y" in place of a C-code.
-                case CorrectionType.CancelBatchWithoutCorrectChallamFlag:
+                case CorrectionType.Y:
                     strTemp = new StringBuilder();
                     strTemp.Append(Delimiter);
                     strTemp.Append(TextWithDelimeter(RecordType));
 
                     strTemp.Append(TextWithDelimeter(BatchNumber.ToString()));
-                    // The challan count column is blank in this variant. CancelBatch writes
+                    // The challan count column is blank in this variant. C9 writes
                     // ChallanCount here instead.
                     strTemp.Append(TextWithDelimeter(string.Empty));
-                    if (FormNumber == FormType.Form24Q)
+                    if (FormNumber == FormType.Form24)
                         strTemp.Append(TextWithDelimeter("24Q"));
-                    else if (FormNumber == FormType.Form26Q)
+                    else if (FormNumber == FormType.Form26)
                         strTemp.Append(TextWithDelimeter("26Q"));
-                    else if (FormNumber == FormType.Form27Q)
+                    else if (FormNumber == FormType.Form27)
                         strTemp.Append(TextWithDelimeter("27Q"));
                     else
                         strTemp.Append(TextWithDelimeter(string.Empty));

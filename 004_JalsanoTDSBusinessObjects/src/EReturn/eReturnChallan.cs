@@ -228,7 +228,7 @@ namespace Jalsano.TDS.BusinessObjects.EReturn
                 challanRecord.Append(TextWithDelimeter(string.Empty));
 
                 //Bank challan number
-                if (ModeOfPayment == ModeOfPayment.TDSCheque || ModeOfPayment == ModeOfPayment.CashCard)
+                if (ModeOfPayment == ModeOfPayment.Cheque || ModeOfPayment == ModeOfPayment.Cash)
                     challanRecord.Append(TextWithDelimeter((BankChallanNumber != null) ? BankChallanNumber : string.Empty));
                 else
                     challanRecord.Append(TextWithDelimeter(string.Empty));
@@ -237,7 +237,7 @@ namespace Jalsano.TDS.BusinessObjects.EReturn
                 challanRecord.Append(TextWithDelimeter(string.Empty));
 
                 //Transfer voucher number
-                if (ModeOfPayment == ModeOfPayment.OneTimeTVoucher)
+                if (ModeOfPayment == ModeOfPayment.TransferVoucher)
                     challanRecord.Append(TextWithDelimeter((TransferVoucherNumber != null) ? TransferVoucherNumber : string.Empty));
                 else
                     challanRecord.Append(TextWithDelimeter(string.Empty));
@@ -245,7 +245,7 @@ namespace Jalsano.TDS.BusinessObjects.EReturn
                 challanRecord.Append(TextWithDelimeter(string.Empty));
 
                 //Bank BSR code or transfer voucher receipt no
-                if (ModeOfPayment != ModeOfPayment.OneTimeTVoucher)
+                if (ModeOfPayment != ModeOfPayment.TransferVoucher)
                     challanRecord.Append(TextWithDelimeter((BankBSRCode != string.Empty) ? BankBSRCode : string.Empty));
                 else
                     challanRecord.Append(TextWithDelimeter((TVReceiptNo != null) ? TVReceiptNo : string.Empty));
@@ -291,9 +291,9 @@ namespace Jalsano.TDS.BusinessObjects.EReturn
                 //other amount + penalty
                 challanRecord.Append(TextWithDelimeter(Convert.ToInt32(Others + Penalty).ToString("0.00")));
                 //cheque no
-                if (ModeOfPayment == ModeOfPayment.TDSCheque)
+                if (ModeOfPayment == ModeOfPayment.Cheque)
                     challanRecord.Append(TextWithDelimeter((ChequeNumber != null) ? ChequeNumber : string.Empty));
-                else if (ModeOfPayment == ModeOfPayment.OneTimeTVoucher || (IsNillChallan == "Y"))
+                else if (ModeOfPayment == ModeOfPayment.TransferVoucher || (IsNillChallan == "Y"))
                     challanRecord.Append(TextWithDelimeter(string.Empty));
                 else
                     challanRecord.Append(TextWithDelimeter(section26FormVersion13? string.Empty: "0"));//Till 1.0 need to append 0 for u/s 195 in cheque number
@@ -302,7 +302,7 @@ namespace Jalsano.TDS.BusinessObjects.EReturn
                 // voucher.
                 if(IsNillChallan == "Y")
                     challanRecord.Append(TextWithDelimeter(string.Empty));
-                else if (ModeOfPayment == ModeOfPayment.OneTimeTVoucher)
+                else if (ModeOfPayment == ModeOfPayment.TransferVoucher)
                     challanRecord.Append(TextWithDelimeter("Y"));
                 else
                     challanRecord.Append(TextWithDelimeter("N"));
@@ -314,7 +314,7 @@ namespace Jalsano.TDS.BusinessObjects.EReturn
                 
                 //Minor head
                 //As per 2013 minor head need not to be appeded and if mode of deposite is ototv minoir head should be non
-                challanRecord.Append(TextWithDelimeter(section26FormVersion13 ?(MinorHead > 0 && ModeOfPayment != ModeOfPayment.OneTimeTVoucher) ? MinorHead.ToString() : string.Empty:string.Empty));
+                challanRecord.Append(TextWithDelimeter(section26FormVersion13 ?(MinorHead > 0 && ModeOfPayment != ModeOfPayment.TransferVoucher) ? MinorHead.ToString() : string.Empty:string.Empty));
                 //Sum check hash
                 challanRecord.Append(TextWithDelimeter((RecordHash != null) ? RecordHash : string.Empty));
 
@@ -375,7 +375,7 @@ namespace Jalsano.TDS.BusinessObjects.EReturn
                                 correctionChallanRecord.Append(TextWithDelimeter((Filler5 != null) ? Filler5 : string.Empty));
 
                                 //Last and current bank challan number
-                                if (ModeOfPayment == ModeOfPayment.TDSCheque || ModeOfPayment == ModeOfPayment.CashCard)
+                                if (ModeOfPayment == ModeOfPayment.Cheque || ModeOfPayment == ModeOfPayment.Cash)
                                 {
                                         // The last bank challan number is written for every
                                         // payment mode. The current one is written only for cheque
@@ -391,7 +391,7 @@ namespace Jalsano.TDS.BusinessObjects.EReturn
 
                                 // Last and current voucher numbers sit side by side, and only for
                                 // a transfer voucher.
-                                if (ModeOfPayment == ModeOfPayment.OneTimeTVoucher)
+                                if (ModeOfPayment == ModeOfPayment.TransferVoucher)
                                 {
                                         // A previous voucher number of "0" is treated as absent
                                         // and written blank.
@@ -407,7 +407,7 @@ namespace Jalsano.TDS.BusinessObjects.EReturn
                                 // For a voucher payment both the last and current positions get
                                 // the same receipt number, because no previous receipt number is
                                 // kept.
-                                if (ModeOfPayment != ModeOfPayment.OneTimeTVoucher)
+                                if (ModeOfPayment != ModeOfPayment.TransferVoucher)
                                 {
                                         // Last and current BSR codes. Both are compared with the
                                         // empty string only, so null values go out as empty
@@ -469,11 +469,11 @@ namespace Jalsano.TDS.BusinessObjects.EReturn
                                     // Cash card gives "0" before 2013 and a blank from 2013 on.
                                     // Voucher and nil challans give a blank, and a cheque gives
                                     // its number.
-                                    if (ModeOfPayment == ModeOfPayment.CashCard)
+                                    if (ModeOfPayment == ModeOfPayment.Cash)
                                         correctionChallanRecord.Append(TextWithDelimeter(section26FormVersion13  ? string.Empty: "0"));
-                                    else if (ModeOfPayment == ModeOfPayment.OneTimeTVoucher || IsNillChallan == "Y")
+                                    else if (ModeOfPayment == ModeOfPayment.TransferVoucher || IsNillChallan == "Y")
                                         correctionChallanRecord.Append(TextWithDelimeter(string.Empty));
-                                    else if (ModeOfPayment == ModeOfPayment.TDSCheque)
+                                    else if (ModeOfPayment == ModeOfPayment.Cheque)
                                         correctionChallanRecord.Append(TextWithDelimeter((ChequeNumber != null) ? ChequeNumber : string.Empty));
                                     else
                                         correctionChallanRecord.Append(TextWithDelimeter(string.Empty));
@@ -485,7 +485,7 @@ namespace Jalsano.TDS.BusinessObjects.EReturn
                                 // blank, vouchers "Y", others "N".
                                 if (IsNillChallan != "Y")
                                 {
-                                        if (ModeOfPayment == ModeOfPayment.OneTimeTVoucher)
+                                        if (ModeOfPayment == ModeOfPayment.TransferVoucher)
                                                 correctionChallanRecord.Append(TextWithDelimeter("Y"));
                                         else
                                                 correctionChallanRecord.Append(TextWithDelimeter("N"));
@@ -499,7 +499,7 @@ namespace Jalsano.TDS.BusinessObjects.EReturn
                                 // Unlike the regular record, this writes a zero minor head and
                                 // excludes only -1. For example, 0 becomes "0" here but a blank in
                                 // the regular record.
-                                correctionChallanRecord.Append(TextWithDelimeter(section26FormVersion13 ? (MinorHead != -1 && ModeOfPayment != ModeOfPayment.OneTimeTVoucher) ? MinorHead.ToString() : string.Empty : string.Empty));
+                                correctionChallanRecord.Append(TextWithDelimeter(section26FormVersion13 ? (MinorHead != -1 && ModeOfPayment != ModeOfPayment.TransferVoucher) ? MinorHead.ToString() : string.Empty : string.Empty));
                                 correctionChallanRecord.Append(TextWithDelimeter((RecordHash != null) ? RecordHash : string.Empty));
 
                                 break;
@@ -538,7 +538,7 @@ namespace Jalsano.TDS.BusinessObjects.EReturn
                                 correctionChallanRecord.Append(TextWithDelimeter((Filler5 != null) ? Filler5 : string.Empty));
 
                                 //Challan Idenntification Number
-                                if (ModeOfPayment == ModeOfPayment.TDSCheque || ModeOfPayment == ModeOfPayment.CashCard)
+                                if (ModeOfPayment == ModeOfPayment.Cheque || ModeOfPayment == ModeOfPayment.Cash)
                                 {
                                         correctionChallanRecord.Append(TextWithDelimeter((LastBankChallanNumber != null) ? LastBankChallanNumber : string.Empty));
                                         correctionChallanRecord.Append(TextWithDelimeter((BankChallanNumber != null) ? BankChallanNumber : string.Empty));
@@ -554,7 +554,7 @@ namespace Jalsano.TDS.BusinessObjects.EReturn
 
                                 // The voucher numbers are written only for a voucher challan that
                                 // is not nil. A nil voucher challan leaves both blank.
-                                if (ModeOfPayment == ModeOfPayment.OneTimeTVoucher && (IsNillChallan != "Y"))
+                                if (ModeOfPayment == ModeOfPayment.TransferVoucher && (IsNillChallan != "Y"))
                                 {
                                         correctionChallanRecord.Append(TextWithDelimeter((!string.IsNullOrEmpty(LastTransferVoucherNumber) && LastTransferVoucherNumber != "0") ? LastTransferVoucherNumber : string.Empty));
                                         correctionChallanRecord.Append(TextWithDelimeter((TransferVoucherNumber != null) ? TransferVoucherNumber : string.Empty));
@@ -568,12 +568,12 @@ namespace Jalsano.TDS.BusinessObjects.EReturn
                                 // Non-voucher payments write last and current BSR codes. A nil
                                 // voucher challan writes blanks, and any other voucher challan
                                 // repeats its receipt number in both positions.
-                                if (ModeOfPayment != ModeOfPayment.OneTimeTVoucher)
+                                if (ModeOfPayment != ModeOfPayment.TransferVoucher)
                                 {
                                         correctionChallanRecord.Append(TextWithDelimeter((LastBankBSRCode != string.Empty) ? LastBankBSRCode : string.Empty));
                                         correctionChallanRecord.Append(TextWithDelimeter((BankBSRCode != string.Empty) ? BankBSRCode : string.Empty));
                                 }
-                                else if (ModeOfPayment == ModeOfPayment.OneTimeTVoucher && (IsNillChallan == "Y"))
+                                else if (ModeOfPayment == ModeOfPayment.TransferVoucher && (IsNillChallan == "Y"))
                                 {
                                         correctionChallanRecord.Append(TextWithDelimeter(string.Empty));
                                         correctionChallanRecord.Append(TextWithDelimeter(string.Empty));
@@ -656,11 +656,11 @@ namespace Jalsano.TDS.BusinessObjects.EReturn
                                 // listed appends nothing in this branch.
                                 if (IsUpdateChallan == 1)
                                 {
-                                    if (ModeOfPayment == ModeOfPayment.CashCard)
+                                    if (ModeOfPayment == ModeOfPayment.Cash)
                                         correctionChallanRecord.Append(TextWithDelimeter(section26FormVersion13 ? string.Empty : "0"));
-                                    else if (ModeOfPayment == ModeOfPayment.OneTimeTVoucher || IsNillChallan == "Y")
+                                    else if (ModeOfPayment == ModeOfPayment.TransferVoucher || IsNillChallan == "Y")
                                         correctionChallanRecord.Append(TextWithDelimeter(string.Empty));
-                                    else if (ModeOfPayment == ModeOfPayment.TDSCheque)
+                                    else if (ModeOfPayment == ModeOfPayment.Cheque)
                                         correctionChallanRecord.Append(TextWithDelimeter((ChequeNumber != null) ? ChequeNumber : string.Empty));
                                 }
                                 else
@@ -669,7 +669,7 @@ namespace Jalsano.TDS.BusinessObjects.EReturn
                                 // Book-entry flag as in the other records.
                                 if (IsNillChallan != "Y")
                                 {
-                                        if (ModeOfPayment == ModeOfPayment.OneTimeTVoucher)
+                                        if (ModeOfPayment == ModeOfPayment.TransferVoucher)
                                                 correctionChallanRecord.Append(TextWithDelimeter("Y"));
                                         else
                                                 correctionChallanRecord.Append(TextWithDelimeter("N"));
@@ -683,7 +683,7 @@ namespace Jalsano.TDS.BusinessObjects.EReturn
 
                                 // Minor head from 2013 only, when IsUpdateChallan is 1, when the
                                 // payment is not a voucher, and when the value is not -1.
-                                correctionChallanRecord.Append(TextWithDelimeter(section26FormVersion13 ? (IsUpdateChallan == 1 && ModeOfPayment != ModeOfPayment.OneTimeTVoucher)?MinorHead != -1?MinorHead.ToString():string.Empty :string.Empty: string.Empty));
+                                correctionChallanRecord.Append(TextWithDelimeter(section26FormVersion13 ? (IsUpdateChallan == 1 && ModeOfPayment != ModeOfPayment.TransferVoucher)?MinorHead != -1?MinorHead.ToString():string.Empty :string.Empty: string.Empty));
                                 correctionChallanRecord.Append(TextWithDelimeter((RecordHash != null) ? RecordHash : string.Empty));
 
                                 break;
@@ -780,7 +780,7 @@ namespace Jalsano.TDS.BusinessObjects.EReturn
                                 // other records, it does not check for a nil challan.
                                 if (FinancialYear != 2009)
                                 {
-                                        if (ModeOfPayment == ModeOfPayment.OneTimeTVoucher)
+                                        if (ModeOfPayment == ModeOfPayment.TransferVoucher)
                                                 correctionChallanRecord.Append(TextWithDelimeter("Y"));
                                         else
                                                 correctionChallanRecord.Append(TextWithDelimeter("N"));
@@ -841,7 +841,7 @@ namespace Jalsano.TDS.BusinessObjects.EReturn
                                 correctionChallanRecord.Append(TextWithDelimeter(string.Empty));
                                 // Current challan number for cheque and cash card, after a blank
                                 // last value.
-                                if (ModeOfPayment == ModeOfPayment.TDSCheque || ModeOfPayment == ModeOfPayment.CashCard)
+                                if (ModeOfPayment == ModeOfPayment.Cheque || ModeOfPayment == ModeOfPayment.Cash)
                                         correctionChallanRecord.Append(TextWithDelimeter((BankChallanNumber != null) ? BankChallanNumber : string.Empty));
                                 else
                                         correctionChallanRecord.Append(TextWithDelimeter(string.Empty));
@@ -850,7 +850,7 @@ namespace Jalsano.TDS.BusinessObjects.EReturn
                                 correctionChallanRecord.Append(TextWithDelimeter(string.Empty));
                                 // The voucher number goes in the current position; the last
                                 // position is left blank.
-                                if (ModeOfPayment == ModeOfPayment.OneTimeTVoucher)
+                                if (ModeOfPayment == ModeOfPayment.TransferVoucher)
                                         correctionChallanRecord.Append(TextWithDelimeter((TransferVoucherNumber != null && LastTransferVoucherNumber != "0") ? TransferVoucherNumber : string.Empty));
                                 else
                                         correctionChallanRecord.Append(TextWithDelimeter(string.Empty));
@@ -859,7 +859,7 @@ namespace Jalsano.TDS.BusinessObjects.EReturn
                                 correctionChallanRecord.Append(TextWithDelimeter(string.Empty));
                                 // For vouchers TVReceiptNo is written directly; a null value gives
                                 // an empty field.
-                                if (ModeOfPayment != ModeOfPayment.OneTimeTVoucher)
+                                if (ModeOfPayment != ModeOfPayment.TransferVoucher)
                                         correctionChallanRecord.Append(TextWithDelimeter((BankBSRCode != string.Empty) ? BankBSRCode : string.Empty));
                                 else
                                         correctionChallanRecord.Append(TextWithDelimeter(TVReceiptNo));
@@ -909,18 +909,18 @@ namespace Jalsano.TDS.BusinessObjects.EReturn
                                 correctionChallanRecord.Append(TextWithDelimeter(Convert.ToInt32(Others + Penalty).ToString("0.00")));
                                 // Unlike the other replace-all record, the cheque field does not
                                 // depend on IsUpdateChallan.
-                                if (ModeOfPayment == ModeOfPayment.CashCard)
+                                if (ModeOfPayment == ModeOfPayment.Cash)
                                         correctionChallanRecord.Append(TextWithDelimeter(section26FormVersion13 ? string.Empty : "0"));
-                                else if (ModeOfPayment == ModeOfPayment.OneTimeTVoucher || IsNillChallan == "Y")
+                                else if (ModeOfPayment == ModeOfPayment.TransferVoucher || IsNillChallan == "Y")
                                         correctionChallanRecord.Append(TextWithDelimeter(string.Empty));
-                                else if (ModeOfPayment == ModeOfPayment.TDSCheque)
+                                else if (ModeOfPayment == ModeOfPayment.Cheque)
                                         correctionChallanRecord.Append(TextWithDelimeter((ChequeNumber != null) ? ChequeNumber : string.Empty));
                                 else
                                         correctionChallanRecord.Append(TextWithDelimeter(string.Empty));
                                 // Book-entry flag as in the regular record.
                                 if (IsNillChallan != "Y")
                                 {
-                                        if (ModeOfPayment == ModeOfPayment.OneTimeTVoucher)
+                                        if (ModeOfPayment == ModeOfPayment.TransferVoucher)
                                                 correctionChallanRecord.Append(TextWithDelimeter("Y"));
                                         else
                                                 correctionChallanRecord.Append(TextWithDelimeter("N"));
@@ -932,7 +932,7 @@ namespace Jalsano.TDS.BusinessObjects.EReturn
                                 correctionChallanRecord.Append(TextWithDelimeter(FinancialYear > 2011 ? Fee.ToString("0.00") : string.Empty));
                                 // Minor head from 2013 onward, except -1 and transfer voucher
                                 // payments.
-                                correctionChallanRecord.Append(TextWithDelimeter(section26FormVersion13 ? (MinorHead != -1 && ModeOfPayment != ModeOfPayment.OneTimeTVoucher)?MinorHead.ToString(): string.Empty :string.Empty));
+                                correctionChallanRecord.Append(TextWithDelimeter(section26FormVersion13 ? (MinorHead != -1 && ModeOfPayment != ModeOfPayment.TransferVoucher)?MinorHead.ToString(): string.Empty :string.Empty));
                                 correctionChallanRecord.Append(TextWithDelimeter((RecordHash != null) ? RecordHash : string.Empty));
 
                                 break;

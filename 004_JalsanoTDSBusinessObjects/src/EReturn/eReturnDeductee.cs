@@ -245,6 +245,13 @@ namespace Jalsano.TDS.BusinessObjects.EReturn
             set { _identNumDed = value; }
         }
 
+        public string CountryDesc { get; set; }
+        public string Flat { get; set; }
+        public string Building { get; set; }
+        public string Road { get; set; }
+        public string Area { get; set; }
+        public string Town_Or_City { get; set; }
+
         public int RecordCount
         {
             get { return this._recordCount; }
@@ -263,7 +270,7 @@ namespace Jalsano.TDS.BusinessObjects.EReturn
         public string RegularString(int financialYear)
         {
             // True for 2013 onward. It switches the book-entry field off and turns on section,
-            // certificate number and the Form26QB remittance fields.
+            // certificate number and the Form27 remittance fields.
             bool FY2013 = financialYear > 2012;
 
             StringBuilder ToReturn = new StringBuilder();
@@ -285,9 +292,9 @@ namespace Jalsano.TDS.BusinessObjects.EReturn
             // Mode Of Record will always be 'O'
             ToReturn.Append(this.TextWithDelimeter("O"));
 
-            // Only APR carries a serial number here, and a zero serial is written as blank rather
+            // Only Form24 carries a serial number here, and a zero serial is written as blank rather
             // than "0".
-            if (FormType == FormType.APR)
+            if (FormType == FormType.Form24)
                 ToReturn.Append(this.TextWithDelimeter((DeducteeSerialNo != 0) ? DeducteeSerialNo.ToString() : string.Empty));
             else
                 ToReturn.Append(this.TextWithDelimeter(string.Empty)); //No longer applicable, instead value will be assigned by the Software Starting Qrt 2, 08-09
@@ -360,27 +367,27 @@ namespace Jalsano.TDS.BusinessObjects.EReturn
             else
                 ToReturn.Append(this.TextWithDelimeter(string.Empty));
 
-            // The deposit date is filled only for APR. Every other form leaves the column blank.
-            if (FormType == FormType.APR)
+            // The deposit date is filled only for Form24. Every other form leaves the column blank.
+            if (FormType == FormType.Form24)
                 ToReturn.Append(this.TextWithDelimeter(_dateOfDeposit.ToString("ddMMyyyy")));
             else
                 ToReturn.Append(this.TextWithDelimeter(string.Empty));
 
-            // The rate uses four decimals, so 10 becomes "10.0000". APR leaves it blank, and other
+            // The rate uses four decimals, so 10 becomes "10.0000". Form24 leaves it blank, and other
             // forms write "0.0000" when the rate is zero.
-            if (FormType != FormType.APR)
+            if (FormType != FormType.Form24)
                 ToReturn.Append(this.TextWithDelimeter((this.RateOfTaxDeducted != 0 ? this.RateOfTaxDeducted.ToString("0.0000") : "0.0000")));
             else
                 ToReturn.Append(this.TextWithDelimeter(string.Empty));
 
-            if (FormType == FormType.Form26QB)
+            if (FormType == FormType.Form27)
                 ToReturn.Append(this.TextWithDelimeter((this.GrossingUp) ? "Y" : "N"));
             else
                 ToReturn.Append(this.TextWithDelimeter(string.Empty));
 
-            // The book-entry flag is written only for non-APR forms before 2013. From 2013 it is
+            // The book-entry flag is written only for non-Form24 forms before 2013. From 2013 it is
             // always blank.
-            if (FormType != FormType.APR && !FY2013)
+            if (FormType != FormType.Form24 && !FY2013)
                 ToReturn.Append(this.TextWithDelimeter((this.BookEntry) ? "Y" : "N"));
             else
                 ToReturn.Append(this.TextWithDelimeter(string.Empty));
@@ -411,9 +418,9 @@ namespace Jalsano.TDS.BusinessObjects.EReturn
             else
                 ToReturn.Append(this.TextWithDelimeter(string.Empty));
 
-            // Only Form1A carries the two remarks. Both columns are still written for other forms
+            // Only Form26 carries the two remarks. Both columns are still written for other forms
             // to keep positions fixed.
-            if (FormType == FormType.Form1A)
+            if (FormType == FormType.Form26)
             {
                 ToReturn.Append(this.TextWithDelimeter((this._remarks1 != null) ? this._remarks1 : string.Empty));
                 ToReturn.Append(this.TextWithDelimeter((this._remarks3 != null) ? this._remarks3 : string.Empty));
@@ -428,23 +435,23 @@ namespace Jalsano.TDS.BusinessObjects.EReturn
             ToReturn.Append(this.TextWithDelimeter(FY2013 ? this.CertNo : string.Empty));
             // The rate text is trimmed before both the length test and the output, so a value that
             // is only whitespace gives a blank field.
-            ToReturn.Append(this.TextWithDelimeter(FY2013 && FormType == FormType.Form26QB && TDSRateasPer.ToString().Trim().Length > 0 ? TDSRateasPer.ToString().Trim() : string.Empty));
-            ToReturn.Append(this.TextWithDelimeter(FY2013 && FormType == FormType.Form26QB && this.RemittanceID > 0 ? this.RemittanceID.ToString() : string.Empty));
+            ToReturn.Append(this.TextWithDelimeter(FY2013 && FormType == FormType.Form27 && TDSRateasPer.ToString().Trim().Length > 0 ? TDSRateasPer.ToString().Trim() : string.Empty));
+            ToReturn.Append(this.TextWithDelimeter(FY2013 && FormType == FormType.Form27 && this.RemittanceID > 0 ? this.RemittanceID.ToString() : string.Empty));
             // AckNo must be non-null once the year and form conditions hold, because its Length is
             // read. For other forms the earlier conditions short-circuit before it is read.
-            ToReturn.Append(this.TextWithDelimeter(FY2013 && FormType == FormType.Form26QB && this.AckNo.Length > 0 ? this.AckNo : string.Empty));
-            ToReturn.Append(this.TextWithDelimeter(FY2013 && FormType == FormType.Form26QB && this.CountryID > 0 ? this.CountryID.ToString() : string.Empty));
+            ToReturn.Append(this.TextWithDelimeter(FY2013 && FormType == FormType.Form27 && this.AckNo.Length > 0 ? this.AckNo : string.Empty));
+            ToReturn.Append(this.TextWithDelimeter(FY2013 && FormType == FormType.Form27 && this.CountryID > 0 ? this.CountryID.ToString() : string.Empty));
 
-            // Email, contact, address and identification number appear only for Form26QB from
+            // Email, contact, address and identification number appear only for Form27 from
             // 2016. Here the contact is written as stored, even when it is "0".
-            ToReturn.Append(this.TextWithDelimeter((financialYear >= 2016 && FormType == FormType.Form26QB) ? emailDed : string.Empty));
-            ToReturn.Append(this.TextWithDelimeter((financialYear >= 2016 && FormType == FormType.Form26QB) ? contactNoDed : string.Empty));
-            ToReturn.Append(this.TextWithDelimeter((financialYear >= 2016 && FormType == FormType.Form26QB) ? addressDed : string.Empty));
-            ToReturn.Append(this.TextWithDelimeter((financialYear >= 2016 && FormType == FormType.Form26QB) ? identNumDed : string.Empty));
+            ToReturn.Append(this.TextWithDelimeter((financialYear >= 2016 && FormType == FormType.Form27) ? emailDed : string.Empty));
+            ToReturn.Append(this.TextWithDelimeter((financialYear >= 2016 && FormType == FormType.Form27) ? contactNoDed : string.Empty));
+            ToReturn.Append(this.TextWithDelimeter((financialYear >= 2016 && FormType == FormType.Form27) ? addressDed : string.Empty));
+            ToReturn.Append(this.TextWithDelimeter((financialYear >= 2016 && FormType == FormType.Form27) ? identNumDed : string.Empty));
 
             // The cash-drawn amount is filled only when the section is exactly "94N". SectionName
-            // must be non-null for non-APR forms because Equals is called on it.
-            if (FormType == FormType.APR)
+            // must be non-null for non-Form24 forms because Equals is called on it.
+            if (FormType == FormType.Form24)
                 ToReturn.Append(this.TextWithDelimeter(string.Empty));
             else
                 ToReturn.Append(this.TextWithDelimeter(SectionName.Equals("94N") ? this.AmtCashDrawn.ToString("0.00") : string.Empty));
@@ -510,30 +517,30 @@ namespace Jalsano.TDS.BusinessObjects.EReturn
 
                     ToReturn.Append(this.TextWithDelimeter(this.EReturnID.ToString()));
 
-                    // Writes the inherited Mode from the correction status: ADD gives "A", RECTIFY
-                    // gives "U", DELETE gives "D", anything else gives "O". The value stays on the
+                    // Writes the inherited Mode from the correction status: Add gives "A", Update
+                    // gives "U", Delete gives "D", anything else gives "O". The value stays on the
                     // object after this call returns.
-                    if (CorrectionStatus == CorrectionStatus.ADD)
+                    if (CorrectionStatus == CorrectionStatus.Add)
                         Mode = "A";
-                    else if (CorrectionStatus == CorrectionStatus.RECTIFY)
+                    else if (CorrectionStatus == CorrectionStatus.Update)
                         Mode = "U";
-                    else if (CorrectionStatus == CorrectionStatus.DELETE)
+                    else if (CorrectionStatus == CorrectionStatus.Delete)
                         Mode = "D";
                     else
                         Mode = "O";
 
                     ToReturn.Append(this.TextWithDelimeter(Mode));
 
-                    // A deleted row sends no serial number, even for APR.
-                    if (FormType == FormType.APR && CorrectionStatus != Jalsano.Framework.CorrectionStatus.DELETE)
+                    // A deleted row sends no serial number, even for Form24.
+                    if (FormType == FormType.Form24 && CorrectionStatus != Jalsano.Framework.CorrectionStatus.Delete)
                         ToReturn.Append(this.TextWithDelimeter((DeducteeSerialNo != 0) ? DeducteeSerialNo.ToString() : string.Empty));
                     else
                         ToReturn.Append(this.TextWithDelimeter(string.Empty));// No longer applicable, instead value will be assigned by the Software Starting Qrt 2, 08-09
 
-                    // The deductee code is sent only for non-APR forms, and never for a deletion.
-                    if (FormType != FormType.APR)
+                    // The deductee code is sent only for non-Form24 forms, and never for a deletion.
+                    if (FormType != FormType.Form24)
                     {
-                        if (CorrectionStatus != CorrectionStatus.DELETE)
+                        if (CorrectionStatus != CorrectionStatus.Delete)
                             ToReturn.Append(this.TextWithDelimeter((_deducteeCode != null) ? _deducteeCode : string.Empty));
                         else
                             ToReturn.Append(this.TextWithDelimeter(string.Empty));
@@ -542,16 +549,16 @@ namespace Jalsano.TDS.BusinessObjects.EReturn
                         ToReturn.Append(this.TextWithDelimeter(string.Empty));
 
                     // The previous PAN, previous PAN reference, previous tax and previous deposit
-                    // are blank for ADD, since an added row has no prior values. For every other
+                    // are blank for Add, since an added row has no prior values. For every other
                     // status they are filled.
-                    if (CorrectionStatus != CorrectionStatus.ADD)
+                    if (CorrectionStatus != CorrectionStatus.Add)
                         ToReturn.Append(this.TextWithDelimeter((LastDeducteePAN != null) ? LastDeducteePAN : string.Empty));
                     else
                         ToReturn.Append(this.TextWithDelimeter(string.Empty));
 
                     ToReturn.Append(this.TextWithDelimeter(DeducteePAN));
 
-                    if (CorrectionStatus != CorrectionStatus.ADD)
+                    if (CorrectionStatus != CorrectionStatus.Add)
                         ToReturn.Append(this.TextWithDelimeter((LastDeducteePANReference != null) ? LastDeducteePANReference : string.Empty));
                     else
                         ToReturn.Append(this.TextWithDelimeter(string.Empty));
@@ -570,9 +577,9 @@ namespace Jalsano.TDS.BusinessObjects.EReturn
                     }
 
 
-                    // Most descriptive fields are blanked on DELETE. The tax amounts, deposit
+                    // Most descriptive fields are blanked on Delete. The tax amounts, deposit
                     // total, purchase value and certificate are still written.
-                    if (CorrectionStatus != CorrectionStatus.DELETE)
+                    if (CorrectionStatus != CorrectionStatus.Delete)
                         ToReturn.Append(this.TextWithDelimeter(DeducteeName));
                     else
                         ToReturn.Append(this.TextWithDelimeter(string.Empty));
@@ -585,15 +592,15 @@ namespace Jalsano.TDS.BusinessObjects.EReturn
 
                     ToReturn.Append(this.TextWithDelimeter(TaxDeducted.ToString("0.00")));
 
-                    // For non-ADD rows a zero previous tax is written as "0.00", never blank.
-                    if (CorrectionStatus != CorrectionStatus.ADD)
+                    // For non-Add rows a zero previous tax is written as "0.00", never blank.
+                    if (CorrectionStatus != CorrectionStatus.Add)
                         ToReturn.Append(this.TextWithDelimeter(LastTaxDeducted != 0 ? LastTaxDeducted.ToString("0.00") : "0.00"));
                     else
                         ToReturn.Append(this.TextWithDelimeter(string.Empty));
 
                     ToReturn.Append(this.TextWithDelimeter((this._totalTaxDeposited != 0 ? this._totalTaxDeposited.ToString("0.00") : "0.00")));
 
-                    if (CorrectionStatus != CorrectionStatus.ADD)
+                    if (CorrectionStatus != CorrectionStatus.Add)
                         ToReturn.Append(this.TextWithDelimeter(_lastTotalTaxDeposited != 0 ? _lastTotalTaxDeposited.ToString("0.00") : "0.00"));
                     else
                         ToReturn.Append(this.TextWithDelimeter(string.Empty));
@@ -602,17 +609,17 @@ namespace Jalsano.TDS.BusinessObjects.EReturn
 
                     // Corrections and reports take the amount from PaymentMade, whereas the
                     // regular line uses AmountOfPayment.
-                    if (CorrectionStatus != CorrectionStatus.DELETE)
+                    if (CorrectionStatus != CorrectionStatus.Delete)
                         ToReturn.Append(this.TextWithDelimeter(PaymentMade.ToString("0.00")));
                     else
                         ToReturn.Append(this.TextWithDelimeter(string.Empty));
 
-                    if (CorrectionStatus != CorrectionStatus.DELETE)
+                    if (CorrectionStatus != CorrectionStatus.Delete)
                         ToReturn.Append(this.TextWithDelimeter(PaymentDate.ToString("ddMMyyyy")));
                     else
                         ToReturn.Append(this.TextWithDelimeter(string.Empty));
 
-                    if (CorrectionStatus != CorrectionStatus.DELETE)
+                    if (CorrectionStatus != CorrectionStatus.Delete)
                     {
                         if (TaxDeductedDate != Jalsano.Framework.Common.ConvertToDateTime(string.Empty))
                             ToReturn.Append(this.TextWithDelimeter(_taxDeductedDate.ToString("ddMMyyyy")));
@@ -622,7 +629,7 @@ namespace Jalsano.TDS.BusinessObjects.EReturn
                     else
                         ToReturn.Append(this.TextWithDelimeter(string.Empty));
 
-                    if (CorrectionStatus != CorrectionStatus.DELETE)
+                    if (CorrectionStatus != CorrectionStatus.Delete)
                     {
                         if (Convert.ToInt16(this.FormType) == 1)
                             ToReturn.Append(this.TextWithDelimeter(_dateOfDeposit.ToString("ddMMyyyy")));
@@ -632,9 +639,9 @@ namespace Jalsano.TDS.BusinessObjects.EReturn
                     else
                         ToReturn.Append(this.TextWithDelimeter(string.Empty));
 
-                    if (CorrectionStatus != CorrectionStatus.DELETE)
+                    if (CorrectionStatus != CorrectionStatus.Delete)
                     {
-                        if (FormType != FormType.APR)
+                        if (FormType != FormType.Form24)
                             ToReturn.Append(this.TextWithDelimeter((this.RateOfTaxDeducted != 0 ? this.RateOfTaxDeducted.ToString("0.0000") : "0.0000")));
                         else
                             ToReturn.Append(this.TextWithDelimeter(string.Empty));
@@ -642,9 +649,9 @@ namespace Jalsano.TDS.BusinessObjects.EReturn
                     else
                         ToReturn.Append(this.TextWithDelimeter(string.Empty));
 
-                    if (CorrectionStatus != CorrectionStatus.DELETE)
+                    if (CorrectionStatus != CorrectionStatus.Delete)
                     {
-                        if (FormType == FormType.Form26QB)
+                        if (FormType == FormType.Form27)
                             ToReturn.Append(this.TextWithDelimeter((this.GrossingUp) ? "Y" : "N"));
                         else
                             ToReturn.Append(this.TextWithDelimeter(string.Empty));
@@ -652,9 +659,9 @@ namespace Jalsano.TDS.BusinessObjects.EReturn
                     else
                         ToReturn.Append(this.TextWithDelimeter(string.Empty));
 
-                    if (CorrectionStatus != CorrectionStatus.DELETE)
+                    if (CorrectionStatus != CorrectionStatus.Delete)
                     {
-                        if (FormType != FormType.APR && !FY2013)
+                        if (FormType != FormType.Form24 && !FY2013)
                             ToReturn.Append(this.TextWithDelimeter((this.BookEntry) ? "Y" : "N"));
                         else
                             ToReturn.Append(this.TextWithDelimeter(string.Empty));
@@ -664,11 +671,11 @@ namespace Jalsano.TDS.BusinessObjects.EReturn
 
                     ToReturn.Append(this.TextWithDelimeter(((this._taxDeductionCertificate != null) ? this._taxDeductionCertificate : string.Empty)));
 
-                    // For 2009 only an ADD row carries a reason code, and only codes A and B are
+                    // For 2009 only an Add row carries a reason code, and only codes A and B are
                     // allowed. Other years use the full nine-code mapping.
                     if (FinancialYear == 2009)
                     {
-                        if (CorrectionStatus == CorrectionStatus.ADD)
+                        if (CorrectionStatus == CorrectionStatus.Add)
                         {
                             if (NonDeductionReason == 1)
                                 ToReturn.Append(this.TextWithDelimeter("A"));
@@ -706,7 +713,7 @@ namespace Jalsano.TDS.BusinessObjects.EReturn
                             ToReturn.Append(this.TextWithDelimeter(string.Empty));
                     }
 
-                    if (FormType == FormType.Form1A)
+                    if (FormType == FormType.Form26)
                     {
                         ToReturn.Append(this.TextWithDelimeter((this._remarks1 != null) ? this._remarks1 : string.Empty));
                         ToReturn.Append(this.TextWithDelimeter((this._remarks3 != null) ? this._remarks3 : string.Empty));
@@ -719,20 +726,20 @@ namespace Jalsano.TDS.BusinessObjects.EReturn
 
                     // From 2013 the section and certificate number are sent unless the row is
                     // being deleted.
-                    ToReturn.Append(this.TextWithDelimeter(FY2013 && CorrectionStatus != Jalsano.Framework.CorrectionStatus.DELETE ? this.SectionName : string.Empty));
-                    ToReturn.Append(this.TextWithDelimeter(FY2013 && CorrectionStatus != Jalsano.Framework.CorrectionStatus.DELETE ? this.CertNo : string.Empty));
-                    ToReturn.Append(this.TextWithDelimeter(FY2013 && CorrectionStatus != Jalsano.Framework.CorrectionStatus.DELETE && FormType == FormType.Form26QB && TDSRateasPer.ToString().Length > 0 ? TDSRateasPer.ToString().Trim() : string.Empty));
-                    ToReturn.Append(this.TextWithDelimeter(FY2013 && CorrectionStatus != Jalsano.Framework.CorrectionStatus.DELETE && FormType == FormType.Form26QB && this.RemittanceID > 0 ? this.RemittanceID.ToString() : string.Empty));
-                    ToReturn.Append(this.TextWithDelimeter(FY2013 && CorrectionStatus != Jalsano.Framework.CorrectionStatus.DELETE && FormType == FormType.Form26QB && this.AckNo.Length > 0 ? this.AckNo : string.Empty));
-                    ToReturn.Append(this.TextWithDelimeter(FY2013 && CorrectionStatus != Jalsano.Framework.CorrectionStatus.DELETE && FormType == FormType.Form26QB && this.CountryID > 0 ? this.CountryID.ToString() : string.Empty));
+                    ToReturn.Append(this.TextWithDelimeter(FY2013 && CorrectionStatus != Jalsano.Framework.CorrectionStatus.Delete ? this.SectionName : string.Empty));
+                    ToReturn.Append(this.TextWithDelimeter(FY2013 && CorrectionStatus != Jalsano.Framework.CorrectionStatus.Delete ? this.CertNo : string.Empty));
+                    ToReturn.Append(this.TextWithDelimeter(FY2013 && CorrectionStatus != Jalsano.Framework.CorrectionStatus.Delete && FormType == FormType.Form27 && TDSRateasPer.ToString().Length > 0 ? TDSRateasPer.ToString().Trim() : string.Empty));
+                    ToReturn.Append(this.TextWithDelimeter(FY2013 && CorrectionStatus != Jalsano.Framework.CorrectionStatus.Delete && FormType == FormType.Form27 && this.RemittanceID > 0 ? this.RemittanceID.ToString() : string.Empty));
+                    ToReturn.Append(this.TextWithDelimeter(FY2013 && CorrectionStatus != Jalsano.Framework.CorrectionStatus.Delete && FormType == FormType.Form27 && this.AckNo.Length > 0 ? this.AckNo : string.Empty));
+                    ToReturn.Append(this.TextWithDelimeter(FY2013 && CorrectionStatus != Jalsano.Framework.CorrectionStatus.Delete && FormType == FormType.Form27 && this.CountryID > 0 ? this.CountryID.ToString() : string.Empty));
 
-                    ToReturn.Append(this.TextWithDelimeter((FinancialYear >= 2016 && FormType == FormType.Form26QB) ? emailDed : string.Empty));
+                    ToReturn.Append(this.TextWithDelimeter((FinancialYear >= 2016 && FormType == FormType.Form27) ? emailDed : string.Empty));
                     // In corrections a contact number of "0" is written as blank.
-                    ToReturn.Append(this.TextWithDelimeter((FinancialYear >= 2016 && FormType == FormType.Form26QB && contactNoDed != "0") ? contactNoDed : string.Empty));
-                    ToReturn.Append(this.TextWithDelimeter((FinancialYear >= 2016 && FormType == FormType.Form26QB) ? addressDed : string.Empty));
-                    ToReturn.Append(this.TextWithDelimeter((FinancialYear >= 2016 && FormType == FormType.Form26QB) ? identNumDed : string.Empty));
+                    ToReturn.Append(this.TextWithDelimeter((FinancialYear >= 2016 && FormType == FormType.Form27 && contactNoDed != "0") ? contactNoDed : string.Empty));
+                    ToReturn.Append(this.TextWithDelimeter((FinancialYear >= 2016 && FormType == FormType.Form27) ? addressDed : string.Empty));
+                    ToReturn.Append(this.TextWithDelimeter((FinancialYear >= 2016 && FormType == FormType.Form27) ? identNumDed : string.Empty));
 
-                    if (FormType == FormType.APR)
+                    if (FormType == FormType.Form24)
                         ToReturn.Append(this.TextWithDelimeter(string.Empty));
                     else
                         ToReturn.Append(this.TextWithDelimeter(SectionName.Equals("94N") ? this.AmtCashDrawn.ToString("0.00") : string.Empty));
@@ -746,7 +753,7 @@ namespace Jalsano.TDS.BusinessObjects.EReturn
                     #endregion
                     break;
                 // The deduction-details layout sends only the key fields, the PAN, the previous
-                // tax, the previous deposit, the Form1A remarks and the 2016 Form26QB contact
+                // tax, the previous deposit, the Form26 remarks and the 2016 Form27 contact
                 // fields. Every other column is an empty placeholder.
                 case CorrectionType.DeducteeDeductionDetails:
                     ToReturn = new StringBuilder();
@@ -816,9 +823,9 @@ namespace Jalsano.TDS.BusinessObjects.EReturn
 
                     ToReturn.Append(this.TextWithDelimeter(string.Empty));//Reason For Non Deduction
 
-                    ToReturn.Append(this.TextWithDelimeter(((FormType == FormType.Form1A) ? Remarks1 : string.Empty)));
+                    ToReturn.Append(this.TextWithDelimeter(((FormType == FormType.Form26) ? Remarks1 : string.Empty)));
 
-                    ToReturn.Append(this.TextWithDelimeter(((FormType == FormType.Form1A) ? Remarks3 : string.Empty)));
+                    ToReturn.Append(this.TextWithDelimeter(((FormType == FormType.Form26) ? Remarks3 : string.Empty)));
 
                     ToReturn.Append(this.TextWithDelimeter(string.Empty));//Section
                     ToReturn.Append(this.TextWithDelimeter(string.Empty));//Certificate no.
@@ -827,10 +834,10 @@ namespace Jalsano.TDS.BusinessObjects.EReturn
                     ToReturn.Append(this.TextWithDelimeter(string.Empty));//AckNo
                     ToReturn.Append(this.TextWithDelimeter(string.Empty));//CountryID
 
-                    ToReturn.Append(this.TextWithDelimeter(((FinancialYear >= 2016 && FormType == FormType.Form26QB) ? emailDed : string.Empty)));
-                    ToReturn.Append(this.TextWithDelimeter(((FinancialYear >= 2016 && FormType == FormType.Form26QB && contactNoDed != "0") ? contactNoDed : string.Empty)));
-                    ToReturn.Append(this.TextWithDelimeter(((FinancialYear >= 2016 && FormType == FormType.Form26QB) ? addressDed : string.Empty)));
-                    ToReturn.Append(this.TextWithDelimeter(((FinancialYear >= 2016 && FormType == FormType.Form26QB) ? identNumDed : string.Empty)));
+                    ToReturn.Append(this.TextWithDelimeter(((FinancialYear >= 2016 && FormType == FormType.Form27) ? emailDed : string.Empty)));
+                    ToReturn.Append(this.TextWithDelimeter(((FinancialYear >= 2016 && FormType == FormType.Form27 && contactNoDed != "0") ? contactNoDed : string.Empty)));
+                    ToReturn.Append(this.TextWithDelimeter(((FinancialYear >= 2016 && FormType == FormType.Form27) ? addressDed : string.Empty)));
+                    ToReturn.Append(this.TextWithDelimeter(((FinancialYear >= 2016 && FormType == FormType.Form27) ? identNumDed : string.Empty)));
 
                     ToReturn.Append(this.TextWithDelimeter(string.Empty));//Amount Cash Drawn
 
@@ -846,7 +853,7 @@ namespace Jalsano.TDS.BusinessObjects.EReturn
                     break;
 
                 // The report layout follows the regular layout, except that Mode is forced to "O".
-                // The deductee code still respects DELETE, and the 2009 reason rule is the
+                // The deductee code still respects Delete, and the 2009 reason rule is the
                 // A/B-only rule.
                 case CorrectionType.ReportGeneration:
                     ToReturn = new StringBuilder();
@@ -868,14 +875,14 @@ namespace Jalsano.TDS.BusinessObjects.EReturn
 
                     ToReturn.Append(this.TextWithDelimeter(Mode));
 
-                    if (FormType == FormType.APR)
+                    if (FormType == FormType.Form24)
                         ToReturn.Append(this.TextWithDelimeter((DeducteeSerialNo != 0) ? DeducteeSerialNo.ToString() : string.Empty));
                     else
                         ToReturn.Append(this.TextWithDelimeter(string.Empty));// No longer applicable, instead value will be assigned by the Software Starting Qrt 2, 08-09
 
-                    if (FormType != FormType.APR)
+                    if (FormType != FormType.Form24)
                     {
-                        if (CorrectionStatus != CorrectionStatus.DELETE)
+                        if (CorrectionStatus != CorrectionStatus.Delete)
                             ToReturn.Append(this.TextWithDelimeter((_deducteeCode != null) ? _deducteeCode : string.Empty));
                         else
                             ToReturn.Append(this.TextWithDelimeter(string.Empty));
@@ -928,23 +935,23 @@ namespace Jalsano.TDS.BusinessObjects.EReturn
                     else
                         ToReturn.Append(this.TextWithDelimeter(string.Empty));
 
-                    if (FormType == FormType.APR)
+                    if (FormType == FormType.Form24)
                         ToReturn.Append(this.TextWithDelimeter(_dateOfDeposit.ToString("ddMMyyyy")));
                     else
                         ToReturn.Append(this.TextWithDelimeter(string.Empty));
 
 
-                    if (FormType != FormType.APR)
+                    if (FormType != FormType.Form24)
                         ToReturn.Append(this.TextWithDelimeter((this.RateOfTaxDeducted != 0 ? this.RateOfTaxDeducted.ToString("0.0000") : "0.0000")));
                     else
                         ToReturn.Append(this.TextWithDelimeter(string.Empty));
 
-                    if (FormType == FormType.Form26QB)
+                    if (FormType == FormType.Form27)
                         ToReturn.Append(this.TextWithDelimeter((this.GrossingUp) ? "Y" : "N"));
                     else
                         ToReturn.Append(this.TextWithDelimeter(string.Empty));
 
-                    if (FormType != FormType.APR && !FY2013)
+                    if (FormType != FormType.Form24 && !FY2013)
                         ToReturn.Append(this.TextWithDelimeter((this.BookEntry) ? "Y" : "N"));
                     else
                         ToReturn.Append(this.TextWithDelimeter(string.Empty));
@@ -984,7 +991,7 @@ namespace Jalsano.TDS.BusinessObjects.EReturn
                             ToReturn.Append(this.TextWithDelimeter(string.Empty));
                     }
 
-                    if (FormType == FormType.Form1A)
+                    if (FormType == FormType.Form26)
                     {
                         ToReturn.Append(this.TextWithDelimeter((this._remarks1 != null) ? this._remarks1 : string.Empty));
                         ToReturn.Append(this.TextWithDelimeter((this._remarks3 != null) ? this._remarks3 : string.Empty));
@@ -999,12 +1006,12 @@ namespace Jalsano.TDS.BusinessObjects.EReturn
                     // therefore differs from the regular and correction lines from this point on.
                     ToReturn.Append(this.TextWithDelimeter(FY2013 ? this.SectionName : string.Empty));
                     ToReturn.Append(this.TextWithDelimeter(FY2013 ? this.CertNo : string.Empty));
-                    ToReturn.Append(this.TextWithDelimeter(FY2013 && FormType == FormType.Form26QB && TDSRateasPer.ToString().Length > 0 ? TDSRateasPer.ToString().Trim() : string.Empty));
-                    ToReturn.Append(this.TextWithDelimeter(FY2013 && FormType == FormType.Form26QB && this.RemittanceID > 0 ? this.RemittanceID.ToString() : string.Empty));
-                    ToReturn.Append(this.TextWithDelimeter(FY2013 && FormType == FormType.Form26QB && this.AckNo.Length > 0 ? this.AckNo : string.Empty));
-                    ToReturn.Append(this.TextWithDelimeter(FY2013 && FormType == FormType.Form26QB && this.CountryID > 0 ? this.CountryID.ToString() : string.Empty));
+                    ToReturn.Append(this.TextWithDelimeter(FY2013 && FormType == FormType.Form27 && TDSRateasPer.ToString().Length > 0 ? TDSRateasPer.ToString().Trim() : string.Empty));
+                    ToReturn.Append(this.TextWithDelimeter(FY2013 && FormType == FormType.Form27 && this.RemittanceID > 0 ? this.RemittanceID.ToString() : string.Empty));
+                    ToReturn.Append(this.TextWithDelimeter(FY2013 && FormType == FormType.Form27 && this.AckNo.Length > 0 ? this.AckNo : string.Empty));
+                    ToReturn.Append(this.TextWithDelimeter(FY2013 && FormType == FormType.Form27 && this.CountryID > 0 ? this.CountryID.ToString() : string.Empty));
 
-                    if (FormType == FormType.APR)
+                    if (FormType == FormType.Form24)
                         ToReturn.Append(this.TextWithDelimeter(string.Empty));
                     else
                         ToReturn.Append(this.TextWithDelimeter(SectionName.Equals("94N") ? this.AmtCashDrawn.ToString("0.00") : string.Empty));

@@ -17,6 +17,7 @@ namespace Jalsano.TDS.BusinessObjects.EReturn
         public int BatchNumber { get; set; }
         public int EmployeeSerialNo { get; set; }
         public int CorrEmployeeSerialNo { get; set; }
+        public int EReturnID { get; set; }
         public string Mode { get; set; }
         public string Filler7 { get; set; }
         public string EmployeePAN { get; set; }
@@ -355,17 +356,17 @@ namespace Jalsano.TDS.BusinessObjects.EReturn
                     salaryCorrectionRecord.Append(TextWithDelimeter(this.CorrEmployeeSerialNo.ToString()));
 
                     // This step changes the Mode property as it runs: status M or C sets it to
-                    // "A", and D sets it to "D". Any other status leaves the earlier Mode value in
+                    // "A", and Delete sets it to "D". Any other status leaves the earlier Mode value in
                     // place and writes it.
                     if (this.CorrectionStatus == Jalsano.Framework.CorrectionStatus.M || this.CorrectionStatus == Jalsano.Framework.CorrectionStatus.C)
                         this.Mode = "A";
-                    else if (this.CorrectionStatus == Jalsano.Framework.CorrectionStatus.D)
+                    else if (this.CorrectionStatus == Jalsano.Framework.CorrectionStatus.Delete)
                         this.Mode = "D";
 
                     salaryCorrectionRecord.Append(TextWithDelimeter(this.Mode));
                     salaryCorrectionRecord.Append(TextWithDelimeter(Filler7 ?? string.Empty));
 
-                    // For status M or C the employee fields are written. For a deleted entry (D)
+                    // For status M or C the employee fields are written. For a deleted entry (Delete)
                     // they are left empty, while the columns still stay in place.
                     if(this.CorrectionStatus == Jalsano.Framework.CorrectionStatus.M || CorrectionStatus == Jalsano.Framework.CorrectionStatus.C)
                         salaryCorrectionRecord.Append(TextWithDelimeter(this.EmployeePAN));
@@ -434,7 +435,7 @@ namespace Jalsano.TDS.BusinessObjects.EReturn
 
                     // Only a deleted entry carries the previous gross total income. Added and
                     // changed entries leave this column empty.
-                    if (this.CorrectionStatus == Jalsano.Framework.CorrectionStatus.D)
+                    if (this.CorrectionStatus == Jalsano.Framework.CorrectionStatus.Delete)
                         salaryCorrectionRecord.Append(TextWithDelimeter(this.LastGrossTotalIncome.ToString("0.00")));
                     else
                         salaryCorrectionRecord.Append(TextWithDelimeter(string.Empty));
