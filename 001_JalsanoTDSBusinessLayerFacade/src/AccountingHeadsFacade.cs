@@ -1,7 +1,6 @@
 using Jalsano.Framework;
 using Jalsano.TDS.BusinessObjects.Customer;
 using Jalsano.TDS.DataLayer.DataObjects;
-using Jalsano.TDS.BusinessObjects.Search;
 using System.Collections.Generic;
 
 namespace Jalsano.TDS.BusinessLayer.Facade

@@ -5,8 +5,6 @@ using Jalsano.TDS.BusinessObjects;
 using Jalsano.TDS.DataLayer.DataObjects;
 using System.Data;
 using System.ComponentModel;
-using Jalsano.TDS.Logging.LogManager;
-using Jalsano.TDS.Utility;
 
 namespace Jalsano.TDS.BusinessLayer.Facade
 {

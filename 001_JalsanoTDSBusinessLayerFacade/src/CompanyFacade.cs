@@ -5,7 +5,6 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Data;
 using Jalsano.TDS.BusinessObjects;
-using Jalsano.TDS.BusinessObjects.User;
 using Jalsano.TDS.BusinessObjects.Company;
 using Jalsano.TDS.DataLayer.DataObjects;
 

@@ -4,9 +4,6 @@ using System.Data;
 using Jalsano.TDS.BusinessObjects.Company;
 using Jalsano.TDS.DataLayer.DataObjects.GenericDAO;
 using Jalsano.TDS.DataLayer.DataObjects;
-using Jalsano.TDS.DataLayer.DataObjects.Populators;
-using Jalsano.Utility;
-using Jalsano.TDS.BusinessObjects.QuarterlyStatements;
 using Jalsano.TDS.BusinessObjects.Form15GH;
 
 namespace Jalsano.TDS.BusinessLayer.Facade

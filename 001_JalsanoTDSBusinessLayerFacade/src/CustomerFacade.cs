@@ -2,7 +2,6 @@ using Jalsano.Framework;
 using Jalsano.TDS.BusinessObjects.Customer;
 using Jalsano.TDS.BusinessObjects;
 using Jalsano.TDS.DataLayer.DataObjects;
-using Jalsano.TDS.BusinessObjects.Search;
 using System.Collections.Generic;
 
 namespace Jalsano.TDS.BusinessLayer.Facade

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Linq;
-using Jalsano.TDS.BusinessLayer.FrameWorkConfigurations.Security.Authentication;
 using Jalsano.TDS.BusinessObjects;
 using Jalsano.TDS.BusinessObjects.Customer;
 using Jalsano.TDS.DataLayer.DataObjects;

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Jalsano.TDS.BusinessObjects;
-using Jalsano.TDS.BusinessObjects.Generic;
 using System.Data;
 using Jalsano.TDS.DataLayer.DataObjects;
 using Jalsano.TDS.DataLayer.DataObjects.GenericDAO;

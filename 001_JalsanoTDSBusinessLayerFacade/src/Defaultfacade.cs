@@ -2,7 +2,6 @@ using System.Linq;
 using System.ComponentModel;
 using System.Data;
 
-using Jalsano.TDS.BusinessLayer.FrameWorkConfigurations.Security.Authentication;
 using Jalsano.TDS.BusinessObjects;
 using Jalsano.TDS.DataLayer.DataObjects;
 using Jalsano.TDS.DataLayer.DataObjects.GenericDAO;

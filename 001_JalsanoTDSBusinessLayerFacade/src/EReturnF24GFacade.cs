@@ -20,7 +20,7 @@ namespace Jalsano.TDS.BusinessLayer.Facade
         /// <summary>
         /// Calls GetEReturnBatchHeaderF24G, whose name differs in case from this method's.
         /// </summary>
-        public EReturn.eReturnBatchHeaderF24G GeteReturnBatchHeaderF24G(int branchID, int MonthID, int financialYear)
+        public BusinessObjects.EReturn.eReturnBatchHeaderF24G GeteReturnBatchHeaderF24G(int branchID, int MonthID, int financialYear)
         {
             return _EReturnF24GDAO.GetEReturnBatchHeaderF24G(branchID, MonthID, financialYear);
 
@@ -30,7 +30,7 @@ namespace Jalsano.TDS.BusinessLayer.Facade
         /// Argument order changes here: month comes first in both this method and the DAO call it
         /// makes.
         /// </summary>
-        public List<EReturnF24G.eReturnDDOTDF24G> GetForm24GDetail(int month, int branchID, int financialYear)
+        public List<BusinessObjects.EReturnF24G.eReturnDDOTDF24G> GetForm24GDetail(int month, int branchID, int financialYear)
         {
             return _EReturnF24GDAO.fn_GetForm24GDDODedcutorDetails(month, branchID, financialYear);
 

@@ -2,7 +2,6 @@ using Jalsano.Framework;
 using Jalsano.TDS.BusinessObjects.Customer;
 using Jalsano.TDS.DataLayer.DataObjects;
 using Jalsano.TDS.DataLayer.DataObjects.GenericDAO;
-using Jalsano.TDS.BusinessObjects.Search;
 using System.Collections.Generic;
 using System.Data;
 using Jalsano.TDS.BusinessObjects;

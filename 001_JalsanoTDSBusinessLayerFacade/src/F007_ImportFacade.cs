@@ -4,7 +4,6 @@ using Jalsano.TDS.DataLayer.DataObjects.GenericDAO;
 using Jalsano.TDS.DataLayer.DataObjects;
 using Jalsano.TDS.BusinessObjects;
 using Jalsano.TDS.BusinessObjects.Customization;
-using Jalsano.TDS.DataLayer.DataObjects.Populators;
 
 namespace Jalsano.TDS.BusinessLayer.Facade
 {

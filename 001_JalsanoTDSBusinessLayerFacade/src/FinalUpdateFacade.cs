@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Jalsano.TDS.BusinessLayer.FrameWorkConfigurations.Security.Authentication;
 using Jalsano.TDS.BusinessObjects;
 using Jalsano.TDS.DataLayer.DataObjects;
 using Jalsano.TDS.DataLayer.DataObjects.GenericDAO;

@@ -2,12 +2,10 @@ using System;
 using System.Collections.Generic;
 using System.Data; 
 
-using Jalsano.TDS.BusinessLayer.FrameWorkConfigurations.Security.Authentication;
 using Jalsano.TDS.BusinessObjects;
 using Jalsano.TDS.BusinessObjects.Form15GH;
 using Jalsano.TDS.DataLayer.DataObjects;
 using Jalsano.TDS.DataLayer.DataObjects.GenericDAO;
-using Jalsano.TDS.BusinessObjects.EReturnGeneration;
 
 namespace Jalsano.TDS.BusinessLayer.Facade
 {

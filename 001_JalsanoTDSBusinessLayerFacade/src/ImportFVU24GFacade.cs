@@ -1,14 +1,10 @@
 using System.Collections.Generic;
-using Jalsano.TDS.DataLayer.DataObjects.Interface;
 using Jalsano.TDS.DataLayer.DataObjects;
 using System.Data;
 using System.Data.SqlClient;
-using Jalsano.TDS.BusinessObjects.FVU;
 using Jalsano.TDS.BusinessObjects;
 using Jalsano.TDS.BusinessObjects.EReturn;
-using Jalsano.TDS.BusinessObjects.EReturnC24Q;
 using Jalsano.TDS.BusinessObjects.EReturnF24G;
-using Jalsano.Framework.Helpers;
 namespace Jalsano.TDS.BusinessLayer.Facade
 {
     /// <summary>

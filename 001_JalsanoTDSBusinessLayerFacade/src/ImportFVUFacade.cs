@@ -3,10 +3,7 @@ using System.Data;
 
 using Jalsano.TDS.BusinessObjects;
 using Jalsano.TDS.BusinessObjects.EReturn;
-using Jalsano.TDS.BusinessObjects.WebUser;
 using Jalsano.TDS.DataLayer.DataObjects;
-using Jalsano.TDS.Utility;
-using Jalsano.TDS.Configuration;
 
 
 namespace Jalsano.TDS.BusinessLayer.Facade

@@ -2,8 +2,6 @@ using System.Collections.Generic;
 using Jalsano.TDS.DataLayer.DataObjects.GenericDAO;
 using Jalsano.TDS.DataLayer.DataObjects;
 using Jalsano.TDS.BusinessObjects.Customization;
-using Jalsano.TDS.DataLayer.DataObjects.Populators;
-using Jalsano.TDS.BusinessObjects.TDS;
 
 namespace Jalsano.TDS.BusinessLayer.Facade
 {

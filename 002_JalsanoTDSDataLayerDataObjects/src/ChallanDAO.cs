@@ -627,7 +627,7 @@ namespace Jalsano.TDS.DataLayer.DataObjects
       // voucher columns, so callers can read BankBSRCode and BankChallanNumber whatever the
       // payment mode. The voucher columns are only read on this path and the bank columns only on
       // the other, so each column is needed only for rows that take its branch.
-      if (challan.ModeOfPayment == ModeOfPayment.BANKTRANSFER)
+      if (challan.ModeOfPayment == ModeOfPayment.TransferVoucher)
       {
         challan.TVReceiptNo = Convert.ToString(reader["TVRECEIPTNUMBER"]);
         // For a bank transfer the TV receipt number stands in as the BSR code.
@@ -991,7 +991,7 @@ namespace Jalsano.TDS.DataLayer.DataObjects
       challan.ChequeDrawnOn = Convert.ToString(reader["CHEQUEDRAWNON"]);
       challan.TransactionReferenceNumber = Convert.ToString(reader["TRANREFNO"]);
       //Assign the no based on the mode of payment
-      if (challan.ModeOfPayment == ModeOfPayment.BANKTRANSFER)
+      if (challan.ModeOfPayment == ModeOfPayment.TransferVoucher)
       {
         challan.TVReceiptNo = Convert.ToString(reader["TVRECEIPTNUMBER"]);
         challan.BankBSRCode = challan.TVReceiptNo;
@@ -1303,7 +1303,7 @@ namespace Jalsano.TDS.DataLayer.DataObjects
 
       // Same payment-mode mapping as GetChallanFromReader. This reader also needs the CINSTATUS,
       // TOTALDEDUCTED and EXCLUDEDAMOUNT columns.
-      if (challan.ModeOfPayment == ModeOfPayment.BANKTRANSFER)
+      if (challan.ModeOfPayment == ModeOfPayment.TransferVoucher)
       {
         challan.TVReceiptNo = Convert.ToString(reader["TVRECEIPTNUMBER"]);
         challan.BankBSRCode = challan.TVReceiptNo;

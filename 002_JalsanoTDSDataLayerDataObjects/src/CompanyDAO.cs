@@ -2,7 +2,6 @@ using System;
 using System.Data;
 using System.Data.Common;
 using Jalsano.TDS.DataLayer.DataObjects.MSSql;
-using Jalsano.TDS.DataLayer.Factories;
 using Jalsano.TDS.BusinessObjects.Company;
 
 namespace Jalsano.TDS.DataLayer.DataObjects

@@ -194,8 +194,8 @@ namespace Jalsano.TDS.DataLayer.DataObjects
         /// </summary>
         public abstract void CorrUpdateTOTALTDS(int branchID, string defaultPANList);
 
-        public abstract List<DeductionForm24> GetBulkCorrExportDetails24_Correction(int branchID, int quarter, int formID, string updateItems, int correctionStatus);
-        public abstract List<DeductionForm27> GetBulkCorrExportDetails27_Correction(int branchID, int quarter, int formID, string updateItems, int correctionStatus);
+        public abstract List<DeductionForm24> GetBulkCorrExportDetails24_Correction(int branchID, int formID, int quarter, string updateItems, int correctionStatus);
+        public abstract List<DeductionForm27> GetBulkCorrExportDetails27_Correction(int branchID, int formID, int quarter, string updateItems, int correctionStatus);
         public abstract ImportExportForm24 ExportForm24_Correction(int branchID, int formID, int quarter, string updateItems, int correctionStatus);
         public abstract ImportExportForm27 ExportForm27_Correction(int branchID, int formID, int quarter, string updateItems, int correctionStatus);
 
@@ -218,7 +218,7 @@ namespace Jalsano.TDS.DataLayer.DataObjects
         public abstract ImportExportForm24 ExportForm24(int branchID, int formID, int quarter, string updateItems);
 
         public abstract bool CorrImportExcel(ImportExportForm26 importExcelList, bool shouldLink);
-        public abstract List<DeductionForm26> GetBulkCorrExportDetails(int branchID, int quarter, int formID, string updateItems, int correctionStatus);
+        public abstract List<DeductionForm26> GetBulkCorrExportDetails(int branchID, int formID, int quarter, string updateItems, int correctionStatus);
 
         public abstract ImportExportForm26 ExportForm26(int branchID, int formID, int quarter, string updateItems, int correctionStatus);
         public abstract DataTable GetSalaryCorrBulkExport(int branchId, string updateItems);
@@ -747,11 +747,11 @@ namespace Jalsano.TDS.DataLayer.DataObjects
             challan.TransactionReferenceNumber = Convert.ToString(reader["TransferReferenceNumber"]);
             challan.ChallanSerialNo = ConvertToInt(reader["SerialNumber"]);
 
-            // For the AccountPayee mode of payment, the bank-side fields are filled from the
+            // For the TransferVoucher mode of payment, the bank-side fields are filled from the
             // voucher-side columns. BankBSRCode is copied from TVReceiptNo, and BankChallanNumber
             // and LastBankChallanNumber are copied from the transfer voucher numbers. Code that
             // reads BankBSRCode or BankChallanNumber therefore sees voucher values for these rows.
-            if (challan.ModeOfPayment == ModeOfPayment.AccountPayee)
+            if (challan.ModeOfPayment == ModeOfPayment.TransferVoucher)
             {
                 challan.TVReceiptNo = Convert.ToString(reader["TVRECEIPTNUMBER"]);
                 challan.BankBSRCode = challan.TVReceiptNo;

@@ -571,6 +571,32 @@ namespace Jalsano.TDS.DataLayer.DataObjects
         }
 
         /// <summary>
+        /// Runs a stored procedure with the given parameters and returns one column of its first
+        /// result set, row by row, as strings.
+        /// </summary>
+        /// <param name="procName">stored procedure to execute</param>
+        /// <param name="parameters">parameters of the procedure</param>
+        /// <param name="columnName">column whose values are returned</param>
+        /// <returns>List of the column's values</returns>
+        public static System.Collections.Generic.List<string> GetSchemacolDataList(string procName, SqlParameter[] parameters, string columnName)
+        {
+            System.Collections.Generic.List<string> values = new System.Collections.Generic.List<string>();
+            using (DbCommand cmd = new SqlCommand(procName))
+            {
+                cmd.CommandType = CommandType.StoredProcedure;
+                cmd.Parameters.AddRange(parameters);
+                using (DbDataReader reader = GetDataReader(cmd))
+                {
+                    while (reader.Read())
+                    {
+                        values.Add(reader[columnName].ToString());
+                    }
+                }
+            }
+            return values;
+        }
+
+        /// <summary>
         /// Precedence: an AppDomain "conStr" value, then the session year, then empty outside a web
         /// request. The session branch throws NullReferenceException if FinYear is missing or
         /// session state is unavailable.

@@ -394,9 +394,9 @@ namespace Jalsano.TDS.DataLayer.DataObjects
             deductee.RemittanceID = Common.ConvertToInt(reader["REMITTANCEID"]);
             deductee.AckNo = reader["ACKNO"].ToString();
             deductee.CountryID = Common.ConvertToInt(reader["COUNTRYID"]);
-            // The result set for Form16A is not expected to carry DEDUCTEECODE, so the column is
+            // The result set for Form24Q is not expected to carry DEDUCTEECODE, so the column is
             // read only for other forms. Reading it there would throw IndexOutOfRange.
-            if (Convert.ToInt16(deductee.FormType) != (int)Framework.FormType.Form16A)
+            if (Convert.ToInt16(deductee.FormType) != (int)Framework.FormType.Form24)
             {
                 deductee.DeducteeCode = Convert.ToString(reader["DEDUCTEECODE"]);
             }
@@ -406,7 +406,7 @@ namespace Jalsano.TDS.DataLayer.DataObjects
             deductee.identNumDed = Convert.ToString(reader["IDENTNUMDED"]);
             // REMARKS1 and REMARKS3 are read only for Form26Q rows. For other forms these columns
             // need not exist in the result set.
-            if (deductee.FormType == FormType.Form26Q)
+            if (deductee.FormType == FormType.Form26)
             {
                 deductee.Remarks1 = Common.ConvertToString(reader["REMARKS1"]);
                 deductee.Remarks3 = Common.ConvertToString(reader["REMARKS3"]);
@@ -731,14 +731,14 @@ namespace Jalsano.TDS.DataLayer.DataObjects
         /// </summary>
         /// <param name="reader"></param>
         /// <returns></returns>
-        protected eReturnChallanCount GetChallanTotalCountAmountFromReader(DbDataReader reader)
+        protected EReturnChallanCount GetChallanTotalCountAmountFromReader(DbDataReader reader)
         {
             // Only the last row is kept. With no rows, zeros are returned in a non-null object. A
             // null reader returns null.
-            eReturnChallanCount challanCountAmount = null;
+            EReturnChallanCount challanCountAmount = null;
             if (reader != null)
             {
-                challanCountAmount = new eReturnChallanCount();                
+                challanCountAmount = new EReturnChallanCount();                
                 while (reader.Read())
                 {
                     challanCountAmount.Count = Convert.ToInt32(reader["ChallanCount"]);

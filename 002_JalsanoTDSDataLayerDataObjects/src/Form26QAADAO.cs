@@ -8,7 +8,6 @@ using Jalsano.TDS.BusinessObjects;
 using Jalsano.TDS.BusinessObjects.Form26QAA;
 using Jalsano.TDS.DataLayer.DataObjects;
 using Jalsano.TDS.DataLayer.DataObjects.MSSql;
-using Jalsano.TDS.BusinessObjects.EntityClasses;
 
 namespace Jalsano.TDS.DataLayer.DataObjects
 {

@@ -138,7 +138,7 @@ namespace Jalsano.TDS.DataLayer.DataObjects
             nonEmployeeDetail.PanStatus = Common.ConvertToString(reader["PANSTATUS"]);
             nonEmployeeDetail.BenificiaryAccNo = Common.ConvertToString(reader["ACCOUNTNUMBER"]);
             nonEmployeeDetail.IFSCCode = Common.ConvertToString(reader["IFSCCODE"]);
-            nonEmployeeDetail.Status = (Utils.DeducteeStatus)Common.ConvertToInt(reader["STATUS"]);
+            nonEmployeeDetail.Status = (Framework.Utils.DeducteeStatus)Common.ConvertToInt(reader["STATUS"]);
             nonEmployeeDetail.TaxRate = Convert.ToDouble(reader["CONTAXRATE"]);
             nonEmployeeDetail.TaxRateLimit = Convert.ToDouble(reader["CONLIMIT"]);
             nonEmployeeDetail.MakeTDSFromFirstPay = Convert.ToBoolean(reader["MAKETDSFROMFIRSTPAYMENT"]);

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Jalsano.TDS.BusinessObjects;
-using Jalsano.TDS.BusinessObjects.Challan;
 using Jalsano.TDS.BusinessObjects.Company;
 using System.Data.Common;
 using Jalsano.Framework;

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Data.Common;
 using Jalsano.TDS.BusinessObjects;
-using Jalsano.DAL;
 using Jalsano.Framework;
 using Jalsano.TDS.BusinessObjects.EReturn;
 

@@ -498,10 +498,10 @@ namespace Jalsano.TDS.DataLayer.DataObjects.GenericDAO
             objDeduction.IsTaxInfoEditable = Common.ConvertToBoolean(reader["ISTAXINFOEDITABLE"]);
             objDeduction.NonDeductionReason = Common.ConvertToInt(reader["NONDEDREASON"]);
 
-            // REMARKS1 and REMARKS3 are read only for Form 15CA rows, so the query behind other
+            // REMARKS1 and REMARKS3 are read only for Form 26Q rows, so the query behind other
             // forms need not return those columns, and Remarks1 and Remarks3 keep their defaults
             // there.
-            if (objDeduction.FormType == FormType.Form15CA)
+            if (objDeduction.FormType == FormType.Form26)
             {
                 objDeduction.Remarks1 = Convert.ToString(reader["REMARKS1"]);
                 objDeduction.Remarks3 = Convert.ToString(reader["REMARKS3"]);

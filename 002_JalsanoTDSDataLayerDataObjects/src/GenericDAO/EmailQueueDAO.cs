@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Data.Common;
 using Jalsano.TDS.BusinessObjects;
-using Jalsano.TDS.Common;
 
 namespace Jalsano.TDS.DataLayer.DataObjects.GenericDAO
 {

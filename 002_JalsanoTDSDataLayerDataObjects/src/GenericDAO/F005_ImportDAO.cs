@@ -4,7 +4,6 @@ using System.Data;
 using System.Data.Common;
 using System.Data.OleDb;
 using System.Data.SqlClient;
-using Jalsano.Framework.Data;
 using Jalsano.TDS.BusinessObjects;
 using Jalsano.TDS.BusinessObjects.Customization;
 using Jalsano.Framework;

@@ -7,7 +7,6 @@ using System.Data.Common;
 using Jalsano.Framework;
 using Jalsano.TDS.BusinessObjects;
 using Jalsano.TDS.DataLayer.DataObjects.MSSql;
-using Jalsano.Framework.Core.Data;
 
 #endregion
 

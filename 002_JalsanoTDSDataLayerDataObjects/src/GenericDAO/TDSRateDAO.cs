@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using Jalsano.TDS.BusinessObjects;
 using System.Data;
 using System.Data.Common;
-using Jalsano.TDS.BusinessObjects.Manage;
 using Jalsano.Framework;
 
 namespace Jalsano.TDS.DataLayer.DataObjects.GenericDAO

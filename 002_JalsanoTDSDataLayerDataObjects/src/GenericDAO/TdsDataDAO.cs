@@ -2,15 +2,9 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using Jalsano.TDS.BusinessObjects;
-using Jalsano.TDS.BusinessObjects.BranchMapping;
 using Jalsano.TDS.BusinessObjects.Company;
-using Jalsano.TDS.BusinessObjects.UserManagement;
-using Jalsano.TDS.Common;
-using Jalsano.Framework.DAAB;
 using System.Data.Common;
 using System.Data.SqlClient;
-using Jalsano.TDS.BusinessObjects.UploadFiles;
-using Jalsano.TDS.BusinessObjects.EnumDefinitions;
 
 namespace Jalsano.TDS.DataLayer.DataObjects.GenericDAO
 {

@@ -6,7 +6,6 @@ using System.Data.SqlClient;
 using System.Data.SqlTypes;
 using System.Linq;
 using Jalsano.TDS.BusinessObjects;
-using Jalsano.TDS.DataLayer.DataObjects.ExportFVU_611;
 using Jalsano.Framework;
 
 namespace Jalsano.TDS.DataLayer.DataObjects.MSAccess

@@ -10,10 +10,7 @@ using System.Transactions;
 using System.Web;
 
 using Jalsano.Framework;
-using Jalsano.Framework.Data;
 using Jalsano.TDS.BusinessObjects;
-using Jalsano.TDS.DataLayer.BusinessManager;
-using Jalsano.TDS.DataLayer.DataObjects.SQLServer;
 
 #endregion
 
@@ -52,7 +49,7 @@ namespace Jalsano.TDS.DataLayer.DataObjects.MSAccess
 
                     _deduction.DeductionSerialNo = -1;
                     _deduction.BranchId = branchId;
-                    _deduction.FormType = FormType.Form24Q;
+                    _deduction.FormType = FormType.Form24;
                     _deduction.Quarter = (Quarter)quarter;
                     _deduction.DeductionID = -1;
                     _deduction.Mode = Convert.ToString(row["MODE"]);
@@ -93,7 +90,7 @@ namespace Jalsano.TDS.DataLayer.DataObjects.MSAccess
                     // First throws InvalidOperationException when no imported employee has this
                     // EMPSERIALNO, and that stops the whole import. Employees therefore have to be
                     // imported before deductions.
-                    _deduction.DeducteeID = employees.First(x => x.AccDeducteeRecordNo == Common.ConvertToInt(row["EMPSERIALNO"])).DeducteeID;
+                    _deduction.DeducteeID = employees.First(x => x.AccSerialNumber == Common.ConvertToInt(row["EMPSERIALNO"])).DeducteeID;
                     _deduction.AccSerialNumber = Common.ConvertToInt(row["DEDUCTEERECNO"]);
 
                     // A deduction that is not part-paid counts as its own single payment, number

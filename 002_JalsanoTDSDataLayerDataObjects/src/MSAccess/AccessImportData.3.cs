@@ -55,7 +55,7 @@ namespace Jalsano.TDS.DataLayer.DataObjects.MSAccess
                     quarter = Common.ConvertToInt(row["QUARTER"]);
 
                     deduction.BranchId = branchId;
-                    deduction.FormType = FormType.Form26Q;
+                    deduction.FormType = FormType.Form26;
                     deduction.Quarter = (Quarter)Common.ConvertToInt(row["QUARTER"]);
                     // -1 is sent to the procedure and then replaced by the id it returns.
                     deduction.DeductionID = -1;
@@ -116,7 +116,7 @@ namespace Jalsano.TDS.DataLayer.DataObjects.MSAccess
                     // First throws InvalidOperationException when no non-employee deductee has
                     // this DEDUCTEEID, which aborts the whole run. nonEmps must already be loaded
                     // before this method is called.
-                    deduction.DeducteeID = nonEmps.First(bo => bo.EmployeeId == Common.ConvertToInt(row["DEDUCTEEID"])).DeducteeID;
+                    deduction.DeducteeID = nonEmps.First(bo => bo.AccDeducteeID == Common.ConvertToInt(row["DEDUCTEEID"])).DeducteeID;
 
                     deduction.AccSerialNumber = Common.ConvertToInt(row["DEDUCTEERECNO"]);
                     // A deduction without part payments is saved as the first and only part.

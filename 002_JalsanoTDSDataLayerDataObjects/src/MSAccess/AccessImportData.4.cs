@@ -40,7 +40,7 @@ namespace Jalsano.TDS.DataLayer.DataObjects.MSAccess
                     previousQuarter = Common.ConvertToInt(row["QUARTER"]);
                     ded.BranchId = this.branchId;
                     ded.Quarter = (Quarter)Common.ConvertToInt(row["QUARTER"]);
-                    ded.FormType = FormType.ReturnForm27;
+                    ded.FormType = FormType.Form27;
                     // -1 marks a deduction that has not been saved yet. It is replaced with the
                     // value that ExecuteScalar returns.
                     ded.DeductionID = -1;
@@ -73,7 +73,7 @@ namespace Jalsano.TDS.DataLayer.DataObjects.MSAccess
                             break;
                     }
                     ded.BookEntry = Common.ConvertToBoolean(row["BOOKENTRY"]);
-                    ded.GrossingUp = ded.FormType == FormType.ReturnForm27 ? Convert.ToString(row["GROSSINGUP"]) == "Y" ? true : false : false;
+                    ded.GrossingUp = ded.FormType == FormType.Form27 ? Convert.ToString(row["GROSSINGUP"]) == "Y" ? true : false : false;
                     ded.UTN = Convert.ToString(row["UTN"]);
                     ded.IsPANValidatedByITD = Common.ConvertToBoolean(row["PANVALIDBYITD"]);
                     // The Original* values keep the amounts as imported, alongside the working
@@ -83,10 +83,10 @@ namespace Jalsano.TDS.DataLayer.DataObjects.MSAccess
                     ded.OriginalEducationCess = Common.ConvertToDouble(row["CESS"]);
                     ded.OriginalTaxDeducted = Common.ConvertToDouble(row["TAXDEDUCTED"]);
                     ded.OriginalPaymentMade = Common.ConvertToDouble(row["AMTOFPAYMENT"]);
-                    // First throws InvalidOperationException when no deductee has this record
-                    // number. nonEmps must therefore be loaded, with every deductee referenced
+                    // First throws InvalidOperationException when no deductee has this
+                    // DEDUCTEEID. nonEmps must therefore be loaded, with every deductee referenced
                     // here, before this runs.
-                    ded.DeducteeID = nonEmps.First(p => p.AccSerialNumber == Common.ConvertToInt(row["DEDUCTEERECNO"])).DeducteeID;
+                    ded.DeducteeID = nonEmps.First(p => p.AccDeducteeID == Common.ConvertToInt(row["DEDUCTEEID"])).DeducteeID;
                     ded.AccSerialNumber = Common.ConvertToInt(row["DEDUCTEERECNO"]);
                     // A whole, undivided deduction counts as part 1.
                     ded.AccPartPaymentSerialNo = 1;

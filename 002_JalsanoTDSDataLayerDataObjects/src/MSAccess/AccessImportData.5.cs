@@ -41,7 +41,7 @@ namespace Jalsano.TDS.DataLayer.DataObjects.MSAccess
                     // number. First throws InvalidOperationException when no deduction matches,
                     // which stops the import partway through; when several match, only the first
                     // is used.
-                    var ded = form26Deductions.Where(dec => dec.Quarter == quarter && dec.AccSerialNumber == form16ADetailForm26.AccSerialNumber).Select(de => new { de.DeductionID, de.SectionID }).ToList().First();
+                    var ded = form26Deductions.Where(dec => (int)dec.Quarter == quarter && dec.AccSerialNumber == form16ADetailForm26.AccSerialNumber).Select(de => new { de.DeductionID, de.SectionID }).ToList().First();
                     form16ADetailForm26.DeductionID = ded.DeductionID;
                     form16ADetailForm26.SectionID = ded.SectionID;
                     // The same command is reused for every row, so the previous row's parameters
@@ -86,8 +86,8 @@ namespace Jalsano.TDS.DataLayer.DataObjects.MSAccess
                     // The deduction is found by QUARTER and DEDUCTEERECNO, and the challan by
                     // QUARTERC and CHALLANDRN matched against the challan's AccSerialNumber.
                     // Either First call throws when nothing matches.
-                    dedId = (deductions.First(ded => ded.Quarter == Convert.ToInt32(row["QUARTER"]) && ded.AccSerialNumber == Convert.ToInt32(row["DEDUCTEERECNO"]))).DeductionID;
-                    chalId = (form24Challans.First(challan => challan.QuarterC == Convert.ToInt32(row["QUARTERC"]) && challan.AccSerialNumber == Convert.ToInt32(row["CHALLANDRN"]))).ChallanID;
+                    dedId = (deductions.First(ded => (int)ded.Quarter == Convert.ToInt32(row["QUARTER"]) && ded.AccSerialNumber == Convert.ToInt32(row["DEDUCTEERECNO"]))).DeductionID;
+                    chalId = (form24Challans.First(challan => (int)challan.Quarter == Convert.ToInt32(row["QUARTERC"]) && challan.AccSerialNumber == Convert.ToInt32(row["CHALLANDRN"]))).ChallanID;
                     cmd.Parameters.Clear();
                     // -1 is passed as the link id for every row, so each call is a new link rather
                     // than a change to an existing one.
@@ -113,8 +113,8 @@ namespace Jalsano.TDS.DataLayer.DataObjects.MSAccess
                 int dedId, chalId;
                 foreach (DataRow row in dedChalLinkForm26.Rows)
                 {
-                    dedId = (form26Deductions.First(ded => ded.Quarter == Convert.ToInt32(row["QUARTER"]) && ded.AccSerialNumber == Convert.ToInt32(row["DEDUCTEERECNO"]))).DeductionID;
-                    chalId = (form26Challans.First(challan => challan.QuarterC == Convert.ToInt32(row["QUARTERC"]) && challan.AccSerialNumber == Convert.ToInt32(row["CHALLANDRN"]))).ChallanID;
+                    dedId = (form26Deductions.First(ded => (int)ded.Quarter == Convert.ToInt32(row["QUARTER"]) && ded.AccSerialNumber == Convert.ToInt32(row["DEDUCTEERECNO"]))).DeductionID;
+                    chalId = (form26Challans.First(challan => (int)challan.Quarter == Convert.ToInt32(row["QUARTERC"]) && challan.AccSerialNumber == Convert.ToInt32(row["CHALLANDRN"]))).ChallanID;
                     cmd.Parameters.Clear();
                     cmd.Parameters.Add("@DEDCHALINKID", SqlDbType.Int).Value = -1;
                     cmd.Parameters.Add("@BRANCHID", SqlDbType.Int).Value = branchId;
@@ -138,8 +138,8 @@ namespace Jalsano.TDS.DataLayer.DataObjects.MSAccess
                 int dedId, chalId;
                 foreach (DataRow row in dedChalLinkForm27.Rows)
                 {
-                    dedId = (form27Deductions.First(ded => ded.Quarter == Convert.ToInt32(row["QUARTER"]) && ded.AccSerialNumber == Convert.ToInt32(row["DEDUCTEERECNO"]))).DeductionID;
-                    chalId = (form27Challans.First(challan => challan.QuarterC == Convert.ToInt32(row["QUARTERC"]) && challan.AccSerialNumber == Convert.ToInt32(row["CHALLANDRN"]))).ChallanID;
+                    dedId = (form27Deductions.First(ded => (int)ded.Quarter == Convert.ToInt32(row["QUARTER"]) && ded.AccSerialNumber == Convert.ToInt32(row["DEDUCTEERECNO"]))).DeductionID;
+                    chalId = (form27Challans.First(challan => (int)challan.Quarter == Convert.ToInt32(row["QUARTERC"]) && challan.AccSerialNumber == Convert.ToInt32(row["CHALLANDRN"]))).ChallanID;
                     cmd.Parameters.Clear();
                     cmd.Parameters.Add("@DEDCHALINKID", SqlDbType.Int).Value = -1;
                     cmd.Parameters.Add("@BRANCHID", SqlDbType.Int).Value = branchId;
@@ -171,7 +171,7 @@ namespace Jalsano.TDS.DataLayer.DataObjects.MSAccess
                     form16ADetailForm27.IsCertGiven = Common.ConvertToBoolean(row["CERTGIVEN"]);
                     // First throws when no form 27 deduction has this quarter and deductee record
                     // number.
-                    var ded = form27Deductions.Where(dec => dec.Quarter == quarter && dec.AccSerialNumber == form16ADetailForm27.AccSerialNumber).Select(de => new { de.DeductionID, de.SectionID }).ToList().First();
+                    var ded = form27Deductions.Where(dec => (int)dec.Quarter == quarter && dec.AccSerialNumber == form16ADetailForm27.AccSerialNumber).Select(de => new { de.DeductionID, de.SectionID }).ToList().First();
                     form16ADetailForm27.DeductionID = ded.DeductionID;
                     form16ADetailForm27.SectionID = ded.SectionID;
                     cmd.Parameters.Clear();

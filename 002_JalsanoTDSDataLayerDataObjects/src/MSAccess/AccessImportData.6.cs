@@ -69,23 +69,23 @@ namespace Jalsano.TDS.DataLayer.DataObjects.MSAccess
                     accessChallan.TransferVoucherNumber = Convert.ToString(row["TVNUM"]);
                     accessChallan.LastTransferVoucherNumber = Convert.ToString(row["LASTTVNUM"]);
 
-                    // Payment mode rule: with no bank challan number the voucher is Masterchallan.
-                    // With one, it is TReceipt only when cheque number, cheque date and drawn-on
-                    // bank are all present. Otherwise it is SchallanMounirp.
+                    // Payment mode rule: with no bank challan number the voucher is TransferVoucher.
+                    // With one, it is Cheque only when cheque number, cheque date and drawn-on
+                    // bank are all present. Otherwise it is Cash.
                     if (accessChallan.BankChallanNumber != string.Empty)
                     {
                         if (accessChallan.ChequeNumber != string.Empty && accessChallan.ChequeDate != Common.DefaultDate && accessChallan.ChequeDrawnOn != string.Empty)
                         {
-                            accessChallan.ModeOfPayment = ModeOfPayment.TReceipt;
+                            accessChallan.ModeOfPayment = ModeOfPayment.Cheque;
                         }
                         else
                         {
-                            accessChallan.ModeOfPayment = ModeOfPayment.SchallanMounirp;
+                            accessChallan.ModeOfPayment = ModeOfPayment.Cash;
                         }
                     }
                     else
                     {
-                        accessChallan.ModeOfPayment = ModeOfPayment.Masterchallan;
+                        accessChallan.ModeOfPayment = ModeOfPayment.TransferVoucher;
                     }
 
                     accessChallan.IsCompany = Common.ConvertToBoolean(row["COMPANY"]);

@@ -73,16 +73,16 @@ LEFT JOIN BRANCHCODE B ON C.BANKBRCODE=B.BRANCHCODE");
                     cd.TransferVoucherNumber = Convert.ToString(row["TVNUM"]);
                     cd.LastTransferVoucherNumber = Convert.ToString(row["LASTTVNUM"]);
                     // Payment mode is derived from which fields are filled: a bank challan number
-                    // with cheque number, cheque date and drawn-on bank gives ChequeDemandDraft; a
+                    // with cheque number, cheque date and drawn-on bank gives Cheque; a
                     // bank challan number alone, or with any cheque field blank, gives Cash; no
-                    // bank challan number gives BookEntry.
+                    // bank challan number gives TransferVoucher.
                     if (cd.BankChallanNumber != string.Empty)
                     {
                         // ChequeDate equals DefaultDate when the source CHEQUEDATE could not be
                         // read as a date, so that counts as a missing cheque date.
                         if (cd.ChequeNumber != string.Empty && cd.ChequeDate != Jalsano.Framework.Common.DefaultDate && cd.ChequeDrawnOn != string.Empty)
                         {
-                            cd.ModeOfPayment = ModeOfPayment.ChequeDemandDraft;
+                            cd.ModeOfPayment = ModeOfPayment.Cheque;
                         }
                         else
                         {
@@ -91,7 +91,7 @@ LEFT JOIN BRANCHCODE B ON C.BANKBRCODE=B.BRANCHCODE");
                     }
                     else
                     {
-                        cd.ModeOfPayment = ModeOfPayment.BookEntry;
+                        cd.ModeOfPayment = ModeOfPayment.TransferVoucher;
                     }
                     cd.IsCompany = Common.ConvertToBoolean(row["COMPANY"]);
                     cd.DateOfDebit = Common.DefaultDate;

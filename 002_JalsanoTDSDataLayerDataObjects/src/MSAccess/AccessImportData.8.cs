@@ -5,7 +5,6 @@ using System.Collections.Generic;
 using System.Linq;
 
 using Jalsano.Framework;
-using Jalsano.Framework.Data;
 using Jalsano.TDS.BusinessObjects;
 using System.Transactions;
 
@@ -73,16 +72,16 @@ namespace Jalsano.TDS.DataLayer.DataObjects.MSAccess
                     {
                         if (acChallan.ChequeNumber != string.Empty && acChallan.ChequeDate != Common.DefaultDate && acChallan.ChequeDrawnOn != string.Empty)
                         {
-                            acChallan.ModeOfPayment = ModeOfPayment.CHEQUE;
+                            acChallan.ModeOfPayment = ModeOfPayment.Cheque;
                         }
                         else
                         {
-                            acChallan.ModeOfPayment = ModeOfPayment.CASH;
+                            acChallan.ModeOfPayment = ModeOfPayment.Cash;
                         }
                     }
                     else
                     {
-                        acChallan.ModeOfPayment = ModeOfPayment.TRANSFER;
+                        acChallan.ModeOfPayment = ModeOfPayment.TransferVoucher;
                     }
                     acChallan.IsCompany = Common.ConvertToBoolean(row["COMPANY"]);
                     acChallan.DateOfDebit = Common.DefaultDate;
@@ -131,7 +130,7 @@ namespace Jalsano.TDS.DataLayer.DataObjects.MSAccess
                     cmd.Parameters.Add("@CHALLANID", SqlDbType.Int).Value = acChallan.ChallanID;
                     cmd.Parameters.Add("@BRANCHID", SqlDbType.Int).Value = branchId;
                     cmd.Parameters.Add("@QUARTER", SqlDbType.TinyInt).Value = (byte)acChallan.Quarter;
-                    cmd.Parameters.Add("@FORMID", SqlDbType.Int).Value = (byte)FormType.FORM27;
+                    cmd.Parameters.Add("@FORMID", SqlDbType.Int).Value = (byte)FormType.Form27;
                     cmd.Parameters.Add("@ERETURNID", SqlDbType.TinyInt).Value = acChallan.EReturnID;
                     cmd.Parameters.Add("@LINKDEDCOUNT", SqlDbType.TinyInt).Value = acChallan.LinkDeductionCount;
                     cmd.Parameters.Add("@ISNILCHALLAN", SqlDbType.VarChar).Value = acChallan.IsNillChallan;

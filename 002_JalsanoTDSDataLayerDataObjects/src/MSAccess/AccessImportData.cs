@@ -174,7 +174,7 @@ namespace Jalsano.TDS.DataLayer.DataObjects.MSAccess
                     accEmp.EmploymentFrom = Common.ConvertToDateTime(row["EMPLOYMENTFROM"]);
                     accEmp.EmploymentTo = Common.ConvertToDateTime(row["EMPLOYMENTTO"]);
                     // Anything that does not convert to true is stored as female.
-                    accEmp.Gender = Common.ConvertToBoolean(row["MALE"]) == true ? Gender.male : Gender.female;
+                    accEmp.Gender = Common.ConvertToBoolean(row["MALE"]) == true ? Gender.Male : Gender.Female;
                     accEmp.SeniorCitizen = Convert.ToInt16(row["SENIOR"]);
                     // The source serial number is kept so records that refer to this employee in
                     // the old file can be matched to the new deductee number.

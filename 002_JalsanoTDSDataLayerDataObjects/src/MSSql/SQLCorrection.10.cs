@@ -35,7 +35,7 @@ namespace Jalsano.TDS.DataLayer.DataObjects.MSSql
                 cmd.Parameters.Add(new SqlParameter("@ALLPAN", pancommaseperated));
             // The procedure must return at least one result set, or Tables[0] throws. Only the
             // first result set is read.
-            dt = base.DB.GetDataSet(cmd).Tables[0];
+            dt = DB.GetDataSet(cmd).Tables[0];
 
             #region Employees
 
@@ -115,7 +115,7 @@ namespace Jalsano.TDS.DataLayer.DataObjects.MSSql
     cmd.Parameters.Add(new SqlParameter("@BRANCHID", branchId));
     cmd.Parameters.Add(new SqlParameter("@FORMID", formId));
     cmd.Parameters.Add(new SqlParameter("@QUARTER", quarter));
-    return base.DB.GetDataSet(cmd).Tables[0];
+    return DB.GetDataSet(cmd).Tables[0];
 }
         public override DataTable GetCorrNonEmployees_Simple(int branchID, int formID, int quarter, string prefixText, int count)
         {
@@ -126,7 +126,7 @@ namespace Jalsano.TDS.DataLayer.DataObjects.MSSql
             cmd.Parameters.Add(new SqlParameter("@QUARTER", quarter));
             cmd.Parameters.Add(new SqlParameter("@PREFIXTEXT", prefixText));
             cmd.Parameters.Add(new SqlParameter("@RECORDCOUNT", count));
-            dt = base.DB.GetDataSet(cmd).Tables[0];
+            dt = DB.GetDataSet(cmd).Tables[0];
             return dt;
         }
 
@@ -143,7 +143,7 @@ namespace Jalsano.TDS.DataLayer.DataObjects.MSSql
             cmd.Parameters.Add(new SqlParameter("@QUARTER", quarter));
             cmd.Parameters.Add(new SqlParameter("@CORRECTIONSTATUS", correctionStatus));
             cmd.Parameters.Add(new SqlParameter("@DEDUCTIONSERIALNO", deductionserialnoseperated));
-            dt = base.DB.GetDataSet(cmd).Tables[0];
+            dt = DB.GetDataSet(cmd).Tables[0];
             return dt;
         }
 
@@ -156,7 +156,7 @@ namespace Jalsano.TDS.DataLayer.DataObjects.MSSql
             cmd.Parameters.Add(new SqlParameter("@QUARTER", quarter));
             cmd.Parameters.Add(new SqlParameter("@CORRECTIONSTATUS", correctionStatus));
             cmd.Parameters.Add(new SqlParameter("@CHALLANSERIALNO", deductionserialnoseperated));
-            dt = base.DB.GetDataSet(cmd).Tables[0];
+            dt = DB.GetDataSet(cmd).Tables[0];
             return dt;
         }
         #endregion

@@ -182,8 +182,8 @@ namespace Jalsano.TDS.DataLayer.DataObjects.MSSql
             using (DbCommand cmd = new SqlCommand("USP_TDS_CUSTTAXAUDIT_SAVE"))
             {
                 cmd.CommandType = CommandType.StoredProcedure;
-                cmd.Parameters.Add(new SqlParameter("@TRANSID", taxAudit.TransId));
-                cmd.Parameters.Add(new SqlParameter("@CUSTTAXPAYMENTID", taxAudit.CustTaxPaymentId));
+                cmd.Parameters.Add(new SqlParameter("@TRANSID", taxAudit.TransactionID));
+                cmd.Parameters.Add(new SqlParameter("@CUSTTAXPAYMENTID", taxAudit.CustomerTaxPaymentID));
                 cmd.Parameters.Add(new SqlParameter("@CUSTOMERID", taxAudit.CustomerId));
                 cmd.Parameters.Add(new SqlParameter("@ACTIONID", taxAudit.ActionId));
                 cmd.Parameters.Add(new SqlParameter("@CUSTOMERNAME", taxAudit.Name));
@@ -200,7 +200,7 @@ namespace Jalsano.TDS.DataLayer.DataObjects.MSSql
                 cmd.Parameters.Add(new SqlParameter("@REFERENCEDOC", taxAudit.RefDocument));
                 cmd.Parameters.Add(new SqlParameter("@CONTENTTYPE", taxAudit.ContentType));
                 cmd.Parameters.Add(new SqlParameter("@FILENAME", taxAudit.Filename));
-                cmd.Parameters.Add(new SqlParameter("@BRANCHID", taxAudit.BranchId));
+                cmd.Parameters.Add(new SqlParameter("@BRANCHID", taxAudit.BranchID));
                 // Success means the procedure returned any non-null scalar; a procedure that
                 // selects nothing is reported as failure.
                 returnvalue = DB.ExecuteScalar(cmd) != null;
@@ -215,7 +215,7 @@ namespace Jalsano.TDS.DataLayer.DataObjects.MSSql
             {
                 cmd.CommandType = CommandType.StoredProcedure;
                 cmd.Parameters.Add(new SqlParameter("@TAXPAYMENTID", taxID));
-                cmd.Parameters.Add(new SqlParameter("@TRANSID", cttrail.TransId));
+                cmd.Parameters.Add(new SqlParameter("@TRANSID", cttrail.TransactionID));
                 cmd.Parameters.Add(new SqlParameter("@CUSTOMERID", cttrail.CustomerId));
                 // The checker flag is sent as the text of bool.ToString(), "True" or "False", and
                 // not as a bit, so the procedure has to compare against that text.

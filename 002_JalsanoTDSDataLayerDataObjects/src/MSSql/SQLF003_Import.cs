@@ -4,7 +4,6 @@ using System.Transactions;
 using System.Data;
 using System.Data.Common;
 using System.Data.SqlClient;
-using ValueList;
 using Jalsano.TDS.DataLayer.DataObjects.GenericDAO;
 using Jalsano.TDS.BusinessObjects;
 using Jalsano.TDS.BusinessObjects.Customization;

@@ -2,7 +2,6 @@
 
 using System;
 using Jalsano.TDS.BusinessObjects;
-using Jalsano.TDS.DataLayer.Helper;
 using Jalsano.Framework;
 using System.Data;
 using System.Data.SqlClient;

@@ -5,7 +5,6 @@ using System.Data.Common;
 using System.Data.SqlClient;
 using Jalsano.TDS.BusinessObjects;
 using Jalsano.TDS.DataLayer.DataObjects.GenericDAO;
-using Jalsano.DataAccess;
 using Jalsano.Framework;
 using Jalsano.TDS.BusinessObjects.Customization;
 
@@ -1125,7 +1124,7 @@ namespace Jalsano.TDS.DataLayer.DataObjects.MSSql
             return returnVal;
         }
 
-        public override DataTable GetCINTableForRALNELIA()
+        public override DataTable GetCINTableForTMB()
         {
             using (DbCommand cmd = new SqlCommand("USP_TDS_GetCINTableForRALNELIA"))
             {
@@ -1134,7 +1133,7 @@ namespace Jalsano.TDS.DataLayer.DataObjects.MSSql
             }
         }
 
-        public override bool UpdateCINDetailsForRALNELIA(DataTable cinTable, string challanIDs)
+        public override bool UpdateCINDetailsForTMB(DataTable cinTable, string challanIDs)
         {
             bool returnVal = true;
 

@@ -5,7 +5,6 @@ using System.Linq;
 using Jalsano.Framework;
 using Jalsano.TDS.BusinessObjects;
 using Jalsano.TDS.BusinessObjects.Customization;
-using Jalsano.TDS.DataLayer.DataObjects.DataAccess;
 using System.Data.Common;
 using System.Data.SqlClient;
 using Jalsano.TDS.DataLayer.DataObjects.GenericDAO;

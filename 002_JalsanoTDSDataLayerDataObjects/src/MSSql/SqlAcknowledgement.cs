@@ -4,9 +4,7 @@ using System.Data.SqlClient;
 using System.Data.Common;
 using System.Collections.Generic;
 
-using Jalsano.Base;
 using Jalsano.Framework;
-using Jalsano.Framework.Data;
 
 using Jalsano.TDS.BusinessObjects;
 using Jalsano.TDS.DataLayer.DataObjects.GenericDAO;

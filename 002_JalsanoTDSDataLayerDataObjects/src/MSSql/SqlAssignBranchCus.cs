@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
+using System.Data.Common;
 using System.Data.SqlClient;
 using Jalsano.Framework;
 using Jalsano.TDS.DataLayer.DataObjects.GenericDAO;

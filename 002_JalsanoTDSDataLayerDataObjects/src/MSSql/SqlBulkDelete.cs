@@ -274,7 +274,7 @@ namespace Jalsano.TDS.DataLayer.DataObjects.MSSql
                 cmd.Parameters.Add(new SqlParameter("@BRANCHID", branchID));
                 cmd.Parameters.Add(new SqlParameter("@USERID", audit.UserID));
                 cmd.Parameters.Add(new SqlParameter("@ISEMPLOYEE", IsEmployee));
-                cmd.Parameters.Add(new SqlParameter("@AUDITTYPE", (int)AuditType.Delete));
+                cmd.Parameters.Add(new SqlParameter("@AUDITTYPE", (int)AuditType.Deleted));
                 cmd.Parameters.Add(new SqlParameter("@AUDITDATE", audit.AuditDate));
                 cmd.Parameters.Add(new SqlParameter("@AUDITREMARKS", audit.AuditRemarks));
 
@@ -309,7 +309,7 @@ namespace Jalsano.TDS.DataLayer.DataObjects.MSSql
                     {
                         // Sets the caller's audit object to Delete/Deleted. These values stay on
                         // it after this method returns.
-                        audit.AuditType = AuditType.Delete;
+                        audit.AuditType = AuditType.Deleted;
                         audit.TransStatus  = (int)TransactionStatus.Deleted;
                         status = UpdateDeductionStatus(audit, deductionIds);
 
@@ -433,11 +433,11 @@ namespace Jalsano.TDS.DataLayer.DataObjects.MSSql
                                 addStatus = CheckDeductionStatus(sqlcom, deductionID);
 
                             // A true result from CheckDeductionStatus keeps the row and marks it
-                            // PendingDeletion for a checker to approve.
+                            // ToBeDeleted for a checker to approve.
                             if (!addStatus)
                                 deductionAudit.TransStatus = (int)TransactionStatus.Deleted;
                             else
-                                deductionAudit.TransStatus = (int)TransactionStatus.PendingDeletion;
+                                deductionAudit.TransStatus = (int)TransactionStatus.ToBeDeleted;
 
                             // Reuses and mutates the caller's audit object for each deduction.
                             deductionAudit.RecordID = deductionID;
@@ -448,7 +448,7 @@ namespace Jalsano.TDS.DataLayer.DataObjects.MSSql
                                 break;
                             }
 
-                            // Rows flagged PendingDeletion are kept. Only rows marked Deleted are
+                            // Rows flagged ToBeDeleted are kept. Only rows marked Deleted are
                             // removed.
                             if (!addStatus)
                             {

@@ -315,7 +315,7 @@ namespace Jalsano.TDS.DataLayer.DataObjects.MSSql
             return result > 0;
         }
 
-        public override bool UnLink(int branchID, int challanID)
+        public override bool UnLink(int challanID, int branchID)
         {
             int result = 0;
             DbCommand cmd = new SqlCommand();

@@ -6,7 +6,6 @@ using System.Collections.Generic;
 using System.Data.SqlClient;
 using System.Data;
 using Jalsano.Framework;
-using Jalsano.Framework.DAL;
 
 namespace Jalsano.TDS.DataLayer.DataObjects.MSSql
 {

@@ -22,7 +22,7 @@ namespace Jalsano.TDS.DataLayer.DataObjects.MSSql
         /// </summary>
         public override void DeleteCorrectionRecords(int branchID, int formID, int quarter)
         {
-            SqlConnection con = this.DB.Connection as SqlConnection;
+            SqlConnection con = DB.Connection as SqlConnection;
             con.Open();
             // Reads inside this transaction use the ReadUncommitted isolation level, so they do
             // not wait on locks held by other sessions.
@@ -73,7 +73,7 @@ namespace Jalsano.TDS.DataLayer.DataObjects.MSSql
         /// </summary>
         public override bool SaveFVUDeductor(eReturnBatchHeader batchHeader, bool isDelete)
         {
-            SqlConnection con = this.DB.Connection as SqlConnection;
+            SqlConnection con = DB.Connection as SqlConnection;
             con.Open();
             SqlTransaction transaction = con.BeginTransaction(IsolationLevel.ReadUncommitted);
 

@@ -5,7 +5,6 @@ using Jalsano.TDS.BusinessObjects;
 using Jalsano.Framework;
 using System.Data.Common;
 using System.Data.SqlClient;
-using Jalsano.TDS.DataLayer.DataObjects.Core;
 namespace Jalsano.TDS.DataLayer.DataObjects.MSSql
 {
     /// <summary>

@@ -372,7 +372,7 @@ namespace Jalsano.TDS.DataLayer.DataObjects.MSSql
 
                 // The deductee row is saved first because its returned id is passed to the
                 // deduction save below.
-                if (deductionDetail.FormType == FormType._Section24F)
+                if (deductionDetail.FormType == FormType.Form24)
                 {
                     // The command is reused, so parameters from an earlier call must be cleared
                     // before each procedure is set up.
@@ -392,7 +392,7 @@ namespace Jalsano.TDS.DataLayer.DataObjects.MSSql
                     // result converts through Common.ConvertToInt.
                     eReturnDeducteeID = Common.ConvertToInt(command.ExecuteScalar());
                 }
-                else if (deductionDetail.FormType == FormType._Section26||deductionDetail.FormType == FormType._Section26Alt ||deductionDetail.FormType==FormType._Section27
+                else if (deductionDetail.FormType == FormType.Form26||deductionDetail.FormType == FormType._Section26Alt ||deductionDetail.FormType==FormType.Form27
                          || deductionDetail.FormType == FormType._Section27Alt || deductionDetail.FormType == FormType._Section26G || deductionDetail.FormType == FormType._Section26GAlt)
                 {
                     command.Parameters.Clear();
@@ -408,10 +408,10 @@ namespace Jalsano.TDS.DataLayer.DataObjects.MSSql
                     // flag; section 27 forms set the next one. Exactly one of the two is true
                     // inside this branch.
                     command.Parameters.Add("@ISAPPLICABLE26", SqlDbType.Bit).Value =
-                        (deductionDetail.FormType == FormType._Section26 || deductionDetail.FormType == FormType._Section26Alt || deductionDetail.FormType == FormType._Section26G
+                        (deductionDetail.FormType == FormType.Form26 || deductionDetail.FormType == FormType._Section26Alt || deductionDetail.FormType == FormType._Section26G
                         || deductionDetail.FormType == FormType._Section26GAlt);
                     command.Parameters.Add("@ISAPPLICABLE27", SqlDbType.Bit).Value =
-                        (deductionDetail.FormType == FormType._Section27 || deductionDetail.FormType == FormType._Section27Alt);
+                        (deductionDetail.FormType == FormType.Form27 || deductionDetail.FormType == FormType._Section27Alt);
                     command.Parameters.Add("@PAN", SqlDbType.VarChar).Value = deductionDetail.DeducteePAN;
                     command.Parameters.Add("@DESCRIPTION", SqlDbType.VarChar).Value = deductionDetail.CountryDesc;
                     command.Parameters.Add("@FLAT", SqlDbType.VarChar).Value = deductionDetail.Flat;
@@ -438,7 +438,7 @@ namespace Jalsano.TDS.DataLayer.DataObjects.MSSql
                 command.Parameters.Add("@DEDUCTIONID", SqlDbType.Int).Value = deductionDetail.DeductionID;
                 // @FINYEAR is sent only for PreviousYear, 2nd and 3rd quarter; for other quarters
                 // it is left out and the procedure's default applies.
-                if (deductionDetail.Quarter == Quarter.PreviousYear || deductionDetail.Quarter == Quarter._2ndQuarter || deductionDetail.Quarter == Quarter._3rdQuarter)
+                if (deductionDetail.Quarter == Quarter.PreviousYear || deductionDetail.Quarter == Quarter.Quarter2 || deductionDetail.Quarter == Quarter.Quarter3)
                     command.Parameters.Add("@FINYEAR", SqlDbType.Int).Value = deductionDetail.FinancialYear;
 
                 command.Parameters.Add("@SECTIONID", SqlDbType.Int).Value = deductionDetail.SectionID;

@@ -243,12 +243,10 @@ namespace Jalsano.TDS.DataLayer.DataObjects.MSSql
         /// <returns></returns>
         public override bool SaveAcknowlegement(Acknowledgement acknowledgement)
         {
-            // CommandText is the empty string here, so this command names no stored procedure to
-            // run.
             SqlCommand cmd = new SqlCommand
             {
                 CommandType = CommandType.StoredProcedure,
-                CommandText = string.Empty
+                CommandText = "USP_TDS_SaveAcknowledgementNoForCorr"
             };
             cmd.Parameters.Add("@BRANCHID", SqlDbType.Int).Value = acknowledgement.BranchID;
             cmd.Parameters.Add("@FORMID", SqlDbType.SmallInt).Value = acknowledgement.FormID;

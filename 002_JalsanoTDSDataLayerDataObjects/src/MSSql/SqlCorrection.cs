@@ -9,7 +9,7 @@ using Jalsano.Framework;
 
 namespace Jalsano.TDS.DataLayer.DataObjects.MSSql
 {
-	public class SqlCorrection:CorrectionDAO
+	public partial class SqlCorrection:CorrectionDAO
 	{
         /// <summary>
         /// Saves a corrected return in one transaction and returns true on commit or false after
@@ -166,13 +166,13 @@ namespace Jalsano.TDS.DataLayer.DataObjects.MSSql
                         // parameters are still on the command at that point.
                         cmdInsert.Parameters.Clear();
                         //For Form 24Q
-                        if (batchHeader.FormNumber == FormType.Form24Q)
+                        if (batchHeader.FormNumber == FormType.Form24)
                         {
                             //update the Employee Info
                             cmdInsert.CommandText = "USP_TDS_SaveFVUEmployee";
 
                             //Employment from and Employment To date updates begin
-                            if (batchHeader.Period == Quarter.Q4)
+                            if (batchHeader.Period == Quarter.Quarter4)
                             {
                                 if (batchHeader.SalaryDetails.Count > 0)
                                 {
@@ -197,13 +197,13 @@ namespace Jalsano.TDS.DataLayer.DataObjects.MSSql
                             cmdInsert.Parameters.Add("@CODE", SqlDbType.SmallInt).Value = deductee.DeducteeCode;
                             // The two applicability bits are taken from each deductee's own form
                             // type, not from the batch header's form number.
-                            cmdInsert.Parameters.Add("@ISAPPLICABLE26", SqlDbType.Bit).Value = (deductee.FormType == FormType.Form26Q);
-                            cmdInsert.Parameters.Add("@ISAPPLICABLE27", SqlDbType.Bit).Value = (deductee.FormType == FormType.Form27Q);
+                            cmdInsert.Parameters.Add("@ISAPPLICABLE26", SqlDbType.Bit).Value = (deductee.FormType == FormType.Form26);
+                            cmdInsert.Parameters.Add("@ISAPPLICABLE27", SqlDbType.Bit).Value = (deductee.FormType == FormType.Form27);
                             // The transporter flag is sent only for Form 26Q deductees and never
                             // when the financial year is 2009; in every other case the parameter
                             // is left out.
                             if (!(batchHeader.FinancialYear == 2009))
-                                if (deductee.FormType == FormType.Form26Q)
+                                if (deductee.FormType == FormType.Form26)
                                     cmdInsert.Parameters.Add("@ISTRANSPORTER", SqlDbType.Bit).Value = (deductee.NonDeductionReason == (int)NonDeductionReason.Transporter);
                         }
                         //This snippet of code executes for all forms.
@@ -265,9 +265,9 @@ namespace Jalsano.TDS.DataLayer.DataObjects.MSSql
                
                 // Year-end salary details are saved only for a Form 24Q return in Q4, and only
                 // when at least one salary row exists.
-                if (batchHeader.Period == Quarter.Q4)
+                if (batchHeader.Period == Quarter.Quarter4)
                 {
-                    if (batchHeader.FormNumber == FormType.Form24Q)
+                    if (batchHeader.FormNumber == FormType.Form24)
                     {
                         if (batchHeader.SalaryDetails.Count > 0)
                         {

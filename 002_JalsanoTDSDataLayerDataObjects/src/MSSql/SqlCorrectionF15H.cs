@@ -9,7 +9,6 @@ using Jalsano.TDS.BusinessObjects;
 using Jalsano.TDS.BusinessObjects.Form15GH;
 using Jalsano.TDS.DataLayer.DataObjects.GenericDAO;
 using Jalsano.Framework;
-using Jalsano.TDS.BusinessObjects.EntityClasses;
 
 namespace Jalsano.TDS.DataLayer.DataObjects.MSSql
 {

@@ -8,8 +8,6 @@ using System.Linq;
 
 using Jalsano.TDS.DataLayer.DataObjects.GenericDAO;
 using Jalsano.TDS.BusinessObjects;
-using Jalsano.TDS.BusinessObjects.Reports;
-using Jalsano.TDS.DataLayer.DataAccess;
 using Jalsano.Framework;
 using System.IO;
 using Jalsano.TDS.BusinessObjects.EReturnF24G;

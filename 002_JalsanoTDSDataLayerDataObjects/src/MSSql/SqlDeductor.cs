@@ -1,5 +1,6 @@
 using System;
 using System.Data;
+using System.Data.Common;
 using System.Collections.Generic;
 using System.Web;
 using System.Web.Security;
@@ -41,7 +42,7 @@ namespace Jalsano.TDS.DataLayer.DataObjects.MSSql
                 // procedure. The procedure must therefore accept a call without it.
                 SqlParameter[] parameters = { new SqlParameter("@BranchID", branchID),new SqlParameter("@Quarter",quarter) };
                 sqlCommand.Parameters.AddRange(parameters);
-                using (IDataReader dataReader = DB.GetDataReader(sqlCommand))
+                using (DbDataReader dataReader = DB.GetDataReader(sqlCommand))
                 {
                     deductor = GetDeductorsFromDataReader(dataReader);
                     // The reader is closed explicitly, although the using block also disposes it.
@@ -81,7 +82,7 @@ namespace Jalsano.TDS.DataLayer.DataObjects.MSSql
                 // is passed as the Quarter enum rather than an int.
                 SqlParameter[] parameters = { new SqlParameter("@BranchID", branchID), new SqlParameter("@FORMID", formID), new SqlParameter("@Quarter", quarter) };
                 sqlCommand.Parameters.AddRange(parameters);
-                using (IDataReader dataReader = DB.GetDataReader(sqlCommand))
+                using (DbDataReader dataReader = DB.GetDataReader(sqlCommand))
                 {
                     // Only a single deductor is built from the reader. When the procedure returns
                     // several rows, which row is used depends on GetDeductorFromReader.
@@ -121,7 +122,7 @@ namespace Jalsano.TDS.DataLayer.DataObjects.MSSql
                 // Without it, only the current quarter is considered.
                 if (IsOverWrite)
                 {
-                    end = Quarter.Q4;
+                    end = Quarter.Quarter4;
                 }
                 else
                 {
@@ -308,7 +309,7 @@ namespace Jalsano.TDS.DataLayer.DataObjects.MSSql
                 sqlCommand.CommandText = "USP_TDS_GetDeductorType";
 
 
-                using (IDataReader dataReader = DB.GetDataReader(sqlCommand))
+                using (DbDataReader dataReader = DB.GetDataReader(sqlCommand))
                 {
                     deductorType = GetDeductorTypeFromDataReader(dataReader);
                     if (dataReader != null)
@@ -332,7 +333,7 @@ namespace Jalsano.TDS.DataLayer.DataObjects.MSSql
                 sqlCommand.CommandText = "USP_TDS_GetMinistry";
 
 
-                using (IDataReader dataReader = DB.GetDataReader(sqlCommand))
+                using (DbDataReader dataReader = DB.GetDataReader(sqlCommand))
                 {
                     ministry = GetMinistryTypeFromDataReader(dataReader);
                     if (dataReader != null)
@@ -356,7 +357,7 @@ namespace Jalsano.TDS.DataLayer.DataObjects.MSSql
                 sqlCommand.CommandText = "USP_TDS_GetMainMinistry";
 
 
-                using (IDataReader dataReader = DB.GetDataReader(sqlCommand))
+                using (DbDataReader dataReader = DB.GetDataReader(sqlCommand))
                 {
                     ministry = GetMainMinistryTypeFromDataReader(dataReader);
                     if (dataReader != null)

@@ -680,7 +680,7 @@ namespace Jalsano.TDS.DataLayer.DataObjects.MSSql
 
                // Only the first table of the result set is returned; any other result sets the
                // procedure produces are ignored.
-               return base.DB.GetDataSet(dbCommand).Tables[0];
+               return DB.GetDataSet(dbCommand).Tables[0];
            }
        }
 
@@ -691,7 +691,7 @@ namespace Jalsano.TDS.DataLayer.DataObjects.MSSql
            using (DbCommand dbCommand = new SqlCommand("USP_TDS_GetAllEmployeePanReference"))
            {
                dbCommand.CommandType = CommandType.StoredProcedure;
-               return base.DB.GetDataSet(dbCommand).Tables[0];
+               return DB.GetDataSet(dbCommand).Tables[0];
            }
        }
 
@@ -706,7 +706,7 @@ namespace Jalsano.TDS.DataLayer.DataObjects.MSSql
                dbCommand.CommandType = CommandType.StoredProcedure;
                dbCommand.Parameters.Add(new SqlParameter("@BRANCHCODES", branchcodes));
 
-               return base.DB.GetDataSet(dbCommand).Tables[0];
+               return DB.GetDataSet(dbCommand).Tables[0];
            }
        }
 
@@ -720,7 +720,7 @@ namespace Jalsano.TDS.DataLayer.DataObjects.MSSql
            dbCommand.Parameters.Add(new SqlParameter("@PAGEINDEX", startIndex));
            dbCommand.Parameters.Add(new SqlParameter("@PAGESIZE", pageSize));
            dbCommand.Parameters.Add(new SqlParameter("@REFERENCENO", referenceno));
-           return base.DB.GetDataSet(dbCommand).Tables[0];
+           return DB.GetDataSet(dbCommand).Tables[0];
        }
 
        public override int GetAllEmployeeCount(string referenceNo)
@@ -731,7 +731,7 @@ namespace Jalsano.TDS.DataLayer.DataObjects.MSSql
                CommandType = CommandType.StoredProcedure
            };
            cmd.Parameters.Add(new SqlParameter("@REFERENCENO", referenceNo));
-           return Common.ConvertToInt(base.DB.ExecuteScalar(cmd));
+           return Common.ConvertToInt(DB.ExecuteScalar(cmd));
        }
 
        /// <summary>
@@ -751,7 +751,7 @@ namespace Jalsano.TDS.DataLayer.DataObjects.MSSql
            cmd.Parameters.Add(new SqlParameter("@BRANCH", branch));
            cmd.Parameters.Add(new SqlParameter("@NAME", name));
            cmd.Parameters.Add(new SqlParameter("@PAN", pan));
-           DbDataReader objdr = base.DB.GetDataReader(cmd);
+           DbDataReader objdr = DB.GetDataReader(cmd);
            if (objdr != null)
            {
                while (objdr.Read())
@@ -790,7 +790,7 @@ namespace Jalsano.TDS.DataLayer.DataObjects.MSSql
                    CommandType = CommandType.StoredProcedure
                };
                cmd.Parameters.Add(new SqlParameter("@DEDUCTEEID", deducteeId));
-               success = (base.DB.ExecuteNonQuery(cmd) > 0);
+               success = (DB.ExecuteNonQuery(cmd) > 0);
            }
            catch (Exception)
            {
@@ -823,7 +823,7 @@ namespace Jalsano.TDS.DataLayer.DataObjects.MSSql
            dbCommand.Parameters.Add(new SqlParameter("@FINYEAR", finYear));
            dbCommand.Parameters.Add(new SqlParameter("@ISCLOSEDCLK", fromShwNotClosed));
 
-           DbDataReader dbDataReader = base.DB.GetDataReader(dbCommand, newConstring);
+           DbDataReader dbDataReader = DB.GetDataReader(dbCommand, newConstring);
            grievances = GetCorrectionPaged(dbDataReader);
 
            if (dbDataReader != null)
@@ -845,7 +845,7 @@ namespace Jalsano.TDS.DataLayer.DataObjects.MSSql
            };
 
            dbCommand.Parameters.Add(new SqlParameter("@CORRECTIONID", grievanceID));
-           DbDataReader dbDataReader = base.DB.GetDataReader(dbCommand, newConstring);
+           DbDataReader dbDataReader = DB.GetDataReader(dbCommand, newConstring);
 
            if (dbDataReader != null && dbDataReader.Read())
            {
@@ -877,7 +877,7 @@ namespace Jalsano.TDS.DataLayer.DataObjects.MSSql
                    CommandText = "USP_TDS_DELETEGRIEVANCE"
                };
                dbCommand.Parameters.Add(new SqlParameter("@CORRECTIONID", grievanceID));
-               returnValue = Common.ConvertToInt(base.DB.ExecuteScalar(dbCommand, newConstring));
+               returnValue = Common.ConvertToInt(DB.ExecuteScalar(dbCommand, newConstring));
                if (returnValue > 0)
                {
                    returnValue = 1;
@@ -900,7 +900,7 @@ namespace Jalsano.TDS.DataLayer.DataObjects.MSSql
            };
 
            dbCommand.Parameters.Add(new SqlParameter("@CORRECTIONID", grievanceID));
-           DbDataReader dbDataReader = base.DB.GetDataReader(dbCommand, newConstring);
+           DbDataReader dbDataReader = DB.GetDataReader(dbCommand, newConstring);
            DesItems = GetCorrDesDateTime(dbDataReader);
 
            if (dbDataReader != null)
@@ -921,7 +921,7 @@ namespace Jalsano.TDS.DataLayer.DataObjects.MSSql
                CommandText = "USP_TDS_GetCorrType"
            };
 
-           DbDataReader dbDataReader = base.DB.GetDataReader(dbCommand, newConstring);
+           DbDataReader dbDataReader = DB.GetDataReader(dbCommand, newConstring);
            returnValue = GetCorrType(dbDataReader);
 
            if (dbDataReader != null)

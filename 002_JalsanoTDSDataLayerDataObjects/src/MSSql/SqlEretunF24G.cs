@@ -6,7 +6,6 @@ using Jalsano.TDS.BusinessObjects.EReturn;
 using Jalsano.TDS.BusinessObjects.EReturnF24G;
 using Jalsano.Framework;
 using System.Data.Common;
-using Jalsano.TDS.BusinessObjects.EReturnFVU4;
 
 namespace Jalsano.TDS.DataLayer.DataObjects.MSSql
 {

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Data.Common;
 using System.Data.SqlClient;
 using System.Data;
-using Jalsano.Framework.ExceptionHandling;
 
 using Jalsano.TDS.BusinessObjects;
 using Jalsano.Framework;

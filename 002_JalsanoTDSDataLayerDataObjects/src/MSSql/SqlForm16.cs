@@ -30,7 +30,7 @@ namespace Jalsano.TDS.DataLayer.DataObjects.MSSql
                 // This returns true only when the procedure reports at least one affected row. If
                 // the procedure runs with SET NOCOUNT ON, ExecuteNonQuery returns -1 and this
                 // returns false even when rows changed.
-                cleared = base.DB.ExecuteNonQuery(command) > 0;
+                cleared = DB.ExecuteNonQuery(command) > 0;
             }
             return cleared;
         }
@@ -41,7 +41,7 @@ namespace Jalsano.TDS.DataLayer.DataObjects.MSSql
             {
                 command.CommandType = CommandType.StoredProcedure;
                 command.Parameters.Add(new SqlParameter("@BRANCHID", branchID));
-                return base.DB.ExecuteNonQuery(command);
+                return DB.ExecuteNonQuery(command);
             }
         }
 
@@ -55,7 +55,7 @@ namespace Jalsano.TDS.DataLayer.DataObjects.MSSql
             // The reader is closed by hand after the mapping helper consumes it. An exception
             // inside the helper leaves both the reader and the command open, because no using or
             // finally covers them.
-            DbDataReader dataReader = base.DB.GetDataReader(command);
+            DbDataReader dataReader = DB.GetDataReader(command);
             // The same autocomplete mapper serves the section-filtered lookup and the SB lookup,
             // so both procedures must return the columns that mapper reads.
             List<string> deducteesList = base.GetDeducteesCollForAutoComplete(dataReader);
@@ -79,7 +79,7 @@ namespace Jalsano.TDS.DataLayer.DataObjects.MSSql
                 command.Parameters.Add(new SqlParameter("@INCLUDESALARYDETAIL", includeSalaryDetail));
                 // Common.ConvertToInt is used here rather than Convert.ToInt32, which throws on
                 // DBNull, so an empty or null scalar does not go through Convert's rules.
-                num = Common.ConvertToInt(base.DB.ExecuteScalar(command));
+                num = Common.ConvertToInt(DB.ExecuteScalar(command));
             }
             return num;
         }
@@ -96,7 +96,7 @@ namespace Jalsano.TDS.DataLayer.DataObjects.MSSql
                 command.Parameters.Add(new SqlParameter("@DEDUCTEESLNO", deducteeSlNo));
                 command.Parameters.Add(new SqlParameter("@PRINTCERTIFICATENO", printCertificateNo));
                 command.Parameters.Add(new SqlParameter("@ISAUDITTRIAL", IsAuditTrial));
-                num = Common.ConvertToInt(base.DB.ExecuteScalar(command));
+                num = Common.ConvertToInt(DB.ExecuteScalar(command));
             }
             return num;
         }
@@ -216,7 +216,7 @@ namespace Jalsano.TDS.DataLayer.DataObjects.MSSql
                 command.CommandText = "USP_TDS_GetForm16CertificateNoDetail";
                 SqlParameter[] parameters = new SqlParameter[] { new SqlParameter("@BRANCHID", branchID), new SqlParameter("@DEDUCTIONID", deductionID), new SqlParameter("@HASDEDUCTION", HasDeduction) };
                 command.Parameters.AddRange(parameters);
-                DbDataReader reader = base.DB.GetDataReader(command);
+                DbDataReader reader = DB.GetDataReader(command);
                 // When the procedure returns no row, the caller gets a new, unpopulated Form16,
                 // not null. Only the first row is read.
                 if ((reader != null) && reader.Read())
@@ -282,7 +282,7 @@ namespace Jalsano.TDS.DataLayer.DataObjects.MSSql
                 // The result is the affected-row count from ExecuteNonQuery, not a count of
                 // generated certificates. It includes rows touched by every statement in the
                 // procedure, and it is -1 when NOCOUNT is on.
-                num = Common.ConvertToInt(base.DB.ExecuteNonQuery(command));
+                num = Common.ConvertToInt(DB.ExecuteNonQuery(command));
             }
             return num;
         }
@@ -471,7 +471,7 @@ namespace Jalsano.TDS.DataLayer.DataObjects.MSSql
                 command.Parameters.Add(new SqlParameter("@BRANCHID", branchID));
                 command.Parameters.Add(new SqlParameter("@DEDUCTEESLNO", deducteeSrno));
                 command.Parameters.Add(new SqlParameter("@PRINTCERTIFICATENO", certNo));
-                num = Convert.ToInt32(base.DB.ExecuteScalar(command));
+                num = Convert.ToInt32(DB.ExecuteScalar(command));
             }
             return num;
         }

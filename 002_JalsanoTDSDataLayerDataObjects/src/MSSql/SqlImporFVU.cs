@@ -211,7 +211,7 @@ namespace Jalsano.TDS.DataLayer.DataObjects.MSSql
                         // Every imported deductee is saved with the Individual entity type and
                         // blank address and contact fields, and with the deductor's state and
                         // financial year.
-                        cmd.Parameters.Add("@SALUTATION", SqlDbType.SmallInt).Value = (int)(Enums.EntityType.Individual);
+                        cmd.Parameters.Add("@SALUTATION", SqlDbType.SmallInt).Value = (int)(Framework.Utils.DeducteeStatus.Individual);
                         cmd.Parameters.Add("@NAME", SqlDbType.VarChar).Value = linkDeductee.DeducteeName;
                         cmd.Parameters.Add("@PAN", SqlDbType.VarChar).Value = linkDeductee.DeducteePAN;
                         cmd.Parameters.Add("@PANREFERENCE", SqlDbType.VarChar).Value = linkDeductee.DeducteePANReference;
@@ -227,7 +227,7 @@ namespace Jalsano.TDS.DataLayer.DataObjects.MSSql
                         cmd.Parameters.Add("@FINANCIALYEAR", SqlDbType.Int).Value = batchHeader.FinancialYear;
                         // For Form 24Q each deductee is saved as an employee, using the header's
                         // form number rather than the deductee's own.
-                        if (batchHeader.FormNumber == FormType.Form24Q)
+                        if (batchHeader.FormNumber == FormType.Form24)
                         {
                             cmd.CommandText = "USP_TDS_SaveFVURegularEmployee";
                             cmd.Parameters.Add("@DESIGNATION", SqlDbType.VarChar).Value = "";
@@ -239,7 +239,7 @@ namespace Jalsano.TDS.DataLayer.DataObjects.MSSql
                             // Gender and senior-citizen status are not known from a deduction row,
                             // so neutral values are stored here; fourth-quarter salary details may
                             // later save them again with real values.
-                            cmd.Parameters.Add("@GENDER", SqlDbType.SmallInt).Value = (int)Enums.Gender.None;
+                            cmd.Parameters.Add("@GENDER", SqlDbType.SmallInt).Value = (int)Gender.Male;
                             cmd.Parameters.Add("@ISSENIORCITIZEN", SqlDbType.Bit).Value = false;
                             detailID = Common.ConvertToInt(cmd.ExecuteScalar());
                         }
@@ -249,7 +249,7 @@ namespace Jalsano.TDS.DataLayer.DataObjects.MSSql
                             cmd.Parameters.Add("@DEDUCTEECODE", SqlDbType.VarChar).Value = linkDeductee.DeducteeCode;
                             // Here the deductee's own form type decides the flags: Form 26Q sets
                             // only the 26 flag, every other form sets only the 27 flag.
-                            if (linkDeductee.FormType == FormType.Form26Q)
+                            if (linkDeductee.FormType == FormType.Form26)
                             {
                                 cmd.Parameters.Add("@ISAPPLICABLE26", SqlDbType.Bit).Value = true;
                                 cmd.Parameters.Add("@ISAPPLICABLE27", SqlDbType.Bit).Value = false;
@@ -332,8 +332,8 @@ namespace Jalsano.TDS.DataLayer.DataObjects.MSSql
                 // is cast to Deductor to read its Quarter, which is a separate property from the
                 // Period used for the delete.
                 if (
-                    (batchHeader.FormNumber == FormType.Form24Q) 
-                    &&  (((Deductor)(batchHeader)).Quarter == Quarter.Fourth))
+                    (batchHeader.FormNumber == FormType.Form24) 
+                    &&  (((Deductor)(batchHeader)).Quarter == Quarter.Quarter4))
                 {
 
                     detailID = 0;
@@ -348,7 +348,7 @@ namespace Jalsano.TDS.DataLayer.DataObjects.MSSql
                         cmd.CommandText = "USP_TDS_SaveFVURegularEmployee";
 
                         cmd.Parameters.Add("@BRANCHID", SqlDbType.Int).Value = salaryDetail.BranchID;
-                        cmd.Parameters.Add("@SALUTATION", SqlDbType.SmallInt).Value = (int)Enums.EntityType.Individual;
+                        cmd.Parameters.Add("@SALUTATION", SqlDbType.SmallInt).Value = (int)Framework.Utils.DeducteeStatus.Individual;
                         cmd.Parameters.Add("@NAME", SqlDbType.VarChar).Value = salaryDetail.EmployeeName;
                         cmd.Parameters.Add("@PAN", SqlDbType.VarChar).Value = salaryDetail.EmployeePAN;
                         cmd.Parameters.Add("@PANREFERENCE", SqlDbType.VarChar).Value = salaryDetail.EmployeePANReference;
@@ -370,17 +370,17 @@ namespace Jalsano.TDS.DataLayer.DataObjects.MSSql
                         // including null, stores no gender and not senior.
                         if (salaryDetail.EmployeeGender == "W")
                         {
-                            cmd.Parameters.Add("@GENDER", SqlDbType.SmallInt).Value = (int)Enums.Gender.Female;
+                            cmd.Parameters.Add("@GENDER", SqlDbType.SmallInt).Value = (int)Gender.Female;
                             cmd.Parameters.Add("@ISSENIORCITIZEN", SqlDbType.Bit).Value = false;
                         }
                         else if (salaryDetail.EmployeeGender == "S")
                         {
-                            cmd.Parameters.Add("@GENDER", SqlDbType.SmallInt).Value = (int)Enums.Gender.None;
+                            cmd.Parameters.Add("@GENDER", SqlDbType.SmallInt).Value = (int)Gender.Male;
                             cmd.Parameters.Add("@ISSENIORCITIZEN", SqlDbType.Bit).Value = true;
                         }
                         else
                         {
-                            cmd.Parameters.Add("@GENDER", SqlDbType.SmallInt).Value = (int)Enums.Gender.None;
+                            cmd.Parameters.Add("@GENDER", SqlDbType.SmallInt).Value = (int)Gender.Male;
                             cmd.Parameters.Add("@ISSENIORCITIZEN", SqlDbType.Bit).Value = false;
                         }
                         // The salary detail is written only when a positive employee ID comes

@@ -6,8 +6,6 @@ using System.Data;
 using System.Data.Common;
 using Jalsano.Framework;
 using Jalsano.TDS.BusinessObjects;
-using Jalsano.TDS.BusinessObjects.MApiEntities;
-using Jalsano.Framework.Model;
 using Jalsano.TDS.BusinessObjects.EReturn;
 using Jalsano.TDS.BusinessObjects.EReturnF24G;
 using System.Data.OleDb;

@@ -4,7 +4,6 @@ using System.Data;
 using System.Data.Common;
 using System.Data.SqlClient;
 
-using Jalsano.TDS.BusinessObjects.Common;
 using Jalsano.TDS.BusinessObjects.Customer;
 using Jalsano.Framework;
 

@@ -24,7 +24,7 @@ namespace Jalsano.TDS.DataLayer.DataObjects.MSSql
             SqlParameter spBranchId = new SqlParameter("@BranchID", branchID);
             cmd.Parameters.Add(spBranchId);
 
-            DbDataReader reader = this.DB.GetDataReader(cmd);
+            DbDataReader reader = DB.GetDataReader(cmd);
             nonEmployeeCollection = GetNonEmployees(reader);
 
             if (reader != null)
@@ -125,7 +125,7 @@ namespace Jalsano.TDS.DataLayer.DataObjects.MSSql
             int status = 0;
             int result = 0;
             NonEmployee _nonEmployee = new NonEmployee();
-            SqlConnection cnn = this.DB.Connection as SqlConnection;
+            SqlConnection cnn = DB.Connection as SqlConnection;
             cnn.Open();
             // Every command below runs under this transaction, so each Commit or Rollback branch
             // decides the fate of all steps together.
@@ -402,7 +402,7 @@ namespace Jalsano.TDS.DataLayer.DataObjects.MSSql
         public override int DeleteNonEmployeeDetail(int deducteeID, Audit audit)
         {
             int result = -2;
-            SqlConnection cnn = this.DB.Connection as SqlConnection;
+            SqlConnection cnn = DB.Connection as SqlConnection;
             cnn.Open();
             SqlTransaction transaction = cnn.BeginTransaction();
             SqlCommand cmd = new SqlCommand();

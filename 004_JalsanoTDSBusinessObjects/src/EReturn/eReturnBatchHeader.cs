@@ -319,7 +319,7 @@ namespace Jalsano.TDS.BusinessObjects.EReturn
             batchheader.Append(this.TextWithDelimeter(ResponsiblePersons.MobileNumber));
             batchheader.Append(this.TextWithDelimeter(ResponsiblePersons.STDCode));
             batchheader.Append(this.TextWithDelimeter(ResponsiblePersons.PhoneNumber));
-            batchheader.Append(this.TextWithDelimeter(ResponsiblePersons.AddressChange.ToString() == "true" ? "Y" : "N"));
+            batchheader.Append(this.TextWithDelimeter(ResponsiblePersons.AddressChange.ToString() == "True" ? "Y" : "N"));
             // TotalChallanAmount is a whole number, so "0.00" always prints ".00", for example
             // 1500 → "1500.00". ToString with a format string uses the current culture's decimal
             // separator, so a culture with a decimal comma prints "1500,00".
@@ -566,7 +566,7 @@ namespace Jalsano.TDS.BusinessObjects.EReturn
                     batchheader.Append(this.TextWithDelimeter(ResponsiblePersons.MobileNumber));
                     batchheader.Append(this.TextWithDelimeter(ResponsiblePersons.STDCode));
                     batchheader.Append(this.TextWithDelimeter(ResponsiblePersons.PhoneNumber));
-                    batchheader.Append(this.TextWithDelimeter(ResponsiblePersons.AddressChange.ToString() == "true" ? "Y" : "N"));
+                    batchheader.Append(this.TextWithDelimeter(ResponsiblePersons.AddressChange.ToString() == "True" ? "Y" : "N"));
                     // These four empty fields hold the places of the challan total, TDS circle,
                     // salary count and salary amount. C1 carries none of them.
                     batchheader.Append(this.TextWithDelimeter(string.Empty));
@@ -836,7 +836,7 @@ namespace Jalsano.TDS.BusinessObjects.EReturn
                     else
                         batchheader.Append(this.TextWithDelimeter(String.Empty));
                     if (BatchUpdationIndicator == "1")
-                        batchheader.Append(this.TextWithDelimeter(ResponsiblePersons.AddressChange.ToString() == "true" ? "Y" : "N"));
+                        batchheader.Append(this.TextWithDelimeter(ResponsiblePersons.AddressChange.ToString() == "True" ? "Y" : "N"));
                     else if (BatchUpdationIndicator == "0")
                         batchheader.Append(this.TextWithDelimeter(String.Empty));
                     else
@@ -1139,7 +1139,7 @@ namespace Jalsano.TDS.BusinessObjects.EReturn
                     else
                         batchheader.Append(this.TextWithDelimeter(String.Empty));
                     if (BatchUpdationIndicator == "1")
-                        batchheader.Append(this.TextWithDelimeter(ResponsiblePersons.AddressChange.ToString() == "true" ? "Y" : "N"));
+                        batchheader.Append(this.TextWithDelimeter(ResponsiblePersons.AddressChange.ToString() == "True" ? "Y" : "N"));
                     else if (BatchUpdationIndicator == "0")
                         batchheader.Append(this.TextWithDelimeter(String.Empty));
                     else

@@ -799,7 +799,7 @@ namespace Jalsano.TDS.BusinessObjects.EReturn
                     strTemp.Append(TextWithDelimeter(ResponsiblePersons.STDCode));
                     strTemp.Append(TextWithDelimeter(ResponsiblePersons.PhoneNumber));
 
-                    strTemp.Append(TextWithDelimeter(ResponsiblePersons.AddressChange.ToString()=="true" ? "Y" : "N"));
+                    strTemp.Append(TextWithDelimeter(ResponsiblePersons.AddressChange.ToString() == "True" ? "Y" : "N"));
 
                     strTemp.Append(TextWithDelimeter(string.Empty));
                     strTemp.Append(TextWithDelimeter(string.Empty));
@@ -1113,7 +1113,7 @@ namespace Jalsano.TDS.BusinessObjects.EReturn
                         strTemp.Append(TextWithDelimeter(string.Empty));
 
                     if (BatchUpdationIndicator == "1")
-                        strTemp.Append(TextWithDelimeter(ResponsiblePersons.AddressChange.ToString() == "true" ? "Y" : "N"));
+                        strTemp.Append(TextWithDelimeter(ResponsiblePersons.AddressChange.ToString() == "True" ? "Y" : "N"));
                     else if (BatchUpdationIndicator == "0")
                         strTemp.Append(TextWithDelimeter(string.Empty));
                     else
@@ -1448,7 +1448,7 @@ namespace Jalsano.TDS.BusinessObjects.EReturn
                         strTemp.Append(TextWithDelimeter(string.Empty));
 
                     if (BatchUpdationIndicator == "1")
-                        strTemp.Append(TextWithDelimeter(ResponsiblePersons.AddressChange.ToString() == "true" ? "Y" : "N"));
+                        strTemp.Append(TextWithDelimeter(ResponsiblePersons.AddressChange.ToString() == "True" ? "Y" : "N"));
                     else if (BatchUpdationIndicator == "0")
                         strTemp.Append(TextWithDelimeter(string.Empty));
                     else

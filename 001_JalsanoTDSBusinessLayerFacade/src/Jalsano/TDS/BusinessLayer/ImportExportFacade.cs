@@ -4,7 +4,6 @@ using System.Data;
 
 using Jalsano.TDS.BusinessObjects;
 using Jalsano.TDS.DataLayer.DataObjects;
-using Jalsano.TDS.Configuration;
 
 namespace Jalsano.TDS.BusinessLayer
 {

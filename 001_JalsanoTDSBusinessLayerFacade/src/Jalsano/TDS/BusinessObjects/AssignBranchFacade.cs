@@ -1,8 +1,6 @@
 using System.Collections.Generic;
 using Jalsano.TDS.DataLayer.DataObjects;
 using System.Data;
-using Jalsano.TDS.Utility;
-using Jalsano.TDS.Logging.LogManager;
 
 namespace Jalsano.TDS.BusinessObjects
 {
