@@ -1,0 +1,10 @@
+-- Procedures called by SqlState (002/MSSql/SqlState.cs).
+DELIMITER //
+
+-- All states, by name, OTHERS last.
+CREATE PROCEDURE USP_TDS_GetStates()
+BEGIN
+  SELECT STATEID, STATENAME, EPAYSTATE FROM STATE ORDER BY STATEID = 99, STATENAME;
+END //
+
+DELIMITER ;

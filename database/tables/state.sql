@@ -1,0 +1,47 @@
+-- States and union territories. STATEID is the state code of the TDS/TCS return file format
+-- (the e-return writes StateID as it is); EPAYSTATE is the name the tax e-payment form lists.
+CREATE TABLE STATE (
+  STATEID   INT NOT NULL PRIMARY KEY,
+  STATENAME VARCHAR(60) NOT NULL,
+  EPAYSTATE VARCHAR(60) NOT NULL
+);
+
+INSERT INTO STATE (STATEID, STATENAME, EPAYSTATE) VALUES
+(1, 'ANDAMAN AND NICOBAR ISLANDS', 'Andaman and Nicobar Islands'),
+(2, 'ANDHRA PRADESH', 'Andhra Pradesh'),
+(3, 'ARUNACHAL PRADESH', 'Arunachal Pradesh'),
+(4, 'ASSAM', 'Assam'),
+(5, 'BIHAR', 'Bihar'),
+(6, 'CHANDIGARH', 'Chandigarh'),
+(7, 'DADRA & NAGAR HAVELI', 'Dadra and Nagar Haveli'),
+(8, 'DAMAN & DIU', 'Daman and Diu'),
+(9, 'DELHI', 'Delhi'),
+(10, 'GOA', 'Goa'),
+(11, 'GUJARAT', 'Gujarat'),
+(12, 'HARYANA', 'Haryana'),
+(13, 'HIMACHAL PRADESH', 'Himachal Pradesh'),
+(14, 'JAMMU & KASHMIR', 'Jammu and Kashmir'),
+(15, 'KARNATAKA', 'Karnataka'),
+(16, 'KERALA', 'Kerala'),
+(17, 'LAKSHADWEEP', 'Lakshadweep'),
+(18, 'MADHYA PRADESH', 'Madhya Pradesh'),
+(19, 'MAHARASHTRA', 'Maharashtra'),
+(20, 'MANIPUR', 'Manipur'),
+(21, 'MEGHALAYA', 'Meghalaya'),
+(22, 'MIZORAM', 'Mizoram'),
+(23, 'NAGALAND', 'Nagaland'),
+(24, 'ODISHA', 'Odisha'),
+(25, 'PONDICHERRY', 'Puducherry'),
+(26, 'PUNJAB', 'Punjab'),
+(27, 'RAJASTHAN', 'Rajasthan'),
+(28, 'SIKKIM', 'Sikkim'),
+(29, 'TAMILNADU', 'Tamil Nadu'),
+(30, 'TRIPURA', 'Tripura'),
+(31, 'UTTAR PRADESH', 'Uttar Pradesh'),
+(32, 'WEST BENGAL', 'West Bengal'),
+(33, 'CHHATTISGARH', 'Chhattisgarh'),
+(34, 'UTTARAKHAND', 'Uttarakhand'),
+(35, 'JHARKHAND', 'Jharkhand'),
+(36, 'TELANGANA', 'Telangana'),
+(37, 'LADAKH', 'Ladakh'),
+(99, 'OTHERS', 'Others');
