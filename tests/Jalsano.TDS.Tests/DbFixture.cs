@@ -12,8 +12,11 @@ namespace Jalsano.TDS.Tests
     {
         public DbFixture()
         {
-            AppDomain.CurrentDomain.SetData("conStr",
-                ConfigurationManager.ConnectionStrings["System.Data.SqlClient"].ConnectionString);
+            // SQL_PORT, when set, moves the stand-in's port (as .ci/services reads it).
+            string conStr = ConfigurationManager.ConnectionStrings["System.Data.SqlClient"].ConnectionString;
+            string port = Environment.GetEnvironmentVariable("SQL_PORT");
+            if (!string.IsNullOrEmpty(port)) conStr = conStr.Replace(",14330;", "," + port + ";");
+            AppDomain.CurrentDomain.SetData("conStr", conStr);
         }
     }
 
