@@ -1,0 +1,44 @@
+-- Procedures called by SqlCinUpdate (002/MSSql/SqlCinUpdate.cs): the challan identification (CIN:
+-- challan and bank reference numbers, the challan document) of direct- and indirect-tax payments.
+DELIMITER //
+
+-- Direct-tax payments of the day not deleted, with their CIN so far.
+CREATE PROCEDURE USP_CUS_GetCustomerDtaxCin(IN p_TRANSDATE DATETIME)
+BEGIN
+  SELECT P.DTAXPAYID, P.CUSTOMERID, P.NAME, P.PAN, P.TAN, P.CHALLANTYPE, P.FINACLETRANSID, P.TRANSDATE,
+         P.TOTAL, P.CHAREFNO, P.BANKREFNO, P.FILENAME, P.BRANCHCODE, P.STATUS
+  FROM V_DTAXPAYMENT P
+  WHERE DATE(P.TRANSDATE) = DATE(p_TRANSDATE) AND P.ISDELETED = 0 AND P.STATUS <> 5
+  ORDER BY P.DTAXPAYID;
+END //
+
+-- Rows affected: 1 updated, 0 no such payment.
+CREATE PROCEDURE USP_CUS_CustomerDtaxCinUpdate(IN p_DTAXPAYID INT, IN p_CHAREFNO VARCHAR(50),
+                                               IN p_BANKREFNO VARCHAR(50), IN p_REFERENCEDOC LONGBLOB,
+                                               IN p_FILENAME VARCHAR(250))
+BEGIN
+  UPDATE DTAXPAYMENT SET CHAREFNO = p_CHAREFNO, BANKREFNO = p_BANKREFNO,
+         REFERENCEDOC = p_REFERENCEDOC, FILENAME = p_FILENAME
+   WHERE DTAXPAYID = p_DTAXPAYID;
+END //
+
+-- Indirect-tax payments of the day not deleted, with their CIN so far.
+CREATE PROCEDURE USP_CUS_GetCustomerItaxCin(IN p_TRANSDATE DATETIME)
+BEGIN
+  SELECT P.ITAXPAYID, P.CUSTOMERID, P.NAME, P.ASSESSECODE, P.PAYMENTTYPE, P.FINACLETRANSID, P.TRANSDATE,
+         P.TOTAL, P.CHAREFNO, P.BANKREFNO, P.FILENAME, P.BRANCHCODE, P.STATUS
+  FROM V_ITAXPAYMENT P
+  WHERE DATE(P.TRANSDATE) = DATE(p_TRANSDATE) AND P.ISDELETED = 0 AND P.STATUS <> 5
+  ORDER BY P.ITAXPAYID;
+END //
+
+CREATE PROCEDURE USP_CUS_CustomerItaxCinUpdate(IN p_ITAXPAYID INT, IN p_CHAREFNO VARCHAR(50),
+                                               IN p_BANKREFNO VARCHAR(50), IN p_REFERENCEDOC LONGBLOB,
+                                               IN p_FILENAME VARCHAR(250))
+BEGIN
+  UPDATE ITAXPAYMENT SET CHAREFNO = p_CHAREFNO, BANKREFNO = p_BANKREFNO,
+         REFERENCEDOC = p_REFERENCEDOC, FILENAME = p_FILENAME
+   WHERE ITAXPAYID = p_ITAXPAYID;
+END //
+
+DELIMITER ;

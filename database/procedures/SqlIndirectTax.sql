@@ -1,0 +1,449 @@
+-- Procedures called by SqlIndirectTax (002/MSSql/SqlIndirectTax.cs): indirect-tax customers and
+-- their payments, each with an audit trail (maker / checker), lookups, duplicate checks and reports.
+-- STATUS is TransactionStatus (1 = ToBeApproved, 2 = Approved, 4 = ToBeDeleted, 5 = Deleted); a
+-- record's status is the one of its latest audit row (V_ITAXCUSTOMER, V_ITAXPAYMENT). A checker
+-- (ISCHECKER = 1) sees what waits for him (ToBeApproved, ToBeDeleted) on the branches assigned to him
+-- in ASSIGNBRANCHCUS (all when none is); a maker sees his branch (BRANCHID <= 0: all). Text filters
+-- match anywhere, NULL or empty: no filter; amounts of 0 and dates left out: no bound. STARTROW is
+-- 0-based, pageIndex 1-based. USF_CUS_ToDate and USF_CUS_CheckerBranch are in SqlDirectTax.sql.
+DELIMITER //
+
+-- Customers -------------------------------------------------------------------------------------
+
+-- Inserts (p_ITAXID <= 0 or unknown) or updates a customer and selects its id.
+CREATE PROCEDURE USP_CUS_SaveUpdateITaxCustomerMaster(IN p_ITAXID INT, IN p_ASSESSECODE VARCHAR(20),
+                                                      IN p_COMNAME VARCHAR(150), IN p_COMCODE VARCHAR(20),
+                                                      IN p_DIVCODE VARCHAR(20), IN p_RANGECODE VARCHAR(20),
+                                                      IN p_NAME VARCHAR(150), IN p_CITY VARCHAR(100),
+                                                      IN p_PINCODE VARCHAR(10), IN p_STATEID INT,
+                                                      IN p_CUSTOMERID VARCHAR(50), IN p_ADDRESS1 VARCHAR(150),
+                                                      IN p_ADDRESS2 VARCHAR(150), IN p_ADDRESS3 VARCHAR(150),
+                                                      IN p_ADDRESS4 VARCHAR(150), IN p_PHONENO VARCHAR(50),
+                                                      IN p_EMAILID VARCHAR(150), IN p_BRANCHID INT,
+                                                      IN p_ISDELETED TINYINT(1))
+BEGIN
+  IF EXISTS (SELECT 1 FROM ITAXCUSTOMER WHERE ITAXID = p_ITAXID) THEN
+    UPDATE ITAXCUSTOMER SET ASSESSECODE = p_ASSESSECODE, COMNAME = p_COMNAME, COMCODE = p_COMCODE,
+           DIVCODE = p_DIVCODE, RANGECODE = p_RANGECODE, NAME = p_NAME, CITY = p_CITY, PINCODE = p_PINCODE,
+           STATEID = p_STATEID, CUSTOMERID = p_CUSTOMERID, ADDRESS1 = p_ADDRESS1, ADDRESS2 = p_ADDRESS2,
+           ADDRESS3 = p_ADDRESS3, ADDRESS4 = p_ADDRESS4, PHONENO = p_PHONENO, EMAILID = p_EMAILID,
+           BRANCHID = p_BRANCHID, ISDELETED = IFNULL(p_ISDELETED, 0)
+     WHERE ITAXID = p_ITAXID;
+    SELECT p_ITAXID AS ITAXID;
+  ELSE
+    INSERT INTO ITAXCUSTOMER (ASSESSECODE, COMNAME, COMCODE, DIVCODE, RANGECODE, NAME, CITY, PINCODE, STATEID,
+                              CUSTOMERID, ADDRESS1, ADDRESS2, ADDRESS3, ADDRESS4, PHONENO, EMAILID, BRANCHID,
+                              ISDELETED)
+    VALUES (p_ASSESSECODE, p_COMNAME, p_COMCODE, p_DIVCODE, p_RANGECODE, p_NAME, p_CITY, p_PINCODE, p_STATEID,
+            p_CUSTOMERID, p_ADDRESS1, p_ADDRESS2, p_ADDRESS3, p_ADDRESS4, p_PHONENO, p_EMAILID, p_BRANCHID,
+            IFNULL(p_ISDELETED, 0));
+    SELECT LAST_INSERT_ID() AS ITAXID;
+  END IF;
+END //
+
+-- One audit row of a customer; selects its id.
+CREATE PROCEDURE USP_CUS_SaveITaxCustomerAudit(IN p_ITAXID INT, IN p_STATUS INT, IN p_REMARKS TEXT,
+                                               IN p_USERNAME VARCHAR(100), IN p_ISDELETED TINYINT(1),
+                                               IN p_CUSTOMERID VARCHAR(50), IN p_BRANCHID INT)
+BEGIN
+  INSERT INTO ITAXCUSTOMERAUDIT (ITAXID, STATUS, REMARKS, USERNAME, ISDELETED, CUSTOMERID, BRANCHID)
+  VALUES (p_ITAXID, p_STATUS, p_REMARKS, p_USERNAME, IFNULL(p_ISDELETED, 0), p_CUSTOMERID, p_BRANCHID);
+  SELECT LAST_INSERT_ID() AS ITAXAUDITID;
+END //
+
+-- One page of customers (p_STATUS > 0: that status only; p_showApproved = 1: approved only).
+CREATE PROCEDURE USP_CUS_GetCustomerITaxPaged(IN p_STARTROW INT, IN p_PAGESIZE INT, IN p_ISCHECKER TINYINT(1),
+                                              IN p_NAME VARCHAR(150), IN p_CUSTOMERID VARCHAR(50),
+                                              IN p_ASSESSECODE VARCHAR(20), IN p_STATUS INT, IN p_BRANCHID INT,
+                                              IN p_USERID INT, IN p_showApproved TINYINT(1))
+BEGIN
+  DECLARE v_skip INT DEFAULT GREATEST(IFNULL(p_STARTROW, 0), 0);
+  DECLARE v_take INT DEFAULT GREATEST(IFNULL(p_PAGESIZE, 0), 0);
+  SELECT C.ITAXID, C.ASSESSECODE, C.COMNAME, C.COMCODE, C.DIVCODE, C.RANGECODE, C.NAME, C.CITY, C.PINCODE,
+         C.CUSTOMERID, C.ADDRESS1, C.ADDRESS2, C.ADDRESS3, C.ADDRESS4, C.PHONENO, C.EMAILID, C.BRANCHCODE,
+         S.STATENAME, C.ITAXAUDITID, C.REMARKS, IFNULL(C.AUDITDELETED, C.ISDELETED) AS ISDELETED,
+         C.USERNAME, C.STATUS, C.BRANCHID
+  FROM V_ITAXCUSTOMER C LEFT JOIN STATE S ON S.STATEID = C.STATEID
+  WHERE (IFNULL(p_NAME, '') = '' OR C.NAME LIKE CONCAT('%', p_NAME, '%'))
+    AND (IFNULL(p_CUSTOMERID, '') = '' OR C.CUSTOMERID LIKE CONCAT('%', p_CUSTOMERID, '%'))
+    AND (IFNULL(p_ASSESSECODE, '') = '' OR C.ASSESSECODE LIKE CONCAT('%', p_ASSESSECODE, '%'))
+    AND (IFNULL(p_STATUS, 0) <= 0 OR C.STATUS = p_STATUS)
+    AND (IFNULL(p_showApproved, 0) = 0 OR C.STATUS = 2)
+    AND IF(IFNULL(p_ISCHECKER, 0) = 1,
+           C.STATUS IN (1, 4) AND USF_CUS_CheckerBranch(p_USERID, C.BRANCHID),
+           (IFNULL(p_BRANCHID, 0) <= 0 OR C.BRANCHID = p_BRANCHID) AND C.STATUS <> 5)
+  ORDER BY C.NAME, C.ITAXID
+  LIMIT v_skip, v_take;
+END //
+
+CREATE PROCEDURE USP_CUS_GetCustomersItaxCount(IN p_BRANCHID INT, IN p_ISCHECKER TINYINT(1), IN p_NAME VARCHAR(150),
+                                               IN p_CUSTOMERID VARCHAR(50), IN p_ASSESSECODE VARCHAR(20),
+                                               IN p_STATUS INT, IN p_userID INT, IN p_showApproved TINYINT(1))
+BEGIN
+  SELECT COUNT(*)
+  FROM V_ITAXCUSTOMER C
+  WHERE (IFNULL(p_NAME, '') = '' OR C.NAME LIKE CONCAT('%', p_NAME, '%'))
+    AND (IFNULL(p_CUSTOMERID, '') = '' OR C.CUSTOMERID LIKE CONCAT('%', p_CUSTOMERID, '%'))
+    AND (IFNULL(p_ASSESSECODE, '') = '' OR C.ASSESSECODE LIKE CONCAT('%', p_ASSESSECODE, '%'))
+    AND (IFNULL(p_STATUS, 0) <= 0 OR C.STATUS = p_STATUS)
+    AND (IFNULL(p_showApproved, 0) = 0 OR C.STATUS = 2)
+    AND IF(IFNULL(p_ISCHECKER, 0) = 1,
+           C.STATUS IN (1, 4) AND USF_CUS_CheckerBranch(p_userID, C.BRANCHID),
+           (IFNULL(p_BRANCHID, 0) <= 0 OR C.BRANCHID = p_BRANCHID) AND C.STATUS <> 5);
+END //
+
+CREATE PROCEDURE USP_CUS_GetCustomerItax(IN p_CUSTOMERITAXID INT)
+BEGIN
+  SELECT C.ITAXID, C.ASSESSECODE, C.COMNAME, C.COMCODE, C.DIVCODE, C.RANGECODE, C.NAME, C.CITY, C.PINCODE,
+         C.CUSTOMERID, C.ADDRESS1, C.ADDRESS2, C.ADDRESS3, C.ADDRESS4, C.PHONENO, C.EMAILID, C.BRANCHID,
+         C.STATEID, S.STATENAME, C.USERNAME AS LASTEDITUSER, C.ITAXAUDITID, C.REMARKS,
+         IFNULL(C.AUDITDELETED, C.ISDELETED) AS ISDELETED, C.USERNAME, C.STATUS
+  FROM V_ITAXCUSTOMER C LEFT JOIN STATE S ON S.STATEID = C.STATEID
+  WHERE C.ITAXID = p_CUSTOMERITAXID;
+END //
+
+-- NOOFITEMS: customers not deleted holding the assessee code.
+CREATE PROCEDURE USP_CUS_GetIsDuplicateAssesseeCode(IN p_ASSESSECODE VARCHAR(20))
+BEGIN
+  SELECT COUNT(*) AS NOOFITEMS FROM V_ITAXCUSTOMER C
+  WHERE C.ASSESSECODE = p_ASSESSECODE AND C.ISDELETED = 0 AND C.STATUS <> 5;
+END //
+
+-- RETVAL 1 when the audit row was already acted on: no longer waiting (ToBeApproved, ToBeDeleted) or
+-- followed by a later audit row of the customer; 0 while it still waits.
+CREATE PROCEDURE USP_CUS_ITaxCheckApproval(IN p_iTaxAuditID INT)
+BEGIN
+  SELECT (A.STATUS NOT IN (1, 4)
+          OR EXISTS (SELECT 1 FROM ITAXCUSTOMERAUDIT L WHERE L.ITAXID = A.ITAXID AND L.ITAXAUDITID > A.ITAXAUDITID)) AS RETVAL
+  FROM ITAXCUSTOMERAUDIT A WHERE A.ITAXAUDITID = p_iTaxAuditID;
+END //
+
+-- Names of customers not deleted of the branch (<= 0: all) starting with the prefix.
+CREATE PROCEDURE USP_CUS_GetAllItaxCustomerNames(IN p_BranchID INT, IN p_PREFIXTEXT VARCHAR(150),
+                                                 IN p_RECORDCOUNT INT)
+BEGIN
+  DECLARE v_take INT DEFAULT GREATEST(IFNULL(p_RECORDCOUNT, 0), 0);
+  SELECT C.NAME, MIN(C.BRANCHCODE) AS BRANCH
+  FROM V_ITAXCUSTOMER C
+  WHERE (IFNULL(p_BranchID, 0) <= 0 OR C.BRANCHID = p_BranchID)
+    AND C.NAME LIKE CONCAT(IFNULL(p_PREFIXTEXT, ''), '%') AND C.ISDELETED = 0 AND C.STATUS <> 5
+  GROUP BY C.NAME
+  ORDER BY C.NAME
+  LIMIT v_take;
+END //
+
+-- Assessee codes of customers not deleted of the branch starting with the prefix; p_NAME (not
+-- empty): of the customer with that name. COMRATENAME is the commissionerate.
+CREATE PROCEDURE USP_CUS_GetAllItaxCustomerAssesseeCodes(IN p_BranchID INT, IN p_PREFIXTEXT VARCHAR(20),
+                                                         IN p_RECORDCOUNT INT, IN p_NAME VARCHAR(150))
+BEGIN
+  DECLARE v_take INT DEFAULT GREATEST(IFNULL(p_RECORDCOUNT, 0), 0);
+  SELECT C.ASSESSECODE, C.COMNAME AS COMRATENAME
+  FROM V_ITAXCUSTOMER C
+  WHERE (IFNULL(p_BranchID, 0) <= 0 OR C.BRANCHID = p_BranchID)
+    AND C.ASSESSECODE LIKE CONCAT(IFNULL(p_PREFIXTEXT, ''), '%')
+    AND (IFNULL(p_NAME, '') = '' OR C.NAME = p_NAME)
+    AND C.ISDELETED = 0 AND C.STATUS <> 5
+  ORDER BY C.ASSESSECODE
+  LIMIT v_take;
+END //
+
+-- Accounting heads of the payment type (p_TYPE; empty: all) whose name or a code starts with the
+-- prefix; PAYMENTTAXIP is the name with its tax, interest and penalty codes.
+CREATE PROCEDURE USP_CUS_GetPaymentCodes(IN p_PREFIXTEXT VARCHAR(150), IN p_RECORDCOUNT INT, IN p_TYPE VARCHAR(20))
+BEGIN
+  DECLARE v_take INT DEFAULT GREATEST(IFNULL(p_RECORDCOUNT, 0), 0);
+  DECLARE v_prefix VARCHAR(151) DEFAULT CONCAT(IFNULL(p_PREFIXTEXT, ''), '%');
+  SELECT CONCAT_WS('-', H.PAYMENTNAME, H.TAXCODE, H.IPCODE, H.PCODE) AS PAYMENTTAXIP
+  FROM ACCOUNTINGHEADS H
+  WHERE (IFNULL(p_TYPE, '') = '' OR H.PAYMENTTYPE = p_TYPE)
+    AND (H.PAYMENTNAME LIKE v_prefix OR H.TAXCODE LIKE v_prefix OR H.IPCODE LIKE v_prefix OR H.PCODE LIKE v_prefix)
+  ORDER BY H.PAYMENTNAME, H.PAYCODEID
+  LIMIT v_take;
+END //
+
+-- Customers with an audit row in the period (text dates; empty: no bound); p_isExcel = 1 gives the
+-- columns under their headings for the spreadsheet.
+CREATE PROCEDURE USP_CUS_GetITaxMasterData(IN p_fromDate VARCHAR(40), IN p_toDate VARCHAR(40),
+                                           IN p_isExcel TINYINT(1))
+BEGIN
+  DECLARE v_from DATE DEFAULT USF_CUS_ToDate(p_fromDate);
+  DECLARE v_to DATE DEFAULT USF_CUS_ToDate(p_toDate);
+  IF IFNULL(p_isExcel, 0) = 1 THEN
+    SELECT C.CUSTOMERID AS `Customer ID`, C.NAME AS `Name`, C.ASSESSECODE AS `Assessee Code`,
+           C.COMNAME AS `Commissionerate`, C.COMCODE AS `Commissionerate Code`, C.DIVCODE AS `Division Code`,
+           C.RANGECODE AS `Range Code`, C.ADDRESS1 AS `Address 1`, C.ADDRESS2 AS `Address 2`,
+           C.ADDRESS3 AS `Address 3`, C.ADDRESS4 AS `Address 4`, C.CITY AS `City`, C.PINCODE AS `Pin Code`,
+           C.EMAILID AS `E-mail`, C.PHONENO AS `Phone`, C.BRANCHCODE AS `Branch`, C.STATUS AS `Status`
+    FROM V_ITAXCUSTOMER C
+    WHERE (v_from IS NULL OR DATE(C.AUDITDATE) >= v_from) AND (v_to IS NULL OR DATE(C.AUDITDATE) <= v_to)
+    ORDER BY C.NAME, C.ITAXID;
+  ELSE
+    SELECT C.ITAXID, C.CUSTOMERID, C.NAME, C.ASSESSECODE, C.COMNAME, C.COMCODE, C.DIVCODE, C.RANGECODE,
+           C.ADDRESS1, C.ADDRESS2, C.ADDRESS3, C.ADDRESS4, C.CITY, C.PINCODE, C.STATEID, C.EMAILID, C.PHONENO,
+           C.BRANCHID, C.BRANCHCODE, C.STATUS, C.ISDELETED, C.USERNAME, C.AUDITDATE
+    FROM V_ITAXCUSTOMER C
+    WHERE (v_from IS NULL OR DATE(C.AUDITDATE) >= v_from) AND (v_to IS NULL OR DATE(C.AUDITDATE) <= v_to)
+    ORDER BY C.NAME, C.ITAXID;
+  END IF;
+END //
+
+-- Payments --------------------------------------------------------------------------------------
+
+-- Inserts (p_ITAXPAYID <= 0 or unknown) or updates a payment and selects its id.
+CREATE PROCEDURE USP_CUS_SaveITaxPayment(IN p_ITAXPAYID INT, IN p_BRANCHID INT, IN p_PAYMENTTYPE INT,
+                                         IN p_ITAXID INT, IN p_ACCCODE1 VARCHAR(20), IN p_ACCCODE2 VARCHAR(20),
+                                         IN p_ACCCODE3 VARCHAR(20), IN p_ACCCODE4 VARCHAR(20),
+                                         IN p_ACCCODE5 VARCHAR(20), IN p_ACCCODE6 VARCHAR(20),
+                                         IN p_AMTCODE1 DECIMAL(18,2), IN p_AMTCODE2 DECIMAL(18,2),
+                                         IN p_AMTCODE3 DECIMAL(18,2), IN p_AMTCODE4 DECIMAL(18,2),
+                                         IN p_AMTCODE5 DECIMAL(18,2), IN p_AMTCODE6 DECIMAL(18,2),
+                                         IN p_FINACLETRANSID VARCHAR(50), IN p_TRANSDATE DATETIME)
+BEGIN
+  IF EXISTS (SELECT 1 FROM ITAXPAYMENT WHERE ITAXPAYID = p_ITAXPAYID) THEN
+    UPDATE ITAXPAYMENT SET BRANCHID = p_BRANCHID, PAYMENTTYPE = p_PAYMENTTYPE, ITAXID = p_ITAXID,
+           ACCCODE1 = p_ACCCODE1, ACCCODE2 = p_ACCCODE2, ACCCODE3 = p_ACCCODE3, ACCCODE4 = p_ACCCODE4,
+           ACCCODE5 = p_ACCCODE5, ACCCODE6 = p_ACCCODE6, AMTCODE1 = IFNULL(p_AMTCODE1, 0),
+           AMTCODE2 = IFNULL(p_AMTCODE2, 0), AMTCODE3 = IFNULL(p_AMTCODE3, 0), AMTCODE4 = IFNULL(p_AMTCODE4, 0),
+           AMTCODE5 = IFNULL(p_AMTCODE5, 0), AMTCODE6 = IFNULL(p_AMTCODE6, 0),
+           FINACLETRANSID = p_FINACLETRANSID, TRANSDATE = p_TRANSDATE
+     WHERE ITAXPAYID = p_ITAXPAYID;
+    SELECT p_ITAXPAYID AS ITAXPAYID;
+  ELSE
+    INSERT INTO ITAXPAYMENT (BRANCHID, PAYMENTTYPE, ITAXID, ACCCODE1, ACCCODE2, ACCCODE3, ACCCODE4, ACCCODE5,
+                             ACCCODE6, AMTCODE1, AMTCODE2, AMTCODE3, AMTCODE4, AMTCODE5, AMTCODE6,
+                             FINACLETRANSID, TRANSDATE)
+    VALUES (p_BRANCHID, p_PAYMENTTYPE, p_ITAXID, p_ACCCODE1, p_ACCCODE2, p_ACCCODE3, p_ACCCODE4, p_ACCCODE5,
+            p_ACCCODE6, IFNULL(p_AMTCODE1, 0), IFNULL(p_AMTCODE2, 0), IFNULL(p_AMTCODE3, 0),
+            IFNULL(p_AMTCODE4, 0), IFNULL(p_AMTCODE5, 0), IFNULL(p_AMTCODE6, 0), p_FINACLETRANSID, p_TRANSDATE);
+    SELECT LAST_INSERT_ID() AS ITAXPAYID;
+  END IF;
+END //
+
+-- One audit row of a payment; selects its id.
+CREATE PROCEDURE USP_CUS_SaveITaxPayAudit(IN p_BRANCHID INT, IN p_ITAXPAYID INT, IN p_STATUS INT,
+                                          IN p_ISDELETED TINYINT(1), IN p_USERNAME VARCHAR(100), IN p_REMARKS TEXT)
+BEGIN
+  INSERT INTO ITAXPAYAUDIT (ITAXPAYID, BRANCHID, STATUS, ISDELETED, USERNAME, REMARKS)
+  VALUES (p_ITAXPAYID, p_BRANCHID, p_STATUS, IFNULL(p_ISDELETED, 0), p_USERNAME, p_REMARKS);
+  SELECT LAST_INSERT_ID() AS ITAXPAYAUDITID;
+END //
+
+-- One page of payments (p_PAYMENTTYPE > 0: that type; AMTCODE1 / AMTCODE2 > 0: that amount; totals
+-- are the sum of the six amounts).
+CREATE PROCEDURE USP_CUS_ITaxPaymentPaged(IN p_STARTROW INT, IN p_PAGESIZE INT, IN p_BRANCHID INT,
+                                          IN p_ISCHECKER TINYINT(1), IN p_NAME VARCHAR(150),
+                                          IN p_CUSTOMERID VARCHAR(50), IN p_PAYMENTTYPE INT,
+                                          IN p_AMTCODE1 DECIMAL(18,2), IN p_AMTCODE2 DECIMAL(18,2),
+                                          IN p_CHAREFNO VARCHAR(50), IN p_BANKREFNO VARCHAR(50), IN p_USERID INT,
+                                          IN p_FINACLETRANSID VARCHAR(50), IN p_ITAXTOTALFROM DECIMAL(18,2),
+                                          IN p_ITAXTOTALTO DECIMAL(18,2), IN p_TRANSDATEFROM DATETIME,
+                                          IN p_TRANSDATETO DATETIME)
+BEGIN
+  DECLARE v_skip INT DEFAULT GREATEST(IFNULL(p_STARTROW, 0), 0);
+  DECLARE v_take INT DEFAULT GREATEST(IFNULL(p_PAGESIZE, 0), 0);
+  SELECT P.ITAXPAYID, P.BRANCHNAME, P.PAYMENTTYPE, P.NAME, P.CUSTOMERID, P.ITAXID, P.ACCCODE1, P.ACCCODE2,
+         P.ACCCODE3, P.ACCCODE4, P.ACCCODE5, P.ACCCODE6, P.AMTCODE1, P.AMTCODE2, P.AMTCODE3, P.AMTCODE4,
+         P.AMTCODE5, P.AMTCODE6, P.FINACLETRANSID, P.TRANSDATE, P.ITAXPAYAUDITID, P.REMARKS, P.ISDELETED,
+         P.USERNAME, P.STATUS, P.BRANCHID
+  FROM V_ITAXPAYMENT P
+  WHERE (IFNULL(p_NAME, '') = '' OR P.NAME LIKE CONCAT('%', p_NAME, '%'))
+    AND (IFNULL(p_CUSTOMERID, '') = '' OR P.CUSTOMERID LIKE CONCAT('%', p_CUSTOMERID, '%'))
+    AND (IFNULL(p_PAYMENTTYPE, 0) <= 0 OR P.PAYMENTTYPE = p_PAYMENTTYPE)
+    AND (IFNULL(p_AMTCODE1, 0) = 0 OR P.AMTCODE1 = p_AMTCODE1)
+    AND (IFNULL(p_AMTCODE2, 0) = 0 OR P.AMTCODE2 = p_AMTCODE2)
+    AND (IFNULL(p_CHAREFNO, '') = '' OR P.CHAREFNO LIKE CONCAT('%', p_CHAREFNO, '%'))
+    AND (IFNULL(p_BANKREFNO, '') = '' OR P.BANKREFNO LIKE CONCAT('%', p_BANKREFNO, '%'))
+    AND (IFNULL(p_FINACLETRANSID, '') = '' OR P.FINACLETRANSID LIKE CONCAT('%', p_FINACLETRANSID, '%'))
+    AND (IFNULL(p_ITAXTOTALFROM, 0) = 0 OR P.TOTAL >= p_ITAXTOTALFROM)
+    AND (IFNULL(p_ITAXTOTALTO, 0) = 0 OR P.TOTAL <= p_ITAXTOTALTO)
+    AND (p_TRANSDATEFROM IS NULL OR DATE(P.TRANSDATE) >= DATE(p_TRANSDATEFROM))
+    AND (p_TRANSDATETO IS NULL OR DATE(P.TRANSDATE) <= DATE(p_TRANSDATETO))
+    AND IF(IFNULL(p_ISCHECKER, 0) = 1,
+           P.STATUS IN (1, 4) AND USF_CUS_CheckerBranch(p_USERID, P.BRANCHID),
+           (IFNULL(p_BRANCHID, 0) <= 0 OR P.BRANCHID = p_BRANCHID) AND P.STATUS <> 5)
+  ORDER BY P.ITAXPAYID DESC
+  LIMIT v_skip, v_take;
+END //
+
+-- The payments the paged list shows for the same filters.
+CREATE PROCEDURE USP_CUS_GetItaxPayCount(IN p_BRANCHID INT, IN p_ISCHECKER TINYINT(1), IN p_NAME VARCHAR(150),
+                                         IN p_CUSTOMERID VARCHAR(50), IN p_PAYMENTTYPE INT,
+                                         IN p_AMTCODE1 DECIMAL(18,2), IN p_AMTCODE2 DECIMAL(18,2),
+                                         IN p_CHAREFNO VARCHAR(50), IN p_BANKREFNO VARCHAR(50), IN p_USERID INT,
+                                         IN p_TRANSDATEFROM DATETIME, IN p_TRANSDATETO DATETIME)
+BEGIN
+  SELECT COUNT(*)
+  FROM V_ITAXPAYMENT P
+  WHERE (IFNULL(p_NAME, '') = '' OR P.NAME LIKE CONCAT('%', p_NAME, '%'))
+    AND (IFNULL(p_CUSTOMERID, '') = '' OR P.CUSTOMERID LIKE CONCAT('%', p_CUSTOMERID, '%'))
+    AND (IFNULL(p_PAYMENTTYPE, 0) <= 0 OR P.PAYMENTTYPE = p_PAYMENTTYPE)
+    AND (IFNULL(p_AMTCODE1, 0) = 0 OR P.AMTCODE1 = p_AMTCODE1)
+    AND (IFNULL(p_AMTCODE2, 0) = 0 OR P.AMTCODE2 = p_AMTCODE2)
+    AND (IFNULL(p_CHAREFNO, '') = '' OR P.CHAREFNO LIKE CONCAT('%', p_CHAREFNO, '%'))
+    AND (IFNULL(p_BANKREFNO, '') = '' OR P.BANKREFNO LIKE CONCAT('%', p_BANKREFNO, '%'))
+    AND (p_TRANSDATEFROM IS NULL OR DATE(P.TRANSDATE) >= DATE(p_TRANSDATEFROM))
+    AND (p_TRANSDATETO IS NULL OR DATE(P.TRANSDATE) <= DATE(p_TRANSDATETO))
+    AND IF(IFNULL(p_ISCHECKER, 0) = 1,
+           P.STATUS IN (1, 4) AND USF_CUS_CheckerBranch(p_USERID, P.BRANCHID),
+           (IFNULL(p_BRANCHID, 0) <= 0 OR P.BRANCHID = p_BRANCHID) AND P.STATUS <> 5);
+END //
+
+CREATE PROCEDURE USP_CUS_GetItaxPay(IN p_ITAXPAYID INT)
+BEGIN
+  SELECT P.ITAXPAYID, P.BRANCHID, P.PAYMENTTYPE, P.NAME, P.CUSTOMERID, P.ITAXID, P.ASSESSECODE, P.COMNAME,
+         P.COMCODE, P.DIVCODE, P.RANGECODE, P.ACCCODE1, P.ACCCODE2, P.ACCCODE3, P.ACCCODE4, P.ACCCODE5,
+         P.ACCCODE6, P.AMTCODE1, P.AMTCODE2, P.AMTCODE3, P.AMTCODE4, P.AMTCODE5, P.AMTCODE6,
+         P.FINACLETRANSID, P.TRANSDATE, P.CHAREFNO, P.BANKREFNO, P.REFERENCEDOC, P.FILENAME,
+         P.BRANCHNAME AS BRANCH, P.CUSTBRANCHPAY, P.USERNAME AS LASTEDITUSER, P.ITAXPAYAUDITID, P.REMARKS,
+         P.ISDELETED, P.USERNAME, P.STATUS
+  FROM V_ITAXPAYMENT P WHERE P.ITAXPAYID = p_ITAXPAYID;
+END //
+
+-- The number of other payments holding the core-banking transaction id on the same day.
+CREATE PROCEDURE USP_CUS_GETITAXTRANSACTIONID(IN p_ITAXPAYID INT, IN p_FINACLETRANSID VARCHAR(50),
+                                              IN p_TRANSDATE DATETIME)
+BEGIN
+  SELECT COUNT(*) FROM V_ITAXPAYMENT P
+  WHERE P.FINACLETRANSID = p_FINACLETRANSID AND DATE(P.TRANSDATE) = DATE(p_TRANSDATE)
+    AND P.ITAXPAYID <> IFNULL(p_ITAXPAYID, 0) AND P.ISDELETED = 0 AND P.STATUS <> 5;
+END //
+
+-- Payments not deleted made in the period (text dates) on the branch (<= 0: all).
+CREATE PROCEDURE USP_CUS_GetITaxPayData(IN p_fromDate VARCHAR(40), IN p_toDate VARCHAR(40), IN p_BRANCHID INT)
+BEGIN
+  DECLARE v_from DATE DEFAULT USF_CUS_ToDate(p_fromDate);
+  DECLARE v_to DATE DEFAULT USF_CUS_ToDate(p_toDate);
+  SELECT P.ITAXPAYID, P.CUSTOMERID, P.NAME, P.ASSESSECODE, P.COMNAME, P.COMCODE, P.DIVCODE, P.RANGECODE,
+         P.PAYMENTTYPE, P.ACCCODE1, P.AMTCODE1, P.ACCCODE2, P.AMTCODE2, P.ACCCODE3, P.AMTCODE3, P.ACCCODE4,
+         P.AMTCODE4, P.ACCCODE5, P.AMTCODE5, P.ACCCODE6, P.AMTCODE6, P.TOTAL, P.FINACLETRANSID, P.TRANSDATE,
+         P.CHAREFNO, P.BANKREFNO, P.BRANCHCODE, P.STATUS
+  FROM V_ITAXPAYMENT P
+  WHERE (v_from IS NULL OR DATE(P.TRANSDATE) >= v_from) AND (v_to IS NULL OR DATE(P.TRANSDATE) <= v_to)
+    AND (IFNULL(p_BRANCHID, 0) <= 0 OR P.BRANCHID = p_BRANCHID)
+    AND P.ISDELETED = 0 AND P.STATUS <> 5
+  ORDER BY P.TRANSDATE, P.ITAXPAYID;
+END //
+
+-- Reports ---------------------------------------------------------------------------------------
+
+-- The core-banking (Finacle) transactions of the period (text dates): p_isToBeApproved = 1 those
+-- still waiting for the checker, else those approved. Table 0 the payments, table 1 the totals per
+-- payment type.
+CREATE PROCEDURE USP_CUS_GetITaxDailyTransaction(IN p_fromDate VARCHAR(40), IN p_toDate VARCHAR(40),
+                                                 IN p_isToBeApproved TINYINT(1))
+BEGIN
+  DECLARE v_from DATE DEFAULT USF_CUS_ToDate(p_fromDate);
+  DECLARE v_to DATE DEFAULT USF_CUS_ToDate(p_toDate);
+  SELECT P.ITAXPAYID, P.FINACLETRANSID, P.TRANSDATE, P.CUSTOMERID, P.NAME, P.ASSESSECODE, P.PAYMENTTYPE,
+         P.TOTAL, P.BRANCHCODE, P.STATUS, P.USERNAME
+  FROM V_ITAXPAYMENT P
+  WHERE (v_from IS NULL OR DATE(P.TRANSDATE) >= v_from) AND (v_to IS NULL OR DATE(P.TRANSDATE) <= v_to)
+    AND P.ISDELETED = 0
+    AND IF(IFNULL(p_isToBeApproved, 0) = 1, P.STATUS = 1, P.STATUS = 2)
+  ORDER BY P.TRANSDATE, P.ITAXPAYID;
+  SELECT P.PAYMENTTYPE, COUNT(*) AS NOOFTRANSACTIONS, SUM(P.TOTAL) AS TOTAL
+  FROM V_ITAXPAYMENT P
+  WHERE (v_from IS NULL OR DATE(P.TRANSDATE) >= v_from) AND (v_to IS NULL OR DATE(P.TRANSDATE) <= v_to)
+    AND P.ISDELETED = 0
+    AND IF(IFNULL(p_isToBeApproved, 0) = 1, P.STATUS = 1, P.STATUS = 2)
+  GROUP BY P.PAYMENTTYPE ORDER BY P.PAYMENTTYPE;
+END //
+
+-- Per branch (p_BranchID <= 0: every branch) the payments not deleted of the period: number and total.
+CREATE PROCEDURE USP_CUS_GetITaxDailyTransactionBranchWise(IN p_fromDate DATETIME, IN p_toDate DATETIME,
+                                                           IN p_BranchID INT)
+BEGIN
+  SELECT P.BRANCHID, P.BRANCHCODE, P.BRANCHNAME AS BRANCH, COUNT(*) AS NOOFTRANSACTIONS, SUM(P.TOTAL) AS TOTAL
+  FROM V_ITAXPAYMENT P
+  WHERE (p_fromDate IS NULL OR DATE(P.TRANSDATE) >= DATE(p_fromDate))
+    AND (p_toDate IS NULL OR DATE(P.TRANSDATE) <= DATE(p_toDate))
+    AND (IFNULL(p_BranchID, 0) <= 0 OR P.BRANCHID = p_BranchID)
+    AND P.ISDELETED = 0 AND P.STATUS <> 5
+  GROUP BY P.BRANCHID, P.BRANCHCODE, P.BRANCHNAME
+  ORDER BY P.BRANCHCODE, P.BRANCHID;
+END //
+
+-- Payments for the report and the challan file: p_ITAXPAYID > 0 that payment, else the customer's
+-- (p_ITAXID, or the customer id) of the payment type (<= 0: any) on the branch (<= 0: any).
+CREATE PROCEDURE USP_CUS_GetCustomerITaxPayReport(IN p_BRANCHID INT, IN p_CUSTOMERID VARCHAR(50),
+                                                  IN p_PAYMENTTYPE INT, IN p_ITAXPAYID INT, IN p_ITAXID INT)
+BEGIN
+  SELECT P.ITAXPAYID, P.BRANCHID, P.PAYMENTTYPE, P.NAME, P.CUSTOMERID, P.ITAXID, P.ASSESSECODE, P.COMNAME,
+         P.COMCODE, P.DIVCODE, P.RANGECODE, P.ACCCODE1, P.ACCCODE2, P.ACCCODE3, P.ACCCODE4, P.ACCCODE5,
+         P.ACCCODE6, P.AMTCODE1, P.AMTCODE2, P.AMTCODE3, P.AMTCODE4, P.AMTCODE5, P.AMTCODE6, P.TOTAL,
+         P.FINACLETRANSID, P.TRANSDATE, P.CHAREFNO, P.BANKREFNO, P.REFERENCEDOC, P.FILENAME,
+         P.BRANCHNAME AS BRANCH, P.CUSTBRANCHPAY, P.USERNAME AS LASTEDITUSER, P.ITAXPAYAUDITID, P.REMARKS,
+         P.ISDELETED, P.USERNAME, P.STATUS, C.ADDRESS1, C.ADDRESS2, C.ADDRESS3, C.ADDRESS4, C.CITY,
+         C.PINCODE, C.STATEID
+  FROM V_ITAXPAYMENT P JOIN ITAXCUSTOMER C ON C.ITAXID = P.ITAXID
+  WHERE IF(IFNULL(p_ITAXPAYID, 0) > 0, P.ITAXPAYID = p_ITAXPAYID,
+           IF(IFNULL(p_ITAXID, 0) > 0, P.ITAXID = p_ITAXID, P.CUSTOMERID = p_CUSTOMERID)
+           AND (IFNULL(p_PAYMENTTYPE, 0) <= 0 OR P.PAYMENTTYPE = p_PAYMENTTYPE)
+           AND (IFNULL(p_BRANCHID, 0) <= 0 OR P.BRANCHID = p_BRANCHID))
+  ORDER BY P.ITAXPAYID DESC;
+END //
+
+-- The audit rows, one page: p_isMaster = 1 customers' rows, else payments' rows; p_auditID > 0:
+-- the rows of that customer (ITAXID) or payment (ITAXPAYID); name / customer id match anywhere;
+-- p_paymentType > 0 (payments): that payment type.
+CREATE PROCEDURE USP_CUS_IndirectTaxAudit(IN p_pageIndex INT, IN p_pageSize INT, IN p_isMaster TINYINT(1),
+                                          IN p_auditID INT, IN p_Name VARCHAR(150), IN p_customerID VARCHAR(50),
+                                          IN p_paymentType INT)
+BEGIN
+  DECLARE v_take INT DEFAULT GREATEST(IFNULL(p_pageSize, 0), 0);
+  DECLARE v_skip INT DEFAULT (GREATEST(IFNULL(p_pageIndex, 1), 1) - 1) * GREATEST(IFNULL(p_pageSize, 0), 0);
+  IF IFNULL(p_isMaster, 0) = 1 THEN
+    SELECT C.ITAXID, C.ASSESSECODE, C.COMNAME, C.COMCODE, C.DIVCODE, C.RANGECODE, C.NAME,
+           B.BRANCHNAME AS BRANCH, C.STATEID, C.CUSTOMERID, C.ADDRESS1, C.ADDRESS2, C.ADDRESS3, C.ADDRESS4,
+           C.PHONENO, A.BRANCHID, C.EMAILID, A.ITAXAUDITID, A.AUDITDATE, A.STATUS, A.REMARKS, A.USERNAME,
+           A.ISDELETED
+    FROM ITAXCUSTOMERAUDIT A
+    JOIN ITAXCUSTOMER C ON C.ITAXID = A.ITAXID
+    LEFT JOIN COMPANYBRANCH B ON B.BRANCHID = A.BRANCHID
+    WHERE (IFNULL(p_auditID, 0) <= 0 OR A.ITAXID = p_auditID)
+      AND (IFNULL(p_Name, '') = '' OR C.NAME LIKE CONCAT('%', p_Name, '%'))
+      AND (IFNULL(p_customerID, '') = '' OR C.CUSTOMERID LIKE CONCAT('%', p_customerID, '%'))
+    ORDER BY A.AUDITDATE DESC, A.ITAXAUDITID DESC
+    LIMIT v_skip, v_take;
+  ELSE
+    SELECT P.ITAXPAYID, C.NAME, C.CUSTOMERID, B.BRANCHCODE, P.PAYMENTTYPE, P.ITAXID, P.ACCCODE1, P.ACCCODE2,
+           P.ACCCODE3, P.ACCCODE4, P.ACCCODE5, P.ACCCODE6, P.AMTCODE1, P.AMTCODE2, P.AMTCODE3, P.AMTCODE4,
+           P.AMTCODE5, P.AMTCODE6, P.CHAREFNO, P.BANKREFNO, P.CONTENTTYPE, P.FINACLETRANSID, P.TRANSDATE,
+           A.ITAXPAYAUDITID, A.BRANCHID, A.STATUS, A.AUDITDATE, A.ISDELETED, A.USERNAME, A.REMARKS
+    FROM ITAXPAYAUDIT A
+    JOIN ITAXPAYMENT P ON P.ITAXPAYID = A.ITAXPAYID
+    JOIN ITAXCUSTOMER C ON C.ITAXID = P.ITAXID
+    LEFT JOIN COMPANYBRANCH B ON B.BRANCHID = A.BRANCHID
+    WHERE (IFNULL(p_auditID, 0) <= 0 OR A.ITAXPAYID = p_auditID)
+      AND (IFNULL(p_Name, '') = '' OR C.NAME LIKE CONCAT('%', p_Name, '%'))
+      AND (IFNULL(p_customerID, '') = '' OR C.CUSTOMERID LIKE CONCAT('%', p_customerID, '%'))
+      AND (IFNULL(p_paymentType, 0) <= 0 OR P.PAYMENTTYPE = p_paymentType)
+    ORDER BY A.AUDITDATE DESC, A.ITAXPAYAUDITID DESC
+    LIMIT v_skip, v_take;
+  END IF;
+END //
+
+CREATE PROCEDURE USP_CUS_IndirectTaxAuditCount(IN p_isMaster TINYINT(1), IN p_auditID INT,
+                                               IN p_customerID VARCHAR(50), IN p_Name VARCHAR(150),
+                                               IN p_paymentType INT)
+BEGIN
+  IF IFNULL(p_isMaster, 0) = 1 THEN
+    SELECT COUNT(*) AS NOOFITEMS
+    FROM ITAXCUSTOMERAUDIT A JOIN ITAXCUSTOMER C ON C.ITAXID = A.ITAXID
+    WHERE (IFNULL(p_auditID, 0) <= 0 OR A.ITAXID = p_auditID)
+      AND (IFNULL(p_Name, '') = '' OR C.NAME LIKE CONCAT('%', p_Name, '%'))
+      AND (IFNULL(p_customerID, '') = '' OR C.CUSTOMERID LIKE CONCAT('%', p_customerID, '%'));
+  ELSE
+    SELECT COUNT(*) AS NOOFITEMS
+    FROM ITAXPAYAUDIT A
+    JOIN ITAXPAYMENT P ON P.ITAXPAYID = A.ITAXPAYID
+    JOIN ITAXCUSTOMER C ON C.ITAXID = P.ITAXID
+    WHERE (IFNULL(p_auditID, 0) <= 0 OR A.ITAXPAYID = p_auditID)
+      AND (IFNULL(p_Name, '') = '' OR C.NAME LIKE CONCAT('%', p_Name, '%'))
+      AND (IFNULL(p_customerID, '') = '' OR C.CUSTOMERID LIKE CONCAT('%', p_customerID, '%'))
+      AND (IFNULL(p_paymentType, 0) <= 0 OR P.PAYMENTTYPE = p_paymentType);
+  END IF;
+END //
+
+DELIMITER ;
