@@ -20,8 +20,8 @@ namespace Jalsano.TDS.Tests
         private static readonly Random Rnd = new Random();
         private static string Unique(int digits) => Rnd.Next((int)Math.Pow(10, digits - 1), (int)Math.Pow(10, digits)).ToString();
 
-        private static Audit NewAudit(AuditType type) =>
-            new Audit { UserID = 1, AuditDate = DateTime.Now, AuditType = type, AuditRemarks = "test" };
+        private static Audit NewAudit(AuditType type, int recordID = 0) =>
+            new Audit { UserID = 1, RecordID = recordID, AuditDate = DateTime.Now, AuditType = type, AuditRemarks = "test" };
 
         /// <summary>Saves a new branch through the facade and returns its id.</summary>
         private static int SaveBranch(string code, int parentID = -1, bool zonal = false, string name = null)
@@ -67,6 +67,224 @@ namespace Jalsano.TDS.Tests
             Assert.True(SaveBranch(code) <= 0);
             Assert.Null(new CompanyFacade().GetCompanyBranch(-1));
             Assert.Equal(0, new CompanyFacade().GetBranchID("none" + code));
+        }
+        [Fact]
+        public void Branches_are_paged_and_counted_with_the_same_filters()
+        {
+            var company = new CompanyFacade();
+            string code = "G" + Unique(7);
+            int top = SaveBranch(code + "A");
+            int child = SaveBranch(code + "B", top);
+            SaveBranch(code + "C", child);
+            SaveBranch(code + "D");
+
+            Assert.Equal(4, company.GetCompanyBranchesCount(0, "", code));
+            Assert.Equal(3, company.GetCompanyBranchesCount(top, "", code));
+            Assert.Equal(new[] { code + "C" }, company.GetCompanyBranchesDetailPaged(2, 5, top, "", code).Select(b => b.Code));
+            Assert.Equal(new[] { code + "B" }, company.GetCompanyBranchesDetailPaged(0, 5, 0, "Branch " + code + "B", "").Select(b => b.Code));
+        }
+
+        [Fact]
+        public void A_branch_is_deleted_unless_a_branch_hangs_on_it()
+        {
+            var company = new CompanyFacade();
+            string code = "E" + Unique(7);
+            int parent = SaveBranch(code + "P");
+            int child = SaveBranch(code + "C", parent);
+
+            Assert.Equal("-1", company.DeleteCompanyBranch(parent, NewAudit(AuditType.Deleted, parent)));
+            Assert.NotNull(company.GetCompanyBranch(parent));
+            Assert.Equal("1", company.DeleteCompanyBranch(child, NewAudit(AuditType.Deleted, child)));
+            Assert.Null(company.GetCompanyBranch(child));
+            Assert.Equal("0", company.DeleteCompanyBranch(child, null));
+        }
+
+        [Fact]
+        public void Branches_are_offered_for_autocomplete_under_a_branch_and_among_zonal_offices()
+        {
+            var company = new CompanyFacade();
+            string code = "A" + Unique(7);
+            int zone = SaveBranch(code + "Z", zonal: true, name: "Zone" + code);
+            int branch = SaveBranch(code + "B", zone, name: "Zone" + code + " branch");
+            SaveBranch(code + "X", name: "Zone" + code + " other");
+
+            var under = company.GetCompanyBranchesForAutoComplete(zone, "Zone" + code, 10, false, 2024, false);
+            Assert.Equal(new[] { "{\"First\":\"Zone" + code + "\",\"Second\":\"" + zone + "\"}",
+                                 "{\"First\":\"Zone" + code + " branch\",\"Second\":\"" + branch + "\"}" }, under);
+            Assert.Single(company.GetCompanyBranchesForAutoComplete(zone, "Zone" + code, 1, false, 2024, false));
+            Assert.Equal(new[] { "{\"First\":\"Zone" + code + "\",\"Second\":\"" + zone + "\"}" },
+                         company.GetZOBranchesForAutoComplete("Zone" + code, 10));
+        }
+
+        [Fact]
+        public void A_changed_code_is_renamed_in_the_year_databases()
+        {
+            // UpdateCompanyBranchDetail cuts a four-digit year off the catalog, so it runs on a
+            // year database's connection (TDS2024; year 2025 -> TDS2025, 2009 -> TDS).
+            string saved = (string)AppDomain.CurrentDomain.GetData("conStr");
+            string code = "R" + Unique(7);
+            try
+            {
+                AppDomain.CurrentDomain.SetData("conStr", saved.Replace("Initial Catalog=TDS", "Initial Catalog=TDS2024"));
+                var company = new CompanyFacade();
+                int id = SaveBranch(code);
+                Assert.True(id > 0);
+                var renamed = new CompanyBranch { Code = code + "N", Name = "Renamed " + code };
+                Assert.True(company.UpdateCompanyBranchDetail(code, renamed, "2024"));
+                Assert.Equal("Renamed " + code, company.GetCompanyBranch(id).Name);
+                Assert.Equal(0, company.GetBranchID(code));
+                Assert.Equal(id, company.GetBranchID(code + "N"));
+
+                // A code another branch holds in that database stops the rename.
+                SaveBranch(code + "T");
+                Assert.False(company.UpdateCompanyBranchDetail(code + "N", new CompanyBranch { Code = code + "T", Name = "x" }, "2024"));
+                Assert.Equal(id, company.GetBranchID(code + "N"));
+            }
+            finally
+            {
+                AppDomain.CurrentDomain.SetData("conStr", saved);
+            }
+        }
+
+        // J3: hierarchy and transfer -------------------------------------------------------------
+
+        [Fact]
+        public void The_branch_hierarchy_is_read_from_parents_and_zonal_offices()
+        {
+            var company = new CompanyFacade();
+            string code = "H" + Unique(7);
+            int zone = SaveBranch(code + "Z", zonal: true);
+            int branch = SaveBranch(code + "B", zone);
+            var leaf = new CompanyBranch
+            {
+                ID = -1, ParentID = branch, Name = "Leaf " + code, Code = code + "L", ExcludeChallanPay = true,
+                CompanyAudit = NewAudit(AuditType.Inserted)
+            };
+            int leafID = company.SaveCompanyBranch(leaf.Code, leaf, "");
+
+            Assert.Equal(new[] { branch, leafID }, company.GetChildBranches(zone).Select(b => b.ID).OrderBy(i => i));
+            Assert.Equal(branch, company.GetParentBranchID(leafID));
+            Assert.Equal(0, company.GetParentBranchID(zone));
+            Assert.True(company.IsBranchZORO(zone));
+            Assert.False(company.IsBranchZORO(branch));
+            Assert.True(company.IsExcludeChallanBranch(leafID));
+            Assert.False(company.IsExcludeChallanBranch(branch));
+            Assert.Equal(3, company.GetParentChildBranchesCount(zone));
+            Assert.Equal(1, company.GetParentChildBranchesCount(leafID));
+            Assert.Contains(company.GetAllBranches(), b => b.ID == leafID && b.Name == "Leaf " + code + "-" + code + "L");
+            Assert.Equal(new[] { code + "B" }, company.GetAllBranchCodes(zone).Select(g => g.BranchCode));
+            Assert.Equal(zone, company.GetZoneBranchID(leafID, 1, 1, 0));
+            Assert.Equal(0, company.GetZoneBranchID(-1, 1, 1, 0));
+        }
+
+        [Fact]
+        public void Branches_are_transferred_between_zonal_offices()
+        {
+            var company = new CompanyFacade();
+            string code = "T" + Unique(7);
+            int from = SaveBranch(code + "F", zonal: true);
+            int to = SaveBranch(code + "T", zonal: true);
+            int branch = SaveBranch(code + "B", from);
+
+            Assert.Equal(new[] { branch }, company.GetChildBranchesForTransfer(from).Select(b => b.ID));
+            Assert.True(company.TransferBranch(from, to, new List<int> { branch }));
+            Assert.Equal(to, company.GetParentBranchID(branch));
+            Assert.Empty(company.GetChildBranchesForTransfer(from));
+            // Not under the source office any more: nothing moves.
+            Assert.False(company.TransferBranch(from, to, new List<int> { branch }));
+        }
+
+        // J1: company record and Traces details -------------------------------------------------
+
+        [Fact]
+        public void Traces_accounts_are_saved_for_the_branch_codes_given()
+        {
+            var company = new CompanyFacade();
+            string code = "S" + Unique(7);
+            SaveBranch(code);
+            var src = new DataTable();
+            src.Columns.Add("BRANCHCODE"); src.Columns.Add("TRACESACNAME"); src.Columns.Add("TRACESACPWD");
+            src.Rows.Add(" " + code + " ", "acct" + code, "pwd" + code);
+
+            Assert.True(company.SaveTracesDetailsInCompany(src, company.GETCOMPANYBRANCHESFORTRACES()));
+            DataRow row = company.GETCOMPANYBRANCHESFORTRACES().Rows.Cast<DataRow>().Single(r => (string)r["BRANCHCODE"] == code);
+            Assert.Equal("acct" + code, row["TRACESACNAME"]);
+            Assert.Equal("pwd" + code, row["TRACESACPWD"]);
+            Assert.Contains(company.GetBranchesNotLoggedIn().Rows.Cast<DataRow>(), r => (string)r["BRANCHCODE"] == code);
+        }
+
+        // J4: import from the Excel staging table ------------------------------------------------
+
+        private static UserBranch Staged(int row, string name, string code, string parentName, string parentCode, string user = null) =>
+            new UserBranch { Rowno = row, BranchName = name, BranchCode = code, ParentBranchName = parentName, ParentBranchCode = parentCode, UserName = user, Password = user == null ? null : "pw" };
+
+        [Fact]
+        public void Staged_rows_are_listed_with_their_level_and_their_mistakes()
+        {
+            var company = new CompanyFacade();
+            string c = "X" + Unique(6);
+            company.DeletExcelUserBranch();
+            Assert.True(company.SaveExcelUserBranch(new List<UserBranch>
+            {
+                Staged(1, "Top " + c, c + "1", "", ""),
+                Staged(2, "Mid " + c, c + "2", "Top " + c, c + "1", "user" + c),
+                Staged(3, "Low " + c, c + "3", "Mid " + c, c + "2"),
+                Staged(4, "Wrong " + c, c + "4", "Not top " + c, c + "1"),
+                Staged(5, "Orphan " + c, c + "5", "Nobody", c + "9"),
+                Staged(6, "Twin " + c, c + "6", "", ""),
+                Staged(7, "Other twin " + c, c + "6", "", ""),
+            }));
+
+            var staged = company.GetUserBranch();
+            Assert.Equal(3, staged.Single(u => u.Rowno == 3).TreeLevel);
+            Assert.Equal("user" + c, staged.Single(u => u.Rowno == 2).UserName);
+            Assert.Equal(new[] { 5 }, company.GetErrorList().Select(u => u.Rowno));
+            Assert.Equal(new[] { 6, 7 }, company.GetDuplicateBranches().Select(u => u.Rowno));
+            Assert.Equal(new[] { 4 }, company.GetWrongEntries().Select(u => u.Rowno));
+            Assert.Equal(6, company.GetBranchesCountForImport(true, true));
+            Assert.Equal(1, company.GetBranchesCountForImport(true, false));
+            Assert.Equal(7, company.GetBranchesCountForImport(false, false));
+
+            Assert.True(company.DeletExcelUserBranch());
+            Assert.Empty(company.GetUserBranch());
+            Assert.False(company.DeletExcelUserBranch());
+        }
+
+        [Fact]
+        public void Imported_branches_and_users_are_saved_under_their_parents()
+        {
+            var company = new CompanyFacade();
+            string c = "I" + Unique(6);
+            var rows = new List<UserBranch>
+            {
+                new UserBranch { BranchName = "Top " + c, BranchCode = c + "1", ParentBranchName = "", IsZonalOffice = true },
+                new UserBranch { BranchName = "Mid " + c, BranchCode = c + "2", ParentBranchName = "Top " + c, UserName = "u" + c, Password = "pw" },
+                new UserBranch { BranchName = "Twin " + c, BranchCode = c + "3", ParentBranchName = "Top " + c, UserName = "u" + c, Password = "pw" },
+            };
+            Assert.True(company.SaveUserBranch(rows, out int branches, out int users));
+            Assert.Equal(3, branches);
+            Assert.Equal(1, users);   // the second user of the same name is not saved
+            int top = company.GetBranchID(c + "1");
+            Assert.True(company.IsBranchZORO(top));
+            Assert.Equal(top, company.GetParentBranchID(company.GetBranchID(c + "2")));
+            Assert.Contains(company.GetAllBranchesForImport(), u => u.BranchCode == c + "2" && u.ParentBranchID == top);
+
+            Assert.True(company.SaveUserBranch(new List<UserBranch>
+            {
+                new UserBranch { BranchName = "Low " + c, BranchCode = c + "4", ParentBranchName = "Mid " + c, Email = c + "@example.com" }
+            }, true));
+            int low = company.GetBranchID(c + "4");
+            Assert.Equal(c + "@example.com", company.GetCompanyBranch(low).EmailAddress);
+            Assert.True(company.SaveUserBranch(new List<UserBranch>
+            {
+                new UserBranch { BranchID = low, UserName = "v" + c, Password = "pw" }
+            }, false));
+
+            Assert.True(company.SaveCompaniesBranches(new List<CompanyBranch>
+            {
+                new CompanyBranch { Name = "Side " + c, Code = c + "5", ParentBranchCode = c + "4" }
+            }));
+            Assert.Equal(low, company.GetParentBranchID(company.GetBranchID(c + "5")));
         }
     }
 }
