@@ -6,6 +6,7 @@ using System.Linq;
 using System.Text.RegularExpressions;
 using Jalsano.TDS.BusinessLayer.Facade;
 using Jalsano.TDS.BusinessObjects;
+using Jalsano.TDS.BusinessObjects.Company;
 using Jalsano.TDS.BusinessObjects.Users;
 using Xunit;
 
@@ -29,6 +30,9 @@ namespace Jalsano.TDS.Tests
 
         private static int NewUser(string name, int branch, bool checker = false, Audit audit = null) =>
             new UserFacade().SaveUserDetail(new User { UserName = name, Password = "pw-" + name, IsActive = true, UserBranchID = branch, IsChecker = checker, UserAudit = audit }, false, true);
+
+        private static int SaveBranch(string code, int parent, bool zonal) =>
+            new CompanyFacade().SaveCompanyBranch(code, new CompanyBranch { ID = -1, ParentID = parent, Name = "Branch " + code, Code = code, IsZonalOffice = zonal, CompanyAudit = AuditOf(AuditType.Inserted, 0, code) }, "");
 
         // Runs the calls as a caller in a year session does: with the year database as the catalog.
         private static void InCatalog(string catalog, Action action)
@@ -68,6 +72,31 @@ namespace Jalsano.TDS.Tests
             // The audit rows keep the branch of the user they tell of.
             Assert.Equal(new[] { AuditType.Deleted, AuditType.Inserted },
                          new AuditFacade().GetUserAuditPaged(0, 10, branch, "", "", "", "").Select(a => a.AuditType).ToArray());
+        }
+
+        [Fact]
+        public void A_users_branches_are_its_own_and_its_assigned_ones_and_its_zone_is_the_parent()
+        {
+            string code = "U" + Unique(7);
+            int zone = SaveBranch("Z" + code, -1, true);
+            int own = SaveBranch("B" + code, zone, false);
+            int other = SaveBranch("O" + code, -1, false);
+            string name = "ub" + Unique(6);
+            int user = NewUser(name, own);
+            new AssignBranchFacade().SaveDeleteAssignData(name, other, 'Y');
+
+            var users = new UserFacade();
+            var branches = users.GetUserBranches(user);
+            Assert.Equal(new[] { own, other }, branches.Select(b => b.ID).OrderBy(i => i));
+            Assert.Equal(zone, branches.Single(b => b.ID == own).ParentID);
+            Assert.Equal(new[] { "{\"First\":\"Branch O" + code + "\",\"Second\":\"" + other + "\"}" },
+                         users.GetUserBranchesForAutoComplete(user, "O" + code, 10));
+            Assert.Equal(new[] { "Branch B" + code, "B" + code, zone.ToString(), "Branch Z" + code }, users.GetUserBranchandZO(name, 0));
+            Assert.Equal(new[] { zone, own }, users.GetAutoLoginBranches("Z" + code).Select(b => b.ID));
+
+            Assert.Equal(1, users.GetBranchUsersCount(0, zone, true, name, ""));
+            Assert.Equal(0, users.GetBranchUsersCount(0, zone, false, name, ""));
+            Assert.Equal(name, users.GetBranchUsersPaged(0, 5, 0, 0, false, "", "B" + code).Single().UserName);
         }
 
         [Fact]
