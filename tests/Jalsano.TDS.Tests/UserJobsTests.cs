@@ -109,6 +109,16 @@ namespace Jalsano.TDS.Tests
         }
 
         [Fact]
+        public void A_user_whose_audit_cannot_be_written_is_not_saved()
+        {
+            string name = "na" + Unique(6);
+            Audit undated = AuditOf(AuditType.Inserted, 0, name);
+            undated.AuditDate = DateTime.MinValue;
+            Assert.Equal(-2, NewUser(name, SomeBranch(), audit: undated));
+            Assert.Equal(0, new UserFacade().GetUserDetail(0, name).UserID);
+        }
+
+        [Fact]
         public void Only_a_checker_is_a_checker()
         {
             var users = new UserFacade();
