@@ -6,6 +6,7 @@ using Jalsano.Framework;
 using Jalsano.TDS.BusinessLayer.Facade;
 using Jalsano.TDS.BusinessObjects;
 using Jalsano.TDS.BusinessObjects.Customer;
+using Jalsano.TDS.BusinessObjects.Users;
 using Xunit;
 
 namespace Jalsano.TDS.Tests
@@ -454,6 +455,46 @@ namespace Jalsano.TDS.Tests
             Assert.NotNull(heads.GetAccountingHeadsByPayCode(used));
             Assert.Equal(1, heads.DeleteAccountingHeads(free, type, "X" + code, "", ""));
             Assert.Null(heads.GetAccountingHeadsByPayCode(free));
+        }
+
+        // Branches assigned for the module ------------------------------------------------------
+
+        private static int NewUser(string name) =>
+            new UserFacade().SaveUserDetail(new User { UserName = name, Password = "pw-" + name, IsActive = true, UserBranchID = NewBranch(), IsChecker = true }, false, true);
+
+        [Fact]
+        public void Branches_are_assigned_to_users_for_the_module()
+        {
+            var assign = new AssignBranchCusFacade();
+            string name = "cus" + Unique(7);
+            int user = NewUser(name);
+            int first = NewBranch(), second = NewBranch();
+            Assert.Equal(1, assign.ValidateUserName(name));
+            Assert.False(new DirectTaxFacade().UserISAssigned(user));
+
+            assign.SaveDeleteAssignData(name, first, 'Y');
+            assign.SaveDeleteAsgnBranchData(name + "," + second + ",Y;" + name + "," + first + ",N");
+
+            int count;
+            DataTable users = assign.GetUsersPageWise(1, 10, name, out count);
+            Assert.Equal(1, count);
+            Assert.Equal(second.ToString(), users.Rows.Cast<DataRow>().Single()["BRANCHIDS"]);
+            Assert.True(new DirectTaxFacade().UserISAssigned(user));
+        }
+
+        [Fact]
+        public void A_checker_sees_the_waiting_direct_tax_customers_of_his_assigned_branches_only()
+        {
+            var dtax = new DirectTaxFacade();
+            string name = "chk" + Unique(7);
+            int user = NewUser(name);
+            int mine = NewBranch(), other = NewBranch();
+            new AssignBranchCusFacade().SaveDeleteAssignData(name, mine, 'Y');
+            CustomerDTaxMaster inMine = NewDTaxCustomer(dtax, mine);
+            CustomerDTaxMaster inOther = NewDTaxCustomer(dtax, other);
+
+            Assert.Equal(1, dtax.GetCustomersCount(new CustomerDTaxMaster { CustomerID = inMine.CustomerID }, 0, true, 0, user, false));
+            Assert.Equal(0, dtax.GetCustomersCount(new CustomerDTaxMaster { CustomerID = inOther.CustomerID }, 0, true, 0, user, false));
         }
 
         // CIN update ----------------------------------------------------------------------------
