@@ -979,14 +979,15 @@ BEGIN
   ORDER BY S.SALDETAILID;
 END //
 
--- The same rows with the employee's reference number and the gross as GROSSAMOUNT1 (the pay file's
--- side of SqlTaxComputation.UpdateSalaryDetails).
+-- The same rows with the employee's reference number, the gross as GROSSAMOUNT1 and the head's
+-- exemption limit as EXEMPTAMOUNT (the pay file's side of SqlTaxComputation.UpdateSalaryDetails).
 CREATE PROCEDURE USP_TDS_GetAllMonthSalaryDetailsforUpdate(IN p_BRANCHCODES TEXT, IN p_MONTHID INT, IN p_REFERENCENOS TEXT)
 BEGIN
   SELECT S.SALDETAILID, S.MONTHID, S.COMID, S.SALARYHEADID, S.BRANCHID, B.BRANCHCODE,
          (SELECT MAX(D.REFERENCENO) FROM EMPLOYEE E JOIN DEDUCTEE D ON D.DEDUCTEEID = E.DEDUCTEEID WHERE E.COMID = S.COMID) AS REFERENCENO,
-         S.GROSSAMT1 AS GROSSAMOUNT1, S.GROSSAMT2, S.GROSSAMT3, S.RECOVERYAMT, S.EXEMPTAMT, S.NETAMT
-  FROM SALDETAIL S JOIN COMPANYBRANCH B ON B.BRANCHID = S.BRANCHID
+         S.GROSSAMT1 AS GROSSAMOUNT1, S.GROSSAMT2, S.GROSSAMT3, S.RECOVERYAMT, S.EXEMPTAMT, S.NETAMT,
+         H.EXEMPTAMT AS EXEMPTAMOUNT
+  FROM SALDETAIL S JOIN COMPANYBRANCH B ON B.BRANCHID = S.BRANCHID JOIN SALARYHEADS H ON H.SALARYHEADID = S.SALARYHEADID
   WHERE TC_InList(B.BRANCHCODE, p_BRANCHCODES) AND S.MONTHID = p_MONTHID
     AND (IFNULL(p_REFERENCENOS, '') = '' OR EXISTS (SELECT 1 FROM EMPLOYEE E JOIN DEDUCTEE D ON D.DEDUCTEEID = E.DEDUCTEEID
          WHERE E.COMID = S.COMID AND TC_InList(D.REFERENCENO, p_REFERENCENOS)))
@@ -1178,18 +1179,19 @@ END //
 
 -- Tax-computation request queue --------------------------------------------------------------------
 
--- Asks for the employee's tax computation; selects 1.
+-- Asks for the employee's tax computation; selects the request's pending flag (a bit: the caller
+-- reads the scalar with Common.ConvertToBoolean, which takes only true/false).
 CREATE PROCEDURE USP_TDS_SaveTCInfo(IN p_COMID INT)
 BEGIN
   INSERT INTO TCINFO (COMID, ISPENDING, REQUESTEDON) VALUES (p_COMID, 1, NOW())
   ON DUPLICATE KEY UPDATE ISPENDING = 1, REQUESTEDON = NOW();
-  SELECT 1;
+  SELECT ISPENDING FROM TCINFO WHERE COMID = p_COMID;
 END //
 
--- 1 while the employee's request is pending.
+-- True while the employee's request is pending (no row: no scalar, read as false).
 CREATE PROCEDURE USP_TDS_GetTCInfo(IN p_COMID INT)
 BEGIN
-  SELECT EXISTS (SELECT 1 FROM TCINFO WHERE COMID = p_COMID AND ISPENDING = 1);
+  SELECT ISPENDING FROM TCINFO WHERE COMID = p_COMID;
 END //
 
 CREATE PROCEDURE USP_TDS_GetTCInfoAll()
