@@ -101,6 +101,11 @@ namespace Jalsano.TDS.Tests
             month[0].Basic = 50000;
             month[0].DA = 10000;
             Assert.True(facade.SaveSalaryDetails(month, comID, 4, branch, false, FinYear));
+            // Another head alone (IsOtherHead) keeps the month's other rows; a full save replaces them.
+            int bonus = NewHead(true);
+            Assert.True(facade.SaveSalaryDetails(new List<Allowance> { Pay(bonus, 7000) }, comID, 5, branch, true, FinYear));
+            Assert.True(facade.SaveSalaryDetails(new List<Allowance> { Pay(basic, 50000) }, comID, 5, branch, true, FinYear));
+            Assert.Equal(2, facade.GetAllowances(5, comID, branch).Count);
             Assert.True(facade.SaveSalaryDetails(new List<Allowance> { Pay(basic, 50000) }, comID, 5, branch, false, FinYear));
             Assert.Equal(new[] { 4, 5 }, facade.GetEmpWorkMonths(comID, branch, out bool transferred));
             Assert.False(transferred);
@@ -133,6 +138,7 @@ namespace Jalsano.TDS.Tests
             Assert.True(facade.DeleteAllowance(branch, 5, comID, basic, FinYear));
             Assert.True(facade.DeleteSalaryDetails(comID, 4, branch, FinYear));
             Assert.Null(facade.GetRentDetails(comID, 4));
+            Assert.False(facade.DeleteSalaryDetails(comID, 4, branch, FinYear));
             Assert.Empty(facade.GetEmpWorkMonths(comID, branch, out transferred));
             Assert.Equal(5000, facade.GetGrossTotalIncome(comID, branch));
         }
