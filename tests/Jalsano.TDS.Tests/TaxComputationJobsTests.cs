@@ -230,6 +230,55 @@ namespace Jalsano.TDS.Tests
         }
 
         [Fact]
+        public void The_pay_file_updates_section_16_employees_and_the_derived_figures()
+        {
+            var facade = new TaxComputationFacade();
+            int comID = NewComID();
+            var (branch, deductee) = SalaryJobsTests.NewEmployee(comID);
+            Employee employee = new DeducteeFacade().GetEmployeeDetail(deductee);
+            string code = new CompanyFacade().GetCompanyBranch(branch).Code, refNo = employee.ReferenceNumber;
+            int basic = NewHead(true), pf = NewHead(false, c80c: 2), tax = NewHead(false);
+            var month = new List<Allowance> { Pay(basic, 30000), Pay(pf, 3600), Pay(tax, 200, section16: true) };
+            month[0].Basic = 30000;
+            Assert.True(facade.SaveSalaryDetails(month, comID, 6, branch, false, FinYear));
+            Assert.True(facade.SaveHRAExemtionAmount(comID, 6, branch, new Allowance { GrossAmount1 = 5000, RentPaid = 6000, IsMetroResident = true }, FinYear));
+
+            DataTable sec16 = facade.GetSection16DetailsTable(code, 6, refNo);
+            Assert.Equal(1, facade.GetExistingSection16Details(code, 6, refNo).Rows.Count);
+            Assert.Contains(facade.GetSec16Details(code, 6).Rows.Cast<DataRow>(), r => Convert.ToInt32(r["COMID"]) == comID);
+            DataTable src = sec16.Copy();
+            src.Rows[0]["GROSSAMT1"] = 300m;
+            Assert.True(facade.UpdateSection16Details(src, sec16));
+            Assert.Equal(300m, facade.GetSection16DetailsTable(code, 6, refNo).Rows[0]["NETAMT"]);
+            Assert.Equal(2, facade.GetExistSalEmpTable(refNo, basic + "," + pf, 6).Rows.Count);
+
+            DataTable employees = facade.GetEmployeesforUpdate(code, refNo);
+            DataTable changed = employees.Copy();
+            changed.Rows[0]["DESIGNATION"] = "Manager";
+            Assert.True(facade.UpdateExistingDeductees(changed, employees));
+            Assert.Equal("Manager", new DeducteeFacade().GetEmployeeDetail(deductee).Designation);
+            string tan = "MUMG" + Unique(5) + "E";
+            Assert.True(new DeductorFacade().SaveDeductor(DeductorJobsTests.NewDeductor(branch, tan), true, "Quarter1") > 0);
+            Assert.Equal(19, facade.GetDeductorState(code, 1)[code]);
+
+            Assert.True(facade.UpdateHRAExemptionAmount(comID.ToString(), 6));
+            Assert.Equal(3000, facade.GetRentDetails(comID, 6).ExemptAmount);
+            Assert.True(facade.Update80CDetailsPayFile(comID, branch));
+            Assert.True(facade.SaveChapterVIADetailsPayFile(6));
+            Assert.Equal(3600, facade.GetChapterVIADetails(comID, branch, FinYear).Single().QualifyingAmount);
+            Assert.True(facade.SaveAccomodation(new TaxComputation { PerkWhereAccIsUnfurnished = 9000, RentPaidByEmployee = 1000 }, comID, FinYear));
+            Assert.True(facade.UpdateAccomodation(comID.ToString()));
+            Assert.Equal(8000, facade.GetAccomodationDetail(comID).ValueOfPerquisites);
+            Assert.True(facade.SetEmployeeTransferFlag(branch, comID.ToString()));
+            facade.GetEmpWorkMonths(comID, branch, out bool transferred);
+            Assert.True(transferred);
+            Assert.True(facade.UpdateSalary(comID.ToString(), FinYear));
+            SalaryDetails salary = new SalaryDetailsFacade().GetSalaryDetail(deductee, branch);
+            Assert.Equal(43000, salary.GrossSalary);
+            Assert.Equal(3600, salary.TotalDedUnderChapter6A);
+        }
+
+        [Fact]
         public void An_employee_without_COMID_is_linked_to_tax_computation()
         {
             var facade = new TaxComputationFacade();
