@@ -61,3 +61,31 @@ CREATE TABLE IF NOT EXISTS FORM16CERTIFICATENO (
   KEY IX_FORM16CERTIFICATENO_DEDUCTION (DEDUCTIONID)
 ) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
 
+
+-- USP_TDS_UpdateParkedUnmatchedAmt / USP_TDS_GetUnmatchedRecord (SQLDeduction): the part of a
+-- month's auto-generated tax (per branch, form text such as '26Q' and account) that is parked
+-- because it did not match a challan.
+CREATE TABLE IF NOT EXISTS PARKEDAMOUNT (
+  PARKEDAMOUNTID INT NOT NULL AUTO_INCREMENT,
+  BRANCHID INT NOT NULL,
+  FORMTYPE VARCHAR(10) NOT NULL,
+  MONTH INT NOT NULL,
+  ACCOUNTNO VARCHAR(50) NOT NULL DEFAULT '',
+  AMOUNT DECIMAL(18,2) NOT NULL DEFAULT 0,
+  PRIMARY KEY (PARKEDAMOUNTID),
+  UNIQUE KEY UQ_PARKEDAMOUNT (BRANCHID, FORMTYPE, MONTH, ACCOUNTNO)
+) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
+
+-- USP_TDS_GetRemittances (SQLDeduction): natures of remittance a Form 27Q deduction names by
+-- DEDUCTION.REMITTANCEID (the statement's codes; fixed reference data).
+CREATE TABLE IF NOT EXISTS REMITTANCE (
+  REMITTANCEID INT NOT NULL,
+  REMITTANCECODE VARCHAR(5) NOT NULL,
+  REMITTANCENAME VARCHAR(150) NOT NULL,
+  PRIMARY KEY (REMITTANCEID)
+) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
+
+INSERT INTO REMITTANCE (REMITTANCEID, REMITTANCECODE, REMITTANCENAME) VALUES
+(1, '16', 'Dividend'), (2, '21', 'Fees for technical services/ Fees for included services'),
+(3, '27', 'Interest payment'), (4, '28', 'Investment income'), (5, '31', 'Long term capital gains'),
+(6, '49', 'Royalty'), (7, '52', 'Short term capital gains'), (8, '99', 'Other Income / Other (Not in the nature of income)');
