@@ -89,3 +89,23 @@ INSERT INTO REMITTANCE (REMITTANCEID, REMITTANCECODE, REMITTANCENAME) VALUES
 (1, '16', 'Dividend'), (2, '21', 'Fees for technical services/ Fees for included services'),
 (3, '27', 'Interest payment'), (4, '28', 'Investment income'), (5, '31', 'Long term capital gains'),
 (6, '49', 'Royalty'), (7, '52', 'Short term capital gains'), (8, '99', 'Other Income / Other (Not in the nature of income)');
+
+-- USP_TDS_REVREQREMARKS and the other SqlReversalRequest procedures: a request to reverse (delete)
+-- a deduction. DEDUCTIONINFO keeps the deduction's details as text ("|"-joined), since an approved
+-- request deletes the deduction. STATUS 1 = requested, 2 = approved, 3 = rejected; ISTEXTGENERATED
+-- marks an approved request written to the reversal text file.
+CREATE TABLE IF NOT EXISTS REVERSALREQUEST (
+  REVERSALREQUESTID INT NOT NULL AUTO_INCREMENT,
+  DEDUCTIONID INT NOT NULL,
+  BRANCHID INT NULL,
+  DEDUCTIONINFO TEXT NULL,
+  REMARKS VARCHAR(500) NULL,
+  REQUESTEDBY VARCHAR(100) NULL,
+  REQUESTDATE DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP,
+  STATUS SMALLINT NOT NULL DEFAULT 1,
+  APPROVEDDATE DATETIME NULL,
+  ISTEXTGENERATED TINYINT(1) NOT NULL DEFAULT 0,
+  TEXTGENERATEDBY VARCHAR(100) NULL,
+  PRIMARY KEY (REVERSALREQUESTID),
+  KEY IX_REVERSALREQUEST_DEDUCTION (DEDUCTIONID)
+) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
