@@ -67,5 +67,116 @@ namespace Jalsano.TDS.Tests
             Assert.Equal("Renamed " + tan, read.DeductorName);
             Assert.Equal(q2.ResponsiblePersons.PersonID, read.ResponsiblePersons.PersonID);
         }
+        [Fact]
+        public void TAN_state_counts_and_lists_come_from_the_branch_deductors()
+        {
+            var facade = new DeductorFacade();
+            int zone = NewBranch(zonal: true);
+            int branch = NewBranch();
+            string tan = "PNED" + Unique(5) + "F";
+            Assert.True(facade.SaveDeductor(NewDeductor(branch, tan, Quarter.Quarter1), true, "Quarter1,Quarter3") > 0);
+
+            Assert.Equal(tan, facade.GetDeductorTAN(branch, 3));
+            Assert.Equal("", facade.GetDeductorTAN(branch, 2));
+            Assert.Equal(tan, facade.GetDeductorTAN(branch, false));
+            Assert.Equal(19, facade.GetDeductorState(branch));
+            Assert.Equal(1, facade.GetDeductorCount(branch, 1, false));
+            Assert.Equal(0, facade.GetDeductorCount(branch, 2, false));
+            Assert.Equal(1, facade.GetDeductorCount(branch, false));
+            Assert.Equal(0, facade.GetDeductorCount(zone, false));
+            Assert.Contains(facade.GetDeductorDetails(), d => d.BranchID == branch && d.TAN == tan);
+            Assert.Contains(facade.GetDeductorTANForCSI().Rows.Cast<DataRow>(), r => (string)r["TAN"] == tan);
+            Assert.Contains(facade.GetDeductorContactDetails().Rows.Cast<DataRow>(), r => (string)r["TAN"] == tan && (string)r["PERSONNAME"] == "Person " + tan);
+            Assert.Equal(2, facade.GetDeductorInformation("TAN", tan).Rows.Count);
+            Assert.Equal(0, facade.GetDeductorInformation("PAN", tan).Rows.Count);
+
+            int id = facade.GetDeductorDetail(branch, 0, Quarter.Quarter1).DeductorID;
+            facade.UpdateDeductorFY(id, 2025);
+            Assert.Equal(2025, facade.GetDeductorDetail(branch, 0, Quarter.Quarter1).FinancialYear);
+        }
+
+        [Fact]
+        public void Under_the_zonal_concept_a_branch_without_a_deductor_takes_its_parent_TAN_and_counts()
+        {
+            var facade = new DeductorFacade();
+            int zone = NewBranch(zonal: true);
+            string code = "D" + Unique(7);
+            int branch = new CompanyFacade().SaveCompanyBranch(code, new CompanyBranch
+            {
+                ID = -1, ParentID = zone, Name = "Branch " + code, Code = code,
+                CompanyAudit = new Audit { UserID = 1, AuditDate = DateTime.Now, AuditType = AuditType.Inserted, AuditRemarks = "test" }
+            }, "");
+            string tan = "BLRZ" + Unique(5) + "A";
+            facade.SaveDeductor(NewDeductor(zone, tan), false, "Quarter1");
+            facade.SaveDeductor(NewDeductor(branch, "BLRB" + Unique(5) + "B"), false, "Quarter1");
+
+            Assert.Equal(1, facade.GetDeductorCount(zone, 1, false));
+            Assert.Equal(2, facade.GetDeductorCount(zone, 1, true));
+            Assert.Equal(2, facade.GetDeductorCount(zone, true));
+            int lone = new CompanyFacade().SaveCompanyBranch("L" + code, new CompanyBranch
+            {
+                ID = -1, ParentID = zone, Name = "Branch L" + code, Code = "L" + code,
+                CompanyAudit = new Audit { UserID = 1, AuditDate = DateTime.Now, AuditType = AuditType.Inserted, AuditRemarks = "test" }
+            }, "");
+            Assert.Equal(tan, facade.GetDeductorTAN(lone, true));
+            Assert.Equal("", facade.GetDeductorTAN(lone, false));
+        }
+
+        [Fact]
+        public void A_TAN_held_by_another_branch_is_reported_as_a_duplicate()
+        {
+            var facade = new DeductorFacade();
+            int first = NewBranch();
+            int second = NewBranch();
+            string tan = "DELT" + Unique(5) + "G";
+            facade.SaveDeductor(NewDeductor(first, tan), false, "Quarter1");
+
+            Assert.True(facade.IsTANAlreadyExists(tan, second));
+            Assert.False(facade.IsTANAlreadyExists(tan, first));
+            Assert.Equal(new CompanyFacade().GetCompanyBranch(first).Code, facade.CheckDuplicateOfTAN(tan, second));
+            Assert.Equal("", facade.CheckDuplicateOfTAN(tan, first));
+        }
+
+        [Fact]
+        public void A_deductor_is_deleted_with_its_responsible_person()
+        {
+            var facade = new DeductorFacade();
+            int branch = NewBranch();
+            facade.SaveDeductor(NewDeductor(branch, "CHNX" + Unique(5) + "H"), false, "Quarter1");
+            Deductor saved = facade.GetDeductorDetail(branch, 0, Quarter.Quarter1);
+
+            Assert.Equal(1, facade.DeleteDeductor(saved));
+            Assert.Equal(0, facade.GetDeductorDetail(branch, 0, Quarter.Quarter1).DeductorID);
+            Assert.Equal(0, facade.DeleteDeductor(saved));
+        }
+
+        // J2: reference lists -----------------------------------------------------------------------
+
+        [Fact]
+        public void Deductor_types_and_ministries_are_listed()
+        {
+            var facade = new DeductorFacade();
+            Assert.Contains(facade.GetDeductorType(), t => t.DeductorTypeID == 6 && t.CategoryCode == "S" && t.IsGovernment);
+            Assert.Contains(facade.GetMinistry(), m => m.MinistryID == 11 && m.MinistryCode == "11" && m.MinistryName == "Finance");
+            Assert.Contains(facade.GetMainMinistry(), m => m.MinistryID == 2 && m.MinistryName == "Railway");
+        }
+
+        // J3: data-audit log ------------------------------------------------------------------------
+
+        [Fact]
+        public void Data_audit_entries_are_saved_and_read_by_type_and_date()
+        {
+            var facade = new DeductorFacade();
+            int branch = NewBranch();
+            string type = "Type" + Unique(6);
+            facade.SaveDataAudit(type, 1, "Deductor changed", branch);
+
+            string today = DateTime.Today.ToString("yyyy-MM-dd");
+            DataRow row = facade.GetDataAuditDetails(type, today, today).Rows.Cast<DataRow>().Single();
+            Assert.Equal("Deductor changed", row["DESCRIPTION"]);
+            Assert.Equal(branch, Convert.ToInt32(row["BRANCHID"]));
+            Assert.Single(facade.GetDataAuditDetails(type, "", "").Rows.Cast<DataRow>());
+            Assert.Empty(facade.GetDataAuditDetails(type, DateTime.Today.AddDays(1).ToString("yyyy-MM-dd"), "").Rows.Cast<DataRow>());
+        }
     }
 }
