@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Data;
 using System.Linq;
 using Jalsano.Framework;
+using Jalsano.TDS.BusinessLayer;
 using Jalsano.TDS.BusinessLayer.Facade;
 using Jalsano.TDS.BusinessObjects;
 using Jalsano.TDS.BusinessObjects.Company;
@@ -285,6 +286,90 @@ namespace Jalsano.TDS.Tests
                 new CompanyBranch { Name = "Side " + c, Code = c + "5", ParentBranchCode = c + "4" }
             }));
             Assert.Equal(low, company.GetParentBranchID(company.GetBranchID(c + "5")));
+        }
+        // CommonFacade J3: branch name lookups -------------------------------------------------
+
+        [Fact]
+        public void Branch_names_are_looked_up_with_their_codes()
+        {
+            var common = new CommonFacade();
+            string code = "N" + Unique(7);
+            int parent = SaveBranch(code + "P", name: "Parent" + code);
+            int child = SaveBranch(code + "C", parent, name: "Child" + code);
+
+            Assert.Equal("Child" + code + "-" + code + "C", common.GetBranchNameWithCode(child));
+            Assert.Equal("Parent" + code + "-" + code + "P", common.GetParentBranchName(child));
+            Assert.Equal("", common.GetParentBranchName(parent));
+            Assert.Equal(new[] { "Parent" + code + "-" + code + "P" }, common.GetParentBranchNameWithIDs("Parent" + code));
+        }
+
+        // CommonFacade J1, J2: dashboard and e-return status of a branch ------------------------
+
+        [Fact]
+        public void A_new_branch_counts_in_the_file_summary_and_has_no_statements()
+        {
+            var common = new CommonFacade();
+            int before = common.GetFileSummaryInfo(false).BranchCount;
+            string code = "F" + Unique(7);
+            int id = SaveBranch(code);
+            Assert.Equal(before + 1, common.GetFileSummaryInfo(false).BranchCount);
+
+            DataTable quarters = common.GetDeductionChallanSummary(id, 2, false);
+            Assert.Equal(new[] { 1, 2, 3, 4 }, quarters.Rows.Cast<DataRow>().Select(r => Convert.ToInt32(r["QUARTER"])));
+            Assert.All(quarters.Rows.Cast<DataRow>(), r => Assert.Equal(0, Convert.ToInt32(r["DEDUCTIONCOUNT"])));
+            DataTable months = common.GetDedChallanMonthSummary(id, false);
+            Assert.Equal(12, months.Rows.Count);
+            Assert.Equal(4, Convert.ToInt32(months.Rows[0]["MONTHID"]));
+            Assert.Equal(12, common.GetDedChallanMonthSummaryF24G(id, false).Rows.Count);
+            Assert.False(common.IsEReturnGenerated(id, 2, 1));
+            Assert.Equal(0, common.GetInValidEReturnBranchesCount(2, 1, code, id));
+            Assert.Equal(0, common.GetInValidEReturnBranches(0, 10, 2, 1, "", code, id).Rows.Count);
+        }
+
+        // CommonFacade J4: PAN verification against the stand-in (stubs/PanService) -------------
+
+        [Fact]
+        public void A_PAN_is_verified_by_the_PAN_service()
+        {
+            using (var service = PanServiceProcess.Start(18082))
+            {
+                var common = new CommonFacade();
+                Assert.Equal("VALID", common.VerifyPANFromNSDL("ABCPE1234F"));
+                // The facade leaves each response open, and a process gets two connections to a
+                // host, so a test makes two calls: X is no holder type.
+                Assert.Equal("INVALID", common.VerifyPANFromNSDL("ABCXE1234F"));
+            }
+        }
+
+        /// <summary>Runs stubs/PanService (built by the solution) on 127.0.0.1 for one test.</summary>
+        private sealed class PanServiceProcess : IDisposable
+        {
+            private readonly System.Diagnostics.Process _process;
+
+            private PanServiceProcess(System.Diagnostics.Process process) { _process = process; }
+
+            public static PanServiceProcess Start(int port)
+            {
+                var dir = new System.IO.DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory);
+                while (dir != null && !System.IO.File.Exists(System.IO.Path.Combine(dir.FullName, "JalsanoTDS.slnx"))) dir = dir.Parent;
+                Assert.NotNull(dir);
+                string dll = System.IO.Directory.GetFiles(System.IO.Path.Combine(dir.FullName, "stubs", "PanService", "bin"), "PanService.dll", System.IO.SearchOption.AllDirectories)
+                    .OrderByDescending(System.IO.File.GetLastWriteTimeUtc).First();
+                var process = System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo("dotnet", "\"" + dll + "\" --port " + port)
+                {
+                    UseShellExecute = false, RedirectStandardOutput = true
+                });
+                string line = process.StandardOutput.ReadLine();
+                Assert.Equal("listening on 127.0.0.1:" + port, line);
+                return new PanServiceProcess(process);
+            }
+
+            public void Dispose()
+            {
+                if (!_process.HasExited) _process.Kill();
+                _process.WaitForExit(5000);
+                _process.Dispose();
+            }
         }
     }
 }

@@ -5,6 +5,7 @@ using System.Data;
 using Jalsano.TDS.BusinessObjects;
 using System.Net;
 using System.IO;
+using System.Configuration;
 
 namespace Jalsano.TDS.BusinessLayer
 {
@@ -203,7 +204,9 @@ namespace Jalsano.TDS.BusinessLayer
 
             // The PAN is appended to the query string without any change, so it is sent exactly as
             // given.
-            HttpWebRequest objWebRequest = (HttpWebRequest)WebRequest.Create("https://onlineservices.tin.egov-nsdl.com/etaxnew/PopulateBankServlet?PAN=" + strPAN);
+            // The service address comes from the AppSettings key "PANVerificationURL", by default the NSDL servlet.
+            string panServiceUrl = ConfigurationManager.AppSettings["PANVerificationURL"] ?? "https://onlineservices.tin.egov-nsdl.com/etaxnew/PopulateBankServlet";
+            HttpWebRequest objWebRequest = (HttpWebRequest)WebRequest.Create(panServiceUrl + "?PAN=" + strPAN);
             objWebRequest.Method = "POST";
             // Timeout is in milliseconds, so this is 5 seconds. When the time runs out,
             // GetResponse throws a WebException instead of returning a status.
