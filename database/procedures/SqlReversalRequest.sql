@@ -127,7 +127,8 @@ BEGIN
 END //
 
 -- Approves the deduction's open reversal request: the deduction goes (with its challan links and
--- the part payment it leaves empty). Rows affected: the deductions deleted.
+-- the part payment it leaves empty). Rows affected: positive when it was done, 0 for an unknown
+-- deduction.
 CREATE PROCEDURE USP_TDS_DELETEDEDUCTION(IN p_DEDUCTIONID INT)
 BEGIN
   DECLARE v_pp INT DEFAULT NULL;

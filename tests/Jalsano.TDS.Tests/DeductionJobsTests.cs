@@ -63,7 +63,7 @@ namespace Jalsano.TDS.Tests
 
             Deduction read = facade.GetDeductionDetailOnDeductionID(id);
             Assert.Equal(payee, read.DeducteeID);
-            Assert.Equal(1000, read.TaxDeducted);
+            Assert.Equal(1000, read.OriginalTaxDeducted);
             Assert.Equal(1, read.DeductionSerialNo);
             Assert.Equal((int)TransactionStatus.ToBeApproved, read.DeductionAudit.TransStatus);
             Assert.Equal(1000, facade.GetDeductionDetail(id).TaxDeducted);
@@ -72,10 +72,11 @@ namespace Jalsano.TDS.Tests
             Assert.True(facade.GetDeductionStatus(id, 1));
             Assert.False(facade.GetDeductionStatus(id, 2));
 
-            read.TaxDeducted = 1200;
-            read.CertDate = Common.DefaultDate;
-            read.DeductionAudit = null;
-            Assert.Equal(id, Save(read));
+            // Saved again without an audit: updated in place and approved.
+            Deduction changed = NewDeduction(branch, payee, 12000, 1200);
+            changed.DeductionID = id;
+            changed.DeductionAudit = null;
+            Assert.Equal(id, Save(changed));
             Assert.Equal(1200, facade.GetDeductionDetail(id).TaxDeducted);
             Assert.Equal((int)TransactionStatus.Approved, facade.GetDeductionDetailOnDeductionID(id).DeductionAudit.TransStatus);
         }
@@ -357,7 +358,7 @@ namespace Jalsano.TDS.Tests
             Assert.Single(facade.SelectApproveReject(id).Rows);
             Assert.Equal(info, facade.GetReversalRequestData(id));
 
-            Assert.Equal(1, facade.DeleteDeductiondetail(id));
+            Assert.True(facade.DeleteDeductiondetail(id) > 0);
             Assert.Null(new DeductionFacade().GetDeductionDetail(id));
             Assert.Single(facade.GetReversalData(DateTime.Today, user).Rows);
             facade.UpdateIsTextGenerated(DateTime.Today, user);
