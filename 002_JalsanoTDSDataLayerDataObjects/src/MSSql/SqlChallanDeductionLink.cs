@@ -378,9 +378,9 @@ namespace Jalsano.TDS.DataLayer.DataObjects.MSSql
 			    };
 
                 cmd.Parameters.AddRange(param);
-                // DB.ExecuteNonQuery receives a command that is already bound to connx and trans;
-                // this delete has to run inside the transaction so that a rollback can restore it.
-                DB.ExecuteNonQuery(cmd);
+                // The command is already bound to connx and trans; this delete has to run inside
+                // the transaction so that a rollback can restore it.
+                cmd.ExecuteNonQuery();
 
                 cmd.CommandText = "USP_TDS_SaveDeductionChallanLink";
                 // The delete's parameters have to be cleared before the command is switched to the
