@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Linq;
+using Jalsano.Framework;
 using Jalsano.TDS.BusinessLayer.Facade;
 using Jalsano.TDS.BusinessObjects;
 using Xunit;
@@ -129,6 +130,25 @@ namespace Jalsano.TDS.Tests
             Assert.Equal(2, facade.GetSalaryDetailsCountforEreturn(branch, false));
             Assert.Equal(1, facade.GetSalaryDetailsCountforEreturn(branch, true));
             Assert.NotNull(facade.GetSalaryDetail(withPan, branch));
+        }
+
+        [Fact]
+        public void Tax_deducted_from_the_employee_is_summed_per_form()
+        {
+            var (branch, deductee) = NewEmployee();
+            foreach (double tax in new[] { 5000d, 3000d })
+            {
+                Deduction d = DeductionJobsTests.NewDeduction(branch, deductee, 50000, tax);
+                d.FormType = FormType.Form24;
+                d.SectionID = 2;
+                Assert.True(new DeductionFacade().SaveDeductionDetail(d, false, 2024) > 0);
+            }
+            var facade = new SalaryDetailsFacade();
+            Deduction total = facade.GetTDSDetails(deductee, (int)FormType.Form24, false);
+            Assert.Equal(8000, total.IncomeTax);
+            Assert.Equal(8000, total.TaxDeducted);
+            Assert.Equal(0, facade.GetTDSDetails(deductee, (int)FormType.Form26, false).TaxDeducted);
+            Assert.Equal(0, facade.GetTDSDetails(deductee, (int)FormType.Form24, true).TaxDeducted);
         }
 
         // J2: reference lists ----------------------------------------------------------------------------
