@@ -250,7 +250,13 @@ namespace Jalsano.TDS.Tests
             src.Rows[0]["GROSSAMT1"] = 300m;
             Assert.True(facade.UpdateSection16Details(src, sec16));
             Assert.Equal(300m, facade.GetSection16DetailsTable(code, 6, refNo).Rows[0]["NETAMT"]);
-            Assert.Equal(2, facade.GetExistSalEmpTable(refNo, basic + "," + pf, 6).Rows.Count);
+            DataTable existing = facade.GetExistSalEmpTable(refNo, basic + "," + pf, 6);
+            Assert.Equal(2, existing.Rows.Count);
+            int basicRow = existing.Rows.Cast<DataRow>().Where(r => Convert.ToInt32(r["SALARYHEADID"]) == basic).Select(r => Convert.ToInt32(r["SALDETAILID"])).Single();
+            facade.UpdateExistingSalary("<ROWS><ROW><SALDETAILID>" + basicRow + "</SALDETAILID><GROSSAMT1>31000</GROSSAMT1><EXEMPTAMT>0</EXEMPTAMT><NETAMT>31000</NETAMT></ROW></ROWS>");
+            facade.UpdateDeducteeMaster("<ROWS><ROW><BRANCHID>" + branch + "</BRANCHID><REFERENCENO>" + refNo + "</REFERENCENO><NAME>Renamed " + refNo + "</NAME><DESIGNATION>Clerk</DESIGNATION></ROW></ROWS>");
+            Assert.Equal(31000, facade.GetAllowance(6, comID, basic).GrossAmount1);
+            Assert.Equal("Renamed " + refNo, new DeducteeFacade().GetEmployeeDetail(deductee).DeducteeName);
 
             DataTable employees = facade.GetEmployeesforUpdate(code, refNo);
             DataTable changed = employees.Copy();
@@ -274,7 +280,7 @@ namespace Jalsano.TDS.Tests
             Assert.True(transferred);
             Assert.True(facade.UpdateSalary(comID.ToString(), FinYear));
             SalaryDetails salary = new SalaryDetailsFacade().GetSalaryDetail(deductee, branch);
-            Assert.Equal(43000, salary.GrossSalary);
+            Assert.Equal(44000, salary.GrossSalary);
             Assert.Equal(3600, salary.TotalDedUnderChapter6A);
         }
 
