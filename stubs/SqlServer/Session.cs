@@ -1,5 +1,5 @@
 // Part of the stand-in for Microsoft SQL Server (see Program.cs): one client connection with its own MariaDB connection.
-// An RPC runs as CALL <proc>(...) of the MariaDB procedure of the same name (a dbo. / [dbo]. prefix and brackets dropped).
+// An RPC runs as CALL <proc>(...) of the MariaDB procedure of the same name (a dbo. / [dbo]. prefix, brackets and spaces around the name dropped, as SQL Server ignores trailing spaces).
 // The procedure's parameters come from information_schema.PARAMETERS; the RPC's @NAME binds to p_NAME (or NAME), ignoring
 // case; a parameter the caller leaves out is passed as NULL, RPC parameters the procedure lacks are ignored. Every result
 // set, the summed DML row count, and OUT/INOUT parameters (as RETURNVALUE) go back. Transaction manager requests map to a
@@ -162,7 +162,7 @@ sealed class Session(TcpClient client, Settings settings)
 
     void CallProc(string rpcName, List<Param> ps, int more)
     {
-        string proc = rpcName.Split('.')[^1].Trim('[', ']');
+        string proc = rpcName.Trim().Split('.')[^1].Trim('[', ']', ' ');
         var watch = Stopwatch.StartNew();
         try
         {

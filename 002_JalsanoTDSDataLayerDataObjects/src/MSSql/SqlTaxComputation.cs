@@ -389,7 +389,7 @@ namespace Jalsano.TDS.DataLayer.DataObjects.MSSql
         public override System.Data.DataTable GetTaxSlabs(int categoryID, int slabID)
         {
             DbCommand cmd = new SqlCommand();
-            cmd.CommandText = "USP_TDS_GetTaxSlabs";
+            cmd.CommandText = "USP_TDS_GetTaxSlabs ";
             cmd.Parameters.Add(new SqlParameter("@CATID", categoryID));
             cmd.Parameters.Add(new SqlParameter("@SLABID", slabID));
             cmd.CommandType = CommandType.StoredProcedure;
