@@ -179,6 +179,26 @@ namespace Jalsano.TDS.Tests
         }
 
         [Fact]
+        public void Branches_with_a_deductor_are_listed()
+        {
+            string code = "K" + Unique(7);
+            int with = SaveBranch(code + "W");
+            SaveBranch(code + "O");
+            string tan = "MUMK" + Unique(5) + "K";
+            Assert.True(new DeductorFacade().SaveDeductor(new Deductor
+            {
+                BranchID = with, Quarter = Quarter.Quarter1, DeductorName = "Deductor " + tan, TAN = tan, PAN = "AAACD" + Unique(4) + "K",
+                Address1 = "1 Main Road", StateID = 19, PinCode = "400001", FinancialYear = 2024, DeductorTypeID = 14,
+                GovtAddStateID = -1, GovtAddMinistry = -1, GovtAddMainMinistry = -1, IsResident = true, StatusID = 2,
+                ResponsiblePersons = new ResponsiblePerson { PersonName = "Person " + tan, Designation = "Manager", Address1 = "2 Side Road", StateID = 19, PinCode = "400002", MobileNumber = "9800000000" }
+            }, true, "Quarter1") > 0);
+
+            var codes = new CompanyFacade().GetAllBranchCodesHavingDeductors().Rows.Cast<DataRow>().Select(r => (string)r["BRANCHCODE"]).ToList();
+            Assert.Contains(code + "W", codes);
+            Assert.DoesNotContain(code + "O", codes);
+        }
+
+        [Fact]
         public void Branches_are_transferred_between_zonal_offices()
         {
             var company = new CompanyFacade();
@@ -306,21 +326,43 @@ namespace Jalsano.TDS.Tests
         // CommonFacade J1, J2: dashboard and e-return status of a branch ------------------------
 
         [Fact]
-        public void A_new_branch_counts_in_the_file_summary_and_has_no_statements()
+        public void The_dashboard_sums_the_challans_of_a_branch_and_the_branches_under_it()
         {
             var common = new CommonFacade();
             int before = common.GetFileSummaryInfo(false).BranchCount;
             string code = "F" + Unique(7);
-            int id = SaveBranch(code);
-            Assert.Equal(before + 1, common.GetFileSummaryInfo(false).BranchCount);
+            int parent = SaveBranch(code + "P");
+            int child = SaveBranch(code + "C", parent);
+            Assert.Equal(before + 2, common.GetFileSummaryInfo(false).BranchCount);
 
-            DataTable quarters = common.GetDeductionChallanSummary(id, 2, false);
-            Assert.Equal(new[] { 1, 2, 3, 4 }, quarters.Rows.Cast<DataRow>().Select(r => Convert.ToInt32(r["QUARTER"])));
-            Assert.All(quarters.Rows.Cast<DataRow>(), r => Assert.Equal(0, Convert.ToInt32(r["DEDUCTIONCOUNT"])));
-            DataTable months = common.GetDedChallanMonthSummary(id, false);
+            var challans = new ChallanFacade();
+            foreach (var (branch, amount) in new[] { (parent, 1000.0), (child, 250.0) })
+                Assert.True(challans.SaveChallan(new Challan
+                {
+                    ChallanID = -1, BranchID = branch, FormType = FormType.Form26, Quarter = Quarter.Quarter1, SectionID = 8,
+                    ModeOfPayment = ModeOfPayment.Cash, BankChallanNumber = Unique(5), ChallanPaidDate = new DateTime(2024, 5, 7),
+                    IncomeTax = amount, TotalChallanAmount = amount, MinorHead = 200, IsNillChallan = "N",
+                    ChallanAudit = NewAudit(AuditType.Inserted)
+                }) > 0);
+
+            DataRow q1 = common.GetDeductionChallanSummary(parent, 2, false).Rows.Cast<DataRow>().Single(r => Convert.ToInt32(r["QUARTER"]) == 1);
+            Assert.Equal(2, Convert.ToInt32(q1["CHALLANCOUNT"]));
+            Assert.Equal(1250m, Convert.ToDecimal(q1["CHALLANAMOUNT"]));
+            Assert.Equal(0, Convert.ToInt32(common.GetDeductionChallanSummary(parent, 1, false).Rows[0]["CHALLANCOUNT"]));
+            Assert.Equal(1, Convert.ToInt32(common.GetDeductionChallanSummary(child, 2, false).Rows[0]["CHALLANCOUNT"]));
+
+            DataTable months = common.GetDedChallanMonthSummary(parent, false);
             Assert.Equal(12, months.Rows.Count);
-            Assert.Equal(4, Convert.ToInt32(months.Rows[0]["MONTHID"]));
-            Assert.Equal(12, common.GetDedChallanMonthSummaryF24G(id, false).Rows.Count);
+            Assert.Equal(2, Convert.ToInt32(months.Rows.Cast<DataRow>().Single(r => Convert.ToInt32(r["MONTHID"]) == 5)["CHALLANCOUNT"]));
+            Assert.All(common.GetDedChallanMonthSummaryF24G(parent, false).Rows.Cast<DataRow>(), r => Assert.Equal(0, Convert.ToInt32(r["CHALLANCOUNT"])));
+        }
+
+        [Fact]
+        public void A_branch_without_a_statement_is_neither_generated_nor_invalid()
+        {
+            var common = new CommonFacade();
+            string code = "V" + Unique(7);
+            int id = SaveBranch(code);
             Assert.False(common.IsEReturnGenerated(id, 2, 1));
             Assert.Equal(0, common.GetInValidEReturnBranchesCount(2, 1, code, id));
             Assert.Equal(0, common.GetInValidEReturnBranches(0, 10, 2, 1, "", code, id).Rows.Count);
