@@ -7,6 +7,7 @@ using Jalsano.TDS.BusinessLayer;
 using Jalsano.TDS.BusinessLayer.Facade;
 using Jalsano.TDS.BusinessObjects;
 using Jalsano.TDS.BusinessObjects.Company;
+using Jalsano.TDS.BusinessObjects.Users;
 using Xunit;
 
 namespace Jalsano.TDS.Tests
@@ -95,6 +96,9 @@ namespace Jalsano.TDS.Tests
 
             Assert.Equal("-1", company.DeleteCompanyBranch(parent, NewAudit(AuditType.Deleted, parent)));
             Assert.NotNull(company.GetCompanyBranch(parent));
+            // An audit row that can't be written (no branch -1) stops the delete.
+            Assert.Equal("-2", company.DeleteCompanyBranch(child, NewAudit(AuditType.Deleted, -1)));
+            Assert.NotNull(company.GetCompanyBranch(child));
             Assert.Equal("1", company.DeleteCompanyBranch(child, NewAudit(AuditType.Deleted, child)));
             Assert.Null(company.GetCompanyBranch(child));
             Assert.Equal("0", company.DeleteCompanyBranch(child, null));
@@ -216,6 +220,31 @@ namespace Jalsano.TDS.Tests
         }
 
         // J1: company record and Traces details -------------------------------------------------
+
+        [Fact]
+        public void The_company_is_read_with_its_head_office()
+        {
+            // No facade saves the company record; the test saves it through USP_TDS_SaveCompany.
+            string code = "O" + Unique(7);
+            int head = SaveBranch(code);
+            int leaf = SaveBranch(code + "L", SaveBranch(code + "Z", head, zonal: true));
+            using (var connection = new System.Data.SqlClient.SqlConnection((string)AppDomain.CurrentDomain.GetData("conStr")))
+            using (var command = new System.Data.SqlClient.SqlCommand("USP_TDS_SaveCompany", connection) { CommandType = CommandType.StoredProcedure })
+            {
+                command.Parameters.AddWithValue("@COMPANYNAME", "Company " + code);
+                command.Parameters.AddWithValue("@HEADBRANCHID", head);
+                connection.Open();
+                Assert.Equal(1, command.ExecuteNonQuery());
+            }
+
+            var company = new CompanyFacade();
+            Company read = company.GetCompany();
+            Assert.Equal("Company " + code, read.Name);
+            Assert.Equal(code, read.HeadBranch.Code);
+            // Form 26Q statements refer to the head office, the others to the nearest zonal office.
+            Assert.Equal(head, company.GetZoneBranchID(leaf, 2, 1, 0));
+            Assert.Equal(company.GetParentBranchID(leaf), company.GetZoneBranchID(leaf, 3, 1, 0));
+        }
 
         [Fact]
         public void Traces_accounts_are_saved_for_the_branch_codes_given()
@@ -366,6 +395,46 @@ namespace Jalsano.TDS.Tests
             Assert.False(common.IsEReturnGenerated(id, 2, 1));
             Assert.Equal(0, common.GetInValidEReturnBranchesCount(2, 1, code, id));
             Assert.Equal(0, common.GetInValidEReturnBranches(0, 10, 2, 1, "", code, id).Rows.Count);
+        }
+
+        [Fact]
+        public void The_e_return_annexure_covers_the_users_branches_form_by_form_and_quarter_by_quarter()
+        {
+            // No statement is generated here (the e-return area's procedures make those), so every
+            // branch of the user reads "Not Generated".
+            var common = new CommonFacade();
+            string code = "U" + Unique(7);
+            int parent = SaveBranch(code + "P");
+            SaveBranch(code + "C", parent);
+            SaveBranch(code + "O");
+            int user = new UserFacade().SaveUserDetail(new User { UserName = "user" + code, Password = "pw", IsActive = true, UserBranchID = parent }, false, true);
+            Assert.True(user > 0);
+
+            DataRow[] rows = common.GeteReturnAnnexureDetails(user, false).Rows.Cast<DataRow>().ToArray();
+            Assert.Equal(32, rows.Length);   // two branches x four forms x four quarters
+            Assert.Equal(new[] { code + "C", code + "P" }, rows.Select(r => (string)r["BRANCHCODE"]).Distinct().OrderBy(c => c));
+            Assert.All(rows, r => Assert.Equal("Not Generated", r["STATUS"]));
+
+            DataTable notGenerated = common.GetEReturnAnnexureNotGeneratedSummaryDetails(user, false);
+            Assert.Equal(16, notGenerated.Rows.Count);
+            Assert.All(notGenerated.Rows.Cast<DataRow>(), r => Assert.Equal(2, Convert.ToInt32(r["BRANCHCOUNT"])));
+            Assert.Equal(2, Convert.ToInt32(common.GetEReturnAnnexureSubReportDetails(user, false).Rows[0]["NOTGENERATEDCOUNT"]));
+            Assert.Equal(0, common.GetEReturnAnnexureGeneratedAndFiledSummaryDetails(user, false).Rows.Count);
+            Assert.Equal(0, common.GetEReturnAnnexureFiledSummaryDetails(user, false).Rows.Count);
+            Assert.Equal(0, common.GetEReturnAnnexureNilReturnFiledSummaryDetails(user).Rows.Count);
+            Assert.Equal(0, common.GetEReturnDetailedSummary(user, 15, 15).Rows.Count);
+            Assert.Equal(0, common.GetNilReturnSummary(user, 2, 1).Rows.Count);
+        }
+
+        [Fact]
+        public void Company_wide_e_return_figures_are_given_per_form_and_quarter()
+        {
+            var common = new CommonFacade();
+            Assert.NotNull(common.GetEReturnCountInfo());
+            DataTable filed = common.GetEReturnFiledSummary(false);
+            Assert.Equal(16, filed.Rows.Count);
+            Assert.Equal("27EQ", filed.Rows[15]["FORMNAME"]);
+            Assert.Equal(4, common.GetForm15GHSummary(SaveBranch("Q" + Unique(7))).Rows.Count);
         }
 
         // CommonFacade J4: PAN verification against the stand-in (stubs/PanService) -------------
