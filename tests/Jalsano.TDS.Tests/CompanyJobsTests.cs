@@ -261,6 +261,15 @@ namespace Jalsano.TDS.Tests
             Assert.Equal("acct" + code, row["TRACESACNAME"]);
             Assert.Equal("pwd" + code, row["TRACESACPWD"]);
             Assert.Contains(company.GetBranchesNotLoggedIn().Rows.Cast<DataRow>(), r => (string)r["BRANCHCODE"] == code);
+
+            // A branch code that is not saved updates no row, and nothing is saved.
+            DataTable dest = company.GETCOMPANYBRANCHESFORTRACES();
+            dest.Rows.Add(dest.NewRow().ItemArray.Select((v, i) => dest.Columns[i].ColumnName == "BRANCHCODE" ? (object)("none" + code) : DBNull.Value).ToArray());
+            dest.AcceptChanges();
+            src.Rows.Add("none" + code, "x", "y");
+            src.Rows[0]["TRACESACNAME"] = "changed" + code;
+            Assert.False(company.SaveTracesDetailsInCompany(src, dest));
+            Assert.Equal("acct" + code, company.GETCOMPANYBRANCHESFORTRACES().Rows.Cast<DataRow>().Single(r => (string)r["BRANCHCODE"] == code)["TRACESACNAME"]);
         }
 
         // J4: import from the Excel staging table ------------------------------------------------
