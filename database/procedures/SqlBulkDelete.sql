@@ -7,7 +7,8 @@
 -- 3 = deduction; AUDITTYPE 3 = Deleted.
 DELIMITER //
 
--- Removes deductions with their challan links (challan link counts follow) and part payments.
+-- Removes deductions with their challan links (challan link counts follow), part payments and
+-- certificate numbers.
 -- Works on the ids in the temporary table U8B_DEDUCTIONS.
 CREATE PROCEDURE U8B_DeleteListedDeductions()
 BEGIN
@@ -18,6 +19,8 @@ BEGIN
      SET C.LINKDEDCOUNT = GREATEST(C.LINKDEDCOUNT - T.N, 0);
   DELETE L FROM DEDUCTIONCHALLANLINK L JOIN U8B_DEDUCTIONS X ON X.DEDUCTIONID = L.DEDUCTIONID;
   DELETE P FROM PARTPAYMENT P JOIN U8B_DEDUCTIONS X ON X.DEDUCTIONID = P.DEDUCTIONID;
+  DELETE N FROM CERTIFICATENO N JOIN U8B_DEDUCTIONS X ON X.DEDUCTIONID = N.DEDUCTIONID;
+  DELETE N FROM FORM16CERTIFICATENO N JOIN U8B_DEDUCTIONS X ON X.DEDUCTIONID = N.DEDUCTIONID;
   DELETE D FROM DEDUCTION D JOIN U8B_DEDUCTIONS X ON X.DEDUCTIONID = D.DEDUCTIONID;
 END //
 

@@ -1,8 +1,10 @@
 -- Procedures called by SqlDataTransfer (002/MSSql/SqlDataTransfer.cs): carrying a branch's masters
 -- (its employee and non-employee deductees) into another financial year's database (TDS<year>) on
 -- the same server. USP_TDS_CheckDataBaseExists is called by SqlCompanyBranch too and is written
--- here only. A database name is used only after information_schema shows it exists, and then only
--- as a quoted identifier; values go in as ? placeholders.
+-- here only. A branch is the same branch in every year's database when its BRANCHCODE is (as
+-- SqlCompanyBranch renames it across the years by code); its BRANCHID there may differ. A database
+-- name is used only after information_schema shows it exists, and then only as a quoted
+-- identifier; values go in as ? placeholders.
 DELIMITER //
 
 -- 1 when the database exists, else 0.
@@ -31,26 +33,27 @@ BEGIN
                      OR (IFNULL(p_ISNONEMPLOYEE, 0) = 1 AND D.ISDEDUCTEEANEMPLOYEE = 0)));
 END //
 
--- 1 when the branch is in the other year's database (not deleted), 0 when it or the database is not.
+-- 1 when the branch (by its code) is in the other year's database and not deleted there, else 0.
 CREATE PROCEDURE USP_TDS_IsBranchExist(IN p_BRANCHID INT, IN p_DATABASE VARCHAR(128))
 BEGIN
-  SET @u8b_found = 0;
+  SET @u8b_target = NULL;
   IF EXISTS (SELECT 1 FROM information_schema.TABLES
              WHERE TABLE_SCHEMA = p_DATABASE AND TABLE_NAME = 'COMPANYBRANCH') THEN
-    SET @u8b_sql = CONCAT('SELECT COUNT(*) INTO @u8b_found FROM `', REPLACE(p_DATABASE, '`', '``'),
-                          '`.COMPANYBRANCH WHERE BRANCHID = ? AND ISDELETED = 0');
+    SET @u8b_sql = CONCAT('SELECT MIN(T.BRANCHID) INTO @u8b_target FROM `', REPLACE(p_DATABASE, '`', '``'),
+                          '`.COMPANYBRANCH T JOIN COMPANYBRANCH S ON S.BRANCHCODE = T.BRANCHCODE',
+                          ' WHERE S.BRANCHID = ? AND T.ISDELETED = 0');
     SET @u8b_branch = p_BRANCHID;
     PREPARE u8b_stmt FROM @u8b_sql;
     EXECUTE u8b_stmt USING @u8b_branch;
     DEALLOCATE PREPARE u8b_stmt;
   END IF;
-  SELECT IF(@u8b_found > 0, 1, 0);
+  SELECT IF(@u8b_target IS NULL, 0, 1);
 END //
 
 -- Copies the branch's deductees of the kinds asked for, with their EMPLOYEE / NONEMPLOYEE rows,
--- into the other year's database. A deductee already there (same branch, kind, name, PAN and
--- reference number) is not copied again. Selects 0 when done; 1 when the database or the branch
--- is not there (nothing copied).
+-- into the other year's database, under that database's id of the branch. A deductee already there
+-- (same branch, kind, name, PAN and reference number) is not copied again. Selects 0 when done; 1
+-- when the database or the branch is not there (nothing copied).
 CREATE PROCEDURE USP_TDS_TransferData(IN p_BRANCHID INT, IN p_DATABASE VARCHAR(128),
                                       IN p_ISEMPLOYEE TINYINT(1), IN p_ISNONEMPLOYEE TINYINT(1))
 BEGIN
@@ -67,18 +70,19 @@ BEGIN
     ORDER BY D.DEDUCTEEID;
   DECLARE CONTINUE HANDLER FOR NOT FOUND SET v_done = 1;
 
-  SET @u8b_found = 0;
+  SET @u8b_target = NULL;
   IF EXISTS (SELECT 1 FROM information_schema.TABLES
              WHERE TABLE_SCHEMA = p_DATABASE AND TABLE_NAME = 'COMPANYBRANCH') THEN
-    SET @u8b_sql = CONCAT('SELECT COUNT(*) INTO @u8b_found FROM ', v_dst,
-                          '.COMPANYBRANCH WHERE BRANCHID = ? AND ISDELETED = 0');
+    SET @u8b_sql = CONCAT('SELECT MIN(T.BRANCHID) INTO @u8b_target FROM ', v_dst,
+                          '.COMPANYBRANCH T JOIN COMPANYBRANCH S ON S.BRANCHCODE = T.BRANCHCODE',
+                          ' WHERE S.BRANCHID = ? AND T.ISDELETED = 0');
     SET @u8b_branch = p_BRANCHID;
     PREPARE u8b_stmt FROM @u8b_sql;
     EXECUTE u8b_stmt USING @u8b_branch;
     DEALLOCATE PREPARE u8b_stmt;
   END IF;
 
-  IF @u8b_found = 0 OR p_DATABASE = DATABASE() THEN
+  IF @u8b_target IS NULL OR p_DATABASE = DATABASE() THEN
     SELECT 1;
   ELSE
     OPEN cur;
@@ -87,7 +91,7 @@ BEGIN
       IF v_done = 1 THEN LEAVE copy_loop; END IF;
       SET @u8b_id = v_id;
       SET @u8b_sql = CONCAT('SELECT COUNT(*) INTO @u8b_there FROM ', v_dst, '.DEDUCTEE T JOIN ', v_src,
-        '.DEDUCTEE S ON S.DEDUCTEEID = ? WHERE T.BRANCHID = S.BRANCHID',
+        '.DEDUCTEE S ON S.DEDUCTEEID = ? WHERE T.BRANCHID = @u8b_target',
         ' AND T.ISDEDUCTEEANEMPLOYEE = S.ISDEDUCTEEANEMPLOYEE AND T.NAME = S.NAME',
         ' AND T.PAN <=> S.PAN AND T.REFERENCENO <=> S.REFERENCENO');
       PREPARE u8b_stmt FROM @u8b_sql;
@@ -98,7 +102,7 @@ BEGIN
           ' SALUTATION, NAME, PAN, PANREFERENCE, PANSTATUS, ADDRESS1, ADDRESS2, ADDRESS3, ADDRESS4,',
           ' ADDRESS5, STATEID, PINCODE, REFERENCENO, PHONENO, MOBILENO, EMAILADDRESS, EMPTYPE, ISSB,',
           ' ISOBC, ENTRYBRANCHID, ENTRYDATE, ISEXCLUDED, TRANSSTATUS)',
-          ' SELECT BRANCHID, SERIALNO, ISDEDUCTEEANEMPLOYEE, SALUTATION, NAME, PAN, PANREFERENCE,',
+          ' SELECT @u8b_target, SERIALNO, ISDEDUCTEEANEMPLOYEE, SALUTATION, NAME, PAN, PANREFERENCE,',
           ' PANSTATUS, ADDRESS1, ADDRESS2, ADDRESS3, ADDRESS4, ADDRESS5, STATEID, PINCODE, REFERENCENO,',
           ' PHONENO, MOBILENO, EMAILADDRESS, EMPTYPE, ISSB, ISOBC, ENTRYBRANCHID, ENTRYDATE, ISEXCLUDED,',
           ' TRANSSTATUS FROM ', v_src, '.DEDUCTEE WHERE DEDUCTEEID = ?');
@@ -109,14 +113,14 @@ BEGIN
         IF v_emp = 1 THEN
           SET @u8b_sql = CONCAT('INSERT INTO ', v_dst, '.EMPLOYEE (DEDUCTEEID, BRANCHID, DESIGNATION,',
             ' EMPLOYMENTFROM, EMPLOYMENTTO, GENDER, ISSENIORCITIZEN, DATEOFBIRTH, ACCOUNTNO, PPONUMBER,',
-            ' COMID) SELECT ?, BRANCHID, DESIGNATION, EMPLOYMENTFROM, EMPLOYMENTTO, GENDER,',
+            ' COMID) SELECT ?, @u8b_target, DESIGNATION, EMPLOYMENTFROM, EMPLOYMENTTO, GENDER,',
             ' ISSENIORCITIZEN, DATEOFBIRTH, ACCOUNTNO, PPONUMBER, COMID FROM ', v_src,
             '.EMPLOYEE WHERE DEDUCTEEID = ?');
         ELSE
           SET @u8b_sql = CONCAT('INSERT INTO ', v_dst, '.NONEMPLOYEE (DEDUCTEEID, BRANCHID, DEDUCTEECODE,',
             ' ISAPPLICABLE26, ISAPPLICABLE27, ISAPPLICABLE27E, ISTRANSPORTER, STATUS, ACCOUNTNUMBER,',
             ' IFSCCODE, BANKID, BANKNAME, BRANCHNAME, MAKETDSFROMFIRSTPAYMENT, STREGNO, GSTIN, CONTAXRATE,',
-            ' CONLIMIT, FAX, CONTACTPERSONNAME, PERSONDESIGNATION) SELECT ?, BRANCHID, DEDUCTEECODE,',
+            ' CONLIMIT, FAX, CONTACTPERSONNAME, PERSONDESIGNATION) SELECT ?, @u8b_target, DEDUCTEECODE,',
             ' ISAPPLICABLE26, ISAPPLICABLE27, ISAPPLICABLE27E, ISTRANSPORTER, STATUS, ACCOUNTNUMBER,',
             ' IFSCCODE, BANKID, BANKNAME, BRANCHNAME, MAKETDSFROMFIRSTPAYMENT, STREGNO, GSTIN, CONTAXRATE,',
             ' CONLIMIT, FAX, CONTACTPERSONNAME, PERSONDESIGNATION FROM ', v_src,
