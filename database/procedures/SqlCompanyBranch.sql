@@ -172,8 +172,9 @@ BEGIN
 END //
 
 -- Renames a branch code (and name) in the database p_DATABASE (a year database, TDS<year>); selects
--- 1 when done, also when that database holds no branch with the old code, and 0 when the database
--- is unknown or another branch there already holds the new code.
+-- 1 when done, also when that database holds no branch with the old code (or already has the new
+-- one: the database the branch was saved in), and 0 when the database is unknown or the branch with
+-- the old code there would take a code another branch holds.
 CREATE PROCEDURE USP_TDS_UpdateCompanyBranchDetails(IN p_OLDBRANCHCODE VARCHAR(50),
                                                     IN p_NEWBRANCHCODE VARCHAR(50),
                                                     IN p_BRANCHNAME VARCHAR(150), IN p_DATABASE VARCHAR(64))
@@ -185,10 +186,11 @@ BEGIN
     SELECT 0 AS RESULT;
   ELSE
     SET @c9a_old = p_OLDBRANCHCODE, @c9a_new = p_NEWBRANCHCODE, @c9a_name = p_BRANCHNAME;
-    SET @c9a_sql = CONCAT('SELECT COUNT(*) INTO @c9a_taken FROM `', p_DATABASE,
-                          '`.COMPANYBRANCH WHERE BRANCHCODE = ? AND BRANCHCODE <> ?');
+    SET @c9a_sql = CONCAT('SELECT COUNT(*) INTO @c9a_taken FROM `', p_DATABASE, '`.COMPANYBRANCH N JOIN `',
+                          p_DATABASE, '`.COMPANYBRANCH O ON O.BRANCHCODE = ? AND O.BRANCHID <> N.BRANCHID',
+                          ' WHERE N.BRANCHCODE = ?');
     PREPARE s FROM @c9a_sql;
-    EXECUTE s USING @c9a_new, @c9a_old;
+    EXECUTE s USING @c9a_old, @c9a_new;
     DEALLOCATE PREPARE s;
     SET v_taken = @c9a_taken;
     IF v_taken > 0 THEN

@@ -151,6 +151,44 @@ namespace Jalsano.TDS.Tests
             }
         }
 
+        [Fact]
+        public void A_branch_saved_with_a_new_code_is_renamed_in_the_listed_years()
+        {
+            // The base catalog TDS and the year database TDS2025 hold the same branch code; the
+            // save in TDS renames it in TDS2025 too (2009 is the base catalog, 2030 has no database).
+            string saved = (string)AppDomain.CurrentDomain.GetData("conStr");
+            string code = "Y" + Unique(7);
+            int inYear;
+            try
+            {
+                AppDomain.CurrentDomain.SetData("conStr", saved.Replace("Initial Catalog=TDS", "Initial Catalog=TDS2025"));
+                inYear = SaveBranch(code);
+            }
+            finally { AppDomain.CurrentDomain.SetData("conStr", saved); }
+
+            var company = new CompanyFacade();
+            int id = SaveBranch(code);
+            CompanyBranch branch = company.GetCompanyBranch(id);
+            branch.Code = code + "N";
+            branch.CompanyAudit = NewAudit(AuditType.Updated);
+            Assert.Equal(id, company.SaveCompanyBranch(code, branch, "2009,2025,2030"));
+            Assert.Equal(id, company.GetBranchID(code + "N"));
+
+            try
+            {
+                AppDomain.CurrentDomain.SetData("conStr", saved.Replace("Initial Catalog=TDS", "Initial Catalog=TDS2025"));
+                Assert.Equal(inYear, company.GetBranchID(code + "N"));
+                Assert.Equal(0, company.GetBranchID(code));
+                SaveBranch(code + "T");   // TDS2025 holds the code the next save wants
+            }
+            finally { AppDomain.CurrentDomain.SetData("conStr", saved); }
+
+            // The rename would clash in TDS2025: -5, and the save is undone.
+            branch.Code = code + "T";
+            Assert.Equal(-5, company.SaveCompanyBranch(code + "N", branch, "2025"));
+            Assert.Equal(code + "N", company.GetCompanyBranch(id).Code);
+        }
+
         // J3: hierarchy and transfer -------------------------------------------------------------
 
         [Fact]
