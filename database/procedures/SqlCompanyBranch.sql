@@ -185,21 +185,21 @@ BEGIN
                      WHERE TABLE_SCHEMA = p_DATABASE AND TABLE_NAME = 'COMPANYBRANCH') THEN
     SELECT 0 AS RESULT;
   ELSE
-    SET @c9a_old = p_OLDBRANCHCODE, @c9a_new = p_NEWBRANCHCODE, @c9a_name = p_BRANCHNAME;
-    SET @c9a_sql = CONCAT('SELECT COUNT(*) INTO @c9a_taken FROM `', p_DATABASE, '`.COMPANYBRANCH N JOIN `',
+    SET @ren_old = p_OLDBRANCHCODE, @ren_new = p_NEWBRANCHCODE, @ren_name = p_BRANCHNAME;
+    SET @ren_sql = CONCAT('SELECT COUNT(*) INTO @ren_taken FROM `', p_DATABASE, '`.COMPANYBRANCH N JOIN `',
                           p_DATABASE, '`.COMPANYBRANCH O ON O.BRANCHCODE = ? AND O.BRANCHID <> N.BRANCHID',
                           ' WHERE N.BRANCHCODE = ?');
-    PREPARE s FROM @c9a_sql;
-    EXECUTE s USING @c9a_old, @c9a_new;
+    PREPARE s FROM @ren_sql;
+    EXECUTE s USING @ren_old, @ren_new;
     DEALLOCATE PREPARE s;
-    SET v_taken = @c9a_taken;
+    SET v_taken = @ren_taken;
     IF v_taken > 0 THEN
       SELECT 0 AS RESULT;
     ELSE
-      SET @c9a_sql = CONCAT('UPDATE `', p_DATABASE,
+      SET @ren_sql = CONCAT('UPDATE `', p_DATABASE,
                             '`.COMPANYBRANCH SET BRANCHCODE = ?, BRANCHNAME = IFNULL(?, BRANCHNAME) WHERE BRANCHCODE = ?');
-      PREPARE s FROM @c9a_sql;
-      EXECUTE s USING @c9a_new, @c9a_name, @c9a_old;
+      PREPARE s FROM @ren_sql;
+      EXECUTE s USING @ren_new, @ren_name, @ren_old;
       DEALLOCATE PREPARE s;
       SELECT 1 AS RESULT;
     END IF;
