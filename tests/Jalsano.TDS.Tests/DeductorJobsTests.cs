@@ -150,6 +150,22 @@ namespace Jalsano.TDS.Tests
             Assert.Equal(0, facade.DeleteDeductor(saved));
         }
 
+        [Fact]
+        public void A_deductor_whose_quarter_has_deductions_is_not_deleted()
+        {
+            var facade = new DeductorFacade();
+            int branch = NewBranch();
+            facade.SaveDeductor(NewDeductor(branch, "HYDX" + Unique(5) + "J"), true, "Quarter1,Quarter2");
+            var deductees = new DeducteeFacade();
+            deductees.SaveNonEmployeeDetail(DeducteeJobsTests.NewNonEmployee(branch, "Q" + Unique(7)), false, false, false, false, false);
+            DeducteeJobsTests.SaveDeduction(branch, deductees.GetNonEmployees(branch).Single().DeducteeID, FormType.Form26, quarter: Quarter.Quarter2);
+
+            Deductor q2 = facade.GetDeductorDetail(branch, 0, Quarter.Quarter2);
+            Assert.Equal(0, facade.DeleteDeductor(q2));
+            Assert.Equal(q2.ResponsiblePersons.PersonID, facade.GetDeductorDetail(branch, 0, Quarter.Quarter2).ResponsiblePersons.PersonID);
+            Assert.Equal(1, facade.DeleteDeductor(facade.GetDeductorDetail(branch, 0, Quarter.Quarter1)));
+        }
+
         // J2: reference lists -----------------------------------------------------------------------
 
         [Fact]
