@@ -85,11 +85,13 @@ BEGIN
   SELECT v_id AS EMPLOYEEID;
 END //
 
--- The employee's COM id; none sent keeps the stored one.
+-- The employee's COM id. SqlEmployee calls this for a new employee and, in the SB flow, for one
+-- without a COM id; when none is sent the employee keeps its own or gets its employee id.
 CREATE PROCEDURE USP_TDS_SaveEmployeeCOMID(IN p_BRANCHID INT, IN p_EMPLOYEEID INT,
                                            IN p_COMID VARCHAR(50))
 BEGIN
-  UPDATE EMPLOYEE SET COMID = IFNULL(p_COMID, COMID) WHERE EMPLOYEEID = p_EMPLOYEEID;
+  UPDATE EMPLOYEE SET COMID = COALESCE(p_COMID, COMID, CAST(EMPLOYEEID AS CHAR))
+   WHERE EMPLOYEEID = p_EMPLOYEEID;
 END //
 
 -- Writes the deductee's audit-trail row (AUDITFOR 4 = deductee) and selects its id.

@@ -113,6 +113,22 @@ namespace Jalsano.TDS.Tests
         }
 
         [Fact]
+        public void The_SB_save_keeps_the_date_of_birth()
+        {
+            var facade = new DeducteeFacade();
+            int branch = DeductorJobsTests.NewBranch();
+            Employee employee = NewEmployee(branch, "S" + Unique(7));
+            employee.DateofBirth = new DateTime(1960, 7, 15);
+            Assert.True(facade.SaveEmployeeDetail(employee, true) > 0);
+            Assert.Equal(new DateTime(1960, 7, 15), facade.GetEmployeesDetail(branch).Single().DateofBirth);
+
+            Employee plain = NewEmployee(branch, "S" + Unique(7));
+            plain.DateofBirth = new DateTime(1970, 1, 1);
+            Assert.True(facade.SaveEmployeeDetail(plain, false) > 0);
+            Assert.Equal(Common.DefaultDate, facade.GetEmployeesDetail(branch).Single(e => e.PAN == plain.PAN).DateofBirth);
+        }
+
+        [Fact]
         public void Numeric_PAN_references_give_the_next_number()
         {
             var facade = new DeducteeFacade();
@@ -217,6 +233,7 @@ namespace Jalsano.TDS.Tests
             Assert.Equal(2, facade.GetMaxSerialNo(code));
             Assert.Equal(reference + "B", facade.GetMaxPanReference(branch, false));
             Assert.Equal(reference + "B", facade.GetMaxBranchidsPanReference(branch.ToString()));
+            Assert.NotEqual("", facade.GetMaxPanReferenceForCB(branch, false));
             Assert.Equal(2, facade.GetDeducteeIDBasedonReference(code, true).Rows.Count);
             Assert.Equal(0, facade.GetDeducteeIDBasedonReference(code, false).Rows.Count);
             DataRow byRef = facade.GetDeducteeIDBasedonReferenceAndBranch(code, reference + "A", true).Rows.Cast<DataRow>().Single();
@@ -257,6 +274,32 @@ namespace Jalsano.TDS.Tests
             Assert.Equal(1, facade.SaveNonEmployeeGSTIN("29AAACP1234G1Z1", read.DeducteeID));
             Assert.Equal("29AAACP1234G1Z1", facade.GetNonEmployeeDetail(read.DeducteeID).GSTIN);
             Assert.Equal(0, facade.SaveNonEmployeeGSTIN("29AAACP1234G1Z1", -1));
+        }
+
+        [Fact]
+        public void The_SB_save_keeps_contact_person_and_fax()
+        {
+            var facade = new DeducteeFacade();
+            int branch = DeductorJobsTests.NewBranch();
+            NonEmployee payee = NewNonEmployee(branch, "S" + Unique(7));
+            payee.FAX = "022-5555";
+            payee.ContactPersonName = "Contact";
+            payee.PersonDesignation = "Accountant";
+            payee.MakeTDSFromFirstPay = true;
+            Assert.Equal(1, facade.SaveNonEmployeeDetail(payee, false, false, true, false, false).DeducteeID);
+
+            NonEmployee read = facade.GetNonEmployees(branch).Single();
+            Assert.Equal("022-5555", read.FAX);
+            Assert.Equal("Contact", read.ContactPersonName);
+            Assert.True(read.MakeTDSFromFirstPay);
+        }
+
+        [Fact]
+        public void Bank_names_are_offered_by_prefix()
+        {
+            string name = "Bank " + Unique(7);
+            new BankFacade().SaveBankDetail(new Bank { BankName = name, BranchName = "Fort", BankCode = Unique(7) });
+            Assert.Equal(new[] { name }, new DeducteeFacade().GetBankNamesAutoComplete(name, 5).Select(a => a.Split('"')[3]));
         }
 
         [Fact]
