@@ -3,12 +3,14 @@
 -- ministry and main-ministry lists, the data-audit log and grievance addressal.
 DELIMITER //
 
--- The deductor of a branch and quarter with its responsible person, under the reader's aliases.
--- @FORMID is sent by GetDeductorDetail only; a row saved for every form (FORMID NULL) matches any.
+-- The deductor of a branch and quarter with its responsible person, under the reader's aliases
+-- (also SqlEReturn's batch header, which reads BranchID and Quarter too).
+-- @FORMID is sent by GetDeductorDetail and SqlEReturn; a row saved for every form (FORMID NULL) matches any.
 CREATE PROCEDURE USP_TDS_GetDeductorAndResponsiblePerson(IN p_BRANCHID INT, IN p_QUARTER INT,
                                                          IN p_FORMID INT)
 BEGIN
-  SELECT D.DEDUCTORID AS DeductorID, D.DEDUCTORNAME AS DeductorName,
+  SELECT D.DEDUCTORID AS DeductorID, D.BRANCHID AS BranchID, D.QUARTER AS Quarter,
+         D.DEDUCTORNAME AS DeductorName,
          D.ADDRESS1 AS DAddress1, D.ADDRESS2 AS DAddress2, D.ADDRESS3 AS DAddress3,
          D.ADDRESS4 AS DAddress4, D.ADDRESS5 AS DAddress5, D.STATEID AS DStateID,
          D.ISADDRCHANGED AS DIsAddressChanged, D.FINANCIALYEAR AS FinancialYear, D.TAN AS DTAN,
