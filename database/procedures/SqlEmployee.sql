@@ -7,7 +7,9 @@ DELIMITER //
 -- Inserts (p_DEDUCTEEID <= 0 or unknown) or updates the deductee part and selects its id. Another
 -- deductee of the same kind in the branch with the same reference number is a duplicate: nothing
 -- is saved and 0 is selected. A new deductee takes the branch's next serial number of its kind.
--- @OUTSRNO/@OUTNAME (the IB flow) return the saved deductee's serial number and name.
+-- The IB flow sends the entry branch and date (kept from the first save; default: the branch and
+-- now), @ISPANEXIXTS (always true, nothing here depends on it) and @OUTSRNO/@OUTNAME, which
+-- return the saved deductee's serial number and name.
 CREATE PROCEDURE USP_TDS_SaveDeducteeDetail(IN p_BRANCHID INT, IN p_DEDUCTEEID INT,
   IN p_ISDEDUCTEEANEMPLOYEE TINYINT(1), IN p_SALUTATION INT, IN p_NAME VARCHAR(150),
   IN p_PAN VARCHAR(20), IN p_PANREFERENCE VARCHAR(20), IN p_ADDRESS1 VARCHAR(100),
