@@ -1,0 +1,31 @@
+-- Tables only the e-return area uses (SqlEReturn, SqlReturnStatus). The statement itself (ERETURN)
+-- and its receipts (ACKNOWLEDGEMENT, REVACKNOWLEDGEMENT) are in core.sql.
+
+-- USP_TDS_SaveTracesAuditInfo and USP_TDS_TRACESDATAAUDIT (SqlEReturn): who used a branch's TRACES
+-- details and when. USERNAME and BRANCHINFO are the texts the caller gives (SaveTracesAuditInfo) or
+-- the user's name and the branch's code and TRACES account (TracesDataAudit).
+CREATE TABLE IF NOT EXISTS TRACESAUDIT (
+  TRACESAUDITID INT NOT NULL AUTO_INCREMENT,
+  BRANCHID INT NOT NULL,
+  USERID INT NULL,
+  USERNAME VARCHAR(100) NULL,
+  BRANCHINFO TEXT NULL,
+  AUDITDATE DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP,
+  PRIMARY KEY (TRACESAUDITID),
+  KEY IX_TRACESAUDIT_BRANCH (BRANCHID)
+) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
+
+-- USP_TDS_SAVEQSSDATA / USP_TDS_GetQSSData (SqlReturnStatus): the quarterly statement status
+-- (QSS) text downloaded for a statement, one row per branch, form, quarter and financial year.
+CREATE TABLE IF NOT EXISTS QSSDATA (
+  QSSID INT NOT NULL AUTO_INCREMENT,
+  BRANCHID INT NOT NULL,
+  FORMID SMALLINT NOT NULL,
+  QUARTER SMALLINT NOT NULL,
+  FINYEAR VARCHAR(10) NOT NULL,
+  PRN VARCHAR(50) NULL,
+  QSSDATA TEXT NULL,
+  LASTRECEIVEDDATE DATETIME NULL,
+  PRIMARY KEY (QSSID),
+  UNIQUE KEY UQ_QSSDATA (BRANCHID, FORMID, QUARTER, FINYEAR)
+) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
