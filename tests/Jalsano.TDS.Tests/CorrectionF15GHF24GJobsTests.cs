@@ -448,6 +448,7 @@ namespace Jalsano.TDS.Tests
             Assert.Equal(2400, header.TotalAmountOfTaxDeducted);
             Assert.Equal(900, header.TotTaxDeductdOrCollectdAmtForm26Q);
             Assert.Contains("^" + name + " NEW^", header.CorrectionString_Modify());
+            Assert.Contains("^" + name + " NEW^", header.CorrectionString_Cancel());
 
             Assert.Equal(3, corr.FinalUpdate(branch, Month, 1));
             Assert.True(corr.GetCorrectionDetails(branch, Month).IsFinalUpdate);
@@ -455,7 +456,6 @@ namespace Jalsano.TDS.Tests
             Assert.Equal(900, corr.GetDDODetailsFrmCorrDDODTLS(0, 10, Month, branch)[1].TotalTdsTcsAmtDeducted);
             Assert.Equal(name + " NEW", corr.GetCorrDeductorDetailsF24G(branch, Month).Single().DeductorName);
 
-            corr.UpdateCorrectionCancel(new eReturnDDOTDF24G { BranchId = branch, MonthId = Month });
             correction.IsCancelled = true;
             Assert.True(corr.UpdateAcknowledgementDetails(ack, correction));
             Assert.True(corr.GetCorrectionDetails(branch, Month).IsCancelled);
