@@ -170,6 +170,55 @@ namespace Jalsano.TDS.Tests
             Assert.Equal(0, facade.GetDeductionCount(branch));
         }
 
+        [Fact]
+        public void A_deletion_request_only_marks_the_part_payment_with_its_audit()
+        {
+            var facade = new DeductionFacade();
+            int branch = DeductorJobsTests.NewBranch();
+            int id = Save(NewDeduction(branch, NewPayee(branch), 1000, 100));
+            int pp = facade.GetDeductionDetailOnDeductionID(id).PartPaymentID;
+            var audit = new Audit { UserID = 1, TransStatus = (int)TransactionStatus.ToBeDeleted, AuditDate = DateTime.Now, AuditType = AuditType.Deleted, AuditRemarks = "delete" };
+            Assert.True(facade.DeleteDeductionDetail(branch, 2, 1, pp, true, false, audit));
+            Assert.Equal((int)TransactionStatus.ToBeDeleted, facade.GetDeductionDetailOnDeductionID(id).DeductionAudit.TransStatus);
+            Assert.Equal(1, facade.GetDeductionsCount(branch, 2, 1, 0, true, 0));
+
+            facade.DeleteExistingRecords(branch, 5);
+            Assert.Equal(0, facade.GetDeductionCount(branch));
+        }
+
+        [Fact]
+        public void A_deduction_linked_to_a_challan_is_used_and_unlinked_when_deleted()
+        {
+            var facade = new DeductionFacade();
+            int branch = DeductorJobsTests.NewBranch();
+            int id = Save(NewDeduction(branch, NewPayee(branch), 1000, 100));
+            int pp = facade.GetDeductionDetailOnDeductionID(id).PartPaymentID;
+            Assert.False(facade.IsDeductionUsed(pp, branch, 2, 1));
+            int challan = new ChallanFacade().SaveChallan(new Challan
+            {
+                ChallanID = -1, BranchID = branch, FormType = FormType.Form26, Quarter = Quarter.Quarter1, SectionID = 5,
+                ModeOfPayment = ModeOfPayment.Cash, BankChallanNumber = Unique(5), ChallanPaidDate = Paid.AddDays(20),
+                IncomeTax = 100, TotalChallanAmount = 100, MinorHead = 200, IsNillChallan = "N",
+                ChallanAudit = new Audit { UserID = 1, AuditDate = DateTime.Now, AuditType = AuditType.Inserted, AuditRemarks = "test" }
+            });
+            new ChallanDeductionLinkFacade().Link(new ChallanDeductionLink
+            {
+                BranchID = branch, Challan = new Challan { ChallanID = challan },
+                DeductionLinks = new List<DeductionLink> { new DeductionLink { DeductionLinkID = -1, Deduction = new Deduction { DeductionID = id, Quarter = Quarter.Quarter1 } } }
+            });
+
+            Assert.True(facade.IsDeductionUsed(pp, branch, 2, 1));
+            Assert.Equal(100, facade.GetLinkedDeductionsAmount(challan).TaxDeducted);
+            Assert.Equal(challan, facade.GetDeductionDetailOnDeductionID(id).ChallanID);
+            Assert.Empty(facade.GetUnlinkedDeductions(branch, 2, 1));
+            Assert.True(facade.GetChallanDeductionsMadeforMonth(5) > 0);
+            Assert.True(new ReversalRequestFacade().GetDeductionsWithoutChallan(id));
+
+            Assert.True(facade.DeleteDeductionDetails(id, true));
+            Assert.Null(facade.GetDeductionDetail(id));
+            Assert.Equal(0, facade.GetLinkedDeductionsAmount(challan).TaxDeducted);
+        }
+
         // J1 checks ----------------------------------------------------------------------------------------
 
         [Fact]
@@ -183,6 +232,22 @@ namespace Jalsano.TDS.Tests
             Assert.Equal(d.CertNo, facade.GetUIN(branch, new DeducteeFacade().GetNonEmployees(branch).Single().PAN, 1));
             Assert.Equal(1, facade.CheckFor15Gor15HUnique(branch, d.CertNo, "ZZZZZ9999Z", 0, 1));
             Assert.Equal(0, facade.CheckFor15Gor15HUnique(branch, "G" + Unique(6), "ZZZZZ9999Z", 0, 1));
+        }
+
+        [Fact]
+        public void A_second_deduction_in_the_month_and_one_made_for_another_branch_are_found()
+        {
+            var facade = new DeductionFacade();
+            int branch = DeductorJobsTests.NewBranch();
+            int payee = NewPayee(branch);
+            string reference = facade.GetCustReferenceNo(payee);
+            Assert.Equal(0, facade.CheckWorkMonth(reference, branch, Paid));
+            Deduction d = NewDeduction(branch, payee, 1000, 100);
+            d.RTBranchID = DeductorJobsTests.NewBranch();
+            int id = Save(d);
+            Assert.Equal(1, facade.CheckWorkMonth(reference, branch, Paid));
+            Assert.Equal(0, facade.CheckWorkMonth(reference, branch, Paid.AddMonths(1)));
+            Assert.Equal(1, facade.CheckForTransfer(branch, 2, 1, facade.GetDeductionDetailOnDeductionID(id).PartPaymentID));
         }
 
         // J2: unlinked deductions --------------------------------------------------------------------------
@@ -312,6 +377,64 @@ namespace Jalsano.TDS.Tests
             Assert.NotEmpty(facade.GetTaxSections(branch, 2, 1));
         }
 
+        [Fact]
+        public void Unlinked_deductions_for_auto_link_follow_the_month_and_order()
+        {
+            var facade = new DeductionFacade();
+            int branch = DeductorJobsTests.NewBranch();
+            int payee = NewPayee(branch);
+            int small = Save(NewDeduction(branch, payee, 1000, 100));
+            int large = Save(NewDeduction(branch, payee, 5000, 500));
+            Deduction june = NewDeduction(branch, payee, 2000, 200);
+            june.PaymentDate = june.DeductedDate = new DateTime(2024, 6, 3);
+            Save(june);
+
+            Assert.Equal(new[] { large, small }, facade.GetUnlinkedDeductionsAutoLink(branch, 2, 1, 5, 2, false).Select(x => x.DeductionID));
+            Assert.Equal(new[] { small, large }, facade.GetUnlinkedDeductionsAutoLink(branch, 2, 1, 5, 1, true).Select(x => x.DeductionID));
+            Assert.Equal(3, facade.GetUnlinkedDeductionsAutoLink(branch, 2, 1, 0, 0, false).Count);
+        }
+
+        [Fact]
+        public void Remittances_report_payments_and_deductors_are_reported_per_branch()
+        {
+            var facade = new DeductionFacade();
+            int branch = DeductorJobsTests.NewBranch();
+            int payee = NewPayee(branch);
+            Deduction remittance = NewDeduction(branch, payee, 9000, 900);
+            remittance.FormType = FormType.Form27;
+            remittance.RemittanceID = 3;
+            remittance.CountryID = 44;
+            Save(remittance);
+            DataRow ib = facade.GetRemittanceDetails_IB(Paid.AddDays(-1), Paid.AddDays(1), branch, false).Rows.Cast<DataRow>().Single();
+            Assert.Equal("UNITED KINGDOM", ib["COUNTRYNAME"]);
+            Assert.Equal("Interest payment", ib["REMITTANCENAME"]);
+
+            facade.SaveReportPaymentDetails(new Deduction { BranchId = branch, DeducteeID = payee, PaymentMade = 5000, ServiceTax = 700, SBCess = 25, BillNo = "", BillDate = Paid, ReportPaymentID = -1, NatureOfService = "Rent" });
+            Assert.Single(facade.GetReportDetails(branch, 0, DateTime.Today, DateTime.Today, false, true, 0).Rows);
+            Assert.Empty(facade.GetReportDetails(branch, 0, DateTime.Today, DateTime.Today, true, false, 0).Rows);
+            Assert.Equal(725m, facade.GetMonthlySTInputCredit(branch, 5).Rows[0]["INPUTCREDIT"]);
+
+            string tan = "MUME" + Unique(5) + "E";
+            new DeductorFacade().SaveDeductor(DeductorJobsTests.NewDeductor(branch, tan), true, "Quarter1");
+            Assert.Contains(tan, facade.GetTANList(branch, false).Rows.Cast<DataRow>().Select(r => (string)r["TAN"]));
+        }
+
+        [Fact]
+        public void A_head_office_gets_its_own_copy_of_a_branch_payee_once()
+        {
+            var facade = new DeductionFacade();
+            int branch = DeductorJobsTests.NewBranch();
+            int head = DeductorJobsTests.NewBranch();
+            int payee = NewPayee(branch);
+            string copy = facade.GetNewDeducteeID(branch, payee, 0, head, 2);
+            Assert.NotEqual(payee.ToString(), copy);
+            Assert.Equal(copy, facade.GetNewDeducteeID(branch, payee, 0, head, 2));
+            Assert.Equal(facade.GetCustReferenceNo(payee), facade.GetCustReferenceNo(int.Parse(copy)));
+
+            new DeducteeFacade().SaveEmployeeDetail(DeducteeJobsTests.NewEmployee(branch, "E" + Unique(7)), false);
+            Assert.Single(facade.GetEmployeeDetails(branch, 0, true).Rows);
+        }
+
         // Purchase orders -----------------------------------------------------------------------------------
 
         [Fact]
@@ -364,6 +487,20 @@ namespace Jalsano.TDS.Tests
             facade.UpdateIsTextGenerated(DateTime.Today, user);
             Assert.Empty(facade.GetReversalData(DateTime.Today, user).Rows);
             Assert.Equal(2, Convert.ToInt32(facade.ReversalRequestAudit(1, branch).Rows[0]["STATUS"]));
+        }
+
+        [Fact]
+        public void Payments_of_the_user_branches_are_found_for_a_reversal_request_in_the_current_month()
+        {
+            var facade = new ReversalRequestFacade();
+            int branch = DeductorJobsTests.NewBranch();
+            int payee = NewPayee(branch);
+            Save(NewDeduction(branch, payee, 1000, 100));
+            string name = new DeducteeFacade().GetNonEmployees(branch).Single().DeducteeName;
+            Assert.Equal(new[] { name + " - " + new DeducteeFacade().GetNonEmployees(branch).Single().PAN }, facade.GetNonEmployeeWithPan(name.Substring(0, 8), branch));
+            Assert.Equal(0, facade.GetAssignBranchCount(-5));
+            Assert.Equal(1, facade.ValidateReversalDate(DateTime.Today.Month));
+            Assert.Equal(0, facade.ValidateReversalDate(DateTime.Today.AddMonths(-3).Month));
         }
 
         [Fact]
