@@ -5,6 +5,8 @@ using System.Linq;
 using Jalsano.Framework;
 using Jalsano.TDS.BusinessLayer.Facade;
 using Jalsano.TDS.BusinessObjects;
+using Jalsano.TDS.BusinessObjects.Company;
+using Jalsano.TDS.BusinessObjects.Users;
 using Xunit;
 
 namespace Jalsano.TDS.Tests
@@ -501,6 +503,27 @@ namespace Jalsano.TDS.Tests
             Assert.Equal(0, facade.GetAssignBranchCount(-5));
             Assert.Equal(1, facade.ValidateReversalDate(DateTime.Today.Month));
             Assert.Equal(0, facade.ValidateReversalDate(DateTime.Today.AddMonths(-3).Month));
+        }
+
+        [Fact]
+        public void A_user_of_a_branch_that_pays_no_challans_finds_its_payments_for_reversal()
+        {
+            string code = "X" + Unique(7);
+            int branch = new CompanyFacade().SaveCompanyBranch(code, new CompanyBranch
+            {
+                ID = -1, ParentID = -1, Name = "Branch " + code, Code = code, ExcludeChallanPay = true,
+                CompanyAudit = new Audit { UserID = 1, AuditDate = DateTime.Now, AuditType = AuditType.Inserted, AuditRemarks = "test" }
+            }, "");
+            string name = "r" + Unique(7);
+            new UserFacade().SaveUserDetail(new User { UserName = name, Password = "pw", IsActive = true, UserBranchID = branch }, false, true);
+            int user = new UserFacade().GetUserDetail(0, name).UserID;
+            int id = Save(NewDeduction(branch, NewPayee(branch), 1000, 100));
+
+            Assert.True(new DeductionFacade().IsExcludeChallan(user));
+            Assert.True(new ReversalRequestFacade().DisplayReversalRequest(branch));
+            DataTable found = new ReversalRequestFacade().GetPaymentDetails("", "", 5, "1000", "", "", "", user, "2024-04-01", "2025-03-31", "");
+            Assert.Equal(id, Convert.ToInt32(found.Rows.Cast<DataRow>().Single()["DEDUCTIONID"]));
+            Assert.Empty(new ReversalRequestFacade().GetPaymentDetails("", "", 5, "999", "", "", "", user, "2024-04-01", "2025-03-31", "").Rows);
         }
 
         [Fact]
