@@ -8,7 +8,7 @@
 -- One row per deduction with what DeductionDAO's readers take beside it: the deductee (NAME, PAN,
 -- REFERENCENO, its SERIALNO as DEDUCTEESERIALNO), the non-employee's bank and code, the section,
 -- the first challan the deduction is linked to, the purchase order, the report payment and the
--- BGL code.
+-- BGL code (SECTIONTAXRATE its rate for the deductee's code, else the deduction's own rate).
 -- The deduction's own SERIALNO is DEDSERIALNO; the procedures name one of the two SERIALNO.
 CREATE OR REPLACE VIEW DEDUCTIONDETAILVIEW AS
 SELECT D.DEDUCTIONID, D.BRANCHID, D.RTBRANCHID, D.FORMID, D.QUARTER, D.FINYEAR, D.SERIALNO AS DEDSERIALNO,
@@ -29,7 +29,8 @@ SELECT D.DEDUCTIONID, D.BRANCHID, D.RTBRANCHID, D.FORMID, D.QUARTER, D.FINYEAR, 
        E.NAME, E.PAN, E.PANREFERENCE, E.REFERENCENO, E.SERIALNO AS DEDUCTEESERIALNO,
        E.ISDEDUCTEEANEMPLOYEE, IFNULL(N.DEDUCTEECODE, 0) AS DEDUCTEECODE, N.STREGNO, N.ACCOUNTNUMBER,
        N.IFSCCODE, N.BRANCHNAME AS DEDUCTEEBRANCH, N.BANKNAME,
-       T.SECTIONNAME, D.INCOMETAXRATE AS SECTIONTAXRATE,
+       T.SECTIONNAME,
+       IFNULL(IF(N.DEDUCTEECODE = 1, G.CATEGORY1, G.CATEGORY2), D.INCOMETAXRATE) AS SECTIONTAXRATE,
        (SELECT COUNT(*) FROM DEDUCTION P WHERE P.PARTPAYMENTID = D.PARTPAYMENTID
          AND P.DEDUCTIONID <> D.DEDUCTIONID) > 0 AS HASPARTPAYMENTDETAIL,
        L.DEDCHALINKID, C.CHALLANID, C.BANKCHALLANNO, C.CHALLANPAIDDATE, C.INCOMETAX AS CHALLANINCOMETAX,
@@ -598,10 +599,11 @@ BEGIN
   ORDER BY V.PAYMENTDATE, V.DEDSERIALNO;
 END //
 
--- Income-tax rate of the section: the highest rate its deductions were made at.
+-- Tax rate of the section: the rate for non-company deductees (CATEGORY2) of its newest BGL code
+-- (BGLCODE is u8b's, SqlTDSRate); 0 when it has none.
 CREATE PROCEDURE USP_TDS_GetTaxRate(IN p_SECTIONID INT)
 BEGIN
-  SELECT IFNULL(MAX(INCOMETAXRATE), 0) FROM DEDUCTION WHERE SECTIONID = p_SECTIONID;
+  SELECT IFNULL((SELECT CATEGORY2 FROM BGLCODE WHERE SECTIONID = p_SECTIONID ORDER BY BGLCODEID DESC LIMIT 1), 0);
 END //
 
 -- Deletes the branch's deductions (comma-separated ids) that no challan holds.

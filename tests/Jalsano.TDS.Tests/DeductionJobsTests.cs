@@ -380,6 +380,13 @@ namespace Jalsano.TDS.Tests
         }
 
         [Fact]
+        public void A_section_takes_the_rate_of_its_newest_BGL_code()
+        {
+            new TDSRateFacade().SaveTDSRateDetail(new TDSRate { BGLCodeID = -1, BGLCode = "G" + Unique(7), Description = "test", SectionID = 6, Category1 = 30, Category2 = 31.2 });
+            Assert.Equal(31.2, new DeductionFacade().GetTaxRate(6));
+        }
+
+        [Fact]
         public void Unlinked_deductions_for_auto_link_follow_the_month_and_order()
         {
             var facade = new DeductionFacade();
