@@ -215,11 +215,12 @@ BEGIN
   ORDER BY D.DEDUCTIONID;
 END //
 
--- CheckDeductionStatus: true (1) when the deduction was made by the deductee's first save
--- (ISORIGINALENTRY), false for one made in a correction or unknown.
+-- CheckDeductionStatus (and SqlBulkDelete): 1 when the deduction has been approved (its status is
+-- not ToBeApproved; one saved without an audit is approved), so deleting it must wait for a
+-- checker; 0 when it is still waiting for its first approval (or unknown) and may go at once.
 CREATE PROCEDURE USP_TDS_GetDeductionStatus(IN p_DEDUCTIONID INT)
 BEGIN
-  SELECT IFNULL((SELECT ISORIGINALENTRY = 1 FROM DEDUCTION WHERE DEDUCTIONID = p_DEDUCTIONID), 0) AS STATUS;
+  SELECT EXISTS (SELECT 1 FROM DEDUCTION WHERE DEDUCTIONID = p_DEDUCTIONID AND IFNULL(TRANSSTATUS, 2) <> 1) AS STATUS;
 END //
 
 -- Unlinks a deduction from its challans; with p_ISDEDUCTION = 0 the whole part payment of the
@@ -422,8 +423,9 @@ BEGIN
     AND (IFNULL(p_BRANCHCODE, '') = '' OR RB.BRANCHCODE = p_BRANCHCODE);
 END //
 
--- Sections a deduction of the form may take (GetTaxSections: branch and quarter do not narrow them).
-CREATE PROCEDURE USP_TDS_GetTaxSections(IN p_BRANCHID INT, IN p_FORMID INT, IN p_QUARTER INT)
+-- Sections a deduction of the form may take (also SqlChallan, SqlEReturn, SQLF003_Import, which
+-- sends p_BRANCHCODE; branch and quarter do not narrow them).
+CREATE PROCEDURE USP_TDS_GetTaxSections(IN p_BRANCHID INT, IN p_FORMID INT, IN p_QUARTER INT, IN p_BRANCHCODE VARCHAR(50))
 BEGIN
   SELECT SECTIONID, TAXNAME, SECTIONNAME, DESCRIPTION, FORMID, SHORTDESC FROM TAXSECTION
   WHERE FORMID = p_FORMID ORDER BY SECTIONNAME, SECTIONID;
@@ -616,9 +618,14 @@ BEGIN
   WHERE P.BRANCHID = p_BRANCHID AND NOT EXISTS (SELECT 1 FROM DEDUCTION D WHERE D.PARTPAYMENTID = P.PARTPAYMENTID);
 END //
 
+-- Countries with their bank country codes (SQLF007_Import reads BANKCOUNTRYID, COUNTRYID,
+-- BANKCOUNTRYCODE, BANKCOUNTRYNAME); a country without a bank code comes once with id 0.
 CREATE PROCEDURE USP_TDS_GetCountries()
 BEGIN
-  SELECT COUNTRYID, COUNTRYNAME FROM COUNTRY ORDER BY COUNTRYNAME;
+  SELECT IFNULL(B.BANKCOUNTRYID, 0) AS BANKCOUNTRYID, C.COUNTRYID, C.COUNTRYNAME,
+         IFNULL(B.BANKCOUNTRYCODE, '') AS BANKCOUNTRYCODE, IFNULL(B.BANKCOUNTRYNAME, C.COUNTRYNAME) AS BANKCOUNTRYNAME
+  FROM COUNTRY C LEFT JOIN BANKCOUNTRYCODE B ON B.COUNTRYID = C.COUNTRYID
+  ORDER BY C.COUNTRYNAME, B.BANKCOUNTRYCODE;
 END //
 
 DELIMITER ;
