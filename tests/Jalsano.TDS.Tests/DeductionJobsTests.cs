@@ -158,6 +158,9 @@ namespace Jalsano.TDS.Tests
             Assert.Equal(2, Convert.ToInt32(facade.GetTextFilesDeductionSerialNo(code, 1).Rows[0]["SERIALNO"]));
             Assert.Equal(2, facade.GetDeductionSNo(branch.ToString(), 1).Count);
             Assert.Equal(code, facade.GetRTBranchCode(id));
+            Assert.Equal(code, facade.GetRTBranchCode(branch, 2, 1, facade.GetDeductionDetailOnDeductionID(id).PartPaymentID));
+            Assert.Equal(2, Convert.ToInt32(facade.GetDeductionMaxSerialNo(code, 1).Rows[0]["MAXSERIALNO"]));
+            Assert.Contains(id, facade.GetDeductionDetailManualEntered(5, 2).Tables[0].Rows.Cast<DataRow>().Select(r => Convert.ToInt32(r["DEDUCTIONID"])));
         }
 
         [Fact]
@@ -378,6 +381,7 @@ namespace Jalsano.TDS.Tests
             Assert.NotEmpty(facade.GetRemittances().Rows);
             Assert.NotEmpty(facade.GetCountries().Rows);
             Assert.NotEmpty(facade.GetTaxSections(branch, 2, 1));
+            Assert.All(facade.GetTaxSecs(3), t => Assert.Equal(FormType.Form27, t.FormType));
         }
 
         [Fact]
@@ -470,6 +474,12 @@ namespace Jalsano.TDS.Tests
             Assert.Equal(1, facade.GetPurchaseOrderDetail(payee, Common.DefaultDate, Common.DefaultDate).Rows.Count);
             Assert.True(facade.GetPurchaseOrder(saved.OrderID).IsUsed);
             Assert.False(facade.DeletePurchaseOrderDetail(saved.OrderID));
+
+            order.OrderNo = "PO" + Unique(5);
+            Assert.True(facade.SavePurchaseOrderDetail(order));
+            PurchaseOrder unused = facade.GetPurchaseOrderID(payee).Single(o => o.OrderNo == order.OrderNo);
+            Assert.True(facade.DeletePurchaseOrderDetail(unused.OrderID));
+            Assert.Single(facade.GetPurchaseOrderID(payee));
         }
 
         // Reversal requests ---------------------------------------------------------------------------------
