@@ -666,6 +666,7 @@ END //
 -- Unlinked-deduction search (page, count and full list take the same filters): NULL leaves a
 -- filter out; dates bound DEDUCTEDDATE, amounts TOTALDEDUCTED; p_DEDUCTEECODE the non-employee's
 -- code; with p_ISAUDITTRIAL only approved deductions (or ones with no status) may be linked.
+-- p_ISSUPERADMIN, which the page and count also receive, does not narrow them.
 CREATE FUNCTION UFN_TDS_UnlinkedMatches(p_DEDUCTIONID INT, p_BRANCHID INT, p_FORMID INT, p_SECTIONID INT,
   p_NAME VARCHAR(150), p_QUARTER INT, p_FROMDATE DATETIME, p_TODATE DATETIME, p_DEDUCTEECODE INT,
   p_ISAUDITTRIAL TINYINT(1), p_FROMAMOUNT DECIMAL(18,2), p_TOAMOUNT DECIMAL(18,2))
