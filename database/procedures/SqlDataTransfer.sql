@@ -36,18 +36,18 @@ END //
 -- 1 when the branch (by its code) is in the other year's database and not deleted there, else 0.
 CREATE PROCEDURE USP_TDS_IsBranchExist(IN p_BRANCHID INT, IN p_DATABASE VARCHAR(128))
 BEGIN
-  SET @u8b_target = NULL;
+  SET @dt_target = NULL;
   IF EXISTS (SELECT 1 FROM information_schema.TABLES
              WHERE TABLE_SCHEMA = p_DATABASE AND TABLE_NAME = 'COMPANYBRANCH') THEN
-    SET @u8b_sql = CONCAT('SELECT MIN(T.BRANCHID) INTO @u8b_target FROM `', REPLACE(p_DATABASE, '`', '``'),
+    SET @dt_sql = CONCAT('SELECT MIN(T.BRANCHID) INTO @dt_target FROM `', REPLACE(p_DATABASE, '`', '``'),
                           '`.COMPANYBRANCH T JOIN COMPANYBRANCH S ON S.BRANCHCODE = T.BRANCHCODE',
                           ' WHERE S.BRANCHID = ? AND T.ISDELETED = 0');
-    SET @u8b_branch = p_BRANCHID;
-    PREPARE u8b_stmt FROM @u8b_sql;
-    EXECUTE u8b_stmt USING @u8b_branch;
-    DEALLOCATE PREPARE u8b_stmt;
+    SET @dt_branch = p_BRANCHID;
+    PREPARE dt_stmt FROM @dt_sql;
+    EXECUTE dt_stmt USING @dt_branch;
+    DEALLOCATE PREPARE dt_stmt;
   END IF;
-  SELECT IF(@u8b_target IS NULL, 0, 1);
+  SELECT IF(@dt_target IS NULL, 0, 1);
 END //
 
 -- Copies the branch's deductees of the kinds asked for, with their EMPLOYEE / NONEMPLOYEE rows,
@@ -70,65 +70,65 @@ BEGIN
     ORDER BY D.DEDUCTEEID;
   DECLARE CONTINUE HANDLER FOR NOT FOUND SET v_done = 1;
 
-  SET @u8b_target = NULL;
+  SET @dt_target = NULL;
   IF EXISTS (SELECT 1 FROM information_schema.TABLES
              WHERE TABLE_SCHEMA = p_DATABASE AND TABLE_NAME = 'COMPANYBRANCH') THEN
-    SET @u8b_sql = CONCAT('SELECT MIN(T.BRANCHID) INTO @u8b_target FROM ', v_dst,
+    SET @dt_sql = CONCAT('SELECT MIN(T.BRANCHID) INTO @dt_target FROM ', v_dst,
                           '.COMPANYBRANCH T JOIN COMPANYBRANCH S ON S.BRANCHCODE = T.BRANCHCODE',
                           ' WHERE S.BRANCHID = ? AND T.ISDELETED = 0');
-    SET @u8b_branch = p_BRANCHID;
-    PREPARE u8b_stmt FROM @u8b_sql;
-    EXECUTE u8b_stmt USING @u8b_branch;
-    DEALLOCATE PREPARE u8b_stmt;
+    SET @dt_branch = p_BRANCHID;
+    PREPARE dt_stmt FROM @dt_sql;
+    EXECUTE dt_stmt USING @dt_branch;
+    DEALLOCATE PREPARE dt_stmt;
   END IF;
 
-  IF @u8b_target IS NULL OR p_DATABASE = DATABASE() THEN
+  IF @dt_target IS NULL OR p_DATABASE = DATABASE() THEN
     SELECT 1;
   ELSE
     OPEN cur;
     copy_loop: LOOP
       FETCH cur INTO v_id, v_emp;
       IF v_done = 1 THEN LEAVE copy_loop; END IF;
-      SET @u8b_id = v_id;
-      SET @u8b_sql = CONCAT('SELECT COUNT(*) INTO @u8b_there FROM ', v_dst, '.DEDUCTEE T JOIN ', v_src,
-        '.DEDUCTEE S ON S.DEDUCTEEID = ? WHERE T.BRANCHID = @u8b_target',
+      SET @dt_id = v_id;
+      SET @dt_sql = CONCAT('SELECT COUNT(*) INTO @dt_there FROM ', v_dst, '.DEDUCTEE T JOIN ', v_src,
+        '.DEDUCTEE S ON S.DEDUCTEEID = ? WHERE T.BRANCHID = @dt_target',
         ' AND T.ISDEDUCTEEANEMPLOYEE = S.ISDEDUCTEEANEMPLOYEE AND T.NAME = S.NAME',
         ' AND T.PAN <=> S.PAN AND T.REFERENCENO <=> S.REFERENCENO');
-      PREPARE u8b_stmt FROM @u8b_sql;
-      EXECUTE u8b_stmt USING @u8b_id;
-      DEALLOCATE PREPARE u8b_stmt;
-      IF @u8b_there = 0 THEN
-        SET @u8b_sql = CONCAT('INSERT INTO ', v_dst, '.DEDUCTEE (BRANCHID, SERIALNO, ISDEDUCTEEANEMPLOYEE,',
+      PREPARE dt_stmt FROM @dt_sql;
+      EXECUTE dt_stmt USING @dt_id;
+      DEALLOCATE PREPARE dt_stmt;
+      IF @dt_there = 0 THEN
+        SET @dt_sql = CONCAT('INSERT INTO ', v_dst, '.DEDUCTEE (BRANCHID, SERIALNO, ISDEDUCTEEANEMPLOYEE,',
           ' SALUTATION, NAME, PAN, PANREFERENCE, PANSTATUS, ADDRESS1, ADDRESS2, ADDRESS3, ADDRESS4,',
           ' ADDRESS5, STATEID, PINCODE, REFERENCENO, PHONENO, MOBILENO, EMAILADDRESS, EMPTYPE, ISSB,',
           ' ISOBC, ENTRYBRANCHID, ENTRYDATE, ISEXCLUDED, TRANSSTATUS)',
-          ' SELECT @u8b_target, SERIALNO, ISDEDUCTEEANEMPLOYEE, SALUTATION, NAME, PAN, PANREFERENCE,',
+          ' SELECT @dt_target, SERIALNO, ISDEDUCTEEANEMPLOYEE, SALUTATION, NAME, PAN, PANREFERENCE,',
           ' PANSTATUS, ADDRESS1, ADDRESS2, ADDRESS3, ADDRESS4, ADDRESS5, STATEID, PINCODE, REFERENCENO,',
           ' PHONENO, MOBILENO, EMAILADDRESS, EMPTYPE, ISSB, ISOBC, ENTRYBRANCHID, ENTRYDATE, ISEXCLUDED,',
           ' TRANSSTATUS FROM ', v_src, '.DEDUCTEE WHERE DEDUCTEEID = ?');
-        PREPARE u8b_stmt FROM @u8b_sql;
-        EXECUTE u8b_stmt USING @u8b_id;
-        DEALLOCATE PREPARE u8b_stmt;
-        SET @u8b_new = LAST_INSERT_ID();
+        PREPARE dt_stmt FROM @dt_sql;
+        EXECUTE dt_stmt USING @dt_id;
+        DEALLOCATE PREPARE dt_stmt;
+        SET @dt_new = LAST_INSERT_ID();
         IF v_emp = 1 THEN
-          SET @u8b_sql = CONCAT('INSERT INTO ', v_dst, '.EMPLOYEE (DEDUCTEEID, BRANCHID, DESIGNATION,',
+          SET @dt_sql = CONCAT('INSERT INTO ', v_dst, '.EMPLOYEE (DEDUCTEEID, BRANCHID, DESIGNATION,',
             ' EMPLOYMENTFROM, EMPLOYMENTTO, GENDER, ISSENIORCITIZEN, DATEOFBIRTH, ACCOUNTNO, PPONUMBER,',
-            ' COMID) SELECT ?, @u8b_target, DESIGNATION, EMPLOYMENTFROM, EMPLOYMENTTO, GENDER,',
+            ' COMID) SELECT ?, @dt_target, DESIGNATION, EMPLOYMENTFROM, EMPLOYMENTTO, GENDER,',
             ' ISSENIORCITIZEN, DATEOFBIRTH, ACCOUNTNO, PPONUMBER, COMID FROM ', v_src,
             '.EMPLOYEE WHERE DEDUCTEEID = ?');
         ELSE
-          SET @u8b_sql = CONCAT('INSERT INTO ', v_dst, '.NONEMPLOYEE (DEDUCTEEID, BRANCHID, DEDUCTEECODE,',
+          SET @dt_sql = CONCAT('INSERT INTO ', v_dst, '.NONEMPLOYEE (DEDUCTEEID, BRANCHID, DEDUCTEECODE,',
             ' ISAPPLICABLE26, ISAPPLICABLE27, ISAPPLICABLE27E, ISTRANSPORTER, STATUS, ACCOUNTNUMBER,',
             ' IFSCCODE, BANKID, BANKNAME, BRANCHNAME, MAKETDSFROMFIRSTPAYMENT, STREGNO, GSTIN, CONTAXRATE,',
-            ' CONLIMIT, FAX, CONTACTPERSONNAME, PERSONDESIGNATION) SELECT ?, @u8b_target, DEDUCTEECODE,',
+            ' CONLIMIT, FAX, CONTACTPERSONNAME, PERSONDESIGNATION) SELECT ?, @dt_target, DEDUCTEECODE,',
             ' ISAPPLICABLE26, ISAPPLICABLE27, ISAPPLICABLE27E, ISTRANSPORTER, STATUS, ACCOUNTNUMBER,',
             ' IFSCCODE, BANKID, BANKNAME, BRANCHNAME, MAKETDSFROMFIRSTPAYMENT, STREGNO, GSTIN, CONTAXRATE,',
             ' CONLIMIT, FAX, CONTACTPERSONNAME, PERSONDESIGNATION FROM ', v_src,
             '.NONEMPLOYEE WHERE DEDUCTEEID = ?');
         END IF;
-        PREPARE u8b_stmt FROM @u8b_sql;
-        EXECUTE u8b_stmt USING @u8b_new, @u8b_id;
-        DEALLOCATE PREPARE u8b_stmt;
+        PREPARE dt_stmt FROM @dt_sql;
+        EXECUTE dt_stmt USING @dt_new, @dt_id;
+        DEALLOCATE PREPARE dt_stmt;
       END IF;
     END LOOP;
     CLOSE cur;

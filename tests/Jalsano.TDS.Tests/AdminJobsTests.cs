@@ -311,6 +311,40 @@ namespace Jalsano.TDS.Tests
             Assert.Equal(linked, challans.GetChallanDetail(branch, (int)FormType.Form26, 1, 8, 1).ChallanID);
         }
 
+        /// <summary>An annual salary with a section 16, a section 10 and an 80C row; returns its id.</summary>
+        private static int NewSalary(int branchID, int deducteeID)
+        {
+            int id = new SalaryDetailsFacade().SaveSalaryDetail(new SalaryDetails
+            {
+                SalaryDetailID = -1, DeducteeID = deducteeID, BranchID = branchID, BasicSalary = 600000, GrossSalary = 650000,
+                DeductionUnderSection16 = 50000, TotalTDS = 9500,
+                Section16Details = new List<Section16Details> { new Section16Details { SalarySectionID = 48, Amount = 50000 } },
+                Section10Details = new List<Section10Details> { new Section10Details { SalarySectionID = 39, Amount = 10000, Remarks = "HRA" } },
+                ChapterVIADetails = new List<ChapterVIADetails> { new ChapterVIADetails { SalarySectionID = 3, GrossAmount = 160000, QualifyingAmount = 150000, DeductibleAmount = 150000 } },
+                C80CDetails = new List<CVIA80C>(), ReliefUS89Details = new List<ReliefUS89Details>()
+            });
+            Assert.True(id > 0);
+            return id;
+        }
+
+        [Fact]
+        public void Salary_details_are_bulk_deleted_per_employee_or_branch_wide()
+        {
+            var bulk = new BulkDeleteFacade();
+            var salaries = new SalaryDetailsFacade();
+            int branch = NewBranch();
+            int first = NewEmployee(branch, "E" + Unique(7));
+            int second = NewEmployee(branch, "E" + Unique(7));
+            NewSalary(branch, first);
+            NewSalary(branch, second);
+
+            Assert.True(bulk.SalaryBulkDelete(new List<int> { first }, branch, false));
+            Assert.Null(salaries.GetSalaryDetail(first, branch));
+            Assert.NotNull(salaries.GetSalaryDetail(second, branch));
+            Assert.True(bulk.SalaryBulkDelete(null, branch, true));
+            Assert.Null(salaries.GetSalaryDetail(second, branch));
+        }
+
         [Fact]
         public void Unused_banks_and_the_branch_deductors_are_bulk_deleted()
         {
@@ -409,13 +443,36 @@ namespace Jalsano.TDS.Tests
             Assert.Equal(comID, pdf.GetAllPDFEmployeeDetails(branch, comID.ToString()).Single().COMID);
             Assert.Equal(40000, pdf.GetAllPDFDeductions(comID.ToString()).Single().PaymentMade);
             Assert.Empty(pdf.GetAllPDFChallans(comID.ToString()));
-            Assert.Empty(pdf.GetForm16PdfSalaryDetail(branch));
-            Assert.Empty(pdf.GetAllPDFSalaryDetails(branch, comID.ToString()));
-            Assert.Empty(pdf.GetPDFSalaryHeads(comID.ToString()));
+
+            // The salary, the tax computation's months, heads, 80C items and perquisites.
+            NewSalary(branch, employee);
+            SalaryDetails salary = pdf.GetForm16PdfSalaryDetail(branch).Single();
+            Assert.Equal(comID, salary.COMID);
+            Assert.Equal(650000, salary.GrossSalary);
+            Assert.Equal(50000, salary.Section16Details.Single(d => d.SalarySectionID == 48).Amount);
+            Assert.Equal(10000, salary.Section10Details.Single(d => d.SalarySectionID == 39).Amount);
+            Assert.Equal(150000, salary.ChapterVIADetails.Single().QualifyingAmount);
+            Assert.Equal(salary.SalaryDetailID, pdf.GetAllPDFSalaryDetails(branch, comID.ToString()).Single().SalaryDetailID);
+
+            var tax = new TaxComputationFacade();
+            string head = "Head " + Unique(7);
+            Assert.True(tax.SaveSalaryHeads(new SalaryHeads { SalaryHeadID = -1, SalaryHead = head, IsEarning = true, IncludeinTax = true, IsEditable = true }));
+            int headID = tax.GetSalaryHeads(0, 5, head, -1, 0, 0).Single().SalaryHeadID;
+            Assert.True(tax.SaveSalaryDetails(new List<Allowance> { new Allowance { SalaryHeadID = headID, GrossAmount1 = 30000, NetAmt = 30000 } }, comID, 4, branch, false, 2024));
+            Assert.True(tax.SaveSalaryDetails(new List<Allowance> { new Allowance { SalaryHeadID = headID, GrossAmount1 = 30000, NetAmt = 30000 } }, comID, 5, branch, false, 2024));
+            Allowance paid = pdf.GetPDFSalaryHeads(comID.ToString()).Single();
+            Assert.Equal(head, paid.SalaryHead);
+            Assert.Equal(60000, paid.NetAmt);
             Assert.Empty(pdf.GetPDFIncludeUS10Heads(comID.ToString(), branch));
-            Assert.Empty(pdf.Get80CPDFDetails(branch, comID.ToString()));
-            Assert.Empty(pdf.GetPDFTaxablePerquisites(comID.ToString()));
-            Assert.DoesNotContain(pdf.GetPDFTaxablePerquisitesData(), p => p.COMID == comID);
+
+            Assert.True(tax.SaveCVIA80(new CVIA80C { CVIA80CID = 1, GrossAmount = 10000, QualifyingAmount = 10000 }, -1, comID, 2024));
+            CVIA80C item = pdf.Get80CPDFDetails(branch, comID.ToString()).Single();
+            Assert.Equal("Life Insurance Premium", item.CVIA80CDESC);
+            Assert.Equal(10000, item.GrossAmount);
+
+            Assert.True(tax.SaveTaxablePrequiste(new List<TaxablePerquisite> { new TaxablePerquisite { PerkID = 3, GrossAmount = 3000, ExemptAmount = 1000, TaxableAmount = 2000 } }, comID, 4, branch, 2024));
+            Assert.Equal(2000, pdf.GetPDFTaxablePerquisites(comID.ToString()).Single().TaxableAmount);
+            Assert.Equal(3, pdf.GetPDFTaxablePerquisitesData().Single(p => p.COMID == comID).PerkID);
         }
     }
 }
