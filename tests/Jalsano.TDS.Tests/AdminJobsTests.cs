@@ -53,14 +53,15 @@ namespace Jalsano.TDS.Tests
 
         /// <summary>A Form 26, quarter 1 deduction saved without audit (so approved); returns its id.</summary>
         private static int NewDeduction(int branchID, int deducteeID, double payment, int bglCodeID = 0, int reportPaymentID = 0,
-                                        FormType form = FormType.Form26, int sectionID = 8)
+                                        FormType form = FormType.Form26, int sectionID = 8, byte originalEntry = 0)
         {
             var deduction = new Deduction
             {
                 DeductionID = -1, BranchId = branchID, FormType = form, Quarter = Quarter.Quarter1, DeducteeID = deducteeID,
                 SectionID = sectionID, PaymentMade = payment, PaymentDate = new DateTime(2024, 5, 10), IncomeTaxRate = 1,
                 IncomeTax = payment / 100, TaxDeductedRate = 1, TaxDeducted = payment / 100,
-                DeductedDate = new DateTime(2024, 5, 10), BGLCodeID = bglCodeID, ReportPaymentID = reportPaymentID
+                DeductedDate = new DateTime(2024, 5, 10), BGLCodeID = bglCodeID, ReportPaymentID = reportPaymentID,
+                IsOriginalEntry = originalEntry
             };
             int id = new DeductionFacade().SaveDeductionDetail(deduction, false, 2024);
             Assert.True(id > 0);
@@ -267,6 +268,11 @@ namespace Jalsano.TDS.Tests
             Assert.Equal(-2, bulk.NonEmployeeMasterBulkDelete(new List<int> { payee }, branch, false, false, "", NewAudit(AuditType.Deleted)));
             Assert.Single(deductees.GetNonEmployees(branch));
 
+            // Without the approval check, a locked quarter still keeps the payees with deductions in it.
+            int other = NewNonEmployee(branch, "N" + Unique(7));
+            Assert.Equal(0, bulk.NonEmployeeMasterBulkDelete(new List<int>(), branch, true, true, "1", null));
+            Assert.Equal(new[] { payee }, deductees.GetNonEmployees(branch).Select(n => n.DeducteeID));
+
             Assert.Equal(0, bulk.NonEmployeeMasterBulkDelete(new List<int> { payee }, branch, false, false, "", null));
             Assert.Empty(deductees.GetNonEmployees(branch));
             Assert.Null(new DeductionFacade().GetDeductionDetail(deduction));
@@ -279,11 +285,14 @@ namespace Jalsano.TDS.Tests
             var deductions = new DeductionFacade();
             int branch = NewBranch();
             int payee = NewNonEmployee(branch, "N" + Unique(7));
-            int first = NewDeduction(branch, payee, 1000);
+            int first = NewDeduction(branch, payee, 1000, originalEntry: 1);
             int second = NewDeduction(branch, payee, 2000);
 
             Assert.True(bulk.UpdateDeductionStatus(new Audit { UserID = 1, AuditDate = DateTime.Now, AuditType = AuditType.Updated, TransStatus = (int)TransactionStatus.ToBeDeleted, AuditRemarks = "test" }, new List<int> { second }));
-            Assert.True(bulk.DeductionBulkDelete(new List<int> { first }, branch, (int)FormType.Form26, 1, false, true, null, 0));
+            // A maker's delete of an original entry only marks it for a checker; a checker's deletes it.
+            Assert.True(bulk.DeductionBulkDelete(new List<int> { first }, branch, (int)FormType.Form26, 1, false, false, NewAudit(AuditType.Deleted), 0));
+            Assert.NotNull(deductions.GetDeductionDetail(first));
+            Assert.True(bulk.DeductionBulkDelete(new List<int> { first }, branch, (int)FormType.Form26, 1, false, true, NewAudit(AuditType.Deleted), 0));
             Assert.Null(deductions.GetDeductionDetail(first));
             Assert.NotNull(deductions.GetDeductionDetail(second));
 
