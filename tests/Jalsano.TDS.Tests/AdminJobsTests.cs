@@ -289,15 +289,16 @@ namespace Jalsano.TDS.Tests
             int second = NewDeduction(branch, payee, 2000);
 
             Assert.True(bulk.UpdateDeductionStatus(new Audit { UserID = 1, AuditDate = DateTime.Now, AuditType = AuditType.Updated, TransStatus = (int)TransactionStatus.ToBeDeleted, AuditRemarks = "test" }, new List<int> { second }));
-            // A maker's delete of an original entry only marks it for a checker; a checker's deletes it.
+            // A maker's delete of an original entry (first) only marks it for a checker, one by one
+            // and branch-wide; a checker's deletes it.
             Assert.True(bulk.DeductionBulkDelete(new List<int> { first }, branch, (int)FormType.Form26, 1, false, false, NewAudit(AuditType.Deleted), 0));
             Assert.NotNull(deductions.GetDeductionDetail(first));
+            Assert.True(bulk.DeductionBulkDelete(null, branch, (int)FormType.Form26, 1, true, false, NewAudit(AuditType.Deleted), 0));
+            Assert.NotNull(deductions.GetDeductionDetail(first));
+            Assert.Null(deductions.GetDeductionDetail(second));
+
             Assert.True(bulk.DeductionBulkDelete(new List<int> { first }, branch, (int)FormType.Form26, 1, false, true, NewAudit(AuditType.Deleted), 0));
             Assert.Null(deductions.GetDeductionDetail(first));
-            Assert.NotNull(deductions.GetDeductionDetail(second));
-
-            Assert.True(bulk.DeductionBulkDelete(null, branch, (int)FormType.Form26, 1, true, true, NewAudit(AuditType.Deleted), 0));
-            Assert.Null(deductions.GetDeductionDetail(second));
         }
 
         [Fact]
