@@ -215,12 +215,12 @@ BEGIN
   ORDER BY D.DEDUCTIONID;
 END //
 
--- CheckDeductionStatus (and SqlBulkDelete): 1 when the deduction has been approved (its status is
--- not ToBeApproved; one saved without an audit is approved), so deleting it must wait for a
--- checker; 0 when it is still waiting for its first approval (or unknown) and may go at once.
+-- CheckDeductionStatus ("creation status") and SqlBulkDelete ("marked for pending deletion instead
+-- of being deleted"): 1 when the deduction was made as an original entry (ISORIGINALENTRY 1),
+-- whose delete by a maker waits for a checker; 0 for one entered otherwise, or unknown.
 CREATE PROCEDURE USP_TDS_GetDeductionStatus(IN p_DEDUCTIONID INT)
 BEGIN
-  SELECT EXISTS (SELECT 1 FROM DEDUCTION WHERE DEDUCTIONID = p_DEDUCTIONID AND IFNULL(TRANSSTATUS, 2) <> 1) AS STATUS;
+  SELECT EXISTS (SELECT 1 FROM DEDUCTION WHERE DEDUCTIONID = p_DEDUCTIONID AND ISORIGINALENTRY = 1) AS STATUS;
 END //
 
 -- Unlinks a deduction from its challans; with p_ISDEDUCTION = 0 the whole part payment of the

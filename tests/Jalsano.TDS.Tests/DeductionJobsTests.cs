@@ -70,7 +70,7 @@ namespace Jalsano.TDS.Tests
             Assert.Equal((int)TransactionStatus.ToBeApproved, read.DeductionAudit.TransStatus);
             Assert.Equal(1000, facade.GetDeductionDetail(id).TaxDeducted);
             Assert.Equal(id, facade.GetDeductionDetailOnPartPaymentID(branch, 2, 1, read.PartPaymentID).DeductionID);
-            Assert.False(facade.CheckDeductionStatus(id));   // still waiting for its first approval
+            Assert.True(facade.CheckDeductionStatus(id));   // an original entry
             Assert.True(facade.GetDeductionStatus(id, 1));
             Assert.False(facade.GetDeductionStatus(id, 2));
 
@@ -81,7 +81,10 @@ namespace Jalsano.TDS.Tests
             Assert.Equal(id, Save(changed));
             Assert.Equal(1200, facade.GetDeductionDetail(id).TaxDeducted);
             Assert.Equal((int)TransactionStatus.Approved, facade.GetDeductionDetailOnDeductionID(id).DeductionAudit.TransStatus);
-            Assert.True(facade.CheckDeductionStatus(id));
+
+            Deduction later = NewDeduction(branch, payee, 500, 50);
+            later.IsOriginalEntry = 0;
+            Assert.False(facade.CheckDeductionStatus(Save(later)));
         }
 
         [Fact]
