@@ -53,13 +53,13 @@ namespace Jalsano.TDS.Tests
 
         /// <summary>A Form 26, quarter 1 deduction saved without audit (so approved); returns its id.</summary>
         private static int NewDeduction(int branchID, int deducteeID, double payment, int bglCodeID = 0, int reportPaymentID = 0,
-                                        FormType form = FormType.Form26, int sectionID = 8, byte originalEntry = 0)
+                                        FormType form = FormType.Form26, int sectionID = 8, byte originalEntry = 0, double? tax = null)
         {
             var deduction = new Deduction
             {
                 DeductionID = -1, BranchId = branchID, FormType = form, Quarter = Quarter.Quarter1, DeducteeID = deducteeID,
                 SectionID = sectionID, PaymentMade = payment, PaymentDate = new DateTime(2024, 5, 10), IncomeTaxRate = 1,
-                IncomeTax = payment / 100, TaxDeductedRate = 1, TaxDeducted = payment / 100,
+                IncomeTax = tax ?? payment / 100, TaxDeductedRate = 1, TaxDeducted = tax ?? payment / 100,
                 DeductedDate = new DateTime(2024, 5, 10), BGLCodeID = bglCodeID, ReportPaymentID = reportPaymentID,
                 IsOriginalEntry = originalEntry
             };
@@ -226,14 +226,17 @@ namespace Jalsano.TDS.Tests
             Assert.True(detail.IsThresholdCrossed);
             Assert.Equal(2, detail.ITRate);
 
-            int made = NewDeduction(branch, payee, 10000, bgl, row.ID);
+            // Taxed 200 on 10000 at a rate of 1: the rate as per the tax paid is 2.
+            int made = NewDeduction(branch, payee, 10000, bgl, row.ID, tax: 200);
+            Assert.True(rates.UpdateTaxRateAsPerTaxPaid(1) >= 1);
             Assert.Equal(1, rates.GetRelatedDeductionsCount(branch, (int)FormType.Form26, payee, 8, row.ID));
             Assert.Equal(earlier, rates.GetRelatedDeductions(branch, (int)FormType.Form26, payee, 8, row.ID).Rows[0]["DEDUCTIONID"]);
             Assert.Equal(made, rates.GetSelectPaymentDetail(row.ID, 2024, 1).Tables[1].Rows.Cast<DataRow>().Single()["DEDUCTIONID"]);
 
             Deduction advice = rates.GetDeductionDetailForReport(branch, (int)FormType.Form26, 1, made.ToString(), true).Single();
             Assert.Equal(code, advice.Description);
-            Assert.Equal(9900, advice.TotalAmount);
+            Assert.Equal(2, advice.TaxDeductedRate);
+            Assert.Equal(9800, advice.TotalAmount);
             DataRow register = rates.GetBGLCodeRegister(branch, new DateTime(2024, 4, 1), new DateTime(2024, 6, 30)).Rows.Cast<DataRow>().Single();
             Assert.Equal(35000m, register["PAYMENTMADE"]);
         }
