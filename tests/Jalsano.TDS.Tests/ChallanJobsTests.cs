@@ -109,6 +109,16 @@ namespace Jalsano.TDS.Tests
             Assert.Equal(second, challans.SaveChallan(read));
             Assert.Equal(300, challans.GetChallanDetail(second).TotalChallanAmount);
             Assert.Null(challans.GetChallanDetail(branch, (int)FormType.Form26, (int)Quarter.Quarter1, 8, 3));
+
+            // The maker-checker status is saved on its own; a challan that is not there is not saved.
+            Assert.False(challans.CheckChallanStatus(second));
+            var approved = new Challan { ChallanID = second, ChallanAudit = NewAudit(AuditType.Updated) };
+            approved.ChallanAudit.TransStatus = (int)TransactionStatus.Approved;
+            Assert.Equal(second, challans.SaveChallan(approved, true));
+            Assert.True(challans.CheckChallanStatus(second));
+            Challan missing = NewChallan(branch, 1, new DateTime(2024, 6, 7));
+            missing.ChallanID = int.MaxValue;
+            Assert.Equal(-1, challans.SaveChallan(missing));
         }
         [Fact]
         public void A_challan_is_saved_with_its_deductions_linked_and_the_links_are_listed()
@@ -189,6 +199,7 @@ namespace Jalsano.TDS.Tests
             Assert.Equal(2, challans.GetChallansCount(branch, form, quarter, 0, 6));
             Assert.True(challans.IsChallanExists(branch, (short)form, (short)quarter, 3, false));
             Assert.False(challans.IsChallanExists(branch, (short)form, (short)quarter, 4, false));
+            Assert.False(challans.IsChallanExists(branch, (short)form, (short)quarter, 3, true));
         }
 
         // ChallanDeductionLinkFacade J2: auto-link -------------------------------------------------------
