@@ -129,27 +129,33 @@ namespace Jalsano.TDS.Tests
             int second = SaveDeduction(branch, deductee, 100, new DateTime(2024, 5, 3));
             Assert.True(first > 0 && second > 0);
 
+            // A link to deduction -1 saves a new part of the part payment named.
+            int partPayment = new DeductionFacade().GetDeductionsForBulkDelete(0, 10, branch, (int)FormType.Form26, (int)Quarter.Quarter1, 0, false, 0)
+                .Single(d => d.DeductionID == second).PartPaymentID;
+            DeductionLink newPart = LinkOf(-1);
+            newPart.Deduction.PartPaymentID = partPayment;
             var link = new ChallanDeductionLink
             {
                 BranchID = branch, Challan = NewChallan(branch, 500, new DateTime(2024, 6, 7)),
-                DeductionLinks = new List<DeductionLink> { LinkOf(first), LinkOf(second) }
+                DeductionLinks = new List<DeductionLink> { LinkOf(first), LinkOf(second), newPart }
             };
             Assert.True(new ChallanFacade().SaveChallan(link));
 
             var links = new ChallanDeductionLinkFacade();
             Challan challan = new ChallanFacade().GetChallansBasedOnBranchFormID(branch, (int)FormType.Form26).Single();
             Assert.Equal(500, new ChallanFacade().GetChallanDetail(challan.ChallanID).TotalDedAmount);
-            Assert.Equal(2, links.GetDedsCount(branch, (int)FormType.Form26, challan.ChallanID, ""));
+            Assert.Equal(3, links.GetDedsCount(branch, (int)FormType.Form26, challan.ChallanID, ""));
             List<Deduction> deds = links.GetDeds(0, 10, branch, (int)FormType.Form26, challan.ChallanID, "Payee");
-            Assert.Equal(new[] { first, second }, deds.Select(d => d.DeductionID));
+            Assert.Equal(new[] { first, second }, deds.Take(2).Select(d => d.DeductionID));
+            Assert.True(deds[2].HasPartPaymentDetail);
             Assert.Equal(1, deds[0].ChallanSrNo);
             Deduction totals = links.GetDeductionDetailBasedOnChallanID((int)FormType.Form26, challan.ChallanID, "");
-            Assert.Equal(2, totals.Count);
+            Assert.Equal(3, totals.Count);
             Assert.Equal(500, totals.TaxDeducted);
-            Assert.Equal(2, links.GetChallanDeductionLinkDetail(challan.ChallanID, branch).DeductionLinks.Count);
+            Assert.Equal(3, links.GetChallanDeductionLinkDetail(challan.ChallanID, branch).DeductionLinks.Count);
 
             Assert.True(links.UnLink(deds[0].DedChallanLinkID));
-            Assert.Equal(new[] { second }, links.GetDeds(0, 10, branch, (int)FormType.Form26, challan.ChallanID, "").Select(d => d.DeductionID));
+            Assert.Equal(2, links.GetDedsCount(branch, (int)FormType.Form26, challan.ChallanID, ""));
             Assert.True(links.UnLinkOnChallanID(challan.ChallanID));
             Assert.Equal(0, links.GetDedsCount(branch, (int)FormType.Form26, challan.ChallanID, ""));
             Assert.False(links.UnLinkOnChallanID(challan.ChallanID));
