@@ -105,16 +105,25 @@ BEGIN
   ORDER BY R.REQUESTDATE DESC, R.REVERSALREQUESTID DESC;
 END //
 
--- The deduction's details (one row; the caller joins its columns with "|"), when the deductee's
--- name and PAN are given they must match.
-CREATE PROCEDURE USP_TDS_GETDEDUCTIONDETAIL(IN p_DEDUCTIONID INT, IN p_NAME VARCHAR(150), IN p_PAN VARCHAR(20))
+-- Two callers share the name. SqlReversalRequest.GetDeductiondetail sends p_DEDUCTIONID (with
+-- p_NAME and p_PAN, which must match when given): the deduction's details, one row whose columns
+-- the caller joins with "|". SqlCorrection.GetDeductionSerialNo sends p_BRANCHID, p_FORMID and
+-- p_QUARTER: the serial numbers and tax of that statement's deductions.
+CREATE PROCEDURE USP_TDS_GETDEDUCTIONDETAIL(IN p_DEDUCTIONID INT, IN p_NAME VARCHAR(150), IN p_PAN VARCHAR(20),
+                                            IN p_BRANCHID INT, IN p_FORMID INT, IN p_QUARTER INT)
 BEGIN
-  SELECT V.DEDUCTIONID, B.BRANCHCODE, V.NAME, V.PAN, V.SECTIONNAME, V.PAYMENTMADE,
-         DATE_FORMAT(V.PAYMENTDATE, '%d/%m/%Y') AS PAYMENTDATE, V.TAXRATE, V.TOTALDEDUCTED,
-         DATE_FORMAT(V.DEDUCTEDDATE, '%d/%m/%Y') AS DEDUCTEDDATE, IFNULL(V.ADDITIONALFIELD1, '') AS ADDITIONALFIELD1
-  FROM DEDUCTIONDETAILVIEW V JOIN COMPANYBRANCH B ON B.BRANCHID = V.BRANCHID
-  WHERE V.DEDUCTIONID = p_DEDUCTIONID
-    AND (IFNULL(p_NAME, '') = '' OR V.NAME = p_NAME) AND (IFNULL(p_PAN, '') = '' OR V.PAN = p_PAN);
+  IF p_DEDUCTIONID IS NULL THEN
+    SELECT DEDUCTIONID, IFNULL(SERIALNO, 0) AS SERIALNO, INCOMETAX, SURCHARGE, EDUCATIONCESS, TOTALDEDUCTED
+    FROM DEDUCTION WHERE BRANCHID = p_BRANCHID AND FORMID = p_FORMID AND QUARTER = p_QUARTER
+    ORDER BY SERIALNO, DEDUCTIONID;
+  ELSE
+    SELECT V.DEDUCTIONID, B.BRANCHCODE, V.NAME, V.PAN, V.SECTIONNAME, V.PAYMENTMADE,
+           DATE_FORMAT(V.PAYMENTDATE, '%d/%m/%Y') AS PAYMENTDATE, V.TAXRATE, V.TOTALDEDUCTED,
+           DATE_FORMAT(V.DEDUCTEDDATE, '%d/%m/%Y') AS DEDUCTEDDATE, IFNULL(V.ADDITIONALFIELD1, '') AS ADDITIONALFIELD1
+    FROM DEDUCTIONDETAILVIEW V JOIN COMPANYBRANCH B ON B.BRANCHID = V.BRANCHID
+    WHERE V.DEDUCTIONID = p_DEDUCTIONID
+      AND (IFNULL(p_NAME, '') = '' OR V.NAME = p_NAME) AND (IFNULL(p_PAN, '') = '' OR V.PAN = p_PAN);
+  END IF;
 END //
 
 -- Records the reversal request of a deduction with its details and remarks (rows affected 1).
@@ -127,7 +136,8 @@ BEGIN
 END //
 
 -- Approves the deduction's open reversal request: the deduction goes (with its challan links and
--- the part payment it leaves empty). Rows affected: the deductions deleted.
+-- the part payment it leaves empty). Rows affected: positive when it was done, 0 for an unknown
+-- deduction.
 CREATE PROCEDURE USP_TDS_DELETEDEDUCTION(IN p_DEDUCTIONID INT)
 BEGIN
   DECLARE v_pp INT DEFAULT NULL;
