@@ -156,6 +156,8 @@ namespace Jalsano.TDS.Tests
 
             Assert.True(links.UnLink(deds[0].DedChallanLinkID));
             Assert.Equal(2, links.GetDedsCount(branch, (int)FormType.Form26, challan.ChallanID, ""));
+            Assert.True(links.UnLinkOnDeductionID(new List<int> { deds[2].DeductionID }, true));
+            Assert.Equal(new[] { second }, links.GetDeds(0, 10, branch, (int)FormType.Form26, challan.ChallanID, "").Select(d => d.DeductionID));
             Assert.True(links.UnLinkOnChallanID(challan.ChallanID));
             Assert.Equal(0, links.GetDedsCount(branch, (int)FormType.Form26, challan.ChallanID, ""));
             Assert.False(links.UnLinkOnChallanID(challan.ChallanID));
