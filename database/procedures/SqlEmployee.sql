@@ -88,11 +88,12 @@ BEGIN
 END //
 
 -- The employee's COM id. SqlEmployee calls this for a new employee and, in the SB flow, for one
--- without a COM id; when none is sent the employee keeps its own or gets its employee id.
+-- without a COM id; when none is sent the employee keeps the one it has, or none, until tax
+-- computation links it (USP_TDS_SaveEmployeeLinkToTc numbers it after the highest COM id).
 CREATE PROCEDURE USP_TDS_SaveEmployeeCOMID(IN p_BRANCHID INT, IN p_EMPLOYEEID INT,
                                            IN p_COMID VARCHAR(50))
 BEGIN
-  UPDATE EMPLOYEE SET COMID = COALESCE(p_COMID, COMID, CAST(EMPLOYEEID AS CHAR))
+  UPDATE EMPLOYEE SET COMID = COALESCE(p_COMID, COMID)
    WHERE EMPLOYEEID = p_EMPLOYEEID;
 END //
 
