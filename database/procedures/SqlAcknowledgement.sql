@@ -68,9 +68,10 @@ BEGIN
 END //
 
 -- Inserts (p_ACKNOREVID <= 0 or unknown) or updates a revised receipt of a statement and selects
--- its id; 0 when the statement p_ACKID does not exist.
+-- its id; 0 when the statement p_ACKID does not exist. AccessImportData sends the desktop file's own
+-- revision id as @STATUSID (no database id): it is not used, and each such revision is added.
 CREATE PROCEDURE USP_TDS_SaveRevAcknowledgementDetail(IN p_ACKNOREVID INT, IN p_ACKID INT,
-  IN p_REVNUM VARCHAR(50), IN p_REVFILEDDATE DATETIME)
+  IN p_REVNUM VARCHAR(50), IN p_REVFILEDDATE DATETIME, IN p_STATUSID INT)
 BEGIN
   IF NOT EXISTS (SELECT 1 FROM ACKNOWLEDGEMENT WHERE ACKID = p_ACKID) THEN
     SELECT 0 AS ACKNOREVID;
