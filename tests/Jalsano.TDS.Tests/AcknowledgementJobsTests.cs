@@ -302,6 +302,8 @@ namespace Jalsano.TDS.Tests
             Assert.Contains("^545.00^", lines[1]);
             Assert.Contains("^500.00^26Q^", lines[1]);
             Assert.Contains("^1545.00^", header.RegularString());
+            Assert.Equal(1, form24G.SaveEReturnTDData(lines[0], office, 1, (int)Month.July, ddoDeductor));
+            Assert.Equal(lines[0], form24G.GetForm24GDetail(0, 10, (int)Month.July, office).Single(l => l.FormId == 1).TDData);
 
             new AcknowledgementFacadeF24G().SaveAcknowledgementDetailF24G(new AcknowledgementF24G
             {

@@ -266,9 +266,7 @@ namespace Jalsano.TDS.DataLayer.DataObjects.MSSql
                 param[3] = new SqlParameter("MONTHID", monthId);
                 param[4] = new SqlParameter("DEDUCTORID", deductorId);
                 dbcommand.Parameters.AddRange(param);
-                // The extra argument 2011 is passed only here; the other writes use the
-                // one-argument overload.
-                _returnValue = DB.ExecuteNonQuery(dbcommand, 2011);
+                _returnValue = DB.ExecuteNonQuery(dbcommand);
                 dbcommand.Dispose();
                 return _returnValue;
             }
