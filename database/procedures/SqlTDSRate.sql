@@ -1,8 +1,9 @@
 -- Procedures called by SqlTDSRate (002/MSSql/SqlTDSRate.cs): TDS rates per BGL (GL) code and the
 -- branches' payment reports (branch input) with the deductions made for them.
 -- BGLCODE: CATEGORY1 is the rate for deductee code 1 (company), CATEGORY2 for the others; a code is
--- used (ISUSED) once a deduction or a payment report names it. REPORTPAYMENT.REPORTPAYMENTID is the
--- branch input's ID. Sections come from TAXSECTION (FORMID there is the return form).
+-- used (ISUSED) once a deduction or a payment report names it. REPORTPAYMENT is the branch input
+-- (its REPORTPAYMENTID is the input's ID, and DEDUCTION.REPORTPAYMENTID); its section is its BGL
+-- code's. Sections come from TAXSECTION (FORMID there is the return form).
 DELIMITER //
 
 -- One page (p_PAGINDEX counts from 0) of the rates, by BGL code.
