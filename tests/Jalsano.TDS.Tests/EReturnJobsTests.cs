@@ -103,9 +103,9 @@ namespace Jalsano.TDS.Tests
             int empty = SaveChallan(branch, 0, "00043");
             Link(branch, challan, linked);
 
-            // The batch header's own read (GeteReturnBatchHeader) needs BranchID and Quarter from the
-            // deductor area's USP_TDS_GetDeductorAndResponsiblePerson, which does not select them yet;
-            // the header is filled from the deductor that area reads back meanwhile.
+            // GeteReturnBatchHeader unboxes the Quarter column as an int; the deductor area's
+            // USP_TDS_GetDeductorAndResponsiblePerson still sends it as a smallint, so the header is
+            // filled from the deductor that area reads back until then.
             Deductor deductor = new DeductorFacade().GetDeductorDetail(branch, Form26, Quarter.Quarter1);
             var header = new eReturnBatchHeader
             {
@@ -409,8 +409,13 @@ namespace Jalsano.TDS.Tests
             er.UpdateDeductionEReturnIDInBulk(good, Form26, Q1, false, BaseYear);
             Assert.Equal(new[] { good }, BranchIDs(er.GetBulkEreturnHistory(Form26, Q1, parent, false)));
             Assert.Empty(er.GetBulkEreturnHistory(Form26, Q1, parent, true).Rows);
-            // Request-active receipts are written by the acknowledgement area; none exist here.
-            Assert.Empty(er.GetBulkEreturnISREQCheck(true, parent).Rows);
+            new AcknowledgementFacade().SaveAcknowledgementDetail(new Acknowledgement
+            {
+                AckID = -1, BranchID = good, FormID = Form26, QuarterID = Q1, ReceiptNo = "RCPT" + Unique(6), RRNO = "O1",
+                RRDate = new DateTime(2024, 7, 20), EReturnGeneratedDate = new DateTime(2024, 7, 18), IsValid = true, IsRequestActive = true
+            });
+            Assert.Equal(new[] { good }, BranchIDs(er.GetBulkEreturnHistory(Form26, Q1, parent, true)));
+            Assert.Equal(new[] { good }, BranchIDs(er.GetBulkEreturnISREQCheck(true, parent)));
         }
 
         private static int[] BranchIDs(DataTable table) => table.Rows.Cast<DataRow>().Select(r => Convert.ToInt32(r["BRANCHID"])).ToArray();
@@ -462,12 +467,34 @@ namespace Jalsano.TDS.Tests
             Assert.Empty(history.GetCompanyBranchesForAutoCompleteEreturnHistory(user, "no such branch", 10));
             Assert.Equal(tan, history.GetDeductorTanForQuarter(branch, Q1));
             Assert.Equal("", history.GetDeductorTanForQuarter(branch, (int)Quarter.Quarter3));
-            // Receipts are written by the acknowledgement area; a branch without them has no history.
             Assert.Empty(history.GetEreturnHistory(branch, Form26, Q1).Rows);
-            Assert.Empty(history.GetCorrEreturnHistory(branch, Form26, Q1).Rows);
-            Assert.True(history.ResetAllIsReqActive(branch, 0, 1));
-            Assert.True(history.ResetIsReqActive(-1));
-            Assert.Equal("", history.GetQueueId(-1));
+
+            var acks = new AcknowledgementFacade();
+            int ack = acks.SaveAcknowledgementDetail(new Acknowledgement
+            {
+                AckID = -1, BranchID = branch, FormID = Form26, QuarterID = Q1, ReceiptNo = "RCPT" + Unique(6), RRNO = "ORG" + Unique(6),
+                RRDate = new DateTime(2024, 7, 20), EReturnGeneratedDate = new DateTime(2024, 7, 18), IsRequestActive = true
+            });
+            acks.SaveRevAcknowledgementDetail(new AcknowledgementDetails { RevAckID = -1, AckID = ack, RevRRNO = "REV1", RevRRDate = new DateTime(2024, 9, 1) });
+            Assert.Equal(ack, Convert.ToInt32(history.GetEreturnHistory(branch, Form26, Q1).Rows.Cast<DataRow>().Single()["ACKID"]));
+            Assert.Equal("REV1", history.GetCorrEreturnHistory(branch, Form26, Q1).Rows.Cast<DataRow>().Single()["REVNUM"]);
+            Assert.Empty(history.GetEreturnHistory(branch, Form26, (int)Quarter.Quarter2).Rows);
+            Assert.Equal("", history.GetQueueId(ack));
+
+            // Request-active receipts: listed for the bulk queue until reset, one or all in reach.
+            Assert.Equal(new[] { branch }, BranchIDs(new EReturnFacade().GetBulkEreturnISREQCheck(false, branch)));
+            Assert.Empty(new EReturnFacade().GetBulkEreturnISREQCheck(true, branch).Rows);
+            Assert.True(history.ResetIsReqActive(ack));
+            Assert.Empty(new EReturnFacade().GetBulkEreturnISREQCheck(false, branch).Rows);
+            acks.SaveAcknowledgementDetail(new Acknowledgement
+            {
+                AckID = ack, BranchID = branch, FormID = Form26, QuarterID = Q1, ReceiptNo = "R2", RRNO = "O2",
+                RRDate = new DateTime(2024, 7, 20), EReturnGeneratedDate = new DateTime(2024, 7, 18), IsRequestActive = true
+            });
+            Assert.True(history.ResetAllIsReqActive(NewBranch(), 0, 1));
+            Assert.Single(new EReturnFacade().GetBulkEreturnISREQCheck(false, branch).Rows);
+            Assert.True(history.ResetAllIsReqActive(branch, 0, 0));
+            Assert.Empty(new EReturnFacade().GetBulkEreturnISREQCheck(false, branch).Rows);
         }
 
         [Fact]
