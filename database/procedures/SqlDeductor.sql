@@ -9,7 +9,7 @@ DELIMITER //
 CREATE PROCEDURE USP_TDS_GetDeductorAndResponsiblePerson(IN p_BRANCHID INT, IN p_QUARTER INT,
                                                          IN p_FORMID INT)
 BEGIN
-  SELECT D.DEDUCTORID AS DeductorID, D.BRANCHID AS BranchID, D.QUARTER AS Quarter,
+  SELECT D.DEDUCTORID AS DeductorID, D.BRANCHID AS BranchID, CAST(D.QUARTER AS INT) AS Quarter,
          D.DEDUCTORNAME AS DeductorName,
          D.ADDRESS1 AS DAddress1, D.ADDRESS2 AS DAddress2, D.ADDRESS3 AS DAddress3,
          D.ADDRESS4 AS DAddress4, D.ADDRESS5 AS DAddress5, D.STATEID AS DStateID,

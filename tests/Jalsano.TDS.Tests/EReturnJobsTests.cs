@@ -103,16 +103,9 @@ namespace Jalsano.TDS.Tests
             int empty = SaveChallan(branch, 0, "00043");
             Link(branch, challan, linked);
 
-            // GeteReturnBatchHeader unboxes the Quarter column as an int; the deductor area's
-            // USP_TDS_GetDeductorAndResponsiblePerson still sends it as a smallint, so the header is
-            // filled from the deductor that area reads back until then.
-            Deductor deductor = new DeductorFacade().GetDeductorDetail(branch, Form26, Quarter.Quarter1);
-            var header = new eReturnBatchHeader
-            {
-                TAN = deductor.TAN, PAN = deductor.PAN, DeductorName = deductor.DeductorName, Address1 = deductor.Address1,
-                StateID = deductor.StateID, PinCode = deductor.PinCode, Quarter = Quarter.Quarter1, DeductorType = "K",
-                ResponsiblePersons = deductor.ResponsiblePersons
-            };
+            eReturnBatchHeader header = er.GeteReturnBatchHeader(branch, Form26, Q1, BaseYear);
+            Assert.Equal(tan, header.TAN);
+            header.DeductorType = "K";
 
             eReturnChallan ch = er.GetEReturnLinkedChallans(branch, Form26, Q1, BaseYear, false).Single();
             Assert.Equal(challan, ch.ChallanID);
