@@ -8,6 +8,7 @@ using Jalsano.TDS.BusinessLayer.Facade;
 using Jalsano.TDS.BusinessObjects;
 using Jalsano.TDS.BusinessObjects.Company;
 using Jalsano.TDS.BusinessObjects.Users;
+using MySqlConnector;
 using Xunit;
 
 namespace Jalsano.TDS.Tests
@@ -235,7 +236,7 @@ namespace Jalsano.TDS.Tests
         }
 
         [Fact]
-        public void Without_a_licence_the_users_features_answer_no_licence()
+        public void A_users_features_answer_no_licence_until_a_licence_row_is_valid()
         {
             var roles = new UserRolesFacade();
             int role = roles.SaveRole(0, "Lic " + Unique(6));
@@ -246,6 +247,25 @@ namespace Jalsano.TDS.Tests
             Features feature = roles.GetLicences(user).Features.Single();
             Assert.Equal("FORM26Q", feature.FeatureName);
             Assert.False(feature.IsAssigned);
+
+            // Nothing in the project adds a licence: only this test's own call does, straight into
+            // the MariaDB database behind the stand-in, and takes it away again.
+            string port = Environment.GetEnvironmentVariable("MARIADB_PORT") ?? "13306";
+            using (var db = new MySqlConnection($"Server=127.0.0.1;Port={port};User ID=tds;Password=tds;Database=TDS"))
+            {
+                db.Open();
+                var add = new MySqlCommand("INSERT INTO LICENCE (FEATUREID, VALIDFROM, VALIDTO) VALUES (2, @from, @to)", db);
+                add.Parameters.AddWithValue("@from", DateTime.Today.AddDays(-1));
+                add.Parameters.AddWithValue("@to", DateTime.Today.AddDays(1));
+                add.ExecuteNonQuery();
+                try { Assert.True(roles.GetLicences(user).Features.Single().IsAssigned); }
+                finally
+                {
+                    var remove = new MySqlCommand("DELETE FROM LICENCE WHERE LICENCEID = @id", db);
+                    remove.Parameters.AddWithValue("@id", add.LastInsertedId);
+                    remove.ExecuteNonQuery();
+                }
+            }
         }
 
         // UserLogFacade ---------------------------------------------------------------------------
