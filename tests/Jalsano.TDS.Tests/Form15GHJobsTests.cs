@@ -3,10 +3,12 @@ using System.Collections.Generic;
 using System.Data;
 using System.Linq;
 using Jalsano.Framework;
+using Jalsano.TDS.BusinessLayer;
 using Jalsano.TDS.BusinessLayer.Facade;
 using Jalsano.TDS.BusinessObjects;
 using Jalsano.TDS.BusinessObjects.Company;
 using Jalsano.TDS.BusinessObjects.Form15GH;
+using Jalsano.TDS.BusinessObjects.Users;
 using Xunit;
 
 namespace Jalsano.TDS.Tests
@@ -410,6 +412,34 @@ namespace Jalsano.TDS.Tests
             Assert.Equal("Renamed " + before.ReferenceNumber, after.DeducteeName);
             Assert.Equal("ABCPR1234Q", after.PAN);
             Assert.Equal("Pune", after.Address5);
+        }
+
+        // CommonFacade: the dashboard's 15G/15H figures ----------------------------------------------
+
+        [Fact]
+        public void The_dashboard_counts_15G_15H_declarations_and_statements()
+        {
+            var common = new CommonFacade();
+            var facade = new Form15GFacade();
+            int branch = DeductorJobsTests.NewBranch();
+            facade.SaveBasicDetails(New15G(branch, NewDeclarant(branch)), 0);
+            new Form15HFacade().SaveForm15HBasicDetail(New15H(branch, NewDeclarant(branch)), 0);
+            int generatedBefore = common.GetEReturnCountInfo().Form15GQ1EReturnCount;
+            int filedBefore = common.GetFileSummaryInfo(true).EReturnFiledCount;
+            facade.SaveForm15GHAcknowledgement(new Acknowledgement { FormID = 1, BranchID = branch, QuarterID = Q1, RRNO = "R" + Unique(8), RRDate = Declared, EReturnGeneratedDate = Declared });
+
+            DataRow q1 = common.GetForm15GHSummary(branch).Rows[0];
+            Assert.Equal(1, Convert.ToInt32(q1["FORM15GCOUNT"]));
+            Assert.Equal(1, Convert.ToInt32(q1["FORM15HCOUNT"]));
+            Assert.Equal(generatedBefore + 1, common.GetEReturnCountInfo().Form15GQ1EReturnCount);
+            Assert.Equal(filedBefore + 1, common.GetFileSummaryInfo(true).EReturnFiledCount);
+            Assert.Equal(24, common.GetEReturnFiledSummary(true).Rows.Count);
+
+            int user = new UserFacade().SaveUserDetail(new User { UserName = "user15" + Unique(7), Password = "pw", IsActive = true, UserBranchID = branch }, false, true);
+            DataRow[] rows = common.GeteReturnAnnexureDetails(user, true).Rows.Cast<DataRow>().ToArray();
+            Assert.Equal(24, rows.Length);   // six forms x four quarters
+            Assert.Equal("Filed", rows.Single(r => (string)r["FORMNAME"] == "15G" && Convert.ToInt32(r["QUARTER"]) == Q1)["STATUS"]);
+            Assert.Equal(16, common.GeteReturnAnnexureDetails(user, false).Rows.Count);
         }
     }
 }
