@@ -7,7 +7,9 @@ DELIMITER //
 -- Inserts (p_DEDUCTEEID <= 0 or unknown) or updates the deductee part and selects its id. Another
 -- deductee of the same kind in the branch with the same reference number is a duplicate: nothing
 -- is saved and 0 is selected. A new deductee takes the branch's next serial number of its kind.
--- @OUTSRNO/@OUTNAME (the IB flow) return the saved deductee's serial number and name.
+-- The IB flow sends the entry branch and date (kept from the first save; default: the branch and
+-- now), @ISPANEXIXTS (always true, nothing here depends on it) and @OUTSRNO/@OUTNAME, which
+-- return the saved deductee's serial number and name.
 CREATE PROCEDURE USP_TDS_SaveDeducteeDetail(IN p_BRANCHID INT, IN p_DEDUCTEEID INT,
   IN p_ISDEDUCTEEANEMPLOYEE TINYINT(1), IN p_SALUTATION INT, IN p_NAME VARCHAR(150),
   IN p_PAN VARCHAR(20), IN p_PANREFERENCE VARCHAR(20), IN p_ADDRESS1 VARCHAR(100),
@@ -85,26 +87,33 @@ BEGIN
   SELECT v_id AS EMPLOYEEID;
 END //
 
--- The employee's COM id; none sent keeps the stored one.
+-- The employee's COM id. SqlEmployee calls this for a new employee and, in the SB flow, for one
+-- without a COM id; when none is sent the employee keeps its own or gets its employee id.
 CREATE PROCEDURE USP_TDS_SaveEmployeeCOMID(IN p_BRANCHID INT, IN p_EMPLOYEEID INT,
                                            IN p_COMID VARCHAR(50))
 BEGIN
-  UPDATE EMPLOYEE SET COMID = IFNULL(p_COMID, COMID) WHERE EMPLOYEEID = p_EMPLOYEEID;
+  UPDATE EMPLOYEE SET COMID = COALESCE(p_COMID, COMID, CAST(EMPLOYEEID AS CHAR))
+   WHERE EMPLOYEEID = p_EMPLOYEEID;
 END //
 
--- Writes the deductee's audit-trail row (AUDITFOR 4 = deductee) and selects its id.
-CREATE PROCEDURE USP_TDS_UpdateDeducteeStatus(IN p_DEDUCTEEID INT, IN p_USERID INT,
-  IN p_ISEMPLOYEE TINYINT(1), IN p_AUDITTYPE INT, IN p_AUDITDATE DATETIME, IN p_AUDITREMARKS TEXT)
+-- Writes the audit-trail row (AUDITFOR 4 = deductee) of one deductee or, without p_DEDUCTEEID
+-- (SqlBulkDelete), of every employee (p_ISEMPLOYEE = 1) or non-employee of p_BRANCHID, and
+-- selects the number of rows written (0 = no such deductee).
+CREATE PROCEDURE USP_TDS_UpdateDeducteeStatus(IN p_DEDUCTEEID INT, IN p_BRANCHID INT,
+  IN p_USERID INT, IN p_ISEMPLOYEE TINYINT(1), IN p_AUDITTYPE INT, IN p_AUDITDATE DATETIME,
+  IN p_AUDITREMARKS TEXT)
 BEGIN
   INSERT INTO AUDITTRAIL (AUDITFOR, RECORDID, BRANCHID, USERID, BRANCH, EDITEDBY, TRANSSTATUS,
                           AUDITTYPE, AUDITDATE, AUDITREMARKS)
-  SELECT 4, p_DEDUCTEEID, D.BRANCHID, p_USERID, B.BRANCHNAME, U.USERNAME, D.TRANSSTATUS,
+  SELECT 4, D.DEDUCTEEID, D.BRANCHID, p_USERID, B.BRANCHNAME, U.USERNAME, D.TRANSSTATUS,
          p_AUDITTYPE, IFNULL(p_AUDITDATE, NOW()), p_AUDITREMARKS
   FROM DEDUCTEE D
   LEFT JOIN COMPANYBRANCH B ON B.BRANCHID = D.BRANCHID
   LEFT JOIN USERS U ON U.USERID = p_USERID
-  WHERE D.DEDUCTEEID = p_DEDUCTEEID;
-  SELECT IF(ROW_COUNT() > 0, LAST_INSERT_ID(), 0) AS AUDITID;
+  WHERE (p_DEDUCTEEID IS NOT NULL AND D.DEDUCTEEID = p_DEDUCTEEID)
+     OR (p_DEDUCTEEID IS NULL AND D.BRANCHID = p_BRANCHID
+         AND D.ISDEDUCTEEANEMPLOYEE = IFNULL(p_ISEMPLOYEE, 0));
+  SELECT ROW_COUNT() AS AUDITED;
 END //
 
 -- One employee with every column GetEmployeeDetailFromReader reads.
