@@ -315,6 +315,8 @@ namespace Jalsano.TDS.Tests
             Assert.Equal(0, facade.DeleteForm15HBasic(detail));
             Assert.Equal(1, facade.DeleteForm15HIncome(income));
             Assert.Null(facade.GetForm15HIncomeByIncomeID(income, branch));
+            DataTable errors = new Form15GFacade().CheckError(branch, Q1, 2, 0);   // FormID other than 1: the 15H checks
+            Assert.Equal("No income details", errors.Rows.Cast<DataRow>().Single()["ERRORDESCRIPTION"]);
             Assert.Equal(1, facade.DeleteForm15HBasic(detail));
             Assert.Null(facade.GetForm15HBasicByDetailID(detail, branch));
         }
