@@ -8,7 +8,7 @@
 -- One row per deduction with what DeductionDAO's readers take beside it: the deductee (NAME, PAN,
 -- REFERENCENO, its SERIALNO as DEDUCTEESERIALNO), the non-employee's bank and code, the section,
 -- the first challan the deduction is linked to, the purchase order, the report payment and the
--- BGL code.
+-- BGL code (SECTIONTAXRATE its rate for the deductee's code, else the deduction's own rate).
 -- The deduction's own SERIALNO is DEDSERIALNO; the procedures name one of the two SERIALNO.
 CREATE OR REPLACE VIEW DEDUCTIONDETAILVIEW AS
 SELECT D.DEDUCTIONID, D.BRANCHID, D.RTBRANCHID, D.FORMID, D.QUARTER, D.FINYEAR, D.SERIALNO AS DEDSERIALNO,
@@ -29,7 +29,8 @@ SELECT D.DEDUCTIONID, D.BRANCHID, D.RTBRANCHID, D.FORMID, D.QUARTER, D.FINYEAR, 
        E.NAME, E.PAN, E.PANREFERENCE, E.REFERENCENO, E.SERIALNO AS DEDUCTEESERIALNO,
        E.ISDEDUCTEEANEMPLOYEE, IFNULL(N.DEDUCTEECODE, 0) AS DEDUCTEECODE, N.STREGNO, N.ACCOUNTNUMBER,
        N.IFSCCODE, N.BRANCHNAME AS DEDUCTEEBRANCH, N.BANKNAME,
-       T.SECTIONNAME, D.INCOMETAXRATE AS SECTIONTAXRATE,
+       T.SECTIONNAME,
+       IFNULL(IF(N.DEDUCTEECODE = 1, G.CATEGORY1, G.CATEGORY2), D.INCOMETAXRATE) AS SECTIONTAXRATE,
        (SELECT COUNT(*) FROM DEDUCTION P WHERE P.PARTPAYMENTID = D.PARTPAYMENTID
          AND P.DEDUCTIONID <> D.DEDUCTIONID) > 0 AS HASPARTPAYMENTDETAIL,
        L.DEDCHALINKID, C.CHALLANID, C.BANKCHALLANNO, C.CHALLANPAIDDATE, C.INCOMETAX AS CHALLANINCOMETAX,
@@ -214,11 +215,12 @@ BEGIN
   ORDER BY D.DEDUCTIONID;
 END //
 
--- CheckDeductionStatus: true (1) when the deduction was made by the deductee's first save
--- (ISORIGINALENTRY), false for one made in a correction or unknown.
+-- CheckDeductionStatus ("creation status") and SqlBulkDelete ("marked for pending deletion instead
+-- of being deleted"): 1 when the deduction was made as an original entry (ISORIGINALENTRY 1),
+-- whose delete by a maker waits for a checker; 0 for one entered otherwise, or unknown.
 CREATE PROCEDURE USP_TDS_GetDeductionStatus(IN p_DEDUCTIONID INT)
 BEGIN
-  SELECT IFNULL((SELECT ISORIGINALENTRY = 1 FROM DEDUCTION WHERE DEDUCTIONID = p_DEDUCTIONID), 0) AS STATUS;
+  SELECT EXISTS (SELECT 1 FROM DEDUCTION WHERE DEDUCTIONID = p_DEDUCTIONID AND ISORIGINALENTRY = 1) AS STATUS;
 END //
 
 -- Unlinks a deduction from its challans; with p_ISDEDUCTION = 0 the whole part payment of the
@@ -421,8 +423,9 @@ BEGIN
     AND (IFNULL(p_BRANCHCODE, '') = '' OR RB.BRANCHCODE = p_BRANCHCODE);
 END //
 
--- Sections a deduction of the form may take (GetTaxSections: branch and quarter do not narrow them).
-CREATE PROCEDURE USP_TDS_GetTaxSections(IN p_BRANCHID INT, IN p_FORMID INT, IN p_QUARTER INT)
+-- Sections a deduction of the form may take (also SqlChallan, SqlEReturn, SQLF003_Import, which
+-- sends p_BRANCHCODE; branch and quarter do not narrow them).
+CREATE PROCEDURE USP_TDS_GetTaxSections(IN p_BRANCHID INT, IN p_FORMID INT, IN p_QUARTER INT, IN p_BRANCHCODE VARCHAR(50))
 BEGIN
   SELECT SECTIONID, TAXNAME, SECTIONNAME, DESCRIPTION, FORMID, SHORTDESC FROM TAXSECTION
   WHERE FORMID = p_FORMID ORDER BY SECTIONNAME, SECTIONID;
@@ -598,10 +601,11 @@ BEGIN
   ORDER BY V.PAYMENTDATE, V.DEDSERIALNO;
 END //
 
--- Income-tax rate of the section: the highest rate its deductions were made at.
+-- Tax rate of the section: the rate for non-company deductees (CATEGORY2) of its newest BGL code
+-- (BGLCODE is u8b's, SqlTDSRate); 0 when it has none.
 CREATE PROCEDURE USP_TDS_GetTaxRate(IN p_SECTIONID INT)
 BEGIN
-  SELECT IFNULL(MAX(INCOMETAXRATE), 0) FROM DEDUCTION WHERE SECTIONID = p_SECTIONID;
+  SELECT IFNULL((SELECT CATEGORY2 FROM BGLCODE WHERE SECTIONID = p_SECTIONID ORDER BY BGLCODEID DESC LIMIT 1), 0);
 END //
 
 -- Deletes the branch's deductions (comma-separated ids) that no challan holds.
@@ -614,9 +618,14 @@ BEGIN
   WHERE P.BRANCHID = p_BRANCHID AND NOT EXISTS (SELECT 1 FROM DEDUCTION D WHERE D.PARTPAYMENTID = P.PARTPAYMENTID);
 END //
 
+-- Countries with their bank country codes (SQLF007_Import reads BANKCOUNTRYID, COUNTRYID,
+-- BANKCOUNTRYCODE, BANKCOUNTRYNAME); a country without a bank code comes once with id 0.
 CREATE PROCEDURE USP_TDS_GetCountries()
 BEGIN
-  SELECT COUNTRYID, COUNTRYNAME FROM COUNTRY ORDER BY COUNTRYNAME;
+  SELECT IFNULL(B.BANKCOUNTRYID, 0) AS BANKCOUNTRYID, C.COUNTRYID, C.COUNTRYNAME,
+         IFNULL(B.BANKCOUNTRYCODE, '') AS BANKCOUNTRYCODE, IFNULL(B.BANKCOUNTRYNAME, C.COUNTRYNAME) AS BANKCOUNTRYNAME
+  FROM COUNTRY C LEFT JOIN BANKCOUNTRYCODE B ON B.COUNTRYID = C.COUNTRYID
+  ORDER BY C.COUNTRYNAME, B.BANKCOUNTRYCODE;
 END //
 
 DELIMITER ;
@@ -657,6 +666,7 @@ END //
 -- Unlinked-deduction search (page, count and full list take the same filters): NULL leaves a
 -- filter out; dates bound DEDUCTEDDATE, amounts TOTALDEDUCTED; p_DEDUCTEECODE the non-employee's
 -- code; with p_ISAUDITTRIAL only approved deductions (or ones with no status) may be linked.
+-- p_ISSUPERADMIN, which the page and count also receive, does not narrow them.
 CREATE FUNCTION UFN_TDS_UnlinkedMatches(p_DEDUCTIONID INT, p_BRANCHID INT, p_FORMID INT, p_SECTIONID INT,
   p_NAME VARCHAR(150), p_QUARTER INT, p_FROMDATE DATETIME, p_TODATE DATETIME, p_DEDUCTEECODE INT,
   p_ISAUDITTRIAL TINYINT(1), p_FROMAMOUNT DECIMAL(18,2), p_TOAMOUNT DECIMAL(18,2))

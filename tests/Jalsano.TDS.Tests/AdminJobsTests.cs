@@ -53,14 +53,15 @@ namespace Jalsano.TDS.Tests
 
         /// <summary>A Form 26, quarter 1 deduction saved without audit (so approved); returns its id.</summary>
         private static int NewDeduction(int branchID, int deducteeID, double payment, int bglCodeID = 0, int reportPaymentID = 0,
-                                        FormType form = FormType.Form26, int sectionID = 8)
+                                        FormType form = FormType.Form26, int sectionID = 8, byte originalEntry = 0, double? tax = null)
         {
             var deduction = new Deduction
             {
                 DeductionID = -1, BranchId = branchID, FormType = form, Quarter = Quarter.Quarter1, DeducteeID = deducteeID,
                 SectionID = sectionID, PaymentMade = payment, PaymentDate = new DateTime(2024, 5, 10), IncomeTaxRate = 1,
-                IncomeTax = payment / 100, TaxDeductedRate = 1, TaxDeducted = payment / 100,
-                DeductedDate = new DateTime(2024, 5, 10), BGLCodeID = bglCodeID, ReportPaymentID = reportPaymentID
+                IncomeTax = tax ?? payment / 100, TaxDeductedRate = 1, TaxDeducted = tax ?? payment / 100,
+                DeductedDate = new DateTime(2024, 5, 10), BGLCodeID = bglCodeID, ReportPaymentID = reportPaymentID,
+                IsOriginalEntry = originalEntry
             };
             int id = new DeductionFacade().SaveDeductionDetail(deduction, false, 2024);
             Assert.True(id > 0);
@@ -225,14 +226,17 @@ namespace Jalsano.TDS.Tests
             Assert.True(detail.IsThresholdCrossed);
             Assert.Equal(2, detail.ITRate);
 
-            int made = NewDeduction(branch, payee, 10000, bgl, row.ID);
+            // Taxed 200 on 10000 at a rate of 1: the rate as per the tax paid is 2.
+            int made = NewDeduction(branch, payee, 10000, bgl, row.ID, tax: 200);
+            Assert.True(rates.UpdateTaxRateAsPerTaxPaid(1) >= 1);
             Assert.Equal(1, rates.GetRelatedDeductionsCount(branch, (int)FormType.Form26, payee, 8, row.ID));
             Assert.Equal(earlier, rates.GetRelatedDeductions(branch, (int)FormType.Form26, payee, 8, row.ID).Rows[0]["DEDUCTIONID"]);
             Assert.Equal(made, rates.GetSelectPaymentDetail(row.ID, 2024, 1).Tables[1].Rows.Cast<DataRow>().Single()["DEDUCTIONID"]);
 
             Deduction advice = rates.GetDeductionDetailForReport(branch, (int)FormType.Form26, 1, made.ToString(), true).Single();
             Assert.Equal(code, advice.Description);
-            Assert.Equal(9900, advice.TotalAmount);
+            Assert.Equal(2, advice.TaxDeductedRate);
+            Assert.Equal(9800, advice.TotalAmount);
             DataRow register = rates.GetBGLCodeRegister(branch, new DateTime(2024, 4, 1), new DateTime(2024, 6, 30)).Rows.Cast<DataRow>().Single();
             Assert.Equal(35000m, register["PAYMENTMADE"]);
         }
@@ -267,6 +271,11 @@ namespace Jalsano.TDS.Tests
             Assert.Equal(-2, bulk.NonEmployeeMasterBulkDelete(new List<int> { payee }, branch, false, false, "", NewAudit(AuditType.Deleted)));
             Assert.Single(deductees.GetNonEmployees(branch));
 
+            // Without the approval check, a locked quarter still keeps the payees with deductions in it.
+            int other = NewNonEmployee(branch, "N" + Unique(7));
+            Assert.Equal(0, bulk.NonEmployeeMasterBulkDelete(new List<int>(), branch, true, true, "1", null));
+            Assert.Equal(new[] { payee }, deductees.GetNonEmployees(branch).Select(n => n.DeducteeID));
+
             Assert.Equal(0, bulk.NonEmployeeMasterBulkDelete(new List<int> { payee }, branch, false, false, "", null));
             Assert.Empty(deductees.GetNonEmployees(branch));
             Assert.Null(new DeductionFacade().GetDeductionDetail(deduction));
@@ -279,16 +288,20 @@ namespace Jalsano.TDS.Tests
             var deductions = new DeductionFacade();
             int branch = NewBranch();
             int payee = NewNonEmployee(branch, "N" + Unique(7));
-            int first = NewDeduction(branch, payee, 1000);
+            int first = NewDeduction(branch, payee, 1000, originalEntry: 1);
             int second = NewDeduction(branch, payee, 2000);
 
             Assert.True(bulk.UpdateDeductionStatus(new Audit { UserID = 1, AuditDate = DateTime.Now, AuditType = AuditType.Updated, TransStatus = (int)TransactionStatus.ToBeDeleted, AuditRemarks = "test" }, new List<int> { second }));
-            Assert.True(bulk.DeductionBulkDelete(new List<int> { first }, branch, (int)FormType.Form26, 1, false, true, null, 0));
-            Assert.Null(deductions.GetDeductionDetail(first));
-            Assert.NotNull(deductions.GetDeductionDetail(second));
-
-            Assert.True(bulk.DeductionBulkDelete(null, branch, (int)FormType.Form26, 1, true, true, NewAudit(AuditType.Deleted), 0));
+            // A maker's delete of an original entry (first) only marks it for a checker, one by one
+            // and branch-wide; a checker's deletes it.
+            Assert.True(bulk.DeductionBulkDelete(new List<int> { first }, branch, (int)FormType.Form26, 1, false, false, NewAudit(AuditType.Deleted), 0));
+            Assert.NotNull(deductions.GetDeductionDetail(first));
+            Assert.True(bulk.DeductionBulkDelete(null, branch, (int)FormType.Form26, 1, true, false, NewAudit(AuditType.Deleted), 0));
+            Assert.NotNull(deductions.GetDeductionDetail(first));
             Assert.Null(deductions.GetDeductionDetail(second));
+
+            Assert.True(bulk.DeductionBulkDelete(new List<int> { first }, branch, (int)FormType.Form26, 1, false, true, NewAudit(AuditType.Deleted), 0));
+            Assert.Null(deductions.GetDeductionDetail(first));
         }
 
         [Fact]
@@ -309,6 +322,40 @@ namespace Jalsano.TDS.Tests
             Assert.Equal(1, bulk.ChallanBulkDelete(new List<int> { free }, branch, (int)FormType.Form26, 1, false, NewAudit(AuditType.Deleted), 0));
             Assert.Null(challans.GetChallanDetail(branch, (int)FormType.Form26, 1, 8, 2));
             Assert.Equal(linked, challans.GetChallanDetail(branch, (int)FormType.Form26, 1, 8, 1).ChallanID);
+        }
+
+        /// <summary>An annual salary with a section 16, a section 10 and an 80C row; returns its id.</summary>
+        private static int NewSalary(int branchID, int deducteeID)
+        {
+            int id = new SalaryDetailsFacade().SaveSalaryDetail(new SalaryDetails
+            {
+                SalaryDetailID = -1, DeducteeID = deducteeID, BranchID = branchID, BasicSalary = 600000, GrossSalary = 650000,
+                DeductionUnderSection16 = 50000, TotalTDS = 9500,
+                Section16Details = new List<Section16Details> { new Section16Details { SalarySectionID = 48, Amount = 50000 } },
+                Section10Details = new List<Section10Details> { new Section10Details { SalarySectionID = 39, Amount = 10000, Remarks = "HRA" } },
+                ChapterVIADetails = new List<ChapterVIADetails> { new ChapterVIADetails { SalarySectionID = 3, GrossAmount = 160000, QualifyingAmount = 150000, DeductibleAmount = 150000 } },
+                C80CDetails = new List<CVIA80C>(), ReliefUS89Details = new List<ReliefUS89Details>()
+            });
+            Assert.True(id > 0);
+            return id;
+        }
+
+        [Fact]
+        public void Salary_details_are_bulk_deleted_per_employee_or_branch_wide()
+        {
+            var bulk = new BulkDeleteFacade();
+            var salaries = new SalaryDetailsFacade();
+            int branch = NewBranch();
+            int first = NewEmployee(branch, "E" + Unique(7));
+            int second = NewEmployee(branch, "E" + Unique(7));
+            NewSalary(branch, first);
+            NewSalary(branch, second);
+
+            Assert.True(bulk.SalaryBulkDelete(new List<int> { first }, branch, false));
+            Assert.Null(salaries.GetSalaryDetail(first, branch));
+            Assert.NotNull(salaries.GetSalaryDetail(second, branch));
+            Assert.True(bulk.SalaryBulkDelete(null, branch, true));
+            Assert.Null(salaries.GetSalaryDetail(second, branch));
         }
 
         [Fact]
@@ -409,13 +456,36 @@ namespace Jalsano.TDS.Tests
             Assert.Equal(comID, pdf.GetAllPDFEmployeeDetails(branch, comID.ToString()).Single().COMID);
             Assert.Equal(40000, pdf.GetAllPDFDeductions(comID.ToString()).Single().PaymentMade);
             Assert.Empty(pdf.GetAllPDFChallans(comID.ToString()));
-            Assert.Empty(pdf.GetForm16PdfSalaryDetail(branch));
-            Assert.Empty(pdf.GetAllPDFSalaryDetails(branch, comID.ToString()));
-            Assert.Empty(pdf.GetPDFSalaryHeads(comID.ToString()));
+
+            // The salary, the tax computation's months, heads, 80C items and perquisites.
+            NewSalary(branch, employee);
+            SalaryDetails salary = pdf.GetForm16PdfSalaryDetail(branch).Single();
+            Assert.Equal(comID, salary.COMID);
+            Assert.Equal(650000, salary.GrossSalary);
+            Assert.Equal(50000, salary.Section16Details.Single(d => d.SalarySectionID == 48).Amount);
+            Assert.Equal(10000, salary.Section10Details.Single(d => d.SalarySectionID == 39).Amount);
+            Assert.Equal(150000, salary.ChapterVIADetails.Single().QualifyingAmount);
+            Assert.Equal(salary.SalaryDetailID, pdf.GetAllPDFSalaryDetails(branch, comID.ToString()).Single().SalaryDetailID);
+
+            var tax = new TaxComputationFacade();
+            string head = "Head " + Unique(7);
+            Assert.True(tax.SaveSalaryHeads(new SalaryHeads { SalaryHeadID = -1, SalaryHead = head, IsEarning = true, IncludeinTax = true, IsEditable = true }));
+            int headID = tax.GetSalaryHeads(0, 5, head, -1, 0, 0).Single().SalaryHeadID;
+            Assert.True(tax.SaveSalaryDetails(new List<Allowance> { new Allowance { SalaryHeadID = headID, GrossAmount1 = 30000, NetAmt = 30000 } }, comID, 4, branch, false, 2024));
+            Assert.True(tax.SaveSalaryDetails(new List<Allowance> { new Allowance { SalaryHeadID = headID, GrossAmount1 = 30000, NetAmt = 30000 } }, comID, 5, branch, false, 2024));
+            Allowance paid = pdf.GetPDFSalaryHeads(comID.ToString()).Single();
+            Assert.Equal(head, paid.SalaryHead);
+            Assert.Equal(60000, paid.NetAmt);
             Assert.Empty(pdf.GetPDFIncludeUS10Heads(comID.ToString(), branch));
-            Assert.Empty(pdf.Get80CPDFDetails(branch, comID.ToString()));
-            Assert.Empty(pdf.GetPDFTaxablePerquisites(comID.ToString()));
-            Assert.DoesNotContain(pdf.GetPDFTaxablePerquisitesData(), p => p.COMID == comID);
+
+            Assert.True(tax.SaveCVIA80(new CVIA80C { CVIA80CID = 1, GrossAmount = 10000, QualifyingAmount = 10000 }, -1, comID, 2024));
+            CVIA80C item = pdf.Get80CPDFDetails(branch, comID.ToString()).Single();
+            Assert.Equal("Life Insurance Premium", item.CVIA80CDESC);
+            Assert.Equal(10000, item.GrossAmount);
+
+            Assert.True(tax.SaveTaxablePrequiste(new List<TaxablePerquisite> { new TaxablePerquisite { PerkID = 3, GrossAmount = 3000, ExemptAmount = 1000, TaxableAmount = 2000 } }, comID, 4, branch, 2024));
+            Assert.Equal(2000, pdf.GetPDFTaxablePerquisites(comID.ToString()).Single().TaxableAmount);
+            Assert.Equal(3, pdf.GetPDFTaxablePerquisitesData().Single(p => p.COMID == comID).PerkID);
         }
     }
 }
