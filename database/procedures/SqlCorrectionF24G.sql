@@ -555,7 +555,7 @@ BEGIN
   SELECT REVISENUMBER FROM CORRF24GDETAIL WHERE BRANCHID = p_BRANCHID AND MONTHID = p_MONTHID;
 END //
 
--- Marks the month's correction cancelled. (The caller runs it in the 2011 year database.)
+-- Marks the month's correction cancelled.
 CREATE PROCEDURE USP_F24G_UpdateCorrectionCancel(IN p_BRANCHID INT, IN p_MONTHID INT)
 BEGIN
   UPDATE CORRF24GDETAIL SET ISCANCELLED = 1 WHERE BRANCHID = p_BRANCHID AND MONTHID = p_MONTHID;

@@ -456,8 +456,7 @@ namespace Jalsano.TDS.Tests
             Assert.Equal(900, corr.GetDDODetailsFrmCorrDDODTLS(0, 10, Month, branch)[1].TotalTdsTcsAmtDeducted);
             Assert.Equal(name + " NEW", corr.GetCorrDeductorDetailsF24G(branch, Month).Single().DeductorName);
 
-            correction.IsCancelled = true;
-            Assert.True(corr.UpdateAcknowledgementDetails(ack, correction));
+            corr.UpdateCorrectionCancel(new eReturnDDOTDF24G { BranchId = branch, MonthId = Month });
             Assert.True(corr.GetCorrectionDetails(branch, Month).IsCancelled);
             Assert.Equal("Y", corr.GetC1YStatement(branch, Month).TransactionType);
         }

@@ -1206,9 +1206,7 @@ namespace Jalsano.TDS.DataLayer.DataObjects.MSSql
 
                 };
                 command.Parameters.AddRange(updtParametersDDOTransactionDet);
-                // This overload passes 2011 as the extra argument to DB.ExecuteNonQuery, the same
-                // position where other methods pass a financial year.
-                returnValue = DB.ExecuteNonQuery(command, 2011);
+                returnValue = DB.ExecuteNonQuery(command);
                 command.Dispose();
             }
             catch (Exception dataLayerException)
