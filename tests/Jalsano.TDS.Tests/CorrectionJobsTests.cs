@@ -118,6 +118,22 @@ namespace Jalsano.TDS.Tests
         }
 
         [Fact]
+        public void A_statement_that_fails_part_way_leaves_the_workspace_as_it_was()
+        {
+            var facade = new CorrectionFacade();
+            int branch = Load26Q(out string tan);
+            // The second deductee's code is no number, so its save fails after the header, the
+            // challan and the first deductee were sent: all of it is rolled back.
+            var bad = NewDeductee(branch, FormType.Form26, Quarter.Quarter1, "Payee Bad", "AAAPD" + Unique(4) + "D", 10, 2);
+            bad.DeducteeCode = "X";
+            var statement = NewStatement(branch, FormType.Form26, Quarter.Quarter1, "MUMY" + Unique(5) + "E",
+                NewDeductee(branch, FormType.Form26, Quarter.Quarter1, "Payee Good", "AAAPG" + Unique(4) + "G", 10, 1), bad);
+            Assert.False(Load(statement, "5" + Unique(8)));
+            Assert.Equal(tan, facade.GetCorrDeductorTAN(branch, 2, 1));
+            Assert.Equal(2, facade.GetCorrectionDetail(branch, 2, 1).TotalDeductionCount);
+        }
+
+        [Fact]
         public void A_changed_deductee_and_deduction_come_back_as_C3_and_C5_lines()
         {
             var facade = new CorrectionFacade();
