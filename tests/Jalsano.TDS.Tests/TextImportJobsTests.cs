@@ -328,6 +328,7 @@ namespace Jalsano.TDS.Tests
             Assert.True(facade.Import(branch, 6, true, again));
             Assert.Equal(1, facade.Get194ADeductionsCount(branch, 6));
             Assert.Null(new DeductionFacade().GetDeductionDetail(rows[0].DeductionID));
+            Assert.Equal(0, new ChallanFacade().GetChallanDetail(rows[0].ChallanID).LinkDeductionCount);
         }
 
         [Fact]
