@@ -113,6 +113,7 @@ namespace Jalsano.TDS.Tests
             var facade = new TextImportFacade();
             var (branch, code) = NewNumericBranch();
             Assert.Equal(branch, facade.GetBranchIDforTextImport(code));
+            Assert.Equal(0, facade.GetBranchIDforTextImport("0"));
             string tag = Unique(6);
             var lines = new[] { "A|" + tag, "B|" + tag, "C|" + tag }
                 .Select((t, i) => new VALLARATextDeduction { Text = t, IsCorrect = i != 1, BranchID = branch, monthID = 7 }).ToList();
@@ -222,6 +223,15 @@ namespace Jalsano.TDS.Tests
             Assert.False(facade.SaveChallaninSqlBranchWise(2, 2024, branch, "26Q"));
             facade.SetOltasStatus(2, branch, (int)FormType.Form26, true, false, true, false);
             Assert.Contains(CodeOf(branch), facade.GetBranchCodes().Split(','));
+
+            // The month's payment over all branches takes another branch's tax too.
+            int other = DeductorJobsTests.NewBranch();
+            Deduction c = Interest(other, feb, 1000, 100);
+            c.Quarter = Quarter.Quarter4;
+            Assert.True(facade.ImportText(other, 2, false, new List<NonEmployee> { Payee(other, "F" + Unique(6)) }, new List<Deduction> { c }));
+            Assert.True(facade.SaveChallanForPayment(2, 2024, 7, false, ""));
+            Assert.Equal(100, new ChallanFacade().GetChallansBasedOnBranchFormID(other, (int)FormType.Form26).Single().TotalChallanAmount);
+            Assert.Single(new ChallanFacade().GetChallansBasedOnBranchFormID(branch, (int)FormType.Form26));
         }
 
         // TextImportFacade J4: core-banking file support -----------------------------------------------
