@@ -51,14 +51,14 @@ namespace Jalsano.TDS.Tests
         }
 
         private static int NewDeduction(int branch, int deductee, double payment, double tax, double rate = 1, int section = 8,
-            FormType form = FormType.Form26, Quarter quarter = Quarter.Quarter1, DateTime? on = null, Audit audit = null)
+            FormType form = FormType.Form26, Quarter quarter = Quarter.Quarter1, DateTime? on = null, Audit audit = null, char ratePer = 'A')
         {
             DateTime date = on ?? Paid;
             int id = new DeductionFacade().SaveDeductionDetail(new Deduction
             {
                 DeductionID = -1, BranchId = branch, FormType = form, Quarter = quarter, DeducteeID = deductee, SectionID = section,
                 PaymentMade = payment, PaymentDate = date, DeductedDate = date, IncomeTaxRate = rate, TaxDeductedRate = rate,
-                IncomeTax = tax, TaxDeducted = tax, Mode = "A", UTN = "", TDSRateasPer = 'A', DeductionAudit = audit
+                IncomeTax = tax, TaxDeducted = tax, Mode = "A", UTN = "", TDSRateasPer = ratePer, DeductionAudit = audit
             }, false, 2024);
             Assert.True(id > 0);
             return id;
@@ -138,7 +138,10 @@ namespace Jalsano.TDS.Tests
 
             // Form 26 reads the 26Q month register, any other form the 24Q one.
             Assert.Equal(new[] { b.Linked, b.Unlinked }, Ids(RowsOf(mis.GetMISDeductionRegisterDetailsCBI(b.Branch, Form26, 5, "", 1))));
-            Assert.Empty(RowsOf(mis.GetMISDeductionRegisterDetailsCBI(b.Branch, (int)FormType.Form24, 5, "", 1)));
+            var (_, employee) = SalaryJobsTests.NewEmployee(branch: b.Branch);
+            int salary = NewDeduction(b.Branch, employee, 50000, 5000, 10, section: 2, form: FormType.Form24);
+            DataRow salaryRow = RowsOf(mis.GetMISDeductionRegisterDetailsCBI(b.Branch, (int)FormType.Form24, 5, "", 1)).Single();
+            Assert.Equal((salary, "Clerk"), (Convert.ToInt32(salaryRow["DEDUCTIONID"]), Convert.ToString(salaryRow["DESIGNATION"])));
 
             DataRow payment = RowsOf(mis.GetMISTDSPaymentRegisterDetails(b.Branch, Form26, 1, "", "", Paid, Remitted)).Single();
             Assert.Equal((b.Linked, 200m, 300m), (Convert.ToInt32(payment["DEDUCTIONID"]), Convert.ToDecimal(payment["TOTALDEDUCTED"]), Convert.ToDecimal(payment["CHALLANTOTAL"])));
@@ -204,6 +207,9 @@ namespace Jalsano.TDS.Tests
             var tds = new TdsDataFacade();
             Assert.Contains(invalid, RowsOf(tds.GetDeducteeWithInvalidPAN(false)).Select(r => Convert.ToInt32(r["DEDUCTEEID"])));
             Assert.DoesNotContain(invalid, RowsOf(tds.GetDeducteeWithInvalidPAN(true)).Select(r => Convert.ToInt32(r["DEDUCTEEID"])));
+            int noPAN = NewDeduction(branch, invalid, 1000, 200, 20);
+            Assert.Equal(new[] { noPAN }, Ids(RowsOf(tds.GetNoPANInDeductions(code, "")).Where(r => Convert.ToString(r["BRANCHCODE"]) == code)));
+            Assert.Empty(RowsOf(tds.GetNoPANInDeductions(code + "X", "")).Where(r => Convert.ToString(r["BRANCHCODE"]) == code));
         }
 
         [Fact]
@@ -325,6 +331,15 @@ namespace Jalsano.TDS.Tests
             Assert.Equal(new[] { more }, mine(tds.GetPaymentDetails(Paid, Paid, 0, false)));
             Assert.Equal(new[] { less, zero }, Ids(RowsOf(tds.GetPendingPaymentRecords(branch, Form26))));
             Assert.Equal(new[] { less }, mine(tds.GetShortDeductionDetails(Paid, Paid, code, "")));
+
+            // Quarter 2: a higher rate for a valid PAN, tax above the payment, a treaty rate.
+            DateTime august = new DateTime(2024, 8, 10);
+            int higher = NewDeduction(branch, payee, 10000, 2000, 20, quarter: Quarter.Quarter2, on: august);
+            int above = NewDeduction(branch, payee, 100, 150, 150, quarter: Quarter.Quarter2, on: august);
+            int treaty = NewDeduction(branch, payee, 10000, 1000, 10, quarter: Quarter.Quarter2, on: august, ratePer: 'B');
+            Assert.Equal(new[] { higher, above }, mine(tds.HigherRateWronglySelected(2)));
+            Assert.Equal(new[] { above }, mine(tds.GetTDSDetail(2, false)));
+            Assert.Equal(new[] { treaty }, mine(tds.DeductionsWithDTAAFlag(2)));
         }
 
         [Fact]
@@ -344,6 +359,8 @@ namespace Jalsano.TDS.Tests
             Assert.DoesNotContain(tds.GetZOROBranches(), z => z.ID == applied);
             Assert.Equal(parentCode, RowsOf(tds.GetBranchHierarchy()).Single(r => Convert.ToInt32(r["BRANCHID"]) == applied)["PARENTBRANCHCODE"]);
             Assert.Contains(nonDeductor, RowsOf(tds.GetBranchesDetailBasedOnMonth(Paid, Paid)).Select(r => Convert.ToInt32(r["BRANCHID"])));
+            string appliedCode = new CompanyFacade().GetCompanyBranch(applied).Code;
+            Assert.Equal("APPLIEDFOR", RowsOf(tds.TanInformation(1)).Single(r => Convert.ToString(r["BRANCHCODE"]) == appliedCode)["TAN"]);
         }
 
         [Fact]
@@ -408,13 +425,7 @@ namespace Jalsano.TDS.Tests
             Assert.Equal((250m, 300m), (Convert.ToDecimal(months["TDSDEDUCTED"]), Convert.ToDecimal(months["TDSREMITTED"])));
             Assert.Equal(2, b.Of(tds.GetCDandDDInformation(b.Reference, "", Form26, 1)).Count);
             Assert.Equal(2, b.Of(tds.GetForm27QDeductionDetails(1, 0, 1, Form26)).Count);
-            Assert.Empty(b.Of(tds.GetNoPANInDeductions(b.Code, "")));
-            Assert.Empty(b.Of(tds.GetTDSDetail(1, false)));
             Assert.Empty(b.Of(tds.GetDeductionfor194CDefaults(Paid, Paid)));
-            Assert.Empty(b.Of(tds.HigherRateWronglySelected(1)));
-            Assert.Empty(b.Of(tds.DeductionsWithDTAAFlag(1)));
-            Assert.Empty(b.Of(tds.RecordsWith197Certificates()));
-            Assert.Empty(b.Of(tds.TanInformation(1)));
         }
 
         [Fact]
@@ -461,6 +472,8 @@ namespace Jalsano.TDS.Tests
             int challan = NewChallan(branch, 1000, new DateTime(2025, 3, 15), quarter: Quarter.Quarter4);
             Link(branch, challan, deduction);
 
+            Assert.Contains(code, RowsOf(tds.ChallanNotCreatedForBranch(1)).Select(r => Convert.ToString(r["BRANCHCODE"])));
+            Assert.DoesNotContain(code, RowsOf(tds.ChallanNotCreatedForBranch(3)).Select(r => Convert.ToString(r["BRANCHCODE"])));
             DataRow late = RowsOf(tds.GetListForInterestRecalculation(4)).Single(r => Convert.ToString(r["BRANCHCODE"]) == code);
             Assert.Equal(45m, Convert.ToDecimal(late["CALCULATEDINTEREST"]));
             Assert.True(tds.InterestAmountRecalculation(4));
@@ -488,7 +501,7 @@ namespace Jalsano.TDS.Tests
         public void Zero_TDS_deductions_are_linked_to_a_challan_and_given_a_BGL_code()
         {
             var tds = new TdsDataFacade();
-            var (branch, _) = NewBranch();
+            var (branch, code) = NewBranch();
             int payee = NewPayee(branch).ID;
             int zero = NewDeduction(branch, payee, 1000, 0, 0);
             int taxed = NewDeduction(branch, payee, 1000, 10);
@@ -498,6 +511,8 @@ namespace Jalsano.TDS.Tests
                 BGLCodeID = -1, BGLCode = "Z" + Unique(7), Description = "GL", SectionID = 8, ThresholdLimit = 30000, Category1 = 2, Category2 = 1
             });
             Assert.True(bgl > 0);
+
+            Assert.Equal(new[] { zero }, Ids(RowsOf(tds.GetDeductionfor194CDefaults(Paid, Paid)).Where(r => Convert.ToString(r["BRANCHCODE"]) == code)));
 
             Assert.True(tds.LinkingUnlinkedZeroTDS(1, branch));
             List<DataRow> unlinked = RowsOf(new MISReportFacade().GetMISDeductionRegisterDetails(branch, Form26, 1, "", "", None, None, true, 0, false));
