@@ -1,10 +1,12 @@
 using System;
+using System.Collections.Generic;
 using System.Data;
 using System.Linq;
 using Jalsano.Framework;
 using Jalsano.TDS.BusinessLayer.Facade;
 using Jalsano.TDS.BusinessObjects;
 using Jalsano.TDS.BusinessObjects.Company;
+using Jalsano.TDS.BusinessObjects.EReturn;
 using Xunit;
 using QAA = Jalsano.TDS.BusinessObjects.Form26QAA.Form26QAA;
 
@@ -400,44 +402,123 @@ namespace Jalsano.TDS.Tests
 
         // FinalUpdateFacade J1/J2: matching the consolidated file and the final update -----------------
 
+        private static readonly DateTime DeductedOn = new DateTime(2024, 5, 10);   // DeductionJobsTests.NewDeduction's date
+
+        private static eReturnDeductee Consolidated(int branch, string name, string pan, double tax, int record) => new eReturnDeductee
+        {
+            BranchId = branch, FormType = FormType.Form26, Quarter = Quarter.Quarter1, DeducteeID = 0, DeducteeName = name,
+            DeducteePAN = pan, DeducteePANReference = "", DeducteeCode = "2", PanFlag = 'V', DeductionID = 0, EReturnID = record,
+            EreturnChallanNo = 1, Mode = "O", IncomeTax = tax, TaxDeducted = tax, PaymentMade = tax * 10,
+            PaymentDate = DeductedOn, TaxDeductedDate = DeductedOn, TaxDeductedRate = 10, FinancialYear = 2024
+        };
+
+        /// <summary>The consolidated file of the branch's 26Q Q1 statement, loaded into the correction
+        /// workspace as a caller loads it (CorrectionFacade.SaveFVUFile): one challan paying the deductees.</summary>
+        private static bool LoadConsolidated(int branch, string bankChallanNo, DateTime paid, double incomeTax, double interest,
+                                             params eReturnDeductee[] deductees)
+        {
+            var challan = new eReturnChallan
+            {
+                ChallanID = 0, ChallanSerialNo = 1, BranchID = branch, Quarter = Quarter.Quarter1, FormType = FormType.Form26,
+                EReturnID = 1, DeducteeCount = deductees.Length, IsNillChallan = "N", ModeOfPayment = ModeOfPayment.Cash,
+                BankChallanNumber = bankChallanNo, ChallanPaidDate = paid, SectionID = 5, IncomeTax = incomeTax, Interest = interest,
+                TotalChallanAmount = incomeTax + interest, Filler3 = deductees.Length.ToString(), Filler4 = "",
+                LinkedDeductees = deductees.ToList()
+            };
+            string tan = "MUMF" + Unique(5) + "E", receipt = "1" + Unique(8);
+            var statement = new eReturnBatchHeader
+            {
+                BranchID = branch, FormNumber = FormType.Form26, Period = Quarter.Quarter1, Quarter = Quarter.Quarter1,
+                DeductorName = "Deductor " + tan, Address1 = "1 Main Road", StateID = 19, PinCode = "400001", FinancialYear = 2024,
+                AssesmentYear = 2025, TAN = tan, PAN = "AAACD" + Unique(4) + "K", StatusID = 2, DeductorTypeID = 14,
+                DeductorType = "K", GovtAddStateID = -1, GovtAddMinistry = -1, Filler1 = "1", BatchNumber = 1,
+                ResponsiblePersons = new ResponsiblePerson { PersonName = "Person " + tan, Designation = "Manager", StateID = 19 },
+                LinkedChallans = new List<eReturnChallan> { challan }, SalaryDetails = new List<eReturnSalaryDetail>()
+            };
+            var ack = new Acknowledgement { BranchID = branch, FormID = Form26, QuarterID = 1, RRNO = receipt, RRDate = paid };
+            var details = new CorrectionDetails
+            {
+                BranchID = branch, FormID = Form26, Quarter = 1, ReviseNumber = 1, ReviseRRNo = receipt,
+                AcknowledgeFiledDate = paid, FiledDate = paid
+            };
+            return new CorrectionFacade().SaveFVUFile(statement, ack, details, true);
+        }
+
         [Fact]
-        public void Local_records_are_offered_for_matching_and_a_statement_with_nothing_unmatched_is_updated()
+        public void A_loaded_consolidated_file_is_matched_to_the_local_records_and_the_final_update_copies_it()
         {
             var final = new FinalUpdateFacade();
+            var deductions = new DeductionFacade();
             int branch = DeductorJobsTests.NewBranch();
-            int payee = NewPayee(branch);
-            new DeductionFacade().SaveDeductionDetail(DeductionJobsTests.NewDeduction(branch, payee, 8000, 800), false, 2024);
-            int challanID = new ChallanFacade().SaveChallan(NewChallan(branch, 800, new DateTime(2024, 6, 7)));
-            string name = new DeducteeFacade().GetNonEmployees(branch).Single().DeducteeName;
+            int one = NewPayee(branch), two = NewPayee(branch);
+            int dedOne = deductions.SaveDeductionDetail(DeductionJobsTests.NewDeduction(branch, one, 8000, 800), false, 2024);
+            int dedTwo = deductions.SaveDeductionDetail(DeductionJobsTests.NewDeduction(branch, two, 3000, 300), false, 2024);
+            var paid = new DateTime(2024, 6, 7);
+            Challan local = NewChallan(branch, 1100, paid);
+            int challanID = new ChallanFacade().SaveChallan(local);
+            var payees = new DeducteeFacade().GetNonEmployees(branch);
+            NonEmployee payeeOne = payees.Single(p => p.DeducteeID == one), payeeTwo = payees.Single(p => p.DeducteeID == two);
 
-            Assert.Equal(challanID, final.GetChallansToMatch(0, 10, branch, Form26, 1, 0, 1).Single().ChallanID);
-            Assert.Equal(1, final.GetChallansToMatchCount(branch, Form26, 1, 5, 1));
-            Assert.Equal(0, final.GetChallansToMatchCount(branch, Form26, 1, 8, 1));
-            Assert.Equal(800, final.GetDeductionsToMatch(0, 10, branch, Form26, 1, 0, 1, 0, name, "", 0, 0, Common.DefaultDate,
-                Common.DefaultDate, 0, 0, Common.DefaultDate, Common.DefaultDate, 0).Single().TaxDeducted);
-            Assert.Equal(0, final.GetDeductionsToMatchCount(branch, Form26, 1, 0, 1, 0, name, "", 0, 0, Common.DefaultDate,
-                Common.DefaultDate, 900, 0, Common.DefaultDate, Common.DefaultDate, 0));
-            Assert.Equal(payee, final.GetNonEmployeePANRecordsToMatch(0, 10, branch, Form26, 1, 1, name, "").Single().DeducteeID);
-            Assert.Empty(final.GetEmployeePANRecordsToMatch(0, 10, branch, (int)FormType.Form24, 1, 1, name, ""));
-            Assert.Equal(1, final.GetPANRecordsToMatchCount(branch, Form26, 1, 1, "", ""));
+            // TRACES holds the challan with 50 of its 1100 as interest, another PAN for the first
+            // payee, the second payee's name misspelt and 350 deducted from him instead of 300.
+            string panOne = "AAAPF" + Unique(4) + "F";
+            Assert.True(LoadConsolidated(branch, local.BankChallanNumber, paid, 1050, 50,
+                Consolidated(branch, payeeOne.DeducteeName, panOne, 800, 1),
+                Consolidated(branch, payeeTwo.DeducteeName + "X", payeeTwo.PAN, 350, 2)));
 
-            // No consolidated file is loaded for the statement: nothing to list, match or wait for.
-            Assert.Empty(final.GetChallansToUpdate(0, 10, branch, Form26, 1, false));
-            Assert.Equal(0, final.GetChallansToUpdateCount(branch, Form26, 1, true));
-            Assert.Empty(final.GetDeductionsToUpdate(0, 10, branch, Form26, 1, false));
-            Assert.Equal(0, final.GetDeductionsToUpdateCount(branch, Form26, 1, false));
-            Assert.Empty(final.GetAllPanToUpdate(0, 10, branch, (short)Form26, 1));
-            Assert.Equal(0, final.GetPANUpdateCount(branch, Form26, 1));
-            Assert.Equal(0, final.UpdateChallan(branch, Form26, 1, 1, challanID));
-            Assert.Equal(0, final.UpdateDeduction(branch, Form26, 1, 1, 0));
-            Assert.Equal(0, final.UpdatePANRecord(branch, Form26, 1, 1, payee));
-            Assert.Equal(0, final.GetManuallyMatchedChallanDetailCount(branch, Form26, 1));
-            Assert.Equal(0, final.GetManuallyMatchedDeductionDetailCount(branch, Form26, 1));
+            // The challan is matched by its number, date and total.
+            ChallanUpdate challan = final.GetChallansToUpdate(0, 10, branch, Form26, 1, false).Single();
+            Assert.Equal(challanID, challan.eReturnChallan.MatchedID);
+            Assert.Equal(challanID, challan.Challan.ChallanID);
+            Assert.Equal(50, challan.eReturnChallan.Interest);
             Assert.False(final.IsChallanManualMatchingPending(branch, Form26, 1));
+            Assert.Equal(0, final.GetChallansToUpdateCount(branch, Form26, 1, true));
+            Assert.Equal(challanID, final.GetChallansToMatch(0, 10, branch, Form26, 1, 0, 1).Single().ChallanID);
+            Assert.Equal(0, final.GetChallansToMatchCount(branch, Form26, 1, 5, 2));   // taken by challan 1
+            Assert.Equal(1, final.UpdateOnlineChallanDetails(branch, (short)Form26, 1, 1, true));
+            Assert.True(final.GetChallansToUpdate(0, 10, branch, Form26, 1, false).Single().eReturnChallan.IsOnlineChallan);
+
+            // Deduction 1 is matched by its serial number and tax; deduction 2 is not, and the local
+            // deductions offered for it leave out the one deduction 1 took.
+            Assert.True(final.IsDedManualMatchingPending(branch, Form26, 1));
+            DeductionUpdate unmatched = final.GetDeductionsToUpdate(0, 10, branch, Form26, 1, true).Single();
+            Assert.Equal(2, unmatched.eReturnDeductee.DeductionSerialNo);
+            Assert.Equal(350, unmatched.eReturnDeductee.TaxDeducted);
+            Assert.Equal(0, unmatched.Deduction.DeductionID);
+            Assert.Equal(dedOne, final.GetDeductionsToUpdate(0, 10, branch, Form26, 1, false).First().Deduction.DeductionID);
+            Assert.Equal(2, final.GetDeductionsToUpdateCount(branch, Form26, 1, false));
+            Assert.Equal(dedTwo, final.GetDeductionsToMatch(0, 10, branch, Form26, 1, 0, 2, 0, "", "", 0, 0, Common.DefaultDate,
+                Common.DefaultDate, 0, 0, Common.DefaultDate, Common.DefaultDate, 0).Single().DeductionID);
+            Assert.Equal(0, final.GetDeductionsToMatchCount(branch, Form26, 1, 0, 2, 0, "", "", 0, 0, Common.DefaultDate,
+                Common.DefaultDate, 900, 0, Common.DefaultDate, Common.DefaultDate, 0));
+
+            // Payee 1 is matched by serial number and name (its PAN is to be updated); payee 2 is not.
+            Assert.True(final.IsPANManualMatchingPending(branch, Form26, 1));
+            Assert.Equal(2, final.GetPANUpdateCount(branch, Form26, 1));
+            PANUpdate panUpdate = final.GetAllPanToUpdate(0, 10, branch, (short)Form26, 1).First();
+            Assert.Equal(panOne, panUpdate.eReturnDeductee.DeducteePAN);
+            Assert.Equal(payeeOne.PAN, panUpdate.Deduction.DeducteePAN);
+            Assert.Equal(two, final.GetNonEmployeePANRecordsToMatch(0, 10, branch, Form26, 1, 2, "", "").Single().DeducteeID);
+            Assert.Equal(1, final.GetPANRecordsToMatchCount(branch, Form26, 1, 2, "", ""));
+
+            // While anything is unmatched the final update changes nothing.
+            Assert.Equal(0, final.FinalUpdate(branch, (short)Form26, 1));
+            Assert.Equal(300, deductions.GetDeductionDetail(dedTwo).TaxDeducted);
+
+            // Matched by hand, then updated: the local records take the consolidated values.
+            Assert.Equal(1, final.UpdateDeduction(branch, Form26, 1, 2, dedTwo));
+            Assert.Equal(1, final.UpdatePANRecord(branch, Form26, 1, 2, two));
+            Assert.Equal(1, final.UpdateChallan(branch, Form26, 1, 1, challanID));
+            Assert.Equal(1, final.GetManuallyMatchedDeductionDetailCount(branch, Form26, 1));
+            Assert.Equal(1, final.GetManuallyMatchedChallanDetailCount(branch, Form26, 1));
             Assert.False(final.IsDedManualMatchingPending(branch, Form26, 1));
             Assert.False(final.IsPANManualMatchingPending(branch, Form26, 1));
-            Assert.Equal(0, final.UpdateOnlineChallanDetails(branch, (short)Form26, 1, 1, true));
             Assert.Equal(1, final.FinalUpdate(branch, (short)Form26, 1));
+            Assert.Equal(350, deductions.GetDeductionDetail(dedTwo).TaxDeducted);
+            Assert.Equal(800, deductions.GetDeductionDetail(dedOne).TaxDeducted);
+            Assert.Equal(50, new ChallanFacade().GetChallanDetail(challanID).Interest);
+            Assert.Equal(panOne, new DeducteeFacade().GetNonEmployees(branch).Single(p => p.DeducteeID == one).PAN);
+            Assert.Equal(0, final.GetPANUpdateCount(branch, Form26, 1));
         }
     }
 }
