@@ -173,20 +173,21 @@ BEGIN
     AND (IFNULL(p_DEDUCTEESLNO, 0) <= 0 OR D.SERIALNO = p_DEDUCTEESLNO);
 END //
 
--- Saves a certificate as edited: with p_OLDCERTNO, every deduction of the branch that carries that
--- printed number takes the new number, date and given mark (the certificate is renumbered as a
--- whole); without it, the deduction's own certificate is written (made when it has none).
--- Rows affected = certificate rows written.
+-- Saves a certificate as edited: with p_OLDCERTNO, every deduction of the branch and form of
+-- p_DEDUCTIONID that carries that printed number takes the new number, date and given mark (the
+-- certificate is renumbered as a whole); without it, the deduction's own certificate is written
+-- (made when it has none). Rows affected = certificate rows written.
 CREATE PROCEDURE USP_TDS_SaveForm16ADetails(IN p_BRANCHID INT, IN p_DEDUCTIONID INT, IN p_SECTIONID INT,
     IN p_CERTNO INT, IN p_PRINTCERTNO VARCHAR(50), IN p_CERTDATE DATETIME, IN p_ISCERTGIVEN TINYINT(1),
     IN p_OLDCERTNO VARCHAR(50))
 BEGIN
-  IF IFNULL(p_OLDCERTNO, '') <> '' AND EXISTS (SELECT 1 FROM CERTIFICATENO N JOIN DEDUCTION X
-       ON X.DEDUCTIONID = N.DEDUCTIONID WHERE X.BRANCHID = p_BRANCHID AND N.CERTIFICATENO = p_OLDCERTNO) THEN
-    UPDATE CERTIFICATENO N JOIN DEDUCTION X ON X.DEDUCTIONID = N.DEDUCTIONID
-       SET N.TDSCERTIFICATENO = p_CERTNO, N.CERTIFICATENO = p_PRINTCERTNO, N.CERTIFICATEDATE = p_CERTDATE,
-           N.ISCERTIFICATEGIVEN = IFNULL(p_ISCERTGIVEN, 0)
-     WHERE X.BRANCHID = p_BRANCHID AND N.CERTIFICATENO = p_OLDCERTNO;
+  DECLARE v_form INT DEFAULT (SELECT FORMID FROM DEDUCTION WHERE DEDUCTIONID = p_DEDUCTIONID);
+  IF IFNULL(p_OLDCERTNO, '') <> '' AND EXISTS (SELECT 1 FROM CERTIFICATENO
+       WHERE BRANCHID = p_BRANCHID AND FORMID = v_form AND CERTIFICATENO = p_OLDCERTNO) THEN
+    UPDATE CERTIFICATENO
+       SET TDSCERTIFICATENO = p_CERTNO, CERTIFICATENO = p_PRINTCERTNO, CERTIFICATEDATE = p_CERTDATE,
+           ISCERTIFICATEGIVEN = IFNULL(p_ISCERTGIVEN, 0)
+     WHERE BRANCHID = p_BRANCHID AND FORMID = v_form AND CERTIFICATENO = p_OLDCERTNO;
   ELSEIF EXISTS (SELECT 1 FROM CERTIFICATENO WHERE DEDUCTIONID = p_DEDUCTIONID) THEN
     UPDATE CERTIFICATENO
        SET TDSCERTIFICATENO = p_CERTNO, CERTIFICATENO = p_PRINTCERTNO, CERTIFICATEDATE = p_CERTDATE,
