@@ -360,10 +360,11 @@ BEGIN
   ORDER BY D.SERIALNO, D.DEDUCTEEID;
 END //
 
--- Highest challan serial number of the branch, form and quarter (NULL when none; the caller takes 0).
+-- Highest challan serial number of the branch, form and quarter (0 when none: the caller's
+-- Convert.ToInt32 does not take DBNull).
 CREATE PROCEDURE USP_TDS_GetMaxChallanSerialNo(IN p_BRANCHID INT, IN p_FORMID INT, IN p_QUARTER INT)
 BEGIN
-  SELECT MAX(SERIALNO) AS SERIALNO FROM CHALLAN
+  SELECT IFNULL(MAX(SERIALNO), 0) AS SERIALNO FROM CHALLAN
    WHERE BRANCHID = p_BRANCHID AND FORMID = p_FORMID AND QUARTER = p_QUARTER;
 END //
 
@@ -409,10 +410,11 @@ BEGIN
    WHERE BRANCHID = p_BRANCHID AND FORMID = p_FORMID AND QUARTER = p_QUARTER AND CHALLANPAIDDATE IS NULL;
 END //
 
--- Highest serial number of the branch's employees (p_ISNONEMPLOYEE = 0) or non-employees.
+-- Highest serial number of the branch's employees (p_ISNONEMPLOYEE = 0) or non-employees; 0 when
+-- none (the caller's Convert.ToInt32 does not take DBNull).
 CREATE PROCEDURE USP_TDS_GetSerialNo(IN p_BRANCHID INT, IN p_ISNONEMPLOYEE TINYINT(1))
 BEGIN
-  SELECT MAX(SERIALNO) AS SERIALNO FROM DEDUCTEE
+  SELECT IFNULL(MAX(SERIALNO), 0) AS SERIALNO FROM DEDUCTEE
    WHERE BRANCHID = p_BRANCHID AND ISDEDUCTEEANEMPLOYEE = 1 - IFNULL(p_ISNONEMPLOYEE, 0);
 END //
 
