@@ -354,6 +354,55 @@ namespace Jalsano.TDS.Tests
             Assert.Equal(0, new DeductionFacade().GetDeductionCount(branch));
         }
 
+        [Fact]
+        public void A_Form_27_template_keeps_the_rate_basis_and_grossing_up_of_a_foreign_payment()
+        {
+            int branch = DeductorJobsTests.NewBranch();
+            var facade = new ImportExportFacade();
+            Challan challan = TemplateChallan(1, 100);
+            challan.SectionID = 17;
+            var template = new ImportExportForm27
+            {
+                BranchID = branch, FormID = (int)FormType.Form27, Quarter = (int)Quarter.Quarter1, ChallansForm27 = new List<Challan> { challan },
+                DeductionsForm27 = new List<DeductionForm27>
+                {
+                    new DeductionForm27
+                    {
+                        CustID = "F" + Unique(6), DeductionSerialNo = 1, DeducteeName = "Foreign " + Unique(5), PAN = "PANNOTAVBL",
+                        DeducteeCode = 2, SectionID = 17, AmountOfPayment = 1000, AmountPaidCreditedDate = new DateTime(2024, 6, 1),
+                        IncomeTaxAmount = 100, ChallanSerialNo = 1, RateAsPer = 'A', IsGrossingUp = true
+                    }
+                }
+            };
+            Assert.True(facade.ImportExcel(template, true, true, false, false));
+
+            DeductionForm27 exported = facade.ExportForm27(branch, 3, 1, false).DeductionsForm27.Single();
+            Assert.Equal('A', exported.RateAsPer);
+            Assert.True(exported.IsGrossingUp);
+            Assert.Equal(1, exported.ChallanSerialNo);
+            Assert.True(new DeducteeFacade().GetNonEmployeeDetail((int)facade.GetDeducteeDetails(branch).Rows[0]["DEDUCTEEID"]).IsApplicable27);
+        }
+
+        [Fact]
+        public void A_master_template_saves_the_deductor_of_every_quarter_and_renumbers_the_serials()
+        {
+            int branch = DeductorJobsTests.NewBranch();
+            var facade = new ImportExportFacade();
+            var deductor = new DataTable();
+            foreach (string column in new[] { "DEDUCTORNAME", "TAN", "PAN", "ADDRESS1", "ADDRESS2", "ADDRESS3", "ADDRESS4", "ADDRESS5", "STATEID", "PINCODE", "EMAILADDRESS", "PHONENO" })
+                deductor.Columns.Add(column);
+            string tan = "MUMX" + Unique(5) + "A";
+            deductor.Rows.Add("Master " + tan, tan, "AAACX" + Unique(4) + "K", "1 Main Road", "", "", "", "", "19", "400001", "m@example.com", "22000000");
+            Assert.True(facade.SaveDeductor(deductor, branch, "2,3"));
+            Assert.Equal(tan, new DeductorFacade().GetDeductorDetail(branch, 2, Quarter.Quarter3).TAN);
+            Assert.Equal(tan, new DeductorFacade().GetDeductorTAN(branch, 4));
+
+            Assert.True(facade.ImportExcel(Template26(branch, TemplateDeduction26("X" + Unique(6), 5, 100, 1), TemplateDeduction26("X" + Unique(6), 9, 100, 1)),
+                true, true, false, false));
+            Assert.True(facade.UpdateSerialNo(branch, "2"));
+            Assert.Equal(new[] { 1, 2 }, facade.GetExistingDeductionSerialNo(branch, 2, 1));
+        }
+
         private static ImportExportSalary TemplateSalary(int branch, int deductee) => new ImportExportSalary
         {
             employee = new ImportEmployee { DeducteeID = deductee },
