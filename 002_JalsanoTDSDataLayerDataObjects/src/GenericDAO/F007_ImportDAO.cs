@@ -325,7 +325,7 @@ namespace Jalsano.TDS.DataLayer.DataObjects.GenericDAO
         {
             return new Business.CountryCode()
             {
-                CountryID = Convert.ToInt32(dr["COUNTRYCODE"]),
+                CountryID = Convert.ToInt32(dr["COUNTRYID"]),
                 CountryName = Convert.ToString(dr["COUNTRYNAME"])
             };
         }
