@@ -1,21 +1,25 @@
 -- Procedures called by SQLF007_Import (002/MSSql/SQLF007_Import.cs): the format-007 import of
 -- employees, salary deductions and TDS figures, and the challan CIN details a bank's file brings.
 -- Lists are comma separated (UFN_TDS_F0InList, SQLF005_Import.sql). A month given as MONTHYEAR is
--- YYYYMM when above 12, else the month number (1-12), of the financial year FINYEAR where given
--- (April-December in FINYEAR, January-March in FINYEAR + 1).
+-- MMYYYY (52024 = May 2024, as the parked amounts' MonthYear; YYYYMM is also taken), else the month
+-- number (1-12) of the financial year FINYEAR where given (April-December in FINYEAR,
+-- January-March in FINYEAR + 1).
 -- Written elsewhere: USP_TDS_SaveSalaryDetails, USP_TDS_Save/DeleteSection10Details,
 -- USP_TDS_Save/DeleteSection16Details, USP_TDS_Save/DeleteChapterVIADetails (SqlSalaryDetails.sql);
--- USP_TDS_GetCountries (SQLDeduction.sql). USP_TDS_GetDeductionsCountF007 and
--- USP_TDS_GetAllBankCountryCode are also called by SqlF006_Import.
+-- USP_TDS_GetCountries (SQLDeduction.sql); USP_TDS_GetAllBankCountryCode (SQLF003_Import.sql, where
+-- the bank text imports wrote it first). USP_TDS_GetDeductionsCountF007 is also called by
+-- SqlF006_Import.
 
 DELIMITER //
 
 -- 1 when the date falls in the month p_MONTHYEAR (see the header) of financial year p_FINYEAR.
 CREATE FUNCTION UFN_TDS_F0InMonth(p_DATE DATETIME, p_MONTHYEAR INT, p_FINYEAR INT) RETURNS TINYINT(1) DETERMINISTIC
 RETURN p_DATE IS NOT NULL AND
-  IF(p_MONTHYEAR > 12, YEAR(p_DATE) * 100 + MONTH(p_DATE) = p_MONTHYEAR,
-     MONTH(p_DATE) = p_MONTHYEAR AND (IFNULL(p_FINYEAR, 0) = 0
-       OR YEAR(p_DATE) = IF(p_MONTHYEAR >= 4, p_FINYEAR, p_FINYEAR + 1))) //
+  CASE WHEN p_MONTHYEAR <= 12 THEN MONTH(p_DATE) = p_MONTHYEAR AND (IFNULL(p_FINYEAR, 0) = 0
+            OR YEAR(p_DATE) = IF(p_MONTHYEAR >= 4, p_FINYEAR, p_FINYEAR + 1))
+       WHEN p_MONTHYEAR DIV 100 >= 1900 AND p_MONTHYEAR MOD 100 BETWEEN 1 AND 12
+            THEN YEAR(p_DATE) * 100 + MONTH(p_DATE) = p_MONTHYEAR
+       ELSE MONTH(p_DATE) * 10000 + YEAR(p_DATE) = p_MONTHYEAR END //
 
 -- J1 -----------------------------------------------------------------------------------------------
 
@@ -241,11 +245,6 @@ END //
 CREATE PROCEDURE USP_TDS_GetBSRCodes()
 BEGIN
   SELECT DISTINCT BSRCODE FROM REMITTINGBANK WHERE IFNULL(BSRCODE, '') <> '' ORDER BY BSRCODE;
-END //
-
-CREATE PROCEDURE USP_TDS_GetAllBankCountryCode()
-BEGIN
-  SELECT BANKCOUNTRYID, COUNTRYID, BANKCOUNTRYCODE, BANKCOUNTRYNAME FROM BANKCOUNTRYCODE ORDER BY BANKCOUNTRYCODE;
 END //
 
 CREATE PROCEDURE USP_TDS_GetAllBankStateCode()

@@ -2,12 +2,13 @@
 -- imports 006, 007 and 011 and the deductee updates they make. Lists (p_BRANCHCODES, ...) are comma
 -- separated (UFN_TDS_F0InList, SQLF005_Import.sql).
 -- Written elsewhere: USP_TDS_GetAllDeducteeIDsF007, USP_TDS_UpdateExistingDeducteesF007
--- (SQLF005_Import.sql); USP_TDS_GetDeductionsCountF007, USP_TDS_GetAllBankCountryCode
--- (SQLF007_Import.sql); USP_TDS_GetAllDeducteeIDsF011, USP_TDS_GETEMPLOYEEIDBASEDONREFERENCEANDBRANCHF011,
--- USP_TDS_UpdateExistingDeducteesF011 (SQLF011_Import.sql); USP_TDS_DeleteAllParkedAmounts,
--- USP_TDS_SaveParkedAmountCB (the bank text imports' file); USP_TDS_GetStates (SqlState.sql),
--- USP_TDS_GetAllTaxSections, USP_TDS_GetDefaultSettings, USP_TDS_GetCompanyBranch(forExcel),
--- USP_TDS_GetAllEmployeePanReference, USP_TDS_GetEmpMaxSrNo, USP_TDS_GetDeducteeIDBasedonReferenceAndBranch,
+-- (SQLF005_Import.sql); USP_TDS_GetDeductionsCountF007 (SQLF007_Import.sql);
+-- USP_TDS_GetAllBankCountryCode (SQLF003_Import.sql); USP_TDS_GetAllDeducteeIDsF011,
+-- USP_TDS_GETEMPLOYEEIDBASEDONREFERENCEANDBRANCHF011, USP_TDS_UpdateExistingDeducteesF011
+-- (SQLF011_Import.sql); USP_TDS_DeleteAllParkedAmounts, USP_TDS_SaveParkedAmountCB
+-- (SqlTextImport.sql); USP_TDS_GetStates (SqlState.sql), USP_TDS_GetAllTaxSections,
+-- USP_TDS_GetDefaultSettings, USP_TDS_GetCompanyBranch(forExcel), USP_TDS_GetAllEmployeePanReference,
+-- USP_TDS_GetEmpMaxSrNo, USP_TDS_GetDeducteeIDBasedonReferenceAndBranch,
 -- USP_TDS_GetTextFilesDeductionSerialNo (their owners' files).
 
 DELIMITER //

@@ -307,6 +307,21 @@ namespace Jalsano.TDS.Tests
             Assert.Equal(payee.DeducteeID, Convert.ToInt32(import.GetEmployeeIDBasedOnReferenceNo(code, renamed, false).Rows[0]["DEDUCTEEID"]));
         }
 
+        [Fact]
+        public void Parked_amounts_of_a_month_are_replaced_by_the_imported_ones()
+        {
+            var import = new F006_ImportFacade();
+            var (branch, code) = NewBranch();
+            ParkedAmount Parked(double amount) => new ParkedAmount { MonthYear = 22025, BranchID = branch, F1FormType = "26Q", F1AccountNumber = "P26", F1Amount = amount };
+            Assert.True(import.ImportParkedAmount(new List<ParkedAmount> { Parked(400) }));
+            Assert.True(import.ImportParkedAmount(new List<ParkedAmount> { Parked(250) }));
+
+            var text = new TextImportFacade();
+            Assert.Equal(1, text.GetParkedAmountCount("022025", code, "26Q"));
+            int id = Convert.ToInt32(text.GetParkedAmountDetails(0, 5, "022025", code, "26Q").Rows[0]["ID"]);
+            Assert.Equal(250, text.GetParkedAmount(id).Amount);
+        }
+
         // F007_ImportFacade ------------------------------------------------------------------------------
 
         private static ImportDeduction Staff007(int branch, string reference) => new ImportDeduction
@@ -397,8 +412,8 @@ namespace Jalsano.TDS.Tests
             Assert.False(new F005_ImportFacade().CheckEntryType(branch, 1, 2, partPayment));
             Assert.Equal(1800, import.GetTdsMade(branch, reference));
 
-            Assert.Equal(0, import.DeleteTdsData(202406, branch.ToString()));
-            Assert.True(import.DeleteTdsData(202405, branch.ToString()) > 0);
+            Assert.Equal(0, import.DeleteTdsData(62024, branch.ToString()));
+            Assert.True(import.DeleteTdsData(52024, branch.ToString()) > 0);
             Assert.Equal(0, import.GetTdsMade(branch, reference));
         }
 
@@ -414,7 +429,7 @@ namespace Jalsano.TDS.Tests
             DataRow row = import.GetTDS26QVData(2024, 5, branch.ToString()).Rows.Cast<DataRow>().Single();
             Assert.Equal(20000m, row["PAYMENTMADE"]);
             Assert.Equal("194C", row["SECTIONNAME"]);
-            Assert.Single(import.GetTDS26QVData(0, 202405, branch.ToString()).Rows);
+            Assert.Single(import.GetTDS26QVData(0, 52024, branch.ToString()).Rows);
             Assert.Empty(import.GetTDS26QVData(2023, 5, branch.ToString()).Rows);
         }
 
