@@ -282,7 +282,9 @@ namespace Jalsano.TDS.Tests
             Assert.Equal(0L, Convert.ToInt64(import.GetDeductionCount(code, 1, false).Rows[0]["DEDUCTIONCOUNT"]));
             Assert.Equal(1L, Convert.ToInt64(import.GetOTDDeductionCount(code, 1, true).Rows[0]["DEDUCTIONCOUNT"]));
             Assert.Equal(payee.DeducteeName, import.GetBranchDeductorsList(code).Rows[0]["NAME"]);
-            Assert.NotNull(import.GetAllBankCountryCode());
+            string bankCode = "B" + Unique(6);
+            new CountryCodeFacade().SaveBankCountryCode(new CountryCode { CountryID = 65, BankCountryCode = bankCode, BankCountryName = "Singapore" });
+            Assert.Contains(import.GetAllBankCountryCode(), c => c.BankCountryCode == bankCode && c.CountryID == 65);
         }
 
         [Fact]
@@ -521,7 +523,14 @@ namespace Jalsano.TDS.Tests
             Assert.Equal(0, import.CheckExistingRecords(code, 6));
             Assert.Equal(1L, Convert.ToInt64(import.GetDeductionCount(code, 5).Rows[0]["DEDUCTIONCOUNT"]));
             Assert.Equal(1L, Convert.ToInt64(import.GetTextFilesDeductionSerialNo(code, 1).Rows[0]["SERIALNO"]));
-            Assert.NotNull(import.GetURNDetails());
+
+            string receipt = "U" + Unique(8);
+            new AcknowledgementFacade().SaveAcknowledgementDetail(new Acknowledgement
+            {
+                BranchID = branch, FormID = 1, QuarterID = 1, RRNO = "O" + Unique(9), ReceiptNo = receipt,
+                RRDate = new DateTime(2024, 7, 20), EReturnGeneratedDate = new DateTime(2024, 7, 15), IsValid = true
+            });
+            Assert.Equal(receipt, import.GetURNDetails().Rows.Cast<DataRow>().Single(r => Convert.ToInt32(r["BRANCHID"]) == branch)["URN"]);
         }
     }
 }
