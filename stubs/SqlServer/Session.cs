@@ -378,10 +378,11 @@ sealed class Session(TcpClient client, Settings settings)
         return list.ToArray();
     });
 
-    /// <summary>The RPC parameter for a procedure parameter: @NAME for p_NAME, else @NAME for NAME, else by position when unnamed.</summary>
+    /// <summary>The RPC parameter for a procedure parameter: @NAME for p_NAME, else @NAME for NAME, else by position when unnamed
+    /// (spaces around an RPC parameter name are dropped, as SQL Server ignores trailing spaces).</summary>
     static Param Match(string procParam, List<Param> ps, int position)
     {
-        static string Bare(Param p) => p.Name.TrimStart('@');
+        static string Bare(Param p) => p.Name.Trim().TrimStart('@');
         return ps.FirstOrDefault(p => Bare(p) != "" && procParam.Equals("p_" + Bare(p), StringComparison.OrdinalIgnoreCase))
             ?? ps.FirstOrDefault(p => Bare(p) != "" && procParam.Equals(Bare(p), StringComparison.OrdinalIgnoreCase))
             ?? (position < ps.Count && Bare(ps[position]) == "" ? ps[position] : null);

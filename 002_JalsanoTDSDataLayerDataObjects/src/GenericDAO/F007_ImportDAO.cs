@@ -325,7 +325,7 @@ namespace Jalsano.TDS.DataLayer.DataObjects.GenericDAO
         {
             return new Business.CountryCode()
             {
-                CountryID = Convert.ToInt32(dr["COUNTRYID"]),
+                CountryID = Convert.ToInt32(dr["COUNTRYCODE"]),
                 CountryName = Convert.ToString(dr["COUNTRYNAME"])
             };
         }

@@ -928,7 +928,7 @@ namespace Jalsano.TDS.DataLayer.DataObjects.MSSql
                 SqlParameter[] updtParametersDDOTransactionDet = new SqlParameter[]
                 {
                     new SqlParameter("@FORMTYPE",DDOTDF24G.FormType),
-                    new SqlParameter("@BRANCHID", DDOTDF24G.BranchId),
+                    new SqlParameter("@BRANCHID ", DDOTDF24G.BranchId),
                     new SqlParameter("@MONTHID",DDOTDF24G.MonthId),
                        new SqlParameter("@DEDUCTORID",DDOTDF24G.DeductorId),
                     new SqlParameter("@DEDUCTORNAME",DDOTDF24G.DeductorName),
