@@ -6,6 +6,7 @@ using Jalsano.Framework;
 using Jalsano.TDS.BusinessLayer.Facade;
 using Jalsano.TDS.BusinessObjects;
 using Jalsano.TDS.BusinessObjects.Company;
+using Jalsano.TDS.BusinessObjects.EReturn;
 using Xunit;
 
 namespace Jalsano.TDS.Tests
@@ -379,14 +380,22 @@ namespace Jalsano.TDS.Tests
         }
 
         [Fact]
-        public void Bulk_delete_is_not_blocked_before_a_statement_is_filed()
+        public void Bulk_delete_is_blocked_once_a_statement_is_filed()
         {
-            // A filed statement (an acknowledgement with its receipt number) sets the block; saving
-            // one belongs to the acknowledgement area, whose procedures are not there yet.
             var bulk = new BulkDeleteFacade();
             int branch = NewBranch();
             Assert.False(bulk.BulkDeleteBlock(branch, (int)FormType.Form26, 1));
             Assert.False(bulk.BulkDeleteAutoBlock(branch));
+
+            // Filed: the acknowledgement of the Form 26 quarter 1 statement, with its receipt number.
+            Assert.True(new AcknowledgementFacade().SaveAcknowledgementDetail(new Acknowledgement
+            {
+                BranchID = branch, FormID = (int)FormType.Form26, QuarterID = 1, RRNO = "O" + Unique(9), ReceiptNo = "R" + Unique(8),
+                RRDate = new DateTime(2024, 7, 20), EReturnGeneratedDate = new DateTime(2024, 7, 15), IsValid = true
+            }) > 0);
+            Assert.True(bulk.BulkDeleteBlock(branch, (int)FormType.Form26, 1));
+            Assert.False(bulk.BulkDeleteBlock(branch, (int)FormType.Form26, 2));
+            Assert.True(bulk.BulkDeleteAutoBlock(branch));
         }
 
         // DataTransferFacade J1 --------------------------------------------------------------------

@@ -4,6 +4,7 @@ using System.Configuration;
 using System.Data;
 using System.Linq;
 using System.Text.RegularExpressions;
+using Jalsano.Framework;
 using Jalsano.TDS.BusinessLayer.Facade;
 using Jalsano.TDS.BusinessObjects;
 using Jalsano.TDS.BusinessObjects.Company;
@@ -345,15 +346,30 @@ namespace Jalsano.TDS.Tests
             Assert.Equal(1, audits.GetBankAuditPagedCount(editorBranch, "", "", "", ""));
             Assert.Equal(AuditType.Deleted, audits.GetBankAuditPaged(0, 10, editorBranch, "", "", "", "").Single().AuditType);
 
-            // The other kinds are written by other areas' saves; their pages run on the same rows.
-            Assert.Empty(audits.GetDeductionAuditPaged(0, 10, 0, "", "", 1, 1, name, "", 0, 0, 0, 0, DateTime.MinValue, DateTime.MinValue, DateTime.MinValue, DateTime.MinValue, 0));
-            Assert.Equal(0, audits.GetDeductionAuditPagedCount(0, "", "", 1, 1, name, "", 0, 0, 0, 0, DateTime.MinValue, DateTime.MinValue, DateTime.MinValue, DateTime.MinValue, 0));
-            Assert.Empty(audits.GetChallanAuditPaged(0, 10, 0, "", "", 1, 1, 0, 0, DateTime.MinValue, DateTime.MinValue, 0, name));
-            Assert.Equal(0, audits.GetChallanPagedCount(0, "", "", 1, 1, 0, 0, DateTime.MinValue, DateTime.MinValue, 0, name));
-            Assert.Empty(audits.GetBranchAuditPaged(0, 10, 0, name, ""));
-            Assert.Equal(0, audits.GetBranchAuditPagedCount(0, name, ""));
-            Assert.Empty(audits.GetDeducteeAuditPaged(0, 10, 0, "", "", name, ""));
-            Assert.Equal(0, audits.GetDeducteeAuditPagedCount(0, "", "", name, ""));
+            // The other kinds are written by the other areas' saves with their audits: a branch, a payee
+            // of it, a deduction to the payee and a challan of the branch.
+            int branch = SaveBranch(name, -1, false);
+            var deductees = new DeducteeFacade();
+            NonEmployee payee = DeducteeJobsTests.NewNonEmployee(branch, name);
+            payee.DeducteeAudit = AuditOf(AuditType.Inserted, editor, name);
+            deductees.SaveNonEmployeeDetail(payee, false, false, false, false, false);
+            int payeeID = deductees.GetNonEmployees(branch).Single().DeducteeID;
+            Assert.True(new DeductionFacade().SaveDeductionDetail(DeductionJobsTests.NewDeduction(branch, payeeID, 10000, 1000), false, 2024) > 0);
+            Assert.True(new ChallanFacade().SaveChallan(new Challan
+            {
+                ChallanID = -1, BranchID = branch, FormType = FormType.Form26, Quarter = Quarter.Quarter1, SectionID = 8,
+                ModeOfPayment = ModeOfPayment.Cash, BankChallanNumber = Unique(5), ChallanPaidDate = new DateTime(2024, 6, 7),
+                IncomeTax = 100, TotalChallanAmount = 100, MinorHead = 200, IsNillChallan = "N", ChallanAudit = AuditOf(AuditType.Inserted, editor, name)
+            }) > 0);
+            DateTime none = DateTime.MinValue;
+            Assert.Equal("Branch " + name, audits.GetDeductionAuditPaged(0, 10, 0, "", "", 2, 1, name, "", 0, 0, 0, 0, none, none, none, none, 0).Single().Branch);
+            Assert.Equal(1, audits.GetDeductionAuditPagedCount(0, "", "", 2, 1, name, "", 0, 0, 0, 0, none, none, none, none, 0));
+            Assert.Equal(name, audits.GetChallanAuditPaged(0, 10, branch, "", "", 2, 1, 0, 0, none, none, 0, "").Single().EditedBy);
+            Assert.Equal(1, audits.GetChallanPagedCount(branch, "", "", 2, 1, 0, 0, none, none, 0, ""));
+            Assert.Equal(AuditType.Inserted, audits.GetBranchAuditPaged(0, 10, 0, name, "").Single().AuditType);
+            Assert.Equal(1, audits.GetBranchAuditPagedCount(0, name, ""));
+            Assert.Equal(name, audits.GetDeducteeAuditPaged(0, 10, 0, "", "", name, "").Single().EditedBy);
+            Assert.Equal(1, audits.GetDeducteeAuditPagedCount(0, "", "", name, ""));
         }
 
         [Fact]
