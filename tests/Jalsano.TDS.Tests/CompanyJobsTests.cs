@@ -36,6 +36,37 @@ namespace Jalsano.TDS.Tests
             return new CompanyFacade().SaveCompanyBranch(code, branch, "");
         }
 
+        /// <summary>The year argument of the e-return facade that opens the base catalog.</summary>
+        private const int BaseYear = 2009;
+
+        private static int NewPayee(int branch)
+        {
+            string reference = "F" + Unique(7);
+            new DeducteeFacade().SaveNonEmployeeDetail(DeducteeJobsTests.NewNonEmployee(branch, reference), false, false, false, false, false);
+            return new DeducteeFacade().GetNonEmployees(branch).Single(n => n.ReferenceNumber == reference).DeducteeID;
+        }
+
+        private static Acknowledgement NewAck(int branch, int form, int quarter) => new Acknowledgement
+        {
+            BranchID = branch, FormID = form, QuarterID = quarter, RRNO = "O" + Unique(9), RRDate = new DateTime(2024, 7, 20),
+            EReturnGeneratedDate = new DateTime(2024, 7, 15), IsValid = true
+        };
+
+        private static string StatusOf(CommonFacade common, int user, string code, int form, int quarter) =>
+            (string)common.GeteReturnAnnexureDetails(user, false).Rows.Cast<DataRow>().Single(r =>
+                (string)r["BRANCHCODE"] == code && Convert.ToInt32(r["FORMID"]) == form && Convert.ToInt32(r["QUARTER"]) == quarter)["STATUS"];
+
+        /// <summary>The one row of an annexure summary: form, quarter and branch count.</summary>
+        private static (int, int, int) SummaryRow(DataTable summary)
+        {
+            DataRow r = summary.Rows.Cast<DataRow>().Single();
+            return (Convert.ToInt32(r["FORMID"]), Convert.ToInt32(r["QUARTER"]), Convert.ToInt32(r["BRANCHCOUNT"]));
+        }
+
+        private static int NotGenerated(CommonFacade common, int user, int form, int quarter) =>
+            Convert.ToInt32(common.GetEReturnAnnexureNotGeneratedSummaryDetails(user, false).Rows.Cast<DataRow>()
+                .Single(r => Convert.ToInt32(r["FORMID"]) == form && Convert.ToInt32(r["QUARTER"]) == quarter)["BRANCHCOUNT"]);
+
         // J2: maintain branches ------------------------------------------------------------------
 
         [Fact]
@@ -402,7 +433,7 @@ namespace Jalsano.TDS.Tests
         // CommonFacade J1, J2: dashboard and e-return status of a branch ------------------------
 
         [Fact]
-        public void The_dashboard_sums_the_challans_of_a_branch_and_the_branches_under_it()
+        public void The_dashboard_sums_the_deductions_and_challans_of_a_branch_and_the_branches_under_it()
         {
             var common = new CommonFacade();
             int before = common.GetFileSummaryInfo(false).BranchCount;
@@ -420,39 +451,58 @@ namespace Jalsano.TDS.Tests
                     IncomeTax = amount, TotalChallanAmount = amount, MinorHead = 200, IsNillChallan = "N",
                     ChallanAudit = NewAudit(AuditType.Inserted)
                 }) > 0);
+            // A 26Q deduction of Q1, paid in May, in each branch.
+            foreach (var (branch, payment) in new[] { (parent, 20000.0), (child, 5000.0) })
+                Assert.True(new DeductionFacade().SaveDeductionDetail(DeductionJobsTests.NewDeduction(branch, NewPayee(branch), payment, payment / 10), false, 2024) > 0);
 
             DataRow q1 = common.GetDeductionChallanSummary(parent, 2, false).Rows.Cast<DataRow>().Single(r => Convert.ToInt32(r["QUARTER"]) == 1);
-            Assert.Equal(2, Convert.ToInt32(q1["CHALLANCOUNT"]));
-            Assert.Equal(1250m, Convert.ToDecimal(q1["CHALLANAMOUNT"]));
-            Assert.Equal(0, Convert.ToInt32(common.GetDeductionChallanSummary(parent, 1, false).Rows[0]["CHALLANCOUNT"]));
-            Assert.Equal(1, Convert.ToInt32(common.GetDeductionChallanSummary(child, 2, false).Rows[0]["CHALLANCOUNT"]));
+            Assert.Equal((2, 1250m), (Convert.ToInt32(q1["CHALLANCOUNT"]), Convert.ToDecimal(q1["CHALLANAMOUNT"])));
+            Assert.Equal((2, 25000m, 2500m), (Convert.ToInt32(q1["DEDUCTIONCOUNT"]), Convert.ToDecimal(q1["AMOUNTPAID"]), Convert.ToDecimal(q1["TDSAMOUNT"])));
+            DataRow parentQ1Of24Q = common.GetDeductionChallanSummary(parent, 1, false).Rows[0];
+            Assert.Equal((0, 0), (Convert.ToInt32(parentQ1Of24Q["CHALLANCOUNT"]), Convert.ToInt32(parentQ1Of24Q["DEDUCTIONCOUNT"])));
+            DataRow childQ1 = common.GetDeductionChallanSummary(child, 2, false).Rows[0];
+            Assert.Equal((1, 1, 500m), (Convert.ToInt32(childQ1["CHALLANCOUNT"]), Convert.ToInt32(childQ1["DEDUCTIONCOUNT"]), Convert.ToDecimal(childQ1["TDSAMOUNT"])));
 
             DataTable months = common.GetDedChallanMonthSummary(parent, false);
             Assert.Equal(12, months.Rows.Count);
-            Assert.Equal(2, Convert.ToInt32(months.Rows.Cast<DataRow>().Single(r => Convert.ToInt32(r["MONTHID"]) == 5)["CHALLANCOUNT"]));
+            DataRow may = months.Rows.Cast<DataRow>().Single(r => Convert.ToInt32(r["MONTHID"]) == 5);
+            Assert.Equal((2, 2, 2500m), (Convert.ToInt32(may["CHALLANCOUNT"]), Convert.ToInt32(may["DEDUCTIONCOUNT"]), Convert.ToDecimal(may["TDSAMOUNT"])));
             Assert.All(common.GetDedChallanMonthSummaryF24G(parent, false).Rows.Cast<DataRow>(), r => Assert.Equal(0, Convert.ToInt32(r["CHALLANCOUNT"])));
         }
 
         [Fact]
-        public void A_branch_without_a_statement_is_neither_generated_nor_invalid()
+        public void A_statement_is_generated_once_made_and_invalid_while_its_receipt_is_not_valid()
         {
             var common = new CommonFacade();
+            var ereturn = new EReturnFacade();
             string code = "V" + Unique(7);
             int id = SaveBranch(code);
             Assert.False(common.IsEReturnGenerated(id, 2, 1));
+            // Queued for bulk generation: the statement's row is made, but nothing is generated yet.
+            ereturn.SaveRemoveProcessID(id, 2, 1, 7, BaseYear, true);
+            Assert.False(common.IsEReturnGenerated(id, 2, 1));
+            ereturn.UpdateDeductionEReturnIDInBulk(id, 2, 1, false, BaseYear);
+            Assert.True(common.IsEReturnGenerated(id, 2, 1));
+            Assert.False(common.IsEReturnGenerated(id, 2, 2));
             Assert.Equal(0, common.GetInValidEReturnBranchesCount(2, 1, code, id));
-            Assert.Equal(0, common.GetInValidEReturnBranches(0, 10, 2, 1, "", code, id).Rows.Count);
+
+            Acknowledgement ack = NewAck(id, 2, 1);
+            ack.IsValid = false;
+            int ackID = new AcknowledgementFacade().SaveAcknowledgementDetail(ack);
+            Assert.Equal(1, common.GetInValidEReturnBranchesCount(2, 1, code, id));
+            Assert.Equal(ackID, Convert.ToInt32(common.GetInValidEReturnBranches(0, 10, 2, 1, "", code, id).Rows.Cast<DataRow>().Single()["ACKID"]));
+            ack.IsValid = true;
+            new AcknowledgementFacade().SaveAcknowledgementDetail(ack);
+            Assert.Equal(0, common.GetInValidEReturnBranchesCount(2, 1, code, id));
         }
 
         [Fact]
-        public void The_e_return_annexure_covers_the_users_branches_form_by_form_and_quarter_by_quarter()
+        public void The_e_return_annexure_puts_each_branch_of_the_user_in_the_list_of_its_state()
         {
-            // No statement is generated here (the e-return area's procedures make those), so every
-            // branch of the user reads "Not Generated".
             var common = new CommonFacade();
             string code = "U" + Unique(7);
             int parent = SaveBranch(code + "P");
-            SaveBranch(code + "C", parent);
+            int child = SaveBranch(code + "C", parent);
             SaveBranch(code + "O");
             int user = new UserFacade().SaveUserDetail(new User { UserName = "user" + code, Password = "pw", IsActive = true, UserBranchID = parent }, false, true);
             Assert.True(user > 0);
@@ -461,16 +511,41 @@ namespace Jalsano.TDS.Tests
             Assert.Equal(32, rows.Length);   // two branches x four forms x four quarters
             Assert.Equal(new[] { code + "C", code + "P" }, rows.Select(r => (string)r["BRANCHCODE"]).Distinct().OrderBy(c => c));
             Assert.All(rows, r => Assert.Equal("Not Generated", r["STATUS"]));
-
             DataTable notGenerated = common.GetEReturnAnnexureNotGeneratedSummaryDetails(user, false);
             Assert.Equal(16, notGenerated.Rows.Count);
             Assert.All(notGenerated.Rows.Cast<DataRow>(), r => Assert.Equal(2, Convert.ToInt32(r["BRANCHCOUNT"])));
-            Assert.Equal(2, Convert.ToInt32(common.GetEReturnAnnexureSubReportDetails(user, false).Rows[0]["NOTGENERATEDCOUNT"]));
+
+            // The parent's 26Q statement of Q1 is generated: "Generated", in the not-filed list.
+            new EReturnFacade().UpdateDeductionEReturnIDInBulk(parent, 2, 1, false, BaseYear);
+            Assert.Equal("Generated", StatusOf(common, user, code + "P", 2, 1));
+            Assert.Equal((2, 1, 1), SummaryRow(common.GetEReturnAnnexureFiledSummaryDetails(user, false)));   // the not-filed list
             Assert.Equal(0, common.GetEReturnAnnexureGeneratedAndFiledSummaryDetails(user, false).Rows.Count);
+            Assert.Equal(1, NotGenerated(common, user, 2, 1));
+            Assert.Equal("Generated", common.GetEReturnDetailedSummary(user, 2, 1).Rows.Cast<DataRow>().Single()["STATUS"]);
+
+            // Then filed with its receipt number: "Filed", in the filed list.
+            string receipt = "R" + Unique(8);
+            Acknowledgement filed = NewAck(parent, 2, 1);
+            filed.ReceiptNo = receipt;
+            Assert.True(new AcknowledgementFacade().SaveAcknowledgementDetail(filed) > 0);
+            Assert.Equal("Filed", StatusOf(common, user, code + "P", 2, 1));
+            Assert.Equal((2, 1, 1), SummaryRow(common.GetEReturnAnnexureGeneratedAndFiledSummaryDetails(user, false)));
             Assert.Equal(0, common.GetEReturnAnnexureFiledSummaryDetails(user, false).Rows.Count);
-            Assert.Equal(0, common.GetEReturnAnnexureNilReturnFiledSummaryDetails(user).Rows.Count);
-            Assert.Equal(0, common.GetEReturnDetailedSummary(user, 15, 15).Rows.Count);
-            Assert.Equal(0, common.GetNilReturnSummary(user, 2, 1).Rows.Count);
+            DataRow detail = common.GetEReturnDetailedSummary(user, 2, 1).Rows.Cast<DataRow>().Single();
+            Assert.Equal(("Filed", receipt), ((string)detail["STATUS"], (string)detail["RECEIPTNO"]));
+
+            // The child files a nil 26Q statement for Q2: "Nil Return Filed", in the nil list.
+            Acknowledgement nil = NewAck(child, 2, 2);
+            nil.IsNillReturn = true;
+            new AcknowledgementFacade().SaveAcknowledgementDetail(nil);
+            Assert.Equal("Nil Return Filed", StatusOf(common, user, code + "C", 2, 2));
+            Assert.Equal((2, 2, 1), SummaryRow(common.GetEReturnAnnexureNilReturnFiledSummaryDetails(user)));
+            Assert.Equal(code + "C", common.GetNilReturnSummary(user, 2, 2).Rows.Cast<DataRow>().Single()["BRANCHCODE"]);
+            Assert.Equal(1, NotGenerated(common, user, 2, 2));
+
+            DataRow[] sub = common.GetEReturnAnnexureSubReportDetails(user, false).Rows.Cast<DataRow>().Where(r => Convert.ToInt32(r["FORMID"]) == 2).ToArray();
+            Assert.Equal(new[] { 1, 0, 0, 1 }, new[] { "FILEDCOUNT", "NOTFILEDCOUNT", "NILRETURNCOUNT", "NOTGENERATEDCOUNT" }.Select(c => Convert.ToInt32(sub[0][c])));
+            Assert.Equal(new[] { 0, 0, 1, 1 }, new[] { "FILEDCOUNT", "NOTFILEDCOUNT", "NILRETURNCOUNT", "NOTGENERATEDCOUNT" }.Select(c => Convert.ToInt32(sub[1][c])));
         }
 
         [Fact]
