@@ -8,7 +8,7 @@
 --    checks left out (DEDUCTION.ISEXCLUDED) never goes in; with @ISEXCLUDED / @ISEXCLUDEPAN the
 --    deductions of deductees marked excluded (DEDUCTEE.ISEXCLUDED, invalid PAN) stay out too;
 --  * with @ISAUDITTRIAL (maker-checker audit trail on) only approved rows go in: TRANSSTATUS NULL
---    (never sent for approval) or one of Approved, ApprovedByBranch, TakenForPayment, Completed,
+--    or 0 (never sent for approval) or one of Approved, ApprovedByBranch, TakenForPayment, Completed,
 --    ModifiedByTaxCell, ApprovedByTaxCell, EditedByAdmin (FN_TDS_ISAPPROVED);
 --  * a deduction is linked when DEDUCTIONCHALLANLINK names it; a dummy challan is the nil challan
 --    the file reports the unlinked deductions under;
@@ -23,7 +23,7 @@ END //
 
 CREATE FUNCTION FN_TDS_ISAPPROVED(p_STATUS INT) RETURNS TINYINT(1) DETERMINISTIC
 BEGIN
-  RETURN p_STATUS IS NULL OR p_STATUS IN (2, 7, 8, 9, 10, 13, 14);
+  RETURN p_STATUS IS NULL OR p_STATUS IN (0, 2, 7, 8, 9, 10, 13, 14);
 END //
 
 -- J1: the statement's data ----------------------------------------------------------------------

@@ -226,14 +226,36 @@ namespace Jalsano.TDS.Tests
             int deductee = SaveDeductee(branch);
             int big = SaveDeduction(branch, deductee, 600, new DateTime(2024, 5, 2));
             int small = SaveDeduction(branch, deductee, 300, new DateTime(2024, 5, 3));
-            int left = SaveDeduction(branch, deductee, 200, new DateTime(2024, 5, 4));
+            SaveDeduction(branch, deductee, 200, new DateTime(2024, 5, 4));
             Assert.Equal(0, links.AutoLink(branch, form, quarter, false, false, true, true));
             Assert.Equal(new[] { big, small }, links.GetDeds(0, 10, branch, form, id, "").Select(d => d.DeductionID).OrderBy(x => x));
 
             // Without retainLink the quarter's links are dropped first and only the deductions
-            // that were unlinked when the lists were read are linked again.
+            // that were unlinked when the lists were read are linked again, within what was left of
+            // the challan when it was read (100): the 200 does not fit, so nothing is linked.
             Assert.Equal(0, links.AutoLink(branch, form, quarter, false, false, false, true));
-            Assert.Equal(new[] { left }, links.GetDeds(0, 10, branch, form, id, "").Select(d => d.DeductionID));
+            Assert.Empty(links.GetDeds(0, 10, branch, form, id, ""));
+        }
+
+        [Fact]
+        public void Retained_auto_link_fills_a_partly_linked_challan_only_with_what_is_left()
+        {
+            int branch = SaveBranch(), deductee = SaveDeductee(branch);
+            var links = new ChallanDeductionLinkFacade();
+            var challans = new ChallanFacade();
+            int form = (int)FormType.Form26, quarter = (int)Quarter.Quarter1;
+            int big = challans.SaveChallan(NewChallan(branch, 10000, new DateTime(2024, 6, 7)));
+            SaveDeduction(branch, deductee, 6000, new DateTime(2024, 5, 2));
+            SaveDeduction(branch, deductee, 3000, new DateTime(2024, 5, 3));
+            Assert.Equal(0, links.AutoLink(branch, form, quarter, false, false, true, true));
+
+            int small = challans.SaveChallan(NewChallan(branch, 2000, new DateTime(2024, 6, 8)));
+            int over = SaveDeduction(branch, deductee, 2500, new DateTime(2024, 5, 4));
+            SaveDeduction(branch, deductee, 900, new DateTime(2024, 5, 5));
+            Assert.Equal(0, links.AutoLink(branch, form, quarter, false, false, true, true));
+            Assert.Equal(9900, new DeductionFacade().GetLinkedDeductionsAmount(big).TaxDeducted);
+            Assert.Empty(links.GetDeds(0, 10, branch, form, small, ""));
+            Assert.Equal(new[] { over }, new DeductionFacade().GetUnlinkedDeductions(branch, form, quarter).Select(d => d.DeductionID));
         }
         // ChallanFacade J2: bulk challans and deduction locking --------------------------------------
 

@@ -238,6 +238,17 @@ namespace Jalsano.TDS.Tests
         }
 
         [Fact]
+        public void A_challan_saved_with_no_status_set_counts_as_approved_and_its_branch_is_initiated()
+        {
+            var er = new EReturnFacade();
+            int parent = NewBranch();
+            int branch = NewBranch(parent);
+            SaveChallan(branch, 9500, status: 0);
+            Assert.Equal(0, er.GetInvalidStatusChallanCount(branch, Form26, Q1));
+            Assert.Equal(new[] { branch }, BranchIDs(er.GetBulkEreturnBranchesInitiate(0, 10, Form26, Q1, 0, true, true, parent)));
+        }
+
+        [Fact]
         public void Deduction_checks_find_bad_amounts_rates_certificates_and_zero_TDS()
         {
             var er = new EReturnFacade();
