@@ -20,6 +20,13 @@ BEGIN
   RETURN IF(v >= 10000, v DIV 10000, v);
 END //
 
+-- 1 when the stored code p_CODE, all digits, is the number p_NUMBER: codes the caller sends as
+-- numbers lose their leading zeros ("0510308" comes as 510308). Compared as text without the zeros,
+-- so a code that is not a number matches nothing and raises no conversion warning (an error in
+-- an UPDATE under strict mode).
+CREATE FUNCTION UFN_TDS_CodeIsNumber(p_CODE VARCHAR(50), p_NUMBER BIGINT) RETURNS TINYINT(1) DETERMINISTIC
+RETURN p_CODE REGEXP '^[0-9]+$' AND TRIM(LEADING '0' FROM p_CODE) = TRIM(LEADING '0' FROM p_NUMBER) //
+
 -- Saves the deductee part of an imported payee and returns its id in p_ID. Found by p_DEDUCTEEID,
 -- else in the branch among deductees of the same kind by the customer reference (p_REFERENCENO)
 -- when given, else by PAN and name; otherwise a new deductee takes the branch's next serial number.
@@ -227,6 +234,14 @@ BEGIN
   ELSE
     SELECT GROUP_CONCAT(DEDUCTIONID) INTO v_ids FROM DEDUCTION
      WHERE BRANCHID = p_BRANCHID AND SECTIONID = 5 AND MONTH(PAYMENTDATE) = p_MONTH;
+    -- The challans they were linked to give their tax back: an imported challan (NICB file, the
+    -- month's payment) holds the sum of its deductions' tax, and the file imported again adds it anew.
+    UPDATE CHALLAN C JOIN (SELECT L.CHALLANID, SUM(D.INCOMETAX) AS IT, SUM(D.SURCHARGE) AS SC,
+        SUM(D.EDUCATIONCESS) AS EC, SUM(D.TOTALDEDUCTED) AS T
+      FROM DEDUCTIONCHALLANLINK L JOIN DEDUCTION D ON D.DEDUCTIONID = L.DEDUCTIONID
+      WHERE FIND_IN_SET(D.DEDUCTIONID, v_ids) > 0 GROUP BY L.CHALLANID) X ON X.CHALLANID = C.CHALLANID
+    SET C.INCOMETAX = C.INCOMETAX - X.IT, C.SURCHARGE = C.SURCHARGE - X.SC, C.EDUCATIONCESS = C.EDUCATIONCESS - X.EC,
+        C.CHALLANTOTAL = C.CHALLANTOTAL - X.T, C.LASTCHALLANTOTAL = C.LASTCHALLANTOTAL - X.T;
     CALL TDSIMPORT_DeleteDeductions(IFNULL(v_ids, ''));
     SELECT IF(v_ids IS NULL, 0, LENGTH(v_ids) - LENGTH(REPLACE(v_ids, ',', '')) + 1) AS RESULT;
   END IF;
@@ -333,9 +348,9 @@ BEGIN
 END //
 
 -- The branch of a code (the caller sends it as a number); 0 when there is none.
-CREATE PROCEDURE USP_TDS_GetBranchIDFromBranchCode(IN p_BRANCHCODE VARCHAR(50))
+CREATE PROCEDURE USP_TDS_GetBranchIDFromBranchCode(IN p_BRANCHCODE INT)
 BEGIN
-  SELECT IFNULL((SELECT BRANCHID FROM COMPANYBRANCH WHERE BRANCHCODE = p_BRANCHCODE AND ISDELETED = 0 LIMIT 1), 0);
+  SELECT IFNULL((SELECT BRANCHID FROM COMPANYBRANCH WHERE UFN_TDS_CodeIsNumber(BRANCHCODE, p_BRANCHCODE) AND ISDELETED = 0 LIMIT 1), 0);
 END //
 
 -- Whether the month was imported already: its parked amounts (p_ISPARKEDAMOUNT) or its text lines.

@@ -23,9 +23,9 @@ namespace Jalsano.TDS.Tests
         private static readonly DateTime Paid = new DateTime(2024, 5, 10);
 
         /// <summary>A new branch with a numeric code (the F006 update reads codes as numbers); returns (id, code).</summary>
-        private static (int ID, string Code) NewBranch()
+        private static (int ID, string Code) NewBranch(string lead = "9")
         {
-            string code = "9" + Unique(8);
+            string code = lead + Unique(8);
             var branch = new CompanyBranch
             {
                 ID = -1, ParentID = -1, Name = "Branch " + code, Code = code,
@@ -268,6 +268,7 @@ namespace Jalsano.TDS.Tests
 
             Assert.Contains(import.BranchTable().Rows.Cast<DataRow>(), r => (string)r["BRANCHCODE"] == code);
             Assert.Equal(reference, import.DeducteeTable(code + ",00").Rows.Cast<DataRow>().Single()["REFERENCENO"]);
+            Assert.Equal(payee.DeducteeID, Convert.ToInt32(import.GetDeducteeIDBasedonReferenceAndBranch("'" + code + "'", reference, true).Rows.Cast<DataRow>().Single()["DEDUCTEEID"]));
             Assert.Equal(1L, Convert.ToInt64(import.SerialNoTable(code).Rows[0]["MAXSERIALNO"]));
             Assert.Equal(1L, Convert.ToInt64(import.DeductionSrNoTable(code, 2, 1).Rows[0]["MAXSERIALNO"]));
             Assert.Equal(new List<string> { code }, import.BranchDeductorList(code, 1));
@@ -291,7 +292,7 @@ namespace Jalsano.TDS.Tests
         public void Format006_updates_deductees_by_branch_code_and_their_reference_numbers()
         {
             var import = new F006_ImportFacade();
-            var (branch, code) = NewBranch();
+            var (branch, code) = NewBranch("0"); // a code with a leading zero, sent to the update as a number
             NonEmployee payee = NewPayee(branch, out string reference);
             DataTable dest = import.DeducteeTable(code);
             DataTable src = Source(branch, payee.DeducteeID, reference, "Six " + reference, "AAACS4321S", "");

@@ -342,6 +342,26 @@ namespace Jalsano.TDS.Tests
         }
 
         [Fact]
+        public void A_LORVIBEX_file_imported_again_with_delete_leaves_its_challan_at_the_files_total()
+        {
+            var facade = new LORVIBEXImportFacade();
+            int branch = DeductorJobsTests.NewBranch();
+            string challanNo = Unique(5);
+            List<LORVIBEXDeduction> File() => new List<LORVIBEXDeduction>
+            {
+                WithChallan(Row(branch, "N" + Unique(6), 45000, 4500), "0510308", challanNo),
+                WithChallan(Row(branch, "N" + Unique(6), 23000, 2300), "0510308", challanNo)
+            };
+            Assert.True(facade.Import(branch, 6, false, File()));
+
+            List<LORVIBEXDeduction> again = File();
+            Assert.True(facade.Import(branch, 6, true, again));
+            Challan challan = new ChallanFacade().GetChallanDetail(again[0].ChallanID);
+            Assert.Equal(6800, challan.TotalChallanAmount);
+            Assert.Equal(2, challan.LinkDeductionCount);
+        }
+
+        [Fact]
         public void The_months_194A_deductions_are_not_replaced_once_one_is_in_a_filed_statement()
         {
             var facade = new LORVIBEXImportFacade();
@@ -434,7 +454,8 @@ namespace Jalsano.TDS.Tests
         {
             var facade = new F004_ImportFacade();
             int branch = DeductorJobsTests.NewBranch();
-            string bsr = Unique(7), number = Unique(5);
+            // A BSR code with a leading zero (the override sends it as a number).
+            string bsr = "0" + Unique(6), number = Unique(5);
             Assert.True(facade.SaveChallans(new List<LORVIBEXChallan> { Slip(branch, bsr, number, 700) }, false));
             Challan saved = new ChallanFacade().GetChallansBasedOnBranchFormID(branch, (int)FormType.Form26).Single();
             Assert.Equal(700, new ChallanFacade().GetChallanDetail(saved.ChallanID).TotalChallanAmount);
