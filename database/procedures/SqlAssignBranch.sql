@@ -18,12 +18,16 @@ BEGIN
 END //
 
 -- The ids of the branches assigned to the user, in the column USERNAME that the reader takes.
+-- SqlAssignBranchCus calls it too, with the same parameter, for the customer module's assignments
+-- (ASSIGNBRANCHCUS), so it lists the branches of both tables, each once; the saves, pages and access
+-- checks of each module stay on its own table.
 CREATE PROCEDURE USP_TDS_USERLIST(IN p_USRNAME VARCHAR(100))
 BEGIN
-  SELECT CAST(UB.BRANCHID AS CHAR) AS USERNAME
-  FROM USERBRANCH UB JOIN USERS U ON U.USERID = UB.USERID
+  SELECT CAST(A.BRANCHID AS CHAR) AS USERNAME
+  FROM (SELECT BRANCHID, USERID FROM USERBRANCH UNION SELECT BRANCHID, USERID FROM ASSIGNBRANCHCUS) A
+  JOIN USERS U ON U.USERID = A.USERID
   WHERE U.USERNAME = p_USRNAME
-  ORDER BY UB.BRANCHID;
+  ORDER BY A.BRANCHID;
 END //
 
 -- Users (name matches anywhere; NULL or empty: all) with their own branch and the ids of the

@@ -826,8 +826,9 @@ DELIMITER ;
 DELIMITER //
 
 -- Moves the deductee (an employee) to another branch: a new deductee and employee in p_BRANCHID with
--- the same COMID, and the transfer recorded. Selects the new deductee's id (0 when the deductee is
--- no employee or already in that branch).
+-- the same COMID, the transfer recorded and the figures rolled up into the new deductee (the one the
+-- reads take). Selects the new deductee's id (0 when the deductee is no employee or already in that
+-- branch).
 CREATE PROCEDURE USP_TDS_TransferEmployee(IN p_DEDUCTEEID INT, IN p_BRANCHID INT, IN p_FINYEAR INT)
 BEGIN
   DECLARE v_from INT DEFAULT NULL;
@@ -853,6 +854,7 @@ BEGIN
     FROM EMPLOYEE WHERE DEDUCTEEID = p_DEDUCTEEID;
     INSERT INTO EMPLOYEETRANSFER (COMID, FROMDEDUCTEEID, TODEDUCTEEID, FROMBRANCHID, TOBRANCHID, FINYEAR)
     VALUES (v_com, p_DEDUCTEEID, v_new, v_from, p_BRANCHID, p_FINYEAR);
+    CALL TC_RollUpSalary(v_com, v_new);
     SELECT v_new;
   END IF;
 END //

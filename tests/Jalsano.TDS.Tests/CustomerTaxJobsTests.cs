@@ -35,9 +35,9 @@ namespace Jalsano.TDS.Tests
             return id;
         }
 
-        private static int NewTaxPayment(CustomerTaxPaymentFacade payments, int branch, int customerID, double amount)
+        private static int NewTaxPayment(CustomerTaxPaymentFacade payments, int branch, int customerID, double amount, TypeOfPayment type = TypeOfPayment.PayablebyTaxpayer)
         {
-            int id = payments.SaveCustomerTaxPaymentDetail(new CustomerTaxPayment { CustomerID = customerID, BranchID = branch, ChallanType = 281, CustomerTypeOfPayment = 200, AmountPaid = amount, CustomerPaidDate = DateTime.Today, TaxRemittedDate = DateTime.Today, AckNo = "ACK" + Unique(5), RefDocument = new byte[] { 1, 2, 3 }, ContentType = 1, Filename = "challan.pdf" });
+            int id = payments.SaveCustomerTaxPaymentDetail(new CustomerTaxPayment { CustomerID = customerID, BranchID = branch, ChallanType = 281, CustomerTypeOfPayment = (int)type, AmountPaid = amount, CustomerPaidDate = DateTime.Today, TaxRemittedDate = DateTime.Today, AckNo = "ACK" + Unique(5), RefDocument = new byte[] { 1, 2, 3 }, ContentType = 1, Filename = "challan.pdf" });
             Assert.True(id > 0);
             return id;
         }
@@ -149,6 +149,17 @@ namespace Jalsano.TDS.Tests
 
             Assert.Equal(1, payments.DeleteCustTaxCheck(approved, trail));
             Assert.Equal(1, payments.GetCustomersTaxCount(branch, true));
+        }
+
+        [Fact]
+        public void A_tax_payment_of_type_400_is_saved_and_read_back()
+        {
+            var payments = new CustomerTaxPaymentFacade();
+            int branch = NewSmallBranch();
+            int customer = NewCustomer(new CustomerFacade(), branch, "Assessed " + Unique(6), "");
+            int id = NewTaxPayment(payments, branch, customer, 8800, TypeOfPayment.RegularAssessmentRaisedbyITDept);
+
+            Assert.Equal(400, payments.GetCustomerTax(id).CustomerTypeOfPayment);
         }
 
         // Direct tax ----------------------------------------------------------------------------
@@ -480,6 +491,18 @@ namespace Jalsano.TDS.Tests
             Assert.Equal(1, count);
             Assert.Equal(second.ToString(), users.Rows.Cast<DataRow>().Single()["BRANCHIDS"]);
             Assert.True(new DirectTaxFacade().UserISAssigned(user));
+        }
+
+        [Fact]
+        public void A_branch_assigned_for_the_module_is_returned_by_its_branch_list()
+        {
+            var assign = new AssignBranchCusFacade();
+            string name = "cub" + Unique(7);
+            NewUser(name);
+            int branch = NewBranch();
+            assign.SaveDeleteAssignData(name, branch, 'Y');
+
+            Assert.Equal(new[] { branch.ToString() }, assign.GetBranchIDs(name));
         }
 
         [Fact]

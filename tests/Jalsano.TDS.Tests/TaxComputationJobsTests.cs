@@ -230,6 +230,21 @@ namespace Jalsano.TDS.Tests
         }
 
         [Fact]
+        public void The_taxable_income_is_read_under_the_new_branch_right_after_a_transfer()
+        {
+            var facade = new TaxComputationFacade();
+            int comID = NewComID();
+            var (branch, deductee) = SalaryJobsTests.NewEmployee(comID);
+            Assert.True(facade.SaveSalaryDetails(new List<Allowance> { Pay(NewHead(true), 240000) }, comID, 4, branch, false, FinYear));
+            Assert.True(facade.SaveCVIA80(new CVIA80C { CVIA80CID = 1, GrossAmount = 50000, QualifyingAmount = 50000 }, -1, comID, FinYear));
+
+            // The old branch's salary counts as salary from the previous employment, less 80C.
+            int newBranch = DeductorJobsTests.NewBranch();
+            Assert.True(facade.SaveEmployeeTransfer(deductee, newBranch, FinYear));
+            Assert.Equal(190000, facade.GetTaxableIncome(comID, newBranch)?.TotalTaxableIncome);
+        }
+
+        [Fact]
         public void The_pay_file_updates_section_16_employees_and_the_derived_figures()
         {
             var facade = new TaxComputationFacade();

@@ -81,7 +81,7 @@ namespace Jalsano.TDS.DataLayer.DataObjects.MSSql
                 // values above 32767 wrap around.
                 command.Parameters.Add("@BRANCHID", SqlDbType.Int).Value = (Int16)customertaxpayment.BranchID;
                 command.Parameters.Add("@CHALLANTYPE", SqlDbType.Int).Value = (Int16)customertaxpayment.ChallanType;
-                command.Parameters.Add("@TYPEOFPAYMENT", SqlDbType.TinyInt).Value = customertaxpayment.CustomerTypeOfPayment;
+                command.Parameters.Add("@TYPEOFPAYMENT", SqlDbType.Int).Value = customertaxpayment.CustomerTypeOfPayment;
                 command.Parameters.Add("@AMOUNTPAID", SqlDbType.Decimal).Value = customertaxpayment.AmountPaid;
                 // Dates equal to Common.DefaultDate are left out entirely, so the procedure's own
                 // defaults apply to those parameters.
