@@ -799,6 +799,11 @@ CREATE TABLE IF NOT EXISTS REVACKNOWLEDGEMENT (
 -- AuditDAO.GetAuditExportData takes (1 = challan, 2 = branch, 3 = deduction, 4 = deductee,
 -- 5 = bank, 6 = user); RECORDID the id of that record; AUDITTYPE is Audit.AuditType
 -- (1 = Inserted, 2 = Updated, 3 = Deleted); BRANCH and EDITEDBY are the texts the readers show.
+-- NAME .. QUARTER: what the audit pages filter on, as the record was when the row was written
+-- (TR_AUDITTRAIL_RECORD), so the row is still found once the record is deleted: NAME the
+-- deductee's or user's name, PAN the deductee's; AMOUNT, TAX, PAIDDATE, TAXDATE, FORMID, QUARTER
+-- the deduction's payment, tax deducted, payment and deducted dates, form and quarter, or the
+-- challan's total, paid date, form and quarter.
 CREATE TABLE IF NOT EXISTS AUDITTRAIL (
   AUDITID INT NOT NULL AUTO_INCREMENT,
   AUDITFOR SMALLINT NOT NULL,
@@ -811,10 +816,49 @@ CREATE TABLE IF NOT EXISTS AUDITTRAIL (
   AUDITTYPE SMALLINT NOT NULL,
   AUDITDATE DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP,
   AUDITREMARKS TEXT NULL,
+  NAME VARCHAR(150) NULL,
+  PAN VARCHAR(20) NULL,
+  AMOUNT DECIMAL(18,2) NULL,
+  TAX DECIMAL(18,2) NULL,
+  PAIDDATE DATETIME NULL,
+  TAXDATE DATETIME NULL,
+  FORMID SMALLINT NULL,
+  QUARTER SMALLINT NULL,
   PRIMARY KEY (AUDITID),
   KEY IX_AUDITTRAIL_RECORD (AUDITFOR, RECORDID),
   KEY IX_AUDITTRAIL_BRANCH (BRANCHID)
 ) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
+
+-- Fills NAME .. QUARTER of each new row from its record. A record already gone (a challan's delete
+-- is audited after the delete) keeps the values of its latest earlier audit row.
+DELIMITER //
+CREATE TRIGGER TR_AUDITTRAIL_RECORD BEFORE INSERT ON AUDITTRAIL FOR EACH ROW
+BEGIN
+  DECLARE v_found INT;
+  DECLARE v_name VARCHAR(150);
+  DECLARE v_pan VARCHAR(20);
+  DECLARE v_amount, v_tax DECIMAL(18,2);
+  DECLARE v_paid, v_taxdate DATETIME;
+  DECLARE v_form, v_quarter SMALLINT;
+  SELECT COALESCE(D.DEDUCTIONID, C.CHALLANID, E.DEDUCTEEID, R.USERID), IF(NEW.AUDITFOR = 6, R.USERNAME, E.NAME),
+         E.PAN, COALESCE(D.PAYMENTMADE, C.CHALLANTOTAL), D.TOTALDEDUCTED, COALESCE(D.PAYMENTDATE, C.CHALLANPAIDDATE),
+         D.DEDUCTEDDATE, COALESCE(D.FORMID, C.FORMID), COALESCE(D.QUARTER, C.QUARTER)
+    INTO v_found, v_name, v_pan, v_amount, v_tax, v_paid, v_taxdate, v_form, v_quarter
+  FROM (SELECT NEW.RECORDID AS ID) X
+  LEFT JOIN DEDUCTION D ON NEW.AUDITFOR = 3 AND D.DEDUCTIONID = X.ID
+  LEFT JOIN CHALLAN C ON NEW.AUDITFOR = 1 AND C.CHALLANID = X.ID
+  LEFT JOIN DEDUCTEE E ON E.DEDUCTEEID = CASE NEW.AUDITFOR WHEN 4 THEN X.ID WHEN 3 THEN D.DEDUCTEEID END
+  LEFT JOIN USERS R ON NEW.AUDITFOR = 6 AND R.USERID = X.ID;
+  IF v_found IS NULL THEN
+    SELECT A.NAME, A.PAN, A.AMOUNT, A.TAX, A.PAIDDATE, A.TAXDATE, A.FORMID, A.QUARTER
+      INTO v_name, v_pan, v_amount, v_tax, v_paid, v_taxdate, v_form, v_quarter
+    FROM AUDITTRAIL A WHERE A.AUDITFOR = NEW.AUDITFOR AND A.RECORDID = NEW.RECORDID
+    ORDER BY A.AUDITID DESC LIMIT 1;
+  END IF;
+  SET NEW.NAME = v_name, NEW.PAN = v_pan, NEW.AMOUNT = v_amount, NEW.TAX = v_tax, NEW.PAIDDATE = v_paid,
+      NEW.TAXDATE = v_taxdate, NEW.FORMID = v_form, NEW.QUARTER = v_quarter;
+END //
+DELIMITER ;
 
 -- TDS rates and branch payment reports -----------------------------------------------------------
 

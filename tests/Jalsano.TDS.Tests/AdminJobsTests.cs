@@ -7,13 +7,15 @@ using Jalsano.TDS.BusinessLayer.Facade;
 using Jalsano.TDS.BusinessObjects;
 using Jalsano.TDS.BusinessObjects.Company;
 using Jalsano.TDS.BusinessObjects.EReturn;
+using Jalsano.TDS.BusinessObjects.Users;
 using Xunit;
 
 namespace Jalsano.TDS.Tests
 {
     /// <summary>
     /// The admin jobs (bulk delete, TRACES defaults, data transfer, e-mail queue, PDF signing data,
-    /// TDS rates and branch input) through their facades, against the services .ci/services starts.
+    /// TDS rates, branch input and audit pages) through their facades, against the services
+    /// .ci/services starts.
     /// </summary>
     [Collection("db")]
     public class AdminJobsTests
@@ -495,6 +497,28 @@ namespace Jalsano.TDS.Tests
             Assert.True(tax.SaveTaxablePrequiste(new List<TaxablePerquisite> { new TaxablePerquisite { PerkID = 3, GrossAmount = 3000, ExemptAmount = 1000, TaxableAmount = 2000 } }, comID, 4, branch, 2024));
             Assert.Equal(2000, pdf.GetPDFTaxablePerquisites(comID.ToString()).Single().TaxableAmount);
             Assert.Equal(3, pdf.GetPDFTaxablePerquisitesData().Single(p => p.COMID == comID).PerkID);
+        }
+
+        // AuditFacade -----------------------------------------------------------------------------
+
+        [Fact]
+        public void A_new_banks_insert_audit_is_found_by_its_BSR_code()
+        {
+            string code = Unique(7);
+            Assert.True(new BankFacade().SaveBankDetail(new Bank { BankName = "Audited " + code, BranchName = "Fort", BankCode = code, BankAudit = NewAudit(AuditType.Inserted) }) > 0);
+            Assert.Equal(AuditType.Inserted, new AuditFacade().GetBankAuditPaged(0, 10, 0, "", "", "", code).Single().AuditType);
+        }
+
+        [Fact]
+        public void A_deleted_users_audit_is_found_by_the_users_name()
+        {
+            string name = "gone" + Unique(6);
+            var users = new UserFacade();
+            int id = users.SaveUserDetail(new User { UserName = name, Password = "pw", IsActive = true, UserBranchID = 1 }, false, true);
+            Audit audit = NewAudit(AuditType.Deleted);
+            audit.RecordID = id;
+            Assert.Equal(1, users.DeleteUserDetail(id, audit));
+            Assert.Equal(1, new AuditFacade().GetUserAuditPagedCount(0, "", "", name, ""));
         }
     }
 }

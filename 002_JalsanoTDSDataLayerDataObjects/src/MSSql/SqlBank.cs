@@ -145,6 +145,7 @@ namespace Jalsano.TDS.DataLayer.DataObjects.MSSql
 
                 if ((result > 0) && (bankDetail.BankAudit != null))
                 {
+                    bankDetail.BankAudit.RecordID = result;
                     // The audit reuses the same command and transaction, so a failed audit rolls
                     // back the bank save too. The positive result is still returned even after a
                     // rollback.
