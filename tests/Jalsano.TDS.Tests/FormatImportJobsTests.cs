@@ -289,6 +289,21 @@ namespace Jalsano.TDS.Tests
         }
 
         [Fact]
+        public void Deductee_and_deduction_lookups_read_quoted_branch_lists()
+        {
+            var (branch, code) = NewBranch();
+            NonEmployee payee = NewPayee(branch, out _);
+            Employee staff = NewStaff(branch, out _);
+            DeducteeJobsTests.SaveDeduction(branch, payee.DeducteeID, FormType.Form26);
+            string quoted = "'" + code + "'";
+            var deductees = new DeducteeFacade();
+
+            Assert.Equal(payee.DeducteeID, Convert.ToInt32(deductees.GetDeducteeIDBasedonReference(quoted, true).Rows.Cast<DataRow>().Single()["DEDUCTEEID"]));
+            Assert.Equal(staff.DeducteeID, Convert.ToInt32(deductees.GetEmployeeIDBasedOnReference(quoted, true).Rows.Cast<DataRow>().Single()["DEDUCTEEID"]));
+            Assert.Equal(1, Convert.ToInt32(new DeductionFacade().GetDeductionMaxSerialNo(quoted, 1).Rows.Cast<DataRow>().Single()["MAXSERIALNO"]));
+        }
+
+        [Fact]
         public void Format006_updates_deductees_by_branch_code_and_their_reference_numbers()
         {
             var import = new F006_ImportFacade();
