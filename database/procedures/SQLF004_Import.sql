@@ -92,15 +92,15 @@ BEGIN
 END //
 
 -- Deletes the branch's challan (p_BRANCHCODE carries the branch id) of the quarter and section with
--- the bank challan number, paid date and bank BSR code (sent as a number, UFN_TDS_CodeIsNumber), and
--- its links, when it is not in a filed statement; selects its id, or 0 when there is none.
+-- the bank challan number, paid date and bank BSR code (both sent as numbers, UFN_TDS_CodeIsNumber),
+-- and its links, when it is not in a filed statement; selects its id, or 0 when there is none.
 CREATE PROCEDURE USP_TDS_DeleteExistingChallanF004(IN p_BRANCHCODE INT, IN p_QUARTER INT, IN p_SECTION INT,
-  IN p_BANKCHALLANNO VARCHAR(20), IN p_BANKCHALLANDATE DATETIME, IN p_BANKBRANCHCODE INT)
+  IN p_BANKCHALLANNO INT, IN p_BANKCHALLANDATE DATETIME, IN p_BANKBRANCHCODE INT)
 BEGIN
   DECLARE v_id INT DEFAULT NULL;
   SELECT MIN(C.CHALLANID) INTO v_id FROM CHALLAN C JOIN REMITTINGBANK B ON B.BANKID = C.BANKID
   WHERE C.BRANCHID = p_BRANCHCODE AND C.QUARTER = p_QUARTER AND C.SECTIONID = p_SECTION
-    AND C.BANKCHALLANNO = p_BANKCHALLANNO AND DATE(C.CHALLANPAIDDATE) = DATE(p_BANKCHALLANDATE)
+    AND UFN_TDS_CodeIsNumber(C.BANKCHALLANNO, p_BANKCHALLANNO) AND DATE(C.CHALLANPAIDDATE) = DATE(p_BANKCHALLANDATE)
     AND UFN_TDS_CodeIsNumber(B.BSRCODE, p_BANKBRANCHCODE) AND C.ERETURNID IS NULL;
   IF v_id IS NOT NULL THEN
     DELETE FROM DEDUCTIONCHALLANLINK WHERE CHALLANID = v_id;

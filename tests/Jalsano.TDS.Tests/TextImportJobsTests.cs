@@ -454,8 +454,8 @@ namespace Jalsano.TDS.Tests
         {
             var facade = new F004_ImportFacade();
             int branch = DeductorJobsTests.NewBranch();
-            // A BSR code with a leading zero (the override sends it as a number).
-            string bsr = "0" + Unique(6), number = Unique(5);
+            // A BSR code and a challan number with a leading zero (the override sends both as numbers).
+            string bsr = "0" + Unique(6), number = "0" + Unique(4);
             Assert.True(facade.SaveChallans(new List<LORVIBEXChallan> { Slip(branch, bsr, number, 700) }, false));
             Challan saved = new ChallanFacade().GetChallansBasedOnBranchFormID(branch, (int)FormType.Form26).Single();
             Assert.Equal(700, new ChallanFacade().GetChallanDetail(saved.ChallanID).TotalChallanAmount);
