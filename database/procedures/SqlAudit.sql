@@ -3,16 +3,18 @@
 -- 2 = branch, 3 = deduction, 4 = deductee, 5 = bank (BANKAUDITTRAIL, bank.sql), 6 = user.
 -- Every page, count and export runs USP_TDS_AuditTrailRows (below), so they filter alike. A
 -- filter that is NULL, empty or 0 is no filter; texts match anywhere. The branch of an audit row is
--- its BRANCHID, else the branch of the record audited (for a bank: of the user who made the
--- change). One page: @STARTROW rows skipped, at most @PAGESIZE rows (0: every row); newest first.
+-- its BRANCHID (the record's branch, kept once the record is deleted), else the branch of the record
+-- audited (for a bank: of the user who made the change). One page: @STARTROW rows skipped, at most
+-- @PAGESIZE rows (0: every row); newest first.
 -- @USERTYPE (user audits): 1 = super admins, 2 = branch admins, 3 = the other users.
 DELIMITER //
 
 -- p_NAME: the deductee's name (deduction, deductee), the bank's name or the user's name;
 -- p_PAN: the deductee's PAN or the bank's BSR code; amounts and paid date: of the deduction, or
 -- the challan's total and paid date; p_CHALLANNO: the challan's bank challan number. Name, PAN or
--- BSR code, amounts, dates, form and quarter are those the audit row keeps (as its record was when
--- the row was written; AUDITTRAIL, BANKAUDITTRAIL), so a deleted record's rows are still found.
+-- BSR code, amounts, dates, form, quarter, section and challan number are those the audit row keeps
+-- (as its record was when the row was written; AUDITTRAIL, BANKAUDITTRAIL), so a deleted record's
+-- rows are still found.
 CREATE PROCEDURE USP_TDS_AuditTrailRows(IN p_AUDITFOR INT, IN p_COUNTONLY TINYINT(1), IN p_STARTROW INT,
     IN p_PAGESIZE INT, IN p_BRANCHID INT, IN p_BRANCHNAME VARCHAR(150), IN p_BRANCHCODE VARCHAR(50),
     IN p_FORMID INT, IN p_QUARTER INT, IN p_NAME VARCHAR(150), IN p_PAN VARCHAR(20),
@@ -31,11 +33,11 @@ BEGIN
          A.AUDITTYPE, A.AUDITDATE, A.AUDITREMARKS, IFNULL(A.EDITEDBY, W.USERNAME) AS EDITEDBY
   FROM (SELECT T.AUDITID, T.AUDITFOR, T.RECORDID, T.BRANCHID, T.USERID, T.BRANCH, T.EDITEDBY, T.TRANSSTATUS,
                T.AUDITTYPE, T.AUDITDATE, T.AUDITREMARKS, T.NAME, T.PAN, T.AMOUNT, T.TAX, T.PAIDDATE, T.TAXDATE,
-               T.FORMID, T.QUARTER
+               T.FORMID, T.QUARTER, T.SECTIONID, T.CHALLANNO
           FROM AUDITTRAIL T WHERE T.AUDITFOR = p_AUDITFOR
         UNION ALL
         SELECT K.AUDITID, 5, K.BANKID, NULL, K.USERID, K.BRANCH, NULL, NULL, K.AUDITTYPE, K.AUDITDATE, K.AUDITREMARKS,
-               K.BANKNAME, K.BSRCODE, NULL, NULL, NULL, NULL, NULL, NULL
+               K.BANKNAME, K.BSRCODE, NULL, NULL, NULL, NULL, NULL, NULL, NULL, NULL
           FROM BANKAUDITTRAIL K WHERE p_AUDITFOR = 5) A
   LEFT JOIN DEDUCTION D ON A.AUDITFOR = 3 AND D.DEDUCTIONID = A.RECORDID
   LEFT JOIN CHALLAN C ON A.AUDITFOR = 1 AND C.CHALLANID = A.RECORDID
@@ -61,8 +63,8 @@ BEGIN
     AND (p_PAIDDATETO IS NULL OR A.PAIDDATE <= p_PAIDDATETO)
     AND (p_TAXDATEFROM IS NULL OR A.TAXDATE >= p_TAXDATEFROM)
     AND (p_TAXDATETO IS NULL OR A.TAXDATE <= p_TAXDATETO)
-    AND (IFNULL(p_SECTIONID, 0) = 0 OR COALESCE(D.SECTIONID, C.SECTIONID) = p_SECTIONID)
-    AND (IFNULL(p_CHALLANNO, '') = '' OR C.BANKCHALLANNO LIKE CONCAT('%', p_CHALLANNO, '%'))
+    AND (IFNULL(p_SECTIONID, 0) = 0 OR A.SECTIONID = p_SECTIONID)
+    AND (IFNULL(p_CHALLANNO, '') = '' OR A.CHALLANNO LIKE CONCAT('%', p_CHALLANNO, '%'))
     AND (v_usertype = 0
          OR (v_usertype = 1 AND R.ISSUPERADMIN = 1)
          OR (v_usertype = 2 AND R.ISBRANCHADMIN = 1)

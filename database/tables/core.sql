@@ -799,11 +799,12 @@ CREATE TABLE IF NOT EXISTS REVACKNOWLEDGEMENT (
 -- AuditDAO.GetAuditExportData takes (1 = challan, 2 = branch, 3 = deduction, 4 = deductee,
 -- 5 = bank, 6 = user); RECORDID the id of that record; AUDITTYPE is Audit.AuditType
 -- (1 = Inserted, 2 = Updated, 3 = Deleted); BRANCH and EDITEDBY are the texts the readers show.
--- NAME .. QUARTER: what the audit pages filter on, as the record was when the row was written
--- (TR_AUDITTRAIL_RECORD), so the row is still found once the record is deleted: NAME the
--- deductee's or user's name, PAN the deductee's; AMOUNT, TAX, PAIDDATE, TAXDATE, FORMID, QUARTER
--- the deduction's payment, tax deducted, payment and deducted dates, form and quarter, or the
--- challan's total, paid date, form and quarter.
+-- BRANCHID, when the caller gives none, and NAME .. CHALLANNO: what the audit pages filter on, as
+-- the record was when the row was written (TR_AUDITTRAIL_RECORD), so the row is still found once
+-- the record is deleted: BRANCHID the record's branch; NAME the deductee's or user's name, PAN the
+-- deductee's; AMOUNT, TAX, PAIDDATE, TAXDATE, FORMID, QUARTER, SECTIONID the deduction's payment,
+-- tax deducted, payment and deducted dates, form, quarter and section, or the challan's total, paid
+-- date, form, quarter and section; CHALLANNO the challan's bank challan number.
 CREATE TABLE IF NOT EXISTS AUDITTRAIL (
   AUDITID INT NOT NULL AUTO_INCREMENT,
   AUDITFOR SMALLINT NOT NULL,
@@ -824,13 +825,16 @@ CREATE TABLE IF NOT EXISTS AUDITTRAIL (
   TAXDATE DATETIME NULL,
   FORMID SMALLINT NULL,
   QUARTER SMALLINT NULL,
+  SECTIONID INT NULL,
+  CHALLANNO VARCHAR(20) NULL,
   PRIMARY KEY (AUDITID),
   KEY IX_AUDITTRAIL_RECORD (AUDITFOR, RECORDID),
   KEY IX_AUDITTRAIL_BRANCH (BRANCHID)
 ) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
 
--- Fills NAME .. QUARTER of each new row from its record. A record already gone (a challan's delete
--- is audited after the delete) keeps the values of its latest earlier audit row.
+-- Fills NAME .. CHALLANNO (and BRANCHID, when the caller gave none) of each new row from its record.
+-- A record already gone (a challan's delete is audited after the delete) keeps the values of its
+-- latest earlier audit row.
 DELIMITER //
 CREATE TRIGGER TR_AUDITTRAIL_RECORD BEFORE INSERT ON AUDITTRAIL FOR EACH ROW
 BEGIN
@@ -840,23 +844,28 @@ BEGIN
   DECLARE v_amount, v_tax DECIMAL(18,2);
   DECLARE v_paid, v_taxdate DATETIME;
   DECLARE v_form, v_quarter SMALLINT;
+  DECLARE v_branch, v_section INT;
+  DECLARE v_challanno VARCHAR(20);
   SELECT COALESCE(D.DEDUCTIONID, C.CHALLANID, E.DEDUCTEEID, R.USERID), IF(NEW.AUDITFOR = 6, R.USERNAME, E.NAME),
          E.PAN, COALESCE(D.PAYMENTMADE, C.CHALLANTOTAL), D.TOTALDEDUCTED, COALESCE(D.PAYMENTDATE, C.CHALLANPAIDDATE),
-         D.DEDUCTEDDATE, COALESCE(D.FORMID, C.FORMID), COALESCE(D.QUARTER, C.QUARTER)
-    INTO v_found, v_name, v_pan, v_amount, v_tax, v_paid, v_taxdate, v_form, v_quarter
+         D.DEDUCTEDDATE, COALESCE(D.FORMID, C.FORMID), COALESCE(D.QUARTER, C.QUARTER),
+         COALESCE(D.BRANCHID, C.BRANCHID, E.BRANCHID, R.BRANCHID), COALESCE(D.SECTIONID, C.SECTIONID), C.BANKCHALLANNO
+    INTO v_found, v_name, v_pan, v_amount, v_tax, v_paid, v_taxdate, v_form, v_quarter, v_branch, v_section, v_challanno
   FROM (SELECT NEW.RECORDID AS ID) X
   LEFT JOIN DEDUCTION D ON NEW.AUDITFOR = 3 AND D.DEDUCTIONID = X.ID
   LEFT JOIN CHALLAN C ON NEW.AUDITFOR = 1 AND C.CHALLANID = X.ID
   LEFT JOIN DEDUCTEE E ON E.DEDUCTEEID = CASE NEW.AUDITFOR WHEN 4 THEN X.ID WHEN 3 THEN D.DEDUCTEEID END
   LEFT JOIN USERS R ON NEW.AUDITFOR = 6 AND R.USERID = X.ID;
   IF v_found IS NULL THEN
-    SELECT A.NAME, A.PAN, A.AMOUNT, A.TAX, A.PAIDDATE, A.TAXDATE, A.FORMID, A.QUARTER
-      INTO v_name, v_pan, v_amount, v_tax, v_paid, v_taxdate, v_form, v_quarter
+    SELECT A.NAME, A.PAN, A.AMOUNT, A.TAX, A.PAIDDATE, A.TAXDATE, A.FORMID, A.QUARTER, A.BRANCHID, A.SECTIONID,
+           A.CHALLANNO
+      INTO v_name, v_pan, v_amount, v_tax, v_paid, v_taxdate, v_form, v_quarter, v_branch, v_section, v_challanno
     FROM AUDITTRAIL A WHERE A.AUDITFOR = NEW.AUDITFOR AND A.RECORDID = NEW.RECORDID
     ORDER BY A.AUDITID DESC LIMIT 1;
   END IF;
   SET NEW.NAME = v_name, NEW.PAN = v_pan, NEW.AMOUNT = v_amount, NEW.TAX = v_tax, NEW.PAIDDATE = v_paid,
-      NEW.TAXDATE = v_taxdate, NEW.FORMID = v_form, NEW.QUARTER = v_quarter;
+      NEW.TAXDATE = v_taxdate, NEW.FORMID = v_form, NEW.QUARTER = v_quarter,
+      NEW.BRANCHID = IFNULL(NEW.BRANCHID, v_branch), NEW.SECTIONID = v_section, NEW.CHALLANNO = v_challanno;
 END //
 DELIMITER ;
 

@@ -520,5 +520,22 @@ namespace Jalsano.TDS.Tests
             Assert.Equal(1, users.DeleteUserDetail(id, audit));
             Assert.Equal(1, new AuditFacade().GetUserAuditPagedCount(0, "", "", name, ""));
         }
+
+        [Fact]
+        public void A_deleted_challans_audits_are_found_by_its_number_section_and_branch()
+        {
+            int branch = NewBranch();
+            int id = NewChallan(branch, 10);
+            var challans = new ChallanFacade();
+            string number = challans.GetChallanDetail(id).BankChallanNumber;
+            Audit audit = NewAudit(AuditType.Deleted);
+            audit.RecordID = id;
+            Assert.True(challans.DeleteChallan(branch, (int)FormType.Form26, (int)Quarter.Quarter1, id, audit));
+            var audits = new AuditFacade();
+            DateTime none = Common.DefaultDate;
+            Assert.Equal(2, audits.GetChallanPagedCount(branch, "", "", 0, 0, 0, 0, none, none, 0, number));
+            Assert.Equal(2, audits.GetChallanPagedCount(branch, "", "", 0, 0, 0, 0, none, none, 8, ""));
+            Assert.Equal(2, audits.GetChallanPagedCount(branch, "", "", 0, 0, 0, 0, none, none, 0, ""));
+        }
     }
 }
