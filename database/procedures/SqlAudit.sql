@@ -11,8 +11,8 @@ DELIMITER //
 -- p_NAME: the deductee's name (deduction, deductee), the bank's name or the user's name;
 -- p_PAN: the deductee's PAN or the bank's BSR code; amounts and paid date: of the deduction, or
 -- the challan's total and paid date; p_CHALLANNO: the challan's bank challan number. Name, PAN or
--- BSR code, amounts, dates, form and quarter are those the audit row keeps (as its record was when
--- the row was written; AUDITTRAIL, BANKAUDITTRAIL), so a deleted record's rows are still found.
+-- BSR code, amounts, dates, form, quarter and user type are those the audit row keeps (as its record
+-- was when the row was written; AUDITTRAIL, BANKAUDITTRAIL), so a deleted record's rows are still found.
 CREATE PROCEDURE USP_TDS_AuditTrailRows(IN p_AUDITFOR INT, IN p_COUNTONLY TINYINT(1), IN p_STARTROW INT,
     IN p_PAGESIZE INT, IN p_BRANCHID INT, IN p_BRANCHNAME VARCHAR(150), IN p_BRANCHCODE VARCHAR(50),
     IN p_FORMID INT, IN p_QUARTER INT, IN p_NAME VARCHAR(150), IN p_PAN VARCHAR(20),
@@ -31,11 +31,11 @@ BEGIN
          A.AUDITTYPE, A.AUDITDATE, A.AUDITREMARKS, IFNULL(A.EDITEDBY, W.USERNAME) AS EDITEDBY
   FROM (SELECT T.AUDITID, T.AUDITFOR, T.RECORDID, T.BRANCHID, T.USERID, T.BRANCH, T.EDITEDBY, T.TRANSSTATUS,
                T.AUDITTYPE, T.AUDITDATE, T.AUDITREMARKS, T.NAME, T.PAN, T.AMOUNT, T.TAX, T.PAIDDATE, T.TAXDATE,
-               T.FORMID, T.QUARTER
+               T.FORMID, T.QUARTER, T.USERTYPE
           FROM AUDITTRAIL T WHERE T.AUDITFOR = p_AUDITFOR
         UNION ALL
         SELECT K.AUDITID, 5, K.BANKID, NULL, K.USERID, K.BRANCH, NULL, NULL, K.AUDITTYPE, K.AUDITDATE, K.AUDITREMARKS,
-               K.BANKNAME, K.BSRCODE, NULL, NULL, NULL, NULL, NULL, NULL
+               K.BANKNAME, K.BSRCODE, NULL, NULL, NULL, NULL, NULL, NULL, NULL
           FROM BANKAUDITTRAIL K WHERE p_AUDITFOR = 5) A
   LEFT JOIN DEDUCTION D ON A.AUDITFOR = 3 AND D.DEDUCTIONID = A.RECORDID
   LEFT JOIN CHALLAN C ON A.AUDITFOR = 1 AND C.CHALLANID = A.RECORDID
@@ -63,10 +63,7 @@ BEGIN
     AND (p_TAXDATETO IS NULL OR A.TAXDATE <= p_TAXDATETO)
     AND (IFNULL(p_SECTIONID, 0) = 0 OR COALESCE(D.SECTIONID, C.SECTIONID) = p_SECTIONID)
     AND (IFNULL(p_CHALLANNO, '') = '' OR C.BANKCHALLANNO LIKE CONCAT('%', p_CHALLANNO, '%'))
-    AND (v_usertype = 0
-         OR (v_usertype = 1 AND R.ISSUPERADMIN = 1)
-         OR (v_usertype = 2 AND R.ISBRANCHADMIN = 1)
-         OR (v_usertype = 3 AND R.ISSUPERADMIN = 0 AND R.ISBRANCHADMIN = 0));
+    AND (v_usertype = 0 OR A.USERTYPE = v_usertype);
 
   IF IFNULL(p_COUNTONLY, 0) = 1 THEN
     SELECT COUNT(*) FROM TMP_AUDITROWS;

@@ -799,11 +799,12 @@ CREATE TABLE IF NOT EXISTS REVACKNOWLEDGEMENT (
 -- AuditDAO.GetAuditExportData takes (1 = challan, 2 = branch, 3 = deduction, 4 = deductee,
 -- 5 = bank, 6 = user); RECORDID the id of that record; AUDITTYPE is Audit.AuditType
 -- (1 = Inserted, 2 = Updated, 3 = Deleted); BRANCH and EDITEDBY are the texts the readers show.
--- NAME .. QUARTER: what the audit pages filter on, as the record was when the row was written
+-- NAME .. USERTYPE: what the audit pages filter on, as the record was when the row was written
 -- (TR_AUDITTRAIL_RECORD), so the row is still found once the record is deleted: NAME the
 -- deductee's or user's name, PAN the deductee's; AMOUNT, TAX, PAIDDATE, TAXDATE, FORMID, QUARTER
 -- the deduction's payment, tax deducted, payment and deducted dates, form and quarter, or the
--- challan's total, paid date, form and quarter.
+-- challan's total, paid date, form and quarter; USERTYPE the user's type (1 = super admin,
+-- 2 = branch admin, 3 = other).
 CREATE TABLE IF NOT EXISTS AUDITTRAIL (
   AUDITID INT NOT NULL AUTO_INCREMENT,
   AUDITFOR SMALLINT NOT NULL,
@@ -824,12 +825,13 @@ CREATE TABLE IF NOT EXISTS AUDITTRAIL (
   TAXDATE DATETIME NULL,
   FORMID SMALLINT NULL,
   QUARTER SMALLINT NULL,
+  USERTYPE SMALLINT NULL,
   PRIMARY KEY (AUDITID),
   KEY IX_AUDITTRAIL_RECORD (AUDITFOR, RECORDID),
   KEY IX_AUDITTRAIL_BRANCH (BRANCHID)
 ) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
 
--- Fills NAME .. QUARTER of each new row from its record. A record already gone (a challan's delete
+-- Fills NAME .. USERTYPE of each new row from its record. A record already gone (a challan's delete
 -- is audited after the delete) keeps the values of its latest earlier audit row.
 DELIMITER //
 CREATE TRIGGER TR_AUDITTRAIL_RECORD BEFORE INSERT ON AUDITTRAIL FOR EACH ROW
@@ -840,23 +842,25 @@ BEGIN
   DECLARE v_amount, v_tax DECIMAL(18,2);
   DECLARE v_paid, v_taxdate DATETIME;
   DECLARE v_form, v_quarter SMALLINT;
+  DECLARE v_usertype SMALLINT;
   SELECT COALESCE(D.DEDUCTIONID, C.CHALLANID, E.DEDUCTEEID, R.USERID), IF(NEW.AUDITFOR = 6, R.USERNAME, E.NAME),
          E.PAN, COALESCE(D.PAYMENTMADE, C.CHALLANTOTAL), D.TOTALDEDUCTED, COALESCE(D.PAYMENTDATE, C.CHALLANPAIDDATE),
-         D.DEDUCTEDDATE, COALESCE(D.FORMID, C.FORMID), COALESCE(D.QUARTER, C.QUARTER)
-    INTO v_found, v_name, v_pan, v_amount, v_tax, v_paid, v_taxdate, v_form, v_quarter
+         D.DEDUCTEDDATE, COALESCE(D.FORMID, C.FORMID), COALESCE(D.QUARTER, C.QUARTER),
+         CASE WHEN R.ISSUPERADMIN = 1 THEN 1 WHEN R.ISBRANCHADMIN = 1 THEN 2 WHEN R.USERID IS NOT NULL THEN 3 END
+    INTO v_found, v_name, v_pan, v_amount, v_tax, v_paid, v_taxdate, v_form, v_quarter, v_usertype
   FROM (SELECT NEW.RECORDID AS ID) X
   LEFT JOIN DEDUCTION D ON NEW.AUDITFOR = 3 AND D.DEDUCTIONID = X.ID
   LEFT JOIN CHALLAN C ON NEW.AUDITFOR = 1 AND C.CHALLANID = X.ID
   LEFT JOIN DEDUCTEE E ON E.DEDUCTEEID = CASE NEW.AUDITFOR WHEN 4 THEN X.ID WHEN 3 THEN D.DEDUCTEEID END
   LEFT JOIN USERS R ON NEW.AUDITFOR = 6 AND R.USERID = X.ID;
   IF v_found IS NULL THEN
-    SELECT A.NAME, A.PAN, A.AMOUNT, A.TAX, A.PAIDDATE, A.TAXDATE, A.FORMID, A.QUARTER
-      INTO v_name, v_pan, v_amount, v_tax, v_paid, v_taxdate, v_form, v_quarter
+    SELECT A.NAME, A.PAN, A.AMOUNT, A.TAX, A.PAIDDATE, A.TAXDATE, A.FORMID, A.QUARTER, A.USERTYPE
+      INTO v_name, v_pan, v_amount, v_tax, v_paid, v_taxdate, v_form, v_quarter, v_usertype
     FROM AUDITTRAIL A WHERE A.AUDITFOR = NEW.AUDITFOR AND A.RECORDID = NEW.RECORDID
     ORDER BY A.AUDITID DESC LIMIT 1;
   END IF;
   SET NEW.NAME = v_name, NEW.PAN = v_pan, NEW.AMOUNT = v_amount, NEW.TAX = v_tax, NEW.PAIDDATE = v_paid,
-      NEW.TAXDATE = v_taxdate, NEW.FORMID = v_form, NEW.QUARTER = v_quarter;
+      NEW.TAXDATE = v_taxdate, NEW.FORMID = v_form, NEW.QUARTER = v_quarter, NEW.USERTYPE = v_usertype;
 END //
 DELIMITER ;
 

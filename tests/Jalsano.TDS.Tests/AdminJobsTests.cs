@@ -519,6 +519,7 @@ namespace Jalsano.TDS.Tests
             audit.RecordID = id;
             Assert.Equal(1, users.DeleteUserDetail(id, audit));
             Assert.Equal(1, new AuditFacade().GetUserAuditPagedCount(0, "", "", name, ""));
+            Assert.Equal(1, new AuditFacade().GetUserAuditPagedCount(0, "", "", name, "3"));
         }
     }
 }
