@@ -311,7 +311,7 @@ namespace Jalsano.TDS.Tests
             var facade = new DeductionFacade();
             int branch = DeductorJobsTests.NewBranch();
             int payee = NewPayee(branch);
-            var rp = new Deduction { BranchId = branch, DeducteeID = payee, BGLCodeID = 7, PaymentMade = 5000, ServiceTax = 700, BillNo = "B1", BillDate = Paid, ReportPaymentID = -1, NatureOfService = "Audit services" };
+            var rp = new Deduction { BranchId = branch, DeducteeID = payee, BGLCodeID = int.MaxValue, PaymentMade = 5000, ServiceTax = 700, BillNo = "B1", BillDate = Paid, ReportPaymentID = -1, NatureOfService = "Audit services" };
             Assert.Equal(1, facade.SaveReportPaymentDetails(rp));
             Assert.Equal(1, facade.SaveReportPaymentDetails(rp));
 

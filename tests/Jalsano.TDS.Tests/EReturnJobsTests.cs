@@ -278,7 +278,7 @@ namespace Jalsano.TDS.Tests
             var er = new EReturnFacade();
             int branch = NewBranch();
             Deduction gl = NewDeduction(branch, NewPayee(branch), 3000, 0);
-            gl.BGLCodeID = 7;
+            gl.BGLCodeID = int.MaxValue;
             int id = Save(gl);
             Save(NewDeduction(branch, NewPayee(branch), 1000, 10));
             er.CheckBGLCodeInZeroTDS(branch, Form26, Q1);
