@@ -1,10 +1,10 @@
 -- Procedures called by SqlAudit (002/MSSql/SqlAudit.cs): the audit trails, page and count per
 -- entity, and the export. Audit kinds (AUDITTRAIL.AUDITFOR, the export's @AUDITTYPE): 1 = challan,
--- 2 = branch, 3 = deduction, 4 = deductee, 5 = bank (BANKAUDITTRAIL, bank.sql), 6 = user.
+-- 2 = branch, 3 = deduction, 4 = deductee, 5 = bank, 6 = user.
 -- Every page, count and export runs USP_TDS_AuditTrailRows (below), so they filter alike. A
 -- filter that is NULL, empty or 0 is no filter; texts match anywhere. The branch of an audit row is
--- its BRANCHID (the record's branch, kept once the record is deleted), else the branch of the record
--- audited (for a bank: of the user who made the change). One page: @STARTROW rows skipped, at most
+-- its BRANCHID (the record's branch when the caller gave none, TR_AUDITTRAIL_RECORD), else (for
+-- a bank) the branch of the user who made the change. One page: @STARTROW rows skipped, at most
 -- @PAGESIZE rows (0: every row); newest first.
 -- @USERTYPE (user audits): 1 = super admins, 2 = branch admins, 3 = the other users.
 DELIMITER //
@@ -13,7 +13,7 @@ DELIMITER //
 -- p_PAN: the deductee's PAN or the bank's BSR code; amounts and paid date: of the deduction, or
 -- the challan's total and paid date; p_CHALLANNO: the challan's bank challan number. Name, PAN or
 -- BSR code, amounts, dates, form, quarter, section, challan number and the user's admin flags are
--- those the audit row keeps (as its record was when the row was written; AUDITTRAIL, BANKAUDITTRAIL),
+-- those the audit row keeps (as its record was when the row was written; AUDITTRAIL),
 -- so a deleted record's rows are still found.
 CREATE PROCEDURE USP_TDS_AuditTrailRows(IN p_AUDITFOR INT, IN p_COUNTONLY TINYINT(1), IN p_STARTROW INT,
     IN p_PAGESIZE INT, IN p_BRANCHID INT, IN p_BRANCHNAME VARCHAR(150), IN p_BRANCHCODE VARCHAR(50),
@@ -31,25 +31,11 @@ BEGIN
   CREATE TEMPORARY TABLE TMP_AUDITROWS AS
   SELECT A.AUDITID, IFNULL(A.BRANCH, B.BRANCHNAME) AS BRANCH, CAST(IFNULL(A.TRANSSTATUS, 0) AS INT) AS TRANSSTATUS,
          A.AUDITTYPE, A.AUDITDATE, A.AUDITREMARKS, IFNULL(A.EDITEDBY, W.USERNAME) AS EDITEDBY
-  FROM (SELECT T.AUDITID, T.AUDITFOR, T.RECORDID, T.BRANCHID, T.USERID, T.BRANCH, T.EDITEDBY, T.TRANSSTATUS,
-               T.AUDITTYPE, T.AUDITDATE, T.AUDITREMARKS, T.NAME, T.PAN, T.AMOUNT, T.TAX, T.PAIDDATE, T.TAXDATE,
-               T.FORMID, T.QUARTER, T.SECTIONID, T.CHALLANNO,
-               T.ISSUPERADMIN, T.ISBRANCHADMIN
-          FROM AUDITTRAIL T WHERE T.AUDITFOR = p_AUDITFOR
-        UNION ALL
-        SELECT K.AUDITID, 5, K.BANKID, NULL, K.USERID, K.BRANCH, NULL, NULL, K.AUDITTYPE, K.AUDITDATE, K.AUDITREMARKS,
-               K.BANKNAME, K.BSRCODE, NULL, NULL, NULL, NULL, NULL, NULL, NULL, NULL, NULL, NULL
-          FROM BANKAUDITTRAIL K WHERE p_AUDITFOR = 5) A
-  LEFT JOIN DEDUCTION D ON A.AUDITFOR = 3 AND D.DEDUCTIONID = A.RECORDID
-  LEFT JOIN CHALLAN C ON A.AUDITFOR = 1 AND C.CHALLANID = A.RECORDID
-  LEFT JOIN DEDUCTEE E ON E.DEDUCTEEID = CASE A.AUDITFOR WHEN 4 THEN A.RECORDID WHEN 3 THEN D.DEDUCTEEID END
-  LEFT JOIN USERS R ON A.AUDITFOR = 6 AND R.USERID = A.RECORDID
+  FROM AUDITTRAIL A
   LEFT JOIN USERS W ON W.USERID = A.USERID
-  LEFT JOIN COMPANYBRANCH B ON B.BRANCHID = COALESCE(A.BRANCHID, D.BRANCHID, C.BRANCHID, E.BRANCHID, R.BRANCHID,
-                                                     IF(A.AUDITFOR = 2, A.RECORDID, NULL), W.BRANCHID)
-  WHERE (IFNULL(p_BRANCHID, 0) <= 0
-         OR COALESCE(A.BRANCHID, D.BRANCHID, C.BRANCHID, E.BRANCHID, R.BRANCHID,
-                     IF(A.AUDITFOR = 2, A.RECORDID, NULL), W.BRANCHID) = p_BRANCHID)
+  LEFT JOIN COMPANYBRANCH B ON B.BRANCHID = COALESCE(A.BRANCHID, W.BRANCHID)
+  WHERE A.AUDITFOR = p_AUDITFOR
+    AND (IFNULL(p_BRANCHID, 0) <= 0 OR COALESCE(A.BRANCHID, W.BRANCHID) = p_BRANCHID)
     AND (IFNULL(p_BRANCHNAME, '') = '' OR B.BRANCHNAME LIKE CONCAT('%', p_BRANCHNAME, '%'))
     AND (IFNULL(p_BRANCHCODE, '') = '' OR B.BRANCHCODE LIKE CONCAT('%', p_BRANCHCODE, '%'))
     AND (IFNULL(p_FORMID, 0) = 0 OR A.FORMID = p_FORMID)

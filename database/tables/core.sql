@@ -801,11 +801,12 @@ CREATE TABLE IF NOT EXISTS REVACKNOWLEDGEMENT (
 -- (1 = Inserted, 2 = Updated, 3 = Deleted); BRANCH and EDITEDBY are the texts the readers show.
 -- BRANCHID, when the caller gives none, and NAME .. ISBRANCHADMIN: what the audit pages filter on,
 -- as the record was when the row was written (TR_AUDITTRAIL_RECORD), so the row is still found once
--- the record is deleted: BRANCHID the record's branch; NAME the deductee's or user's name, PAN the
--- deductee's; AMOUNT, TAX, PAIDDATE, TAXDATE, FORMID, QUARTER, SECTIONID the deduction's payment,
--- tax deducted, payment and deducted dates, form, quarter and section, or the challan's total, paid
--- date, form, quarter and section; CHALLANNO the challan's bank challan number;
--- ISSUPERADMIN and ISBRANCHADMIN the user's flags (user audits).
+-- the record is deleted: BRANCHID the record's branch (a branch audit's: the branch); NAME the
+-- deductee's, user's or bank's name, PAN the deductee's PAN or the bank's BSR code; AMOUNT, TAX,
+-- PAIDDATE, TAXDATE, FORMID, QUARTER, SECTIONID the deduction's payment, tax deducted, payment and
+-- deducted dates, form, quarter and section, or the challan's total, paid date, form, quarter and
+-- section; CHALLANNO the challan's bank challan number; ISSUPERADMIN and ISBRANCHADMIN the user's
+-- flags (user audits).
 CREATE TABLE IF NOT EXISTS AUDITTRAIL (
   AUDITID INT NOT NULL AUTO_INCREMENT,
   AUDITFOR SMALLINT NOT NULL,
@@ -850,8 +851,9 @@ BEGIN
   DECLARE v_branch, v_section INT;
   DECLARE v_challanno VARCHAR(20);
   DECLARE v_superadmin, v_branchadmin TINYINT(1);
-  SELECT COALESCE(D.DEDUCTIONID, C.CHALLANID, E.DEDUCTEEID, R.USERID), IF(NEW.AUDITFOR = 6, R.USERNAME, E.NAME),
-         E.PAN, COALESCE(D.PAYMENTMADE, C.CHALLANTOTAL), D.TOTALDEDUCTED, COALESCE(D.PAYMENTDATE, C.CHALLANPAIDDATE),
+  SELECT COALESCE(D.DEDUCTIONID, C.CHALLANID, E.DEDUCTEEID, R.USERID, K.BANKID),
+         COALESCE(IF(NEW.AUDITFOR = 6, R.USERNAME, E.NAME), K.BANKNAME), COALESCE(E.PAN, K.BSRCODE),
+         COALESCE(D.PAYMENTMADE, C.CHALLANTOTAL), D.TOTALDEDUCTED, COALESCE(D.PAYMENTDATE, C.CHALLANPAIDDATE),
          D.DEDUCTEDDATE, COALESCE(D.FORMID, C.FORMID), COALESCE(D.QUARTER, C.QUARTER),
          COALESCE(D.BRANCHID, C.BRANCHID, E.BRANCHID, R.BRANCHID), COALESCE(D.SECTIONID, C.SECTIONID), C.BANKCHALLANNO,
          R.ISSUPERADMIN, R.ISBRANCHADMIN
@@ -861,7 +863,8 @@ BEGIN
   LEFT JOIN DEDUCTION D ON NEW.AUDITFOR = 3 AND D.DEDUCTIONID = X.ID
   LEFT JOIN CHALLAN C ON NEW.AUDITFOR = 1 AND C.CHALLANID = X.ID
   LEFT JOIN DEDUCTEE E ON E.DEDUCTEEID = CASE NEW.AUDITFOR WHEN 4 THEN X.ID WHEN 3 THEN D.DEDUCTEEID END
-  LEFT JOIN USERS R ON NEW.AUDITFOR = 6 AND R.USERID = X.ID;
+  LEFT JOIN USERS R ON NEW.AUDITFOR = 6 AND R.USERID = X.ID
+  LEFT JOIN REMITTINGBANK K ON NEW.AUDITFOR = 5 AND K.BANKID = X.ID;
   IF v_found IS NULL THEN
     SELECT A.NAME, A.PAN, A.AMOUNT, A.TAX, A.PAIDDATE, A.TAXDATE, A.FORMID, A.QUARTER, A.BRANCHID, A.SECTIONID,
            A.CHALLANNO, A.ISSUPERADMIN, A.ISBRANCHADMIN
@@ -872,7 +875,8 @@ BEGIN
   END IF;
   SET NEW.NAME = v_name, NEW.PAN = v_pan, NEW.AMOUNT = v_amount, NEW.TAX = v_tax, NEW.PAIDDATE = v_paid,
       NEW.TAXDATE = v_taxdate, NEW.FORMID = v_form, NEW.QUARTER = v_quarter,
-      NEW.BRANCHID = IFNULL(NEW.BRANCHID, v_branch), NEW.SECTIONID = v_section, NEW.CHALLANNO = v_challanno,
+      NEW.BRANCHID = COALESCE(NEW.BRANCHID, IF(NEW.AUDITFOR = 2, NEW.RECORDID, NULL), v_branch),
+      NEW.SECTIONID = v_section, NEW.CHALLANNO = v_challanno,
       NEW.ISSUPERADMIN = v_superadmin, NEW.ISBRANCHADMIN = v_branchadmin;
 END //
 DELIMITER ;
