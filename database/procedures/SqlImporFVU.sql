@@ -12,27 +12,16 @@ CREATE FUNCTION UFN_TDS_PanInList(p_PAN VARCHAR(20), p_LIST TEXT) RETURNS TINYIN
 RETURN FIND_IN_SET(p_PAN, REPLACE(REPLACE(REPLACE(IFNULL(p_LIST, ''), '''', ''), '"', ''), ' ', '')) > 0 //
 
 -- Clears what an earlier import of the branch, form and quarter left: its deductions with their part
--- payments and challan links, and its challans. A fourth-quarter Form 24 also takes the branch's
--- salary details with their section 16, section 10 and Chapter VI-A rows, since the import writes
--- them again. Deductees stay (other quarters' deductions name them); the deductor row of the quarter
--- is replaced by the save that follows.
+-- payments and challan links, and its challans (USP_TDS_DeleteExistingRecordsForImport,
+-- SqlImportExport.sql). A fourth-quarter Form 24 also takes the branch's salary details with their
+-- section 16, section 10 and Chapter VI-A rows (USP_TDS_SalaryDetailBulkDelete, SqlBulkDelete.sql),
+-- since the import writes them again. Deductees stay (other quarters' deductions name them); the
+-- deductor row of the quarter is replaced by the save that follows.
 CREATE PROCEDURE USP_TDS_DeleteRegularDetails(IN p_BRANCHID INT, IN p_FORMID INT, IN p_QUARTER INT)
 BEGIN
-  DELETE L FROM DEDUCTIONCHALLANLINK L JOIN DEDUCTION D ON D.DEDUCTIONID = L.DEDUCTIONID
-   WHERE D.BRANCHID = p_BRANCHID AND D.FORMID = p_FORMID AND D.QUARTER = p_QUARTER;
-  DELETE L FROM DEDUCTIONCHALLANLINK L JOIN CHALLAN C ON C.CHALLANID = L.CHALLANID
-   WHERE C.BRANCHID = p_BRANCHID AND C.FORMID = p_FORMID AND C.QUARTER = p_QUARTER;
-  DELETE FROM PARTPAYMENT WHERE BRANCHID = p_BRANCHID AND FORMID = p_FORMID AND QUARTER = p_QUARTER;
-  DELETE FROM DEDUCTION WHERE BRANCHID = p_BRANCHID AND FORMID = p_FORMID AND QUARTER = p_QUARTER;
-  DELETE FROM CHALLAN WHERE BRANCHID = p_BRANCHID AND FORMID = p_FORMID AND QUARTER = p_QUARTER;
+  CALL USP_TDS_DeleteExistingRecordsForImport(p_BRANCHID, p_FORMID, p_QUARTER);
   IF p_FORMID = 1 AND p_QUARTER = 4 THEN
-    DELETE S FROM SECTION16DETAIL S JOIN SALARYDETAIL D ON D.SALARYDETAILID = S.SALARYDETAILID
-     WHERE D.BRANCHID = p_BRANCHID;
-    DELETE S FROM SECTION10DETAIL S JOIN SALARYDETAIL D ON D.SALARYDETAILID = S.SALARYDETAILID
-     WHERE D.BRANCHID = p_BRANCHID;
-    DELETE S FROM CHAPTERVIADETAIL S JOIN SALARYDETAIL D ON D.SALARYDETAILID = S.SALARYDETAILID
-     WHERE D.BRANCHID = p_BRANCHID;
-    DELETE FROM SALARYDETAIL WHERE BRANCHID = p_BRANCHID;
+    CALL USP_TDS_SalaryDetailBulkDelete(p_BRANCHID, NULL);
   END IF;
 END //
 

@@ -638,19 +638,11 @@ namespace Jalsano.TDS.DataLayer.DataObjects.MSSql
         }
 
         /// <summary>
-        /// One SERIALNO per row, in reader order. A null reader gives an empty list.
+        /// One SERIALNO per row, in reader order.
         /// </summary>
         public override List<int> GetExistingDeductionSerialNo(int branchID, int formID, int quarter)
         {
-            return Read(FormQuarterProc("USP_TDS_GetExistingDeductionSerialNo", branchID, formID, quarter), reader =>
-            {
-                List<int> serialNos = new List<int>();
-                while (reader != null && reader.Read())
-                {
-                    serialNos.Add(Common.ConvertToInt(reader["SERIALNO"]));
-                }
-                return serialNos;
-            });
+            return Read(FormQuarterProc("USP_TDS_GetExistingDeductionSerialNo", branchID, formID, quarter), GetPartPaymentIDFromReader);
         }
 
         public override DataTable GetChallanDetail(int branchID, int formID, int quarter)
