@@ -204,7 +204,7 @@ namespace Jalsano.TDS.Tests
             facade.SerialNumberResequencingInMaster(branch, 2, 1);
             Assert.Equal(new[] { 1, 2 }, facade.GetExistingDeductions(0, 10, branch, 2, 1, 0, "", true, 0)
                                                .Select(d => d.EReturnID).ToArray());
-            Assert.True(facade.CheckChallanAmount(branch, 2, 1) >= 0);
+            Assert.Equal(450, facade.CheckChallanAmount(branch, 2, 1));
         }
 
         [Fact]
@@ -493,7 +493,7 @@ namespace Jalsano.TDS.Tests
             Assert.True(facade.RemoveSalaryCorrUpdatedDetail(branch, 1, (short)CorrectionStatus.Update));
             Assert.Empty(facade.GetC4Statement(branch));
             Assert.True(facade.CreateAllSalaryDetail(branch, 2024));
-            Assert.Equal(0, facade.GetCorrSalaryDetailsCount(branch, "", false) - 1);
+            Assert.Equal(1, facade.GetCorrSalaryDetailsCount(branch, "", false));
             Assert.True(facade.DeleteExistingCorrsalaryDetail(branch, "1"));
             Assert.Equal(CorrectionStatus.Delete, facade.GetC4SalaryDetails(branch, BaseYear).Single().CorrectionStatus);
         }

@@ -114,12 +114,13 @@ namespace Jalsano.TDS.Tests
             Assert.Contains(types, t => t.CustomerPaymentID == 200 && t.IsChallanType == 0);
 
             int id = NewTaxPayment(payments, branch, customer, 1250.50);
-            NewTaxPayment(payments, branch, customer, 100);
+            int assessed = NewTaxPayment(payments, branch, customer, 100, TypeOfPayment.RegularAssessmentRaisedbyITDept);
             Assert.True(payments.SaveTaxAuditTrail(new CustomerTaxPaymentAuditTrail { CustomerTaxPaymentID = id, UserName = "maker", TransStatus = TransactionStatus.ToBeApproved, Remarks = "new", TransactionDate = DateTime.Now }));
 
             CustomerTaxPayment read = payments.GetCustomerTax(id);
             Assert.Equal(name, read.Name);
             Assert.Equal(1250.50, read.AmountPaid);
+            Assert.Equal(400, payments.GetCustomerTax(assessed).CustomerTypeOfPayment);
             Assert.Equal(new byte[] { 1, 2, 3 }, read.RefDocument);
             Assert.Equal("challan.pdf", payments.GetCustomerTaxUploadFile(id).Filename);
 
@@ -149,17 +150,6 @@ namespace Jalsano.TDS.Tests
 
             Assert.Equal(1, payments.DeleteCustTaxCheck(approved, trail));
             Assert.Equal(1, payments.GetCustomersTaxCount(branch, true));
-        }
-
-        [Fact]
-        public void A_tax_payment_of_type_400_is_saved_and_read_back()
-        {
-            var payments = new CustomerTaxPaymentFacade();
-            int branch = NewSmallBranch();
-            int customer = NewCustomer(new CustomerFacade(), branch, "Assessed " + Unique(6), "");
-            int id = NewTaxPayment(payments, branch, customer, 8800, TypeOfPayment.RegularAssessmentRaisedbyITDept);
-
-            Assert.Equal(400, payments.GetCustomerTax(id).CustomerTypeOfPayment);
         }
 
         // Direct tax ----------------------------------------------------------------------------
@@ -484,6 +474,7 @@ namespace Jalsano.TDS.Tests
             Assert.False(new DirectTaxFacade().UserISAssigned(user));
 
             assign.SaveDeleteAssignData(name, first, 'Y');
+            Assert.Equal(new[] { first.ToString() }, assign.GetBranchIDs(name));
             assign.SaveDeleteAsgnBranchData(name + "," + second + ",Y;" + name + "," + first + ",N");
 
             int count;
@@ -491,18 +482,6 @@ namespace Jalsano.TDS.Tests
             Assert.Equal(1, count);
             Assert.Equal(second.ToString(), users.Rows.Cast<DataRow>().Single()["BRANCHIDS"]);
             Assert.True(new DirectTaxFacade().UserISAssigned(user));
-        }
-
-        [Fact]
-        public void A_branch_assigned_for_the_module_is_returned_by_its_branch_list()
-        {
-            var assign = new AssignBranchCusFacade();
-            string name = "cub" + Unique(7);
-            NewUser(name);
-            int branch = NewBranch();
-            assign.SaveDeleteAssignData(name, branch, 'Y');
-
-            Assert.Equal(new[] { branch.ToString() }, assign.GetBranchIDs(name));
         }
 
         [Fact]

@@ -321,7 +321,7 @@ namespace Jalsano.TDS.Tests
             Deduction one = facade.GetReportPaymentDetail(branch, list[0].ReportPaymentID);
             Assert.Equal("Audit services", one.NatureOfService);
             Assert.False(one.IsUsed);
-            Assert.Equal(new[] { "Audit services" }, facade.GetSTNatuteofService(branch, "Aud", 5).Select(s => s.Contains("Audit services") ? "Audit services" : s));
+            Assert.Contains("Audit services", Assert.Single(facade.GetSTNatuteofService(branch, "Aud", 5)));
 
             Deduction taking = NewDeduction(branch, payee, 5000, 500);
             taking.ReportPaymentID = list[0].ReportPaymentID;

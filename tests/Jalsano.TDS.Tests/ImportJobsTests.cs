@@ -164,7 +164,6 @@ namespace Jalsano.TDS.Tests
             Assert.Equal(1, fvu.GetDeducteeDetailForTdsImport(branch, false, true, "").Rows.Count);
             Assert.Single(fvu.GetSalaryDetailID(branch).Rows);
             Assert.Equal(0, fvu.GetNoChallanPay(branch));
-            fvu.IsSequenceCorrect(); // a check over the whole shared database: its answer is not this test's to assert
 
             // Unlinked deductions of the listed PANs are linked to the challan of their statement.
             int challan = new ChallanFacade().GetChallansBasedOnBranchFormID(branch, form).Single().ChallanID;

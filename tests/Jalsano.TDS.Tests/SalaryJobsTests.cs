@@ -158,7 +158,9 @@ namespace Jalsano.TDS.Tests
         {
             var facade = new SalaryDetailsFacade();
             Assert.Contains(facade.GetSalarySections(), s => s.SectionID == 3 && s.SectionName == "80C" && s.Category == 3);
-            Assert.All(facade.GetSection10Names(), s => Assert.StartsWith(s.SalarySectionID >= 46 ? "" : "10", s.SalarySectionName));
+            List<Section10Details> section10 = facade.GetSection10Names();
+            Assert.Equal(Enumerable.Range(26, 22), section10.Select(s => s.SalarySectionID));
+            Assert.Contains(section10, s => s.SalarySectionID == 39 && s.SalarySectionName == "10(13A)");
             Assert.Contains(facade.GetReliefUS89FinancialYears(), y => y.FinYear == "2020" && y.DisplayFinYear == "2020-21");
             List<RateSlab> slabs = facade.GetRateSlabDetails(2024, 1);
             Assert.Equal(new[] { 0m, 5m, 20m, 30m }, slabs.Select(s => s.RATE));

@@ -289,12 +289,29 @@ namespace Jalsano.TDS.Tests
             Assert.Equal(1L, Convert.ToInt64(facade.GetAllBranchesSnos().Rows.Cast<DataRow>().Single(r => (string)r["BRANCHCODE"] == code)["SERIALNO"]));
             Assert.Equal(1, Convert.ToInt32(facade.GetAllBranchesDeductionSnos(3).Rows.Cast<DataRow>().Single(r => (string)r["BRANCHCODE"] == code)["SERIALNO"]));
             Assert.Contains(facade.GetForm3CDData(1).Tables[0].Rows.Cast<DataRow>(), r => (string)r["SECTIONNAME"] == "194A");
-            Assert.NotNull(facade.GetForm3CDData(2).Tables[0]);
+            string token = "T" + Unique(9);
+            Assert.True(new EReturnFacade().UpdateTokenNo(token, branch, (int)FormType.Form26, (int)Quarter.Quarter3));
+            Assert.Contains(facade.GetForm3CDData(2).Tables[0].Rows.Cast<DataRow>(),
+                r => (string)r["TOKENNO"] == token && (string)r["FORMTYPE"] == "26Q" && Convert.ToInt32(r["QUARTER"]) == 3);
 
-            Assert.True(facade.SaveRTFileNo());
-            facade.UpdateRTFileNo(true);
-            facade.AlterDataBaseLog(true, 2024);
-            facade.AlterDataBaseLog(false, 2024);
+            // No facade reads the RT file numbers or the load log back: the rows are read from MariaDB.
+            string port = Environment.GetEnvironmentVariable("MARIADB_PORT") ?? "13306";
+            using (var db = new MySqlConnector.MySqlConnection($"Server=127.0.0.1;Port={port};User ID=tds;Password=tds;Database=TDS"))
+            {
+                db.Open();
+                Func<string, string> read = sql => Convert.ToString(new MySqlConnector.MySqlCommand(sql, db).ExecuteScalar());
+                const string lastRT = "SELECT CONCAT(RTFILENO, '|', ISTTUMGENERATED) FROM RTFILENO ORDER BY RTFILENOID DESC LIMIT 1";
+                const string lastLog = "SELECT CONCAT(DBNAME, '|', ISSTARTED) FROM DATABASELOG ORDER BY DATABASELOGID DESC LIMIT 1";
+                int next = Convert.ToInt32(read("SELECT IFNULL(MAX(RTFILENO), 0) FROM RTFILENO")) + 1;
+                Assert.True(facade.SaveRTFileNo());
+                Assert.Equal(next + "|0", read(lastRT));
+                facade.UpdateRTFileNo(true);
+                Assert.Equal(next + "|1", read(lastRT));
+                facade.AlterDataBaseLog(true, 2024);
+                Assert.Equal("TDS|1", read(lastLog));
+                facade.AlterDataBaseLog(false, 2024);
+                Assert.Equal("TDS|0", read(lastLog));
+            }
         }
 
         // LORVIBEXImportFacade: 194A deductions with challans and links -------------------------------
