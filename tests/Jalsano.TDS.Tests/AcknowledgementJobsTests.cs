@@ -32,16 +32,6 @@ namespace Jalsano.TDS.Tests
 
         private static string CodeOf(int branch) => new CompanyFacade().GetCompanyBranch(branch).Code;
 
-        private static int ChildBranch(int parent)
-        {
-            string code = "K" + Unique(7);
-            return new CompanyFacade().SaveCompanyBranch(code, new CompanyBranch
-            {
-                ID = -1, ParentID = parent, Name = "Branch " + code, Code = code,
-                CompanyAudit = new Audit { UserID = 1, AuditDate = DateTime.Now, AuditType = AuditType.Inserted, AuditRemarks = "test" }
-            }, "");
-        }
-
         /// <summary>A deductor of the branch for the quarter through DeductorFacade; returns its id.</summary>
         private static int NewDeductor(int branch, Quarter quarter, string tan)
         {
@@ -57,13 +47,6 @@ namespace Jalsano.TDS.Tests
             TotalChallanAmount = tax, MinorHead = 200, IsNillChallan = "N",
             ChallanAudit = new Audit { UserID = 1, AuditDate = DateTime.Now, AuditType = AuditType.Inserted, AuditRemarks = "test" }
         };
-
-        private static int NewPayee(int branch)
-        {
-            string reference = "A" + Unique(7);
-            new DeducteeFacade().SaveNonEmployeeDetail(DeducteeJobsTests.NewNonEmployee(branch, reference), false, false, false, false, false);
-            return new DeducteeFacade().GetNonEmployees(branch).Single(n => n.ReferenceNumber == reference).DeducteeID;
-        }
 
         // AcknowledgementFacade J1: acknowledgements of original and revised returns -------------------
 
@@ -214,7 +197,7 @@ namespace Jalsano.TDS.Tests
         public void DDO_lines_are_saved_listed_and_deleted()
         {
             var form24G = new Form24GFacade();
-            int office = DeductorJobsTests.NewBranch(), ddo = ChildBranch(office);
+            int office = DeductorJobsTests.NewBranch(), ddo = DeductorJobsTests.NewBranch(parentID: office);
             string tan = "MUMG" + Unique(5) + "A";
             int ddoDeductor = NewDeductor(ddo, Quarter.Quarter2, tan);
             var line = new Form24G
@@ -246,9 +229,9 @@ namespace Jalsano.TDS.Tests
         public void DDO_lines_are_filled_from_the_month_s_deductions_and_challans()
         {
             var form24G = new Form24GFacade();
-            int office = DeductorJobsTests.NewBranch(), ddo = ChildBranch(office);
+            int office = DeductorJobsTests.NewBranch(), ddo = DeductorJobsTests.NewBranch(parentID: office);
             int ddoDeductor = NewDeductor(ddo, Quarter.Quarter1, "PNEG" + Unique(5) + "B");
-            new DeductionFacade().SaveDeductionDetail(DeductionJobsTests.NewDeduction(ddo, NewPayee(ddo), 5000, 500), false, 2024);
+            new DeductionFacade().SaveDeductionDetail(DeductionJobsTests.NewDeduction(ddo, DeductionJobsTests.NewPayee(ddo), 5000, 500), false, 2024);
             new ChallanFacade().SaveChallan(NewChallan(ddo, 480, new DateTime(2024, 5, 7)));
             new ChallanFacade().SaveChallan(NewChallan(ddo, 999, new DateTime(2024, 6, 7)));
 
@@ -266,7 +249,7 @@ namespace Jalsano.TDS.Tests
         public void The_24G_statement_lines_carry_the_DDO_figures_entered()
         {
             var form24G = new Form24GFacade();
-            int office = DeductorJobsTests.NewBranch(), ddo = ChildBranch(office);
+            int office = DeductorJobsTests.NewBranch(), ddo = DeductorJobsTests.NewBranch(parentID: office);
             string officeTan = "DELO" + Unique(5) + "C", ddoTan = "DELD" + Unique(5) + "D";
             NewDeductor(office, Quarter.Quarter2, officeTan);
             int ddoDeductor = NewDeductor(ddo, Quarter.Quarter2, ddoTan);
@@ -371,7 +354,7 @@ namespace Jalsano.TDS.Tests
         public void The_26QAA_statement_has_its_summary_header_and_deposit_lines()
         {
             var qaa = new Form26QAAFacade();
-            int head = DeductorJobsTests.NewBranch(), branch = ChildBranch(head);
+            int head = DeductorJobsTests.NewBranch(), branch = DeductorJobsTests.NewBranch(parentID: head, code: "K" + Unique(7));
             string tan = "MUMQ" + Unique(5) + "E";
             NewDeductor(head, Quarter.Quarter1, tan);
             string open = "TD" + Unique(8), closed = "TD" + Unique(8), later = "TD" + Unique(8);
@@ -402,46 +385,21 @@ namespace Jalsano.TDS.Tests
 
         // FinalUpdateFacade J1/J2: matching the consolidated file and the final update -----------------
 
-        private static readonly DateTime DeductedOn = new DateTime(2024, 5, 10);   // DeductionJobsTests.NewDeduction's date
-
-        private static eReturnDeductee Consolidated(int branch, string name, string pan, double tax, int record) => new eReturnDeductee
-        {
-            BranchId = branch, FormType = FormType.Form26, Quarter = Quarter.Quarter1, DeducteeID = 0, DeducteeName = name,
-            DeducteePAN = pan, DeducteePANReference = "", DeducteeCode = "2", PanFlag = 'V', DeductionID = 0, EReturnID = record,
-            EreturnChallanNo = 1, Mode = "O", IncomeTax = tax, TaxDeducted = tax, PaymentMade = tax * 10,
-            PaymentDate = DeductedOn, TaxDeductedDate = DeductedOn, TaxDeductedRate = 10, FinancialYear = 2024
-        };
-
         /// <summary>The consolidated file of the branch's 26Q Q1 statement, loaded into the correction
         /// workspace as a caller loads it (CorrectionFacade.SaveFVUFile): one challan paying the deductees.</summary>
         private static bool LoadConsolidated(int branch, string bankChallanNo, DateTime paid, double incomeTax, double interest,
                                              params eReturnDeductee[] deductees)
         {
-            var challan = new eReturnChallan
-            {
-                ChallanID = 0, ChallanSerialNo = 1, BranchID = branch, Quarter = Quarter.Quarter1, FormType = FormType.Form26,
-                EReturnID = 1, DeducteeCount = deductees.Length, IsNillChallan = "N", ModeOfPayment = ModeOfPayment.Cash,
-                BankChallanNumber = bankChallanNo, ChallanPaidDate = paid, SectionID = 5, IncomeTax = incomeTax, Interest = interest,
-                TotalChallanAmount = incomeTax + interest, Filler3 = deductees.Length.ToString(), Filler4 = "",
-                LinkedDeductees = deductees.ToList()
-            };
             string tan = "MUMF" + Unique(5) + "E", receipt = "1" + Unique(8);
-            var statement = new eReturnBatchHeader
-            {
-                BranchID = branch, FormNumber = FormType.Form26, Period = Quarter.Quarter1, Quarter = Quarter.Quarter1,
-                DeductorName = "Deductor " + tan, Address1 = "1 Main Road", StateID = 19, PinCode = "400001", FinancialYear = 2024,
-                AssesmentYear = 2025, TAN = tan, PAN = "AAACD" + Unique(4) + "K", StatusID = 2, DeductorTypeID = 14,
-                DeductorType = "K", GovtAddStateID = -1, GovtAddMinistry = -1, Filler1 = "1", BatchNumber = 1,
-                ResponsiblePersons = new ResponsiblePerson { PersonName = "Person " + tan, Designation = "Manager", StateID = 19 },
-                LinkedChallans = new List<eReturnChallan> { challan }, SalaryDetails = new List<eReturnSalaryDetail>()
-            };
-            var ack = new Acknowledgement { BranchID = branch, FormID = Form26, QuarterID = 1, RRNO = receipt, RRDate = paid };
-            var details = new CorrectionDetails
-            {
-                BranchID = branch, FormID = Form26, Quarter = 1, ReviseNumber = 1, ReviseRRNo = receipt,
-                AcknowledgeFiledDate = paid, FiledDate = paid
-            };
-            return new CorrectionFacade().SaveFVUFile(statement, ack, details, true);
+            eReturnBatchHeader statement = CorrectionJobsTests.NewStatement(branch, FormType.Form26, Quarter.Quarter1, tan, deductees);
+            eReturnChallan challan = statement.LinkedChallans.Single();
+            challan.BankChallanNumber = bankChallanNo;
+            challan.ChallanPaidDate = paid;
+            challan.SectionID = 5;
+            challan.IncomeTax = incomeTax;
+            challan.Interest = interest;
+            challan.TotalChallanAmount = incomeTax + interest;
+            return CorrectionJobsTests.Load(statement, receipt);
         }
 
         [Fact]
@@ -450,7 +408,7 @@ namespace Jalsano.TDS.Tests
             var final = new FinalUpdateFacade();
             var deductions = new DeductionFacade();
             int branch = DeductorJobsTests.NewBranch();
-            int one = NewPayee(branch), two = NewPayee(branch);
+            int one = DeductionJobsTests.NewPayee(branch), two = DeductionJobsTests.NewPayee(branch);
             int dedOne = deductions.SaveDeductionDetail(DeductionJobsTests.NewDeduction(branch, one, 8000, 800), false, 2024);
             int dedTwo = deductions.SaveDeductionDetail(DeductionJobsTests.NewDeduction(branch, two, 3000, 300), false, 2024);
             var paid = new DateTime(2024, 6, 7);
@@ -463,8 +421,8 @@ namespace Jalsano.TDS.Tests
             // payee, the second payee's name misspelt and 350 deducted from him instead of 300.
             string panOne = "AAAPF" + Unique(4) + "F";
             Assert.True(LoadConsolidated(branch, local.BankChallanNumber, paid, 1050, 50,
-                Consolidated(branch, payeeOne.DeducteeName, panOne, 800, 1),
-                Consolidated(branch, payeeTwo.DeducteeName + "X", payeeTwo.PAN, 350, 2)));
+                CorrectionJobsTests.NewDeductee(branch, FormType.Form26, Quarter.Quarter1, payeeOne.DeducteeName, panOne, 800, 1),
+                CorrectionJobsTests.NewDeductee(branch, FormType.Form26, Quarter.Quarter1, payeeTwo.DeducteeName + "X", payeeTwo.PAN, 350, 2)));
 
             // The challan is matched by its number, date and total.
             ChallanUpdate challan = final.GetChallansToUpdate(0, 10, branch, Form26, 1, false).Single();

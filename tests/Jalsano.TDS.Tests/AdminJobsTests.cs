@@ -26,26 +26,6 @@ namespace Jalsano.TDS.Tests
         private static Audit NewAudit(AuditType type) =>
             new Audit { UserID = 1, AuditDate = DateTime.Now, AuditType = type, AuditRemarks = "test" };
 
-        private static int NewBranch(string code = null)
-        {
-            code = code ?? "U" + Unique(7);
-            var branch = new CompanyBranch
-            {
-                ID = -1, ParentID = -1, Name = "Branch " + code, Code = code, CompanyAudit = NewAudit(AuditType.Inserted)
-            };
-            return new CompanyFacade().SaveCompanyBranch(code, branch, "");
-        }
-
-        /// <summary>A new employee of the branch; returns its deductee id.</summary>
-        private static int NewEmployee(int branchID, string reference, int? comID = null)
-        {
-            var facade = new DeducteeFacade();
-            var employee = DeducteeJobsTests.NewEmployee(branchID, reference);
-            employee.COMID = comID;
-            Assert.True(facade.SaveEmployeeDetail(employee, false) > 0);
-            return facade.GetEmployeesDetail(branchID).Single(e => e.ReferenceNumber == reference).DeducteeID;
-        }
-
         private static int NewNonEmployee(int branchID, string reference)
         {
             var facade = new DeducteeFacade();
@@ -84,13 +64,6 @@ namespace Jalsano.TDS.Tests
             Assert.True(id > 0);
             return id;
         }
-
-        private static void Link(int branchID, int challanID, int deductionID) =>
-            new ChallanDeductionLinkFacade().Link(new ChallanDeductionLink
-            {
-                BranchID = branchID, Challan = new Challan { ChallanID = challanID },
-                DeductionLinks = new List<DeductionLink> { new DeductionLink { DeductionLinkID = -1, Deduction = new Deduction { DeductionID = deductionID } } }
-            });
 
         private static int NewBGLCode(string code, int sectionID = 8, double threshold = 30000) =>
             new TDSRateFacade().SaveTDSRateDetail(new TDSRate
@@ -192,7 +165,7 @@ namespace Jalsano.TDS.Tests
             int id = NewBGLCode(code);
             Assert.Equal(0, NewBGLCode(code, 16));
 
-            int branch = NewBranch();
+            int branch = DeductorJobsTests.NewBranch();
             int payee = NewNonEmployee(branch, "N" + Unique(7));
             NewDeduction(branch, payee, 1000, id);
             Assert.True(rates.GetTDSRateDetail(id).IsUsed);
@@ -209,7 +182,7 @@ namespace Jalsano.TDS.Tests
             var rates = new TDSRateFacade();
             string code = "B" + Unique(8);
             int bgl = NewBGLCode(code, 8, 30000);
-            int branch = NewBranch();
+            int branch = DeductorJobsTests.NewBranch();
             int payee = NewNonEmployee(branch, "N" + Unique(7));
             int earlier = NewDeduction(branch, payee, 25000, bgl);
 
@@ -251,9 +224,9 @@ namespace Jalsano.TDS.Tests
         {
             var bulk = new BulkDeleteFacade();
             var deductees = new DeducteeFacade();
-            int branch = NewBranch();
-            int first = NewEmployee(branch, "E" + Unique(7));
-            int second = NewEmployee(branch, "E" + Unique(7));
+            int branch = DeductorJobsTests.NewBranch();
+            int first = SalaryJobsTests.NewEmployee(branch: branch).Deductee;
+            int second = SalaryJobsTests.NewEmployee(branch: branch).Deductee;
             NewDeduction(branch, first, 40000, form: FormType.Form24, sectionID: 2);
 
             Assert.True(bulk.EmployeeMasterBulkDelete(new List<int> { first }, branch, false, false, "", NewAudit(AuditType.Deleted)));
@@ -267,7 +240,7 @@ namespace Jalsano.TDS.Tests
         {
             var bulk = new BulkDeleteFacade();
             var deductees = new DeducteeFacade();
-            int branch = NewBranch();
+            int branch = DeductorJobsTests.NewBranch();
             int payee = NewNonEmployee(branch, "N" + Unique(7));
             int deduction = NewDeduction(branch, payee, 1000);
 
@@ -289,7 +262,7 @@ namespace Jalsano.TDS.Tests
         {
             var bulk = new BulkDeleteFacade();
             var deductions = new DeductionFacade();
-            int branch = NewBranch();
+            int branch = DeductorJobsTests.NewBranch();
             int payee = NewNonEmployee(branch, "N" + Unique(7));
             int first = NewDeduction(branch, payee, 1000, originalEntry: 1);
             int second = NewDeduction(branch, payee, 2000);
@@ -312,11 +285,11 @@ namespace Jalsano.TDS.Tests
         {
             var bulk = new BulkDeleteFacade();
             var challans = new ChallanFacade();
-            int branch = NewBranch();
+            int branch = DeductorJobsTests.NewBranch();
             int payee = NewNonEmployee(branch, "N" + Unique(7));
             int linked = NewChallan(branch, 10);
             int free = NewChallan(branch, 20);
-            Link(branch, linked, NewDeduction(branch, payee, 1000));
+            EReturnJobsTests.Link(branch, linked, NewDeduction(branch, payee, 1000));
 
             Assert.Equal(-2, bulk.ChallanBulkDelete(null, branch, (int)FormType.Form26, 1, true, NewAudit(AuditType.Deleted), 0));
             Assert.Equal(-2, bulk.ChallanBulkDelete(new List<int> { linked }, branch, (int)FormType.Form26, 1, false, null, 0));
@@ -348,9 +321,9 @@ namespace Jalsano.TDS.Tests
         {
             var bulk = new BulkDeleteFacade();
             var salaries = new SalaryDetailsFacade();
-            int branch = NewBranch();
-            int first = NewEmployee(branch, "E" + Unique(7));
-            int second = NewEmployee(branch, "E" + Unique(7));
+            int branch = DeductorJobsTests.NewBranch();
+            int first = SalaryJobsTests.NewEmployee(branch: branch).Deductee;
+            int second = SalaryJobsTests.NewEmployee(branch: branch).Deductee;
             NewSalary(branch, first);
             NewSalary(branch, second);
 
@@ -368,7 +341,7 @@ namespace Jalsano.TDS.Tests
             var banks = new BankFacade();
             int unused = banks.SaveBankDetail(new Bank { BankName = "Unused " + Unique(6), BranchName = "Fort", BankCode = Unique(7) });
             int used = banks.SaveBankDetail(new Bank { BankName = "Used " + Unique(6), BranchName = "Fort", BankCode = Unique(7) });
-            int branch = NewBranch();
+            int branch = DeductorJobsTests.NewBranch();
             NewChallan(branch, 10, used);
 
             Assert.True(bulk.BankBulkDelete());
@@ -385,7 +358,7 @@ namespace Jalsano.TDS.Tests
         public void Bulk_delete_is_blocked_once_a_statement_is_filed()
         {
             var bulk = new BulkDeleteFacade();
-            int branch = NewBranch();
+            int branch = DeductorJobsTests.NewBranch();
             Assert.False(bulk.BulkDeleteBlock(branch, (int)FormType.Form26, 1));
             Assert.False(bulk.BulkDeleteAutoBlock(branch));
 
@@ -405,37 +378,33 @@ namespace Jalsano.TDS.Tests
         [Fact]
         public void Branch_masters_are_carried_into_the_next_year_database()
         {
-            string baseConStr = (string)AppDomain.CurrentDomain.GetData("conStr");
             string code = "T" + Unique(7);
             string reference = "E" + Unique(7);
             var transfer = new DataTransferFacade();
-            try
+            int target = 0;
+            DbFixture.InCatalog("TDS2025", () => target = DeductorJobsTests.NewBranch(code: code));
+            DbFixture.InCatalog("TDS2024", () =>
             {
-                AppDomain.CurrentDomain.SetData("conStr", baseConStr + "2025");
-                int target = NewBranch(code);
-                AppDomain.CurrentDomain.SetData("conStr", baseConStr + "2024");
-                int source = NewBranch(code);
-                NewEmployee(source, reference);
+                int source = DeductorJobsTests.NewBranch(code: code);
+                SalaryJobsTests.NewEmployee(branch: source, reference: reference);
                 NewNonEmployee(source, "N" + Unique(7));
 
                 Assert.True(transfer.IsDataBaseExists(2025));
                 Assert.False(transfer.IsDataBaseExists(2041));
                 Assert.True(transfer.IsBranchExists(source, 2025));
-                Assert.False(transfer.IsBranchExists(NewBranch(), 2025));
+                Assert.False(transfer.IsBranchExists(DeductorJobsTests.NewBranch(), 2025));
                 Assert.Equal(1, transfer.GetRecordCount(source, true, false));
                 Assert.Equal(2, transfer.GetRecordCount(source, true, true));
                 Assert.True(transfer.IsRecordExists(source, false, true));
 
                 Assert.True(transfer.ImportData(source, 2025, true, false));
                 Assert.True(transfer.ImportData(source, 2025, true, false));
-                AppDomain.CurrentDomain.SetData("conStr", baseConStr + "2025");
+            });
+            DbFixture.InCatalog("TDS2025", () =>
+            {
                 Assert.Equal(reference, new DeducteeFacade().GetEmployeesDetail(target).Single().ReferenceNumber);
                 Assert.Equal(0, transfer.GetRecordCount(target, false, true));
-            }
-            finally
-            {
-                AppDomain.CurrentDomain.SetData("conStr", baseConStr);
-            }
+            });
         }
 
         // PDFSigningFacade J1 ----------------------------------------------------------------------
@@ -444,15 +413,15 @@ namespace Jalsano.TDS.Tests
         public void Certificate_data_is_read_for_the_branch_deductors_deductions_and_employees()
         {
             var pdf = new PDFSigningFacade();
-            int branch = NewBranch();
+            int branch = DeductorJobsTests.NewBranch();
             string tan = "MUMU" + Unique(5) + "E";
             Assert.True(new DeductorFacade().SaveDeductor(DeductorJobsTests.NewDeductor(branch, tan), true, "Quarter1") > 0);
             int payee = NewNonEmployee(branch, "N" + Unique(7));
             int deduction = NewDeduction(branch, payee, 1000);
             int challan = NewChallan(branch, 10);
-            Link(branch, challan, deduction);
+            EReturnJobsTests.Link(branch, challan, deduction);
             int comID = int.Parse(Unique(7));
-            int employee = NewEmployee(branch, "E" + Unique(7), comID);
+            int employee = SalaryJobsTests.NewEmployee(comID, branch).Deductee;
             NewDeduction(branch, employee, 40000, form: FormType.Form24, sectionID: 2);
 
             Assert.Equal(tan, pdf.GetPdfDeductors(branch).Single().TAN);
@@ -525,7 +494,7 @@ namespace Jalsano.TDS.Tests
         [Fact]
         public void A_deleted_challans_audits_are_found_by_its_number_section_and_branch()
         {
-            int branch = NewBranch();
+            int branch = DeductorJobsTests.NewBranch();
             int id = NewChallan(branch, 10);
             var challans = new ChallanFacade();
             string number = challans.GetChallanDetail(id).BankChallanNumber;

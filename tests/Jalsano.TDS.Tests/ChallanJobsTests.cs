@@ -23,27 +23,6 @@ namespace Jalsano.TDS.Tests
         private static Audit NewAudit(AuditType type) =>
             new Audit { UserID = 1, AuditDate = DateTime.Now, AuditType = type, AuditRemarks = "test" };
 
-        /// <summary>A new branch through CompanyFacade; returns its id.</summary>
-        private static int SaveBranch()
-        {
-            string code = "F" + Unique(6);
-            var branch = new CompanyBranch
-            {
-                ID = -1, ParentID = -1, Name = "Branch " + code, Code = code,
-                EmailAddress = code + "@example.com", CompanyAudit = NewAudit(AuditType.Inserted)
-            };
-            return new CompanyFacade().SaveCompanyBranch(code, branch, "");
-        }
-
-        /// <summary>A non-employee deductee of the branch through DeducteeFacade; returns its id.</summary>
-        private static int SaveDeductee(int branchID)
-        {
-            var deductees = new DeducteeFacade();
-            string reference = "C" + Unique(7);
-            deductees.SaveNonEmployeeDetail(DeducteeJobsTests.NewNonEmployee(branchID, reference), false, false, false, false, false);
-            return deductees.GetNonEmployees(branchID).Single(d => d.DeducteeName == "Payee " + reference).DeducteeID;
-        }
-
         /// <summary>A Form 26, first-quarter deduction of section 194C through DeductionFacade; returns its id.</summary>
         private static int SaveDeduction(int branchID, int deducteeID, double tax, DateTime paid, int sectionID = 8)
         {
@@ -60,21 +39,6 @@ namespace Jalsano.TDS.Tests
         private static DeductionLink LinkOf(int deductionID) =>
             new DeductionLink { DeductionLinkID = -1, Deduction = new Deduction { DeductionID = deductionID, Quarter = Quarter.Quarter1 } };
 
-        /// <summary>Runs the action with the data layer on the year database TDS2024, then back on TDS.</summary>
-        private static void InYearDatabase(Action action)
-        {
-            string conStr = (string)AppDomain.CurrentDomain.GetData("conStr");
-            try
-            {
-                AppDomain.CurrentDomain.SetData("conStr", conStr.Replace("Initial Catalog=TDS", "Initial Catalog=TDS2024"));
-                action();
-            }
-            finally
-            {
-                AppDomain.CurrentDomain.SetData("conStr", conStr);
-            }
-        }
-
         private static Challan NewChallan(int branchID, double incomeTax, DateTime paid, int sectionID = 8) => new Challan
         {
             ChallanID = -1, BranchID = branchID, FormType = FormType.Form26, Quarter = Quarter.Quarter1,
@@ -89,7 +53,7 @@ namespace Jalsano.TDS.Tests
         public void Challans_are_saved_numbered_and_read_back()
         {
             var challans = new ChallanFacade();
-            int branch = SaveBranch();
+            int branch = DeductorJobsTests.NewBranch();
             int first = challans.SaveChallan(NewChallan(branch, 1000, new DateTime(2024, 5, 7)));
             int second = challans.SaveChallan(NewChallan(branch, 250, new DateTime(2024, 6, 7)));
             Assert.True(first > 0 && second > first);
@@ -123,8 +87,8 @@ namespace Jalsano.TDS.Tests
         [Fact]
         public void A_challan_is_saved_with_its_deductions_linked_and_the_links_are_listed()
         {
-            int branch = SaveBranch();
-            int deductee = SaveDeductee(branch);
+            int branch = DeductorJobsTests.NewBranch();
+            int deductee = DeductionJobsTests.NewPayee(branch);
             int first = SaveDeduction(branch, deductee, 400, new DateTime(2024, 5, 2));
             int second = SaveDeduction(branch, deductee, 100, new DateTime(2024, 5, 3));
             Assert.True(first > 0 && second > 0);
@@ -167,8 +131,8 @@ namespace Jalsano.TDS.Tests
         public void A_challan_with_linked_deductions_is_not_deleted_until_it_is_unlinked()
         {
             var challans = new ChallanFacade();
-            int branch = SaveBranch();
-            int deduction = SaveDeduction(branch, SaveDeductee(branch), 100, new DateTime(2024, 5, 2));
+            int branch = DeductorJobsTests.NewBranch();
+            int deduction = SaveDeduction(branch, DeductionJobsTests.NewPayee(branch), 100, new DateTime(2024, 5, 2));
             int id = challans.SaveChallan(NewChallan(branch, 100, new DateTime(2024, 6, 7)));
             var links = new ChallanDeductionLinkFacade();
             links.Link(new ChallanDeductionLink { BranchID = branch, Challan = new Challan { ChallanID = id }, DeductionLinks = new List<DeductionLink> { LinkOf(deduction) } });
@@ -185,7 +149,7 @@ namespace Jalsano.TDS.Tests
         public void Challans_are_searched_paged_and_counted_with_the_same_filters()
         {
             var challans = new ChallanFacade();
-            int branch = SaveBranch();
+            int branch = DeductorJobsTests.NewBranch();
             challans.SaveChallan(NewChallan(branch, 1000, new DateTime(2024, 5, 7)));
             challans.SaveChallan(NewChallan(branch, 250, new DateTime(2024, 6, 7)));
             challans.SaveChallan(NewChallan(branch, 300, new DateTime(2024, 6, 9), sectionID: 3));
@@ -215,7 +179,7 @@ namespace Jalsano.TDS.Tests
         [Fact]
         public void Auto_link_fills_each_challan_first_fit_and_reports_what_is_missing()
         {
-            int branch = SaveBranch();
+            int branch = DeductorJobsTests.NewBranch();
             var links = new ChallanDeductionLinkFacade();
             int form = (int)FormType.Form26, quarter = (int)Quarter.Quarter1;
             Assert.Equal(2, links.AutoLink(branch, form, quarter, false, false, true, true));
@@ -223,7 +187,7 @@ namespace Jalsano.TDS.Tests
             int id = new ChallanFacade().SaveChallan(NewChallan(branch, 1000, new DateTime(2024, 6, 7)));
             Assert.Equal(1, links.AutoLink(branch, form, quarter, false, false, true, true));
 
-            int deductee = SaveDeductee(branch);
+            int deductee = DeductionJobsTests.NewPayee(branch);
             int big = SaveDeduction(branch, deductee, 600, new DateTime(2024, 5, 2));
             int small = SaveDeduction(branch, deductee, 300, new DateTime(2024, 5, 3));
             SaveDeduction(branch, deductee, 200, new DateTime(2024, 5, 4));
@@ -240,7 +204,7 @@ namespace Jalsano.TDS.Tests
         [Fact]
         public void Retained_auto_link_fills_a_partly_linked_challan_only_with_what_is_left()
         {
-            int branch = SaveBranch(), deductee = SaveDeductee(branch);
+            int branch = DeductorJobsTests.NewBranch(), deductee = DeductionJobsTests.NewPayee(branch);
             var links = new ChallanDeductionLinkFacade();
             var challans = new ChallanFacade();
             int form = (int)FormType.Form26, quarter = (int)Quarter.Quarter1;
@@ -263,8 +227,8 @@ namespace Jalsano.TDS.Tests
         public void Locked_deductions_are_grouped_and_a_bulk_challan_takes_its_group()
         {
             var challans = new ChallanFacade();
-            int branch = SaveBranch();
-            int deductee = SaveDeductee(branch);
+            int branch = DeductorJobsTests.NewBranch();
+            int deductee = DeductionJobsTests.NewPayee(branch);
             int first = SaveDeduction(branch, deductee, 120, new DateTime(2024, 5, 2));
             int second = SaveDeduction(branch, deductee, 80, new DateTime(2024, 5, 3));
             int form = (int)FormType.Form26, quarter = (int)Quarter.Quarter1;
@@ -296,7 +260,7 @@ namespace Jalsano.TDS.Tests
         public void Unlinked_challans_of_earlier_quarters_are_offered_unless_left_out()
         {
             var challans = new ChallanFacade();
-            int branch = SaveBranch();
+            int branch = DeductorJobsTests.NewBranch();
             int q1 = challans.SaveChallan(NewChallan(branch, 100, new DateTime(2024, 6, 7)));
             Challan second = NewChallan(branch, 100, new DateTime(2024, 9, 7));
             second.Quarter = Quarter.Quarter2;
@@ -317,7 +281,7 @@ namespace Jalsano.TDS.Tests
         public void The_ITNS_281_and_bank_reports_list_the_challans_paid()
         {
             var challans = new ChallanFacade();
-            int branch = SaveBranch();
+            int branch = DeductorJobsTests.NewBranch();
             string tan = "MUMC" + Unique(5) + "E";
             Assert.True(new DeductorFacade().SaveDeductor(DeductorJobsTests.NewDeductor(branch, tan), true, "Quarter1") > 0);
             Assert.Equal(tan, challans.IsDeductorAvailable(branch).Single().TAN);
@@ -339,13 +303,13 @@ namespace Jalsano.TDS.Tests
         {
             // The payment run works in a year database (SaveOltasDetails reads the year off the
             // database name).
-            InYearDatabase(() =>
+            DbFixture.InCatalog("TDS2024", () =>
             {
                 var challans = new ChallanFacade();
-                int branch = SaveBranch();
+                int branch = DeductorJobsTests.NewBranch();
                 string tan = "MUMP" + Unique(5) + "E";
                 new DeductorFacade().SaveDeductor(DeductorJobsTests.NewDeductor(branch, tan), true, "Quarter1");
-                int deduction = SaveDeduction(branch, SaveDeductee(branch), 700, new DateTime(2024, 5, 2));
+                int deduction = SaveDeduction(branch, DeductionJobsTests.NewPayee(branch), 700, new DateTime(2024, 5, 2));
                 challans.SaveLockDetails(branch, (int)FormType.Form26, (int)Quarter.Quarter1, 1);
                 Assert.Contains(challans.GetRequiredAmount(5, 0, false).Rows.Cast<DataRow>(), r => Convert.ToInt32(r["BRANCHID"]) == branch && r["REQUIREDAMOUNT"].ToString() == "700.00");
 
@@ -389,8 +353,8 @@ namespace Jalsano.TDS.Tests
         public void A_payment_run_is_cancelled_and_a_temporary_challan_removed_before_payment()
         {
             var challans = new ChallanFacade();
-            int branch = SaveBranch();
-            int deductee = SaveDeductee(branch);
+            int branch = DeductorJobsTests.NewBranch();
+            int deductee = DeductionJobsTests.NewPayee(branch);
             SaveDeduction(branch, deductee, 50, new DateTime(2024, 4, 2));
             SaveDeduction(branch, deductee, 60, new DateTime(2024, 4, 2), sectionID: 3);
             challans.SaveLockDetails(branch, (int)FormType.Form26, (int)Quarter.Quarter1, 1);
@@ -413,9 +377,9 @@ namespace Jalsano.TDS.Tests
         public void Challans_of_another_years_database_are_read_by_branch_code()
         {
             string code = null;
-            InYearDatabase(() =>
+            DbFixture.InCatalog("TDS2024", () =>
             {
-                int branch = SaveBranch();
+                int branch = DeductorJobsTests.NewBranch();
                 code = new CompanyFacade().GetCompanyBranch(branch).Code;
                 new ChallanFacade().SaveChallan(NewChallan(branch, 640, new DateTime(2024, 6, 7)));
             });
@@ -433,7 +397,7 @@ namespace Jalsano.TDS.Tests
         public void The_OLTAS_status_list_of_a_branch_is_replaced()
         {
             var oltas = new OLTASChallanFacade();
-            int branch = SaveBranch();
+            int branch = DeductorJobsTests.NewBranch();
             Assert.True(oltas.SaveOLTASChallanList(branch, "2024", "0510032|150624|00042|1000\r\n0510032|160624|00043|250", new DateTime(2024, 7, 1)));
             Assert.Equal(2, oltas.GetOLTASChallanList(branch).Rows.Count);
 

@@ -39,13 +39,6 @@ namespace Jalsano.TDS.Tests
         /// <summary>The year argument of the e-return facade that opens the base catalog.</summary>
         private const int BaseYear = 2009;
 
-        private static int NewPayee(int branch)
-        {
-            string reference = "F" + Unique(7);
-            new DeducteeFacade().SaveNonEmployeeDetail(DeducteeJobsTests.NewNonEmployee(branch, reference), false, false, false, false, false);
-            return new DeducteeFacade().GetNonEmployees(branch).Single(n => n.ReferenceNumber == reference).DeducteeID;
-        }
-
         private static Acknowledgement NewAck(int branch, int form, int quarter) => new Acknowledgement
         {
             BranchID = branch, FormID = form, QuarterID = quarter, RRNO = "O" + Unique(9), RRDate = new DateTime(2024, 7, 20),
@@ -157,11 +150,9 @@ namespace Jalsano.TDS.Tests
         {
             // UpdateCompanyBranchDetail cuts a four-digit year off the catalog, so it runs on a
             // year database's connection (TDS2024; year 2025 -> TDS2025, 2009 -> TDS).
-            string saved = (string)AppDomain.CurrentDomain.GetData("conStr");
             string code = "R" + Unique(7);
-            try
+            DbFixture.InCatalog("TDS2024", () =>
             {
-                AppDomain.CurrentDomain.SetData("conStr", saved.Replace("Initial Catalog=TDS", "Initial Catalog=TDS2024"));
                 var company = new CompanyFacade();
                 int id = SaveBranch(code);
                 Assert.True(id > 0);
@@ -175,11 +166,7 @@ namespace Jalsano.TDS.Tests
                 SaveBranch(code + "T");
                 Assert.False(company.UpdateCompanyBranchDetail(code + "N", new CompanyBranch { Code = code + "T", Name = "x" }, "2024"));
                 Assert.Equal(id, company.GetBranchID(code + "N"));
-            }
-            finally
-            {
-                AppDomain.CurrentDomain.SetData("conStr", saved);
-            }
+            });
         }
 
         [Fact]
@@ -187,15 +174,9 @@ namespace Jalsano.TDS.Tests
         {
             // The base catalog TDS and the year database TDS2025 hold the same branch code; the
             // save in TDS renames it in TDS2025 too (2009 is the base catalog, 2030 has no database).
-            string saved = (string)AppDomain.CurrentDomain.GetData("conStr");
             string code = "Y" + Unique(7);
-            int inYear;
-            try
-            {
-                AppDomain.CurrentDomain.SetData("conStr", saved.Replace("Initial Catalog=TDS", "Initial Catalog=TDS2025"));
-                inYear = SaveBranch(code);
-            }
-            finally { AppDomain.CurrentDomain.SetData("conStr", saved); }
+            int inYear = 0;
+            DbFixture.InCatalog("TDS2025", () => inYear = SaveBranch(code));
 
             var company = new CompanyFacade();
             int id = SaveBranch(code);
@@ -205,14 +186,12 @@ namespace Jalsano.TDS.Tests
             Assert.Equal(id, company.SaveCompanyBranch(code, branch, "2009,2025,2030"));
             Assert.Equal(id, company.GetBranchID(code + "N"));
 
-            try
+            DbFixture.InCatalog("TDS2025", () =>
             {
-                AppDomain.CurrentDomain.SetData("conStr", saved.Replace("Initial Catalog=TDS", "Initial Catalog=TDS2025"));
                 Assert.Equal(inYear, company.GetBranchID(code + "N"));
                 Assert.Equal(0, company.GetBranchID(code));
                 SaveBranch(code + "T");   // TDS2025 holds the code the next save wants
-            }
-            finally { AppDomain.CurrentDomain.SetData("conStr", saved); }
+            });
 
             // The rename would clash in TDS2025: -5, and the save is undone.
             branch.Code = code + "T";
@@ -258,13 +237,7 @@ namespace Jalsano.TDS.Tests
             int with = SaveBranch(code + "W");
             SaveBranch(code + "O");
             string tan = "MUMK" + Unique(5) + "K";
-            Assert.True(new DeductorFacade().SaveDeductor(new Deductor
-            {
-                BranchID = with, Quarter = Quarter.Quarter1, DeductorName = "Deductor " + tan, TAN = tan, PAN = "AAACD" + Unique(4) + "K",
-                Address1 = "1 Main Road", StateID = 19, PinCode = "400001", FinancialYear = 2024, DeductorTypeID = 14,
-                GovtAddStateID = -1, GovtAddMinistry = -1, GovtAddMainMinistry = -1, IsResident = true, StatusID = 2,
-                ResponsiblePersons = new ResponsiblePerson { PersonName = "Person " + tan, Designation = "Manager", Address1 = "2 Side Road", StateID = 19, PinCode = "400002", MobileNumber = "9800000000" }
-            }, true, "Quarter1") > 0);
+            Assert.True(new DeductorFacade().SaveDeductor(DeductorJobsTests.NewDeductor(with, tan), true, "Quarter1") > 0);
 
             var codes = new CompanyFacade().GetAllBranchCodesHavingDeductors().Rows.Cast<DataRow>().Select(r => (string)r["BRANCHCODE"]).ToList();
             Assert.Contains(code + "W", codes);
@@ -453,7 +426,7 @@ namespace Jalsano.TDS.Tests
                 }) > 0);
             // A 26Q deduction of Q1, paid in May, in each branch.
             foreach (var (branch, payment) in new[] { (parent, 20000.0), (child, 5000.0) })
-                Assert.True(new DeductionFacade().SaveDeductionDetail(DeductionJobsTests.NewDeduction(branch, NewPayee(branch), payment, payment / 10), false, 2024) > 0);
+                Assert.True(new DeductionFacade().SaveDeductionDetail(DeductionJobsTests.NewDeduction(branch, DeductionJobsTests.NewPayee(branch), payment, payment / 10), false, 2024) > 0);
 
             DataRow q1 = common.GetDeductionChallanSummary(parent, 2, false).Rows.Cast<DataRow>().Single(r => Convert.ToInt32(r["QUARTER"]) == 1);
             Assert.Equal((2, 1250m), (Convert.ToInt32(q1["CHALLANCOUNT"]), Convert.ToDecimal(q1["CHALLANAMOUNT"])));

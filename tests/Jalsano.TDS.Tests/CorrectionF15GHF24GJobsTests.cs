@@ -27,35 +27,6 @@ namespace Jalsano.TDS.Tests
         private static readonly Random Rnd = new Random();
         private static string Unique(int digits) => Rnd.Next((int)Math.Pow(10, digits - 1), (int)Math.Pow(10, digits)).ToString();
 
-        private static int NewDeclarant(int branch, string pan = null)
-        {
-            string reference = "K" + Unique(7);
-            NonEmployee payee = DeducteeJobsTests.NewNonEmployee(branch, reference);
-            payee.PAN = pan ?? "ABCPK" + Unique(4) + "G";
-            new DeducteeFacade().SaveNonEmployeeDetail(payee, false, false, false, false, false);
-            return new DeducteeFacade().GetNonEmployees(branch).Single(n => n.ReferenceNumber == reference).DeducteeID;
-        }
-
-        private static BasicDetails New15G(int branch, int deductee, string uin, int detailID = 0) => new BasicDetails
-        {
-            DetailID = detailID, BranchID = branch, DeducteeID = deductee, Quarter = Q1, Status = 1, ResStatus = "RES",
-            TaxAssessedFlag = "N", LatestAsstYR = 2024, EstimatedINC = 50000, EstimatedTotalIncPY = 150000,
-            UniqueIDNumber = uin, DeclarationDate = Declared, DateIncPaid = Declared, FinYearTan = "2024"
-        };
-
-        private static Form15HBasic New15H(int branch, int deductee, string uin, int detailID = 0) => new Form15HBasic
-        {
-            DetailID = detailID, BranchID = branch, DeducteeID = deductee, Quarter = Q1, AssesseeDOB = new DateTime(1950, 1, 1),
-            TaxAssessedFlag = "N", LatestAsstYR = 2024, EstimatedINC = 80000, EstimatedTotalIncPY = 200000,
-            UniqueIDNumber = uin, DeclarationDate = Declared, DateIncPaid = Declared, FinYearTan = "2024"
-        };
-
-        private static IncomeDetails NewIncome(int detail, int amount, int incomeID = 0) => new IncomeDetails
-        {
-            IncomeID = incomeID, DetailID = detail, IdentificationNo = "FD-" + Unique(5), NatureOfInc = "Interest",
-            SectionName = "194A", AmtOfInc = amount, IsUpdateInc = true
-        };
-
         private static CorrectionSummaryF15GH NewCorrection(int branch, int form, int revise = 1) =>
             new CorrectionSummaryF15GH { BranchID = branch, FormID = form, Quarter = Q1, ReviseNumber = revise };
 
@@ -63,8 +34,8 @@ namespace Jalsano.TDS.Tests
         private static int File15G(int branch, string uin, int amount)
         {
             var form = new Form15GFacade();
-            int detail = form.SaveBasicDetails(New15G(branch, NewDeclarant(branch), uin), 1);
-            form.SaveIncomeDetails(NewIncome(detail, amount));
+            int detail = form.SaveBasicDetails(Form15GHJobsTests.New15G(branch, Form15GHJobsTests.NewDeclarant(branch), uin, Declared), 1);
+            form.SaveIncomeDetails(Form15GHJobsTests.NewIncome(detail, "194A", amount, true));
             return detail;
         }
 
@@ -87,7 +58,7 @@ namespace Jalsano.TDS.Tests
             Assert.Equal(1, corr.CheckSection(corrKept, branch));
 
             int income = Convert.ToInt32(corr.GetCorIncomeIDBasedOnDetailID(corrKept.ToString(), Q1, F15G).Rows[0]["INCOMEID"]);
-            corr.SaveIncomeDetails(NewIncome(corrKept, 35000, income));
+            corr.SaveIncomeDetails(Form15GHJobsTests.NewIncome(corrKept, "194A", 35000, true, income));
             Assert.Equal(1, corr.DeleteCorrBasicBetails(corrDropped, Delete));
             DataRow counts = corr.GetCorrBasicInfoCount(branch, F15G, Q1).Rows[0];
             Assert.Equal(1, Convert.ToInt32(counts["UPDATEDCOUNT"]));
@@ -131,12 +102,12 @@ namespace Jalsano.TDS.Tests
             var corr = new CorrectionFacadeF15G();
             int branch = DeductorJobsTests.NewBranch();
             corr.SaveCorrectionDetails(NewCorrection(branch, F15G));
-            BasicDetails added = New15G(branch, NewDeclarant(branch), "G" + Unique(9));
+            BasicDetails added = Form15GHJobsTests.New15G(branch, Form15GHJobsTests.NewDeclarant(branch), "G" + Unique(9), Declared);
             added.AmtToIncPaid = 5000;
             int detail = corr.SaveBasicDetails(added);
 
             Assert.Equal("No income details", corr.CheckError(branch, Q1, F15G).Rows[0]["ERRORDESCRIPTION"]);
-            int income = corr.SaveIncomeDetails(NewIncome(detail, 4000));
+            int income = corr.SaveIncomeDetails(Form15GHJobsTests.NewIncome(detail, "194A", 4000, true));
             Assert.Equal(4000, corr.GetBasicDetailsByDetailID(detail, branch).AmtToIncPaid);
             Assert.Empty(corr.CheckError(branch, Q1, F15G).Rows);
 
@@ -186,11 +157,11 @@ namespace Jalsano.TDS.Tests
             var corr = new CorrectionFacadeF15G();
             int branch = DeductorJobsTests.NewBranch();
             string pan = "ABCPK" + Unique(4) + "Q", uin = "G" + Unique(9);
-            int deductee = NewDeclarant(branch, pan);
+            int deductee = Form15GHJobsTests.NewDeclarant(branch, pan: pan);
             corr.SaveCorrectionDetails(NewCorrection(branch, F15G));
-            int detail = corr.SaveBasicDetails(New15G(branch, deductee, uin));
-            int other = corr.SaveBasicDetails(New15G(branch, NewDeclarant(branch), "G" + Unique(9)));
-            int income = corr.SaveIncomeDetails(NewIncome(detail, 1000));
+            int detail = corr.SaveBasicDetails(Form15GHJobsTests.New15G(branch, deductee, uin, Declared));
+            int other = corr.SaveBasicDetails(Form15GHJobsTests.New15G(branch, Form15GHJobsTests.NewDeclarant(branch), "G" + Unique(9), Declared));
+            int income = corr.SaveIncomeDetails(Form15GHJobsTests.NewIncome(detail, "194A", 1000, true));
 
             BasicDetails read = corr.GetBasicDetailsByDetailID(detail, branch);
             Assert.Equal(5, read.CorrStatus);
@@ -254,7 +225,7 @@ namespace Jalsano.TDS.Tests
             var form = new Form15HFacade();
             int branch = DeductorJobsTests.NewBranch();
             string uin = "H" + Unique(9);
-            int filed = form.SaveForm15HBasicDetail(New15H(branch, NewDeclarant(branch), uin), 1);
+            int filed = form.SaveForm15HBasicDetail(Form15GHJobsTests.New15H(branch, Form15GHJobsTests.NewDeclarant(branch), uin, Declared), 1);
             form.SaveForm15HIncomeDetail(new Form15HIncome { DetailID = filed, IdentificationNo = "FD1", NatureOfInc = "Interest", SectionName = "194A", AmtOfInc = 40000 });
             new CorrectionFacadeF15G().SaveCorrectionDetails(NewCorrection(branch, F15H));
 
@@ -269,9 +240,9 @@ namespace Jalsano.TDS.Tests
             Assert.Equal(45000, corr.GetForm15HIncomeByIncomeID(line.IncomeID, branch).AmtOfInc);
 
             string addedUin = "H" + Unique(9);
-            int added = corr.SaveForm15HBasicDetail(New15H(branch, NewDeclarant(branch), addedUin));
+            int added = corr.SaveForm15HBasicDetail(Form15GHJobsTests.New15H(branch, Form15GHJobsTests.NewDeclarant(branch), addedUin, Declared));
             int addedIncome = corr.SaveForm15HIncomeDetail(new Form15HIncome { DetailID = added, IdentificationNo = "FD2", NatureOfInc = "Interest", SectionName = "194A", AmtOfInc = 7000, IsUpdateInc = true });
-            int gone = corr.SaveForm15HBasicDetail(New15H(branch, NewDeclarant(branch), "H" + Unique(9)));
+            int gone = corr.SaveForm15HBasicDetail(Form15GHJobsTests.New15H(branch, Form15GHJobsTests.NewDeclarant(branch), "H" + Unique(9), Declared));
             Assert.Equal(1, corr.DeleteForm15HBasic(gone, Delete));
             Assert.Equal(2, corr.GetForm15HBasicCounts(branch, Q1, "", "", 0, 0, None, None, ""));
             Assert.Equal(new[] { 2, 5 }, corr.GetForm15HBasicPaged(0, 10, branch, Q1, "", "", 0, 0, None, None, "").Select(b => b.CorrStatus).OrderBy(s => s));

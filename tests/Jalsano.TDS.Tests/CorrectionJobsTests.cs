@@ -25,7 +25,7 @@ namespace Jalsano.TDS.Tests
         private static readonly DateTime Paid = new DateTime(2024, 5, 10);
         private static readonly DateTime Deposited = new DateTime(2024, 6, 7);
 
-        private static eReturnDeductee NewDeductee(int branch, FormType form, Quarter quarter, string name, string pan,
+        internal static eReturnDeductee NewDeductee(int branch, FormType form, Quarter quarter, string name, string pan,
                                                    double tax, int record) => new eReturnDeductee
         {
             BranchId = branch, FormType = form, Quarter = quarter, DeducteeID = 0, DeducteeName = name, DeducteePAN = pan,
@@ -36,7 +36,7 @@ namespace Jalsano.TDS.Tests
 
         /// <summary>A filed statement as the statement parser gives it: one challan (record 1) paying
         /// the deductees' tax; for 24Q Q4 also the salary details.</summary>
-        private static eReturnBatchHeader NewStatement(int branch, FormType form, Quarter quarter, string tan,
+        internal static eReturnBatchHeader NewStatement(int branch, FormType form, Quarter quarter, string tan,
                                                        params eReturnDeductee[] deductees)
         {
             var challan = new eReturnChallan
@@ -59,7 +59,7 @@ namespace Jalsano.TDS.Tests
             };
         }
 
-        private static bool Load(eReturnBatchHeader statement, string receipt)
+        internal static bool Load(eReturnBatchHeader statement, string receipt)
         {
             int form = (int)statement.FormNumber, quarter = (int)statement.Period;
             var ack = new Acknowledgement { BranchID = statement.BranchID, FormID = form, QuarterID = quarter, RRNO = receipt, RRDate = Deposited };

@@ -1,5 +1,6 @@
 using System;
 using System.Configuration;
+using System.Text.RegularExpressions;
 using Xunit;
 
 namespace Jalsano.TDS.Tests
@@ -17,6 +18,15 @@ namespace Jalsano.TDS.Tests
             string port = Environment.GetEnvironmentVariable("SQL_PORT");
             if (!string.IsNullOrEmpty(port)) conStr = conStr.Replace(",14330;", "," + port + ";");
             AppDomain.CurrentDomain.SetData("conStr", conStr);
+        }
+
+        /// <summary>Runs the calls as a caller in a year session does: with the year database (e.g. TDS2024) as the catalog.</summary>
+        internal static void InCatalog(string catalog, Action action)
+        {
+            object saved = AppDomain.CurrentDomain.GetData("conStr");
+            AppDomain.CurrentDomain.SetData("conStr", Regex.Replace(saved.ToString(), "Initial Catalog=[^;]*", "Initial Catalog=" + catalog));
+            try { action(); }
+            finally { AppDomain.CurrentDomain.SetData("conStr", saved); }
         }
     }
 

@@ -22,9 +22,10 @@ namespace Jalsano.TDS.Tests
         private static string Unique(int digits) => Rnd.Next((int)Math.Pow(10, digits - 1), (int)Math.Pow(10, digits)).ToString();
         private static readonly DateTime Paid = new DateTime(2024, 5, 10);
 
-        private static int NewPayee(int branch, string pan = null, int deducteeCode = 1)
+        /// <summary>A non-employee payee of the branch through DeducteeFacade (the PAN, code and reference given, else new ones); returns its id.</summary>
+        internal static int NewPayee(int branch, string pan = null, int deducteeCode = 1, string reference = null)
         {
-            string reference = "P" + Unique(7);
+            reference = reference ?? "P" + Unique(7);
             NonEmployee payee = DeducteeJobsTests.NewNonEmployee(branch, reference);
             payee.DeducteeCode = deducteeCode;
             if (pan != null) payee.PAN = pan;

@@ -19,13 +19,13 @@ namespace Jalsano.TDS.Tests
         private static readonly Random Rnd = new Random();
         private static string Unique(int digits) => Rnd.Next((int)Math.Pow(10, digits - 1), (int)Math.Pow(10, digits)).ToString();
 
-        /// <summary>Saves a new branch through CompanyFacade and returns its id.</summary>
-        internal static int NewBranch(bool zonal = false)
+        /// <summary>Saves a new branch (under parentID, with the code given or a new one) through CompanyFacade and returns its id.</summary>
+        internal static int NewBranch(bool zonal = false, int parentID = -1, string code = null)
         {
-            string code = "D" + Unique(7);
+            code = code ?? "D" + Unique(7);
             var branch = new CompanyBranch
             {
-                ID = -1, ParentID = -1, Name = "Branch " + code, Code = code, IsZonalOffice = zonal,
+                ID = -1, ParentID = parentID, Name = "Branch " + code, Code = code, IsZonalOffice = zonal,
                 CompanyAudit = new Audit { UserID = 1, AuditDate = DateTime.Now, AuditType = AuditType.Inserted, AuditRemarks = "test" }
             };
             return new CompanyFacade().SaveCompanyBranch(code, branch, "");
@@ -101,11 +101,7 @@ namespace Jalsano.TDS.Tests
             var facade = new DeductorFacade();
             int zone = NewBranch(zonal: true);
             string code = "D" + Unique(7);
-            int branch = new CompanyFacade().SaveCompanyBranch(code, new CompanyBranch
-            {
-                ID = -1, ParentID = zone, Name = "Branch " + code, Code = code,
-                CompanyAudit = new Audit { UserID = 1, AuditDate = DateTime.Now, AuditType = AuditType.Inserted, AuditRemarks = "test" }
-            }, "");
+            int branch = NewBranch(parentID: zone, code: code);
             string tan = "BLRZ" + Unique(5) + "A";
             facade.SaveDeductor(NewDeductor(zone, tan), false, "Quarter1");
             facade.SaveDeductor(NewDeductor(branch, "BLRB" + Unique(5) + "B"), false, "Quarter1");
@@ -113,11 +109,7 @@ namespace Jalsano.TDS.Tests
             Assert.Equal(1, facade.GetDeductorCount(zone, 1, false));
             Assert.Equal(2, facade.GetDeductorCount(zone, 1, true));
             Assert.Equal(2, facade.GetDeductorCount(zone, true));
-            int lone = new CompanyFacade().SaveCompanyBranch("L" + code, new CompanyBranch
-            {
-                ID = -1, ParentID = zone, Name = "Branch L" + code, Code = "L" + code,
-                CompanyAudit = new Audit { UserID = 1, AuditDate = DateTime.Now, AuditType = AuditType.Inserted, AuditRemarks = "test" }
-            }, "");
+            int lone = NewBranch(parentID: zone, code: "L" + code);
             Assert.Equal(tan, facade.GetDeductorTAN(lone, true));
             Assert.Equal("", facade.GetDeductorTAN(lone, false));
         }

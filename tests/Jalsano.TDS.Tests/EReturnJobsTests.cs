@@ -31,28 +31,7 @@ namespace Jalsano.TDS.Tests
         private static Audit NewAudit(AuditType type, int status = 0) =>
             new Audit { UserID = 1, AuditDate = DateTime.Now, AuditType = type, AuditRemarks = "test", TransStatus = status };
 
-        private static int NewBranch(int parentID = -1)
-        {
-            string code = "R" + Unique(7);
-            var branch = new CompanyBranch
-            {
-                ID = -1, ParentID = parentID, Name = "Branch " + code, Code = code, CompanyAudit = NewAudit(AuditType.Inserted)
-            };
-            return new CompanyFacade().SaveCompanyBranch(code, branch, "");
-        }
-
         private static string NewTAN() => "MUMR" + Unique(5) + "E";
-
-        private static int NewPayee(int branch, string pan = null, short code = 1)
-        {
-            string reference = "P" + Unique(7);
-            NonEmployee payee = DeducteeJobsTests.NewNonEmployee(branch, reference);
-            if (pan != null) payee.PAN = pan;
-            payee.DeducteeCode = code;
-            var facade = new DeducteeFacade();
-            facade.SaveNonEmployeeDetail(payee, false, false, false, false, false);
-            return facade.GetNonEmployees(branch).Single(n => n.ReferenceNumber == reference).DeducteeID;
-        }
 
         private static Deduction NewDeduction(int branch, int deductee, double payment, double tax, FormType form = FormType.Form26) => new Deduction
         {
@@ -74,7 +53,7 @@ namespace Jalsano.TDS.Tests
                 ChallanAudit = NewAudit(AuditType.Inserted, status)
             });
 
-        private static void Link(int branch, int challan, params int[] deductions) =>
+        internal static void Link(int branch, int challan, params int[] deductions) =>
             new ChallanDeductionLinkFacade().Link(new ChallanDeductionLink
             {
                 BranchID = branch, Challan = new Challan { ChallanID = challan },
@@ -93,12 +72,12 @@ namespace Jalsano.TDS.Tests
         public void A_26Q_file_is_built_from_the_rows_the_caller_entered()
         {
             var er = new EReturnFacade();
-            int branch = NewBranch();
+            int branch = DeductorJobsTests.NewBranch();
             string tan = NewTAN();
             SaveDeductor(branch, tan);
             string pan1 = "AAACP" + Unique(4) + "Q", pan2 = "AAACP" + Unique(4) + "R";
-            int linked = Save(NewDeduction(branch, NewPayee(branch, pan1), 25000, 250));
-            int unlinked = Save(NewDeduction(branch, NewPayee(branch, pan2), 8000, 80));
+            int linked = Save(NewDeduction(branch, DeductionJobsTests.NewPayee(branch, pan1), 25000, 250));
+            int unlinked = Save(NewDeduction(branch, DeductionJobsTests.NewPayee(branch, pan2), 8000, 80));
             int challan = SaveChallan(branch, 250, "00042");
             int empty = SaveChallan(branch, 0, "00043");
             Link(branch, challan, linked);
@@ -144,9 +123,9 @@ namespace Jalsano.TDS.Tests
         public void The_statement_takes_its_rows_and_keeps_its_Form27A()
         {
             var er = new EReturnFacade();
-            int branch = NewBranch();
-            int first = Save(NewDeduction(branch, NewPayee(branch), 1000, 10));
-            int second = Save(NewDeduction(branch, NewPayee(branch), 2000, 20));
+            int branch = DeductorJobsTests.NewBranch();
+            int first = Save(NewDeduction(branch, DeductionJobsTests.NewPayee(branch), 1000, 10));
+            int second = Save(NewDeduction(branch, DeductionJobsTests.NewPayee(branch), 2000, 20));
             int challan = SaveChallan(branch, 30);
             Link(branch, challan, first, second);
 
@@ -209,7 +188,7 @@ namespace Jalsano.TDS.Tests
         public void Dummy_challans_of_a_form_are_deleted_and_the_reference_lists_read()
         {
             var er = new EReturnFacade();
-            int branch = NewBranch();
+            int branch = DeductorJobsTests.NewBranch();
             int dummy = SaveChallan(branch, 0, "");
             int paid = SaveChallan(branch, 500);
             er.DeleteDummyRecords(branch, Form26);
@@ -224,9 +203,9 @@ namespace Jalsano.TDS.Tests
         public void Status_checks_count_rows_awaiting_approval_and_the_audit_trail_leaves_them_out()
         {
             var er = new EReturnFacade();
-            int branch = NewBranch();
-            Save(NewDeduction(branch, NewPayee(branch), 1000, 10));
-            Deduction pending = NewDeduction(branch, NewPayee(branch), 2000, 20);
+            int branch = DeductorJobsTests.NewBranch();
+            Save(NewDeduction(branch, DeductionJobsTests.NewPayee(branch), 1000, 10));
+            Deduction pending = NewDeduction(branch, DeductionJobsTests.NewPayee(branch), 2000, 20);
             pending.DeductionAudit = NewAudit(AuditType.Inserted, (int)TransactionStatus.ToBeApproved);
             Save(pending);
             SaveChallan(branch, 10, status: (int)TransactionStatus.Rejected);
@@ -241,8 +220,8 @@ namespace Jalsano.TDS.Tests
         public void A_challan_saved_with_no_status_set_counts_as_approved_and_its_branch_is_initiated()
         {
             var er = new EReturnFacade();
-            int parent = NewBranch();
-            int branch = NewBranch(parent);
+            int parent = DeductorJobsTests.NewBranch();
+            int branch = DeductorJobsTests.NewBranch(parentID: parent);
             SaveChallan(branch, 9500, status: 0);
             Assert.Equal(0, er.GetInvalidStatusChallanCount(branch, Form26, Q1));
             Assert.Equal(new[] { branch }, BranchIDs(er.GetBulkEreturnBranchesInitiate(0, 10, Form26, Q1, 0, true, true, parent)));
@@ -252,8 +231,8 @@ namespace Jalsano.TDS.Tests
         public void Deduction_checks_find_bad_amounts_rates_certificates_and_zero_TDS()
         {
             var er = new EReturnFacade();
-            int branch = NewBranch();
-            int payee = NewPayee(branch);
+            int branch = DeductorJobsTests.NewBranch();
+            int payee = DeductionJobsTests.NewPayee(branch);
             Save(NewDeduction(branch, payee, 1000, 10));
             Assert.Equal(0, er.GetInvalidDeductionCount(branch, Form26, Q1));
             Assert.False(er.CheckUnlinkedZeroTDS(branch, Form26, Q1));
@@ -276,11 +255,11 @@ namespace Jalsano.TDS.Tests
         public void Zero_TDS_entries_under_a_GL_code_are_left_out()
         {
             var er = new EReturnFacade();
-            int branch = NewBranch();
-            Deduction gl = NewDeduction(branch, NewPayee(branch), 3000, 0);
+            int branch = DeductorJobsTests.NewBranch();
+            Deduction gl = NewDeduction(branch, DeductionJobsTests.NewPayee(branch), 3000, 0);
             gl.BGLCodeID = int.MaxValue;
             int id = Save(gl);
-            Save(NewDeduction(branch, NewPayee(branch), 1000, 10));
+            Save(NewDeduction(branch, DeductionJobsTests.NewPayee(branch), 1000, 10));
             er.CheckBGLCodeInZeroTDS(branch, Form26, Q1);
             Assert.Equal(id, Convert.ToInt32(er.GetExcludeRecords(branch, Form26, Q1).Tables[0].Rows.Cast<DataRow>().Single()["DEDUCTIONID"]));
             Assert.Equal(1, er.GetDeducteeTotalCountAmount(branch, Form26, Q1, false, 2024, false, false).DeducteeCount);
@@ -290,16 +269,16 @@ namespace Jalsano.TDS.Tests
         public void Challan_checks_find_missing_numbers_wrong_modes_and_short_payments()
         {
             var er = new EReturnFacade();
-            int branch = NewBranch();
+            int branch = DeductorJobsTests.NewBranch();
             SaveDeductor(branch, NewTAN());
-            int deduction = Save(NewDeduction(branch, NewPayee(branch), 10000, 100));
+            int deduction = Save(NewDeduction(branch, DeductionJobsTests.NewPayee(branch), 10000, 100));
             int challan = SaveChallan(branch, 100, "00077");
             Link(branch, challan, deduction);
             Assert.False(er.CheckForChallanNumber(branch, Form26, Q1));
             Assert.False(er.CheckForModeOfPayment(branch, Form26, Q1, true));
             Assert.False(er.IsDeductionGreaterthanChallanTotal(branch, Form26, Q1));
 
-            int other = Save(NewDeduction(branch, NewPayee(branch), 10000, 100));
+            int other = Save(NewDeduction(branch, DeductionJobsTests.NewPayee(branch), 10000, 100));
             int voucher = SaveChallan(branch, 50, "", ModeOfPayment.TransferVoucher);   // book entry by a non-government deductor
             Link(branch, voucher, other);
             Assert.True(er.CheckForChallanNumber(branch, Form26, Q1));
@@ -312,13 +291,13 @@ namespace Jalsano.TDS.Tests
         public void Invalid_PANs_lower_the_valid_share_and_can_be_excluded()
         {
             var er = new EReturnFacade();
-            int branch = NewBranch();
+            int branch = DeductorJobsTests.NewBranch();
             string tan = NewTAN();
             SaveDeductor(branch, tan);
             Deductor deductor = new DeductorFacade().GetDeductorDetail(branch, Form26, Quarter.Quarter1);
-            Save(NewDeduction(branch, NewPayee(branch), 1000, 10));
-            Save(NewDeduction(branch, NewPayee(branch, "PANNOTAVBL"), 2000, 20));
-            int bankPan = Save(NewDeduction(branch, NewPayee(branch, deductor.PAN), 3000, 30));
+            Save(NewDeduction(branch, DeductionJobsTests.NewPayee(branch), 1000, 10));
+            Save(NewDeduction(branch, DeductionJobsTests.NewPayee(branch, "PANNOTAVBL"), 2000, 20));
+            int bankPan = Save(NewDeduction(branch, DeductionJobsTests.NewPayee(branch, deductor.PAN), 3000, 30));
 
             Assert.Equal(new[] { 3, 2 }, er.GetValidPanPercentage(branch, (short)Form26, (short)Q1, 2024, false, false));
             Assert.Equal(bankPan, Convert.ToInt32(er.GetDeducteesHavingBankPan(branch, Form26, Q1).Tables[0].Rows.Cast<DataRow>().Single()["DEDUCTIONID"]));
@@ -334,8 +313,8 @@ namespace Jalsano.TDS.Tests
         public void Remittances_tax_payable_and_error_lines_are_checked()
         {
             var er = new EReturnFacade();
-            int branch = NewBranch();
-            int payee = NewPayee(branch, "AAACP" + Unique(4) + "Z");
+            int branch = DeductorJobsTests.NewBranch();
+            int payee = DeductionJobsTests.NewPayee(branch, "AAACP" + Unique(4) + "Z");
             Deduction foreign = NewDeduction(branch, payee, 9000, 900, FormType.Form27);
             int noRemittance = Save(foreign);
             foreign.RemittanceID = 3;
@@ -361,9 +340,9 @@ namespace Jalsano.TDS.Tests
         public void TAN_account_views_sum_the_statement_by_section_and_deduction()
         {
             var er = new EReturnFacade();
-            int branch = NewBranch();
-            int first = Save(NewDeduction(branch, NewPayee(branch), 1000, 10));
-            Save(NewDeduction(branch, NewPayee(branch), 2000, 20));
+            int branch = DeductorJobsTests.NewBranch();
+            int first = Save(NewDeduction(branch, DeductionJobsTests.NewPayee(branch), 1000, 10));
+            Save(NewDeduction(branch, DeductionJobsTests.NewPayee(branch), 2000, 20));
             int challan = SaveChallan(branch, 10, "00123");
             Link(branch, challan, first);
 
@@ -372,7 +351,7 @@ namespace Jalsano.TDS.Tests
             DataTable form16A = er.GetForm16ADetailforTanAccount(branch, Form26, Q1);
             Assert.Equal(new object[] { "00123", DBNull.Value }, form16A.Rows.Cast<DataRow>().Select(r => r["BANKCHALLANNO"]).ToArray());
 
-            int child = NewBranch(branch);
+            int child = DeductorJobsTests.NewBranch(parentID: branch);
             er.UpdateDeductionEReturnIDInBulk(branch, Form26, Q1, false, BaseYear);
             DataTable all = er.GeteReturnDetail(branch, -1, -1, -1, -1, -1, -1, -1, -1);
             Assert.Equal(8, all.Rows.Count);
@@ -387,11 +366,11 @@ namespace Jalsano.TDS.Tests
         public void The_bulk_queue_lists_the_branches_with_data_and_starts_only_the_valid_ones()
         {
             var er = new EReturnFacade();
-            int parent = NewBranch();
-            int good = NewBranch(parent), pending = NewBranch(parent);
-            NewBranch(parent);                                                  // no data: not listed
-            Save(NewDeduction(good, NewPayee(good), 1000, 10));
-            Deduction waiting = NewDeduction(pending, NewPayee(pending), 1000, 10);
+            int parent = DeductorJobsTests.NewBranch();
+            int good = DeductorJobsTests.NewBranch(parentID: parent), pending = DeductorJobsTests.NewBranch(parentID: parent);
+            DeductorJobsTests.NewBranch(parentID: parent);                                                  // no data: not listed
+            Save(NewDeduction(good, DeductionJobsTests.NewPayee(good), 1000, 10));
+            Deduction waiting = NewDeduction(pending, DeductionJobsTests.NewPayee(pending), 1000, 10);
             waiting.DeductionAudit = NewAudit(AuditType.Inserted, (int)TransactionStatus.ToBeApproved);
             Save(waiting);
 
@@ -430,11 +409,11 @@ namespace Jalsano.TDS.Tests
         public void TRACES_data_comes_from_the_statement_and_its_use_is_audited()
         {
             var er = new EReturnFacade();
-            int branch = NewBranch();
+            int branch = DeductorJobsTests.NewBranch();
             string tan = NewTAN();
             SaveDeductor(branch, tan);
             string pan = "AAACP" + Unique(4) + "T";
-            int deduction = Save(NewDeduction(branch, NewPayee(branch, pan), 7000, 70));
+            int deduction = Save(NewDeduction(branch, DeductionJobsTests.NewPayee(branch, pan), 7000, 70));
             int challan = SaveChallan(branch, 70, "00555");
             Link(branch, challan, deduction);
 
@@ -460,7 +439,7 @@ namespace Jalsano.TDS.Tests
         public void The_history_finds_the_users_branches_and_the_quarters_TAN()
         {
             var history = new EreturnHistoryFacade();
-            int branch = NewBranch();
+            int branch = DeductorJobsTests.NewBranch();
             string tan = NewTAN();
             SaveDeductor(branch, tan);
             string name = "eh" + Unique(7);
@@ -495,7 +474,7 @@ namespace Jalsano.TDS.Tests
                 AckID = ack, BranchID = branch, FormID = Form26, QuarterID = Q1, ReceiptNo = "R2", RRNO = "O2",
                 RRDate = new DateTime(2024, 7, 20), EReturnGeneratedDate = new DateTime(2024, 7, 18), IsRequestActive = true
             });
-            Assert.True(history.ResetAllIsReqActive(NewBranch(), 0, 1));
+            Assert.True(history.ResetAllIsReqActive(DeductorJobsTests.NewBranch(), 0, 1));
             Assert.Single(new EReturnFacade().GetBulkEreturnISREQCheck(false, branch).Rows);
             Assert.True(history.ResetAllIsReqActive(branch, 0, 0));
             Assert.Empty(new EReturnFacade().GetBulkEreturnISREQCheck(false, branch).Rows);
@@ -505,7 +484,7 @@ namespace Jalsano.TDS.Tests
         public void The_statement_status_is_saved_per_year_and_PANs_are_looked_up()
         {
             var status = new ReturnStatusFacade();
-            int branch = NewBranch();
+            int branch = DeductorJobsTests.NewBranch();
             int id = status.SaveQSSData(branch, Form26, Q1, "2024-25", "QSS first", "PRN1", new DateTime(2024, 8, 1));
             Assert.True(id > 0);
             Assert.Equal(id, status.SaveQSSData(branch, Form26, Q1, "2024-25", "QSS second", "PRN2", new DateTime(2024, 8, 2)));
@@ -514,7 +493,7 @@ namespace Jalsano.TDS.Tests
             Assert.Null(status.GetQSSData(branch, Form26, Q1, "2023-24"));
 
             string pan1 = "AAACP" + Unique(4) + "A", pan2 = "AAACP" + Unique(4) + "B";
-            NewPayee(branch, pan1); NewPayee(branch, pan2); NewPayee(branch);
+            DeductionJobsTests.NewPayee(branch, pan1); DeductionJobsTests.NewPayee(branch, pan2); DeductionJobsTests.NewPayee(branch);
             Assert.Equal(new[] { pan1, pan2 }.OrderBy(p => p), status.GetDeducteeDetail(branch, pan1 + "," + pan2).Select(n => n.PAN));
         }
 
@@ -522,12 +501,12 @@ namespace Jalsano.TDS.Tests
         public void The_data_quality_report_lists_what_needs_a_look()
         {
             var dqr = new DQRFacade();
-            int branch = NewBranch();
-            int company = NewPayee(branch, "AAACP" + Unique(4) + "D", 1);
-            NewPayee(branch, "AAAPP" + Unique(4) + "D", 1);                 // a person coded as a company
+            int branch = DeductorJobsTests.NewBranch();
+            int company = DeductionJobsTests.NewPayee(branch, "AAACP" + Unique(4) + "D", 1);
+            DeductionJobsTests.NewPayee(branch, "AAAPP" + Unique(4) + "D", 1);                 // a person coded as a company
             Save(NewDeduction(branch, company, 1000, 10));
             Save(NewDeduction(branch, company, 5000, 0));
-            Save(NewDeduction(branch, NewPayee(branch, "PANNOTAVBL", 2), 2000, 20));
+            Save(NewDeduction(branch, DeductionJobsTests.NewPayee(branch, "PANNOTAVBL", 2), 2000, 20));
             int challan = SaveChallan(branch, 30, "00321");
 
             Assert.Equal(new[] { 0.0 }, dqr.GetDQRDeductions(branch, (short)Form26, (short)Q1).Select(d => d.TaxDeducted));

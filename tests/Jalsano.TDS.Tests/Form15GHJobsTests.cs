@@ -27,7 +27,7 @@ namespace Jalsano.TDS.Tests
         private const int Q1 = 1;
 
         /// <summary>A non-employee declarant of the branch, saved through DeducteeFacade; returns its id.</summary>
-        private static int NewDeclarant(int branch, string name = null, string pan = null)
+        internal static int NewDeclarant(int branch, string name = null, string pan = null)
         {
             string reference = "F" + Unique(7);
             NonEmployee payee = DeducteeJobsTests.NewNonEmployee(branch, reference);
@@ -38,23 +38,23 @@ namespace Jalsano.TDS.Tests
             return new DeducteeFacade().GetNonEmployees(branch).Single(n => n.ReferenceNumber == reference).DeducteeID;
         }
 
-        private static BasicDetails New15G(int branch, int deductee, string uin = "") => new BasicDetails
+        internal static BasicDetails New15G(int branch, int deductee, string uin = "", DateTime? incomePaid = null) => new BasicDetails
         {
             DetailID = 0, BranchID = branch, DeducteeID = deductee, Quarter = Q1, Status = 1, ResStatus = "RES",
             TaxAssessedFlag = "N", LatestAsstYR = 2024, EstimatedINC = 50000, EstimatedTotalIncPY = 150000,
-            UniqueIDNumber = uin, DeclarationDate = Declared, DateIncPaid = Common.DefaultDateF15GH, FinYearTan = "2024"
+            UniqueIDNumber = uin, DeclarationDate = Declared, DateIncPaid = incomePaid ?? Common.DefaultDateF15GH, FinYearTan = "2024"
         };
 
-        private static Form15HBasic New15H(int branch, int deductee, string uin = "") => new Form15HBasic
+        internal static Form15HBasic New15H(int branch, int deductee, string uin = "", DateTime? incomePaid = null) => new Form15HBasic
         {
             DetailID = 0, BranchID = branch, DeducteeID = deductee, Quarter = Q1, AssesseeDOB = new DateTime(1950, 1, 1),
             TaxAssessedFlag = "N", LatestAsstYR = 2024, EstimatedINC = 80000, EstimatedTotalIncPY = 200000,
-            UniqueIDNumber = uin, DeclarationDate = Declared, DateIncPaid = Common.DefaultDateF15GH, FinYearTan = "2024"
+            UniqueIDNumber = uin, DeclarationDate = Declared, DateIncPaid = incomePaid ?? Common.DefaultDateF15GH, FinYearTan = "2024"
         };
 
-        private static IncomeDetails NewIncome(int detail, string section, int amount, bool updateBasic = false) => new IncomeDetails
+        internal static IncomeDetails NewIncome(int detail, string section, int amount, bool updateBasic = false, int incomeID = 0) => new IncomeDetails
         {
-            IncomeID = 0, DetailID = detail, IdentificationNo = "FD-" + Unique(5), NatureOfInc = "Interest",
+            IncomeID = incomeID, DetailID = detail, IdentificationNo = "FD-" + Unique(5), NatureOfInc = "Interest",
             SectionName = section, AmtOfInc = amount, IsUpdateInc = updateBasic
         };
 
@@ -260,13 +260,7 @@ namespace Jalsano.TDS.Tests
         {
             var facade = new Form15GFacade();
             int parent = DeductorJobsTests.NewBranch();
-            string code = "S" + Unique(7);
-            var child = new CompanyBranch
-            {
-                ID = -1, ParentID = parent, Name = "Branch " + code, Code = code,
-                CompanyAudit = new Audit { UserID = 1, AuditDate = DateTime.Now, AuditType = AuditType.Inserted, AuditRemarks = "test" }
-            };
-            int sub = new CompanyFacade().SaveCompanyBranch(code, child, "");
+            int sub = DeductorJobsTests.NewBranch(parentID: parent);
             facade.SaveBasicDetails(New15G(parent, NewDeclarant(parent)), 0);
             facade.SaveBasicDetails(New15G(sub, NewDeclarant(sub)), 0);
             facade.SaveBasicDetails(New15G(sub, NewDeclarant(sub)), 0);

@@ -22,16 +22,11 @@ namespace Jalsano.TDS.Tests
         private static string Unique(int digits) => Rnd.Next((int)Math.Pow(10, digits - 1), (int)Math.Pow(10, digits)).ToString();
         private static readonly DateTime Paid = new DateTime(2024, 5, 10);
 
-        /// <summary>A new branch with a numeric code (the F006 update reads codes as numbers); returns (id, code).</summary>
-        private static (int ID, string Code) NewBranch(string lead = "9")
+        /// <summary>A new branch with a numeric code (the F006 update and the text import read codes as numbers); returns (id, code).</summary>
+        internal static (int ID, string Code) NewBranch(string lead = "9")
         {
             string code = lead + Unique(8);
-            var branch = new CompanyBranch
-            {
-                ID = -1, ParentID = -1, Name = "Branch " + code, Code = code,
-                CompanyAudit = new Audit { UserID = 1, AuditDate = DateTime.Now, AuditType = AuditType.Inserted, AuditRemarks = "test" }
-            };
-            return (new CompanyFacade().SaveCompanyBranch(code, branch, ""), code);
+            return (DeductorJobsTests.NewBranch(code: code), code);
         }
 
         private static NonEmployee NewPayee(int branch, out string reference)

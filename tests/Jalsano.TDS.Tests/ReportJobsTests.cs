@@ -32,11 +32,7 @@ namespace Jalsano.TDS.Tests
         private static (int ID, string Code) NewBranch(int parent = -1, bool zonal = false)
         {
             string code = "R" + Unique(7);
-            int id = new CompanyFacade().SaveCompanyBranch(code, new CompanyBranch
-            {
-                ID = -1, ParentID = parent, Name = "Branch " + code, Code = code, IsZonalOffice = zonal,
-                CompanyAudit = NewAudit(AuditType.Inserted)
-            }, "");
+            int id = DeductorJobsTests.NewBranch(zonal, parentID: parent, code: code);
             Assert.True(id > 0);
             return (id, code);
         }
@@ -44,10 +40,7 @@ namespace Jalsano.TDS.Tests
         private static (int ID, string Reference) NewPayee(int branch, string pan = null)
         {
             string reference = "P" + Unique(7);
-            NonEmployee payee = DeducteeJobsTests.NewNonEmployee(branch, reference);
-            if (pan != null) payee.PAN = pan;
-            new DeducteeFacade().SaveNonEmployeeDetail(payee, false, false, false, false, false);
-            return (new DeducteeFacade().GetNonEmployees(branch).Single(n => n.ReferenceNumber == reference).DeducteeID, reference);
+            return (DeductionJobsTests.NewPayee(branch, pan, reference: reference), reference);
         }
 
         private static int NewDeduction(int branch, int deductee, double payment, double tax, double rate = 1, int section = 8,
@@ -78,13 +71,6 @@ namespace Jalsano.TDS.Tests
             return id;
         }
 
-        private static void Link(int branch, int challan, int deduction) =>
-            new ChallanDeductionLinkFacade().Link(new ChallanDeductionLink
-            {
-                BranchID = branch, Challan = new Challan { ChallanID = challan },
-                DeductionLinks = new List<DeductionLink> { new DeductionLink { DeductionLinkID = -1, Deduction = new Deduction { DeductionID = deduction } } }
-            });
-
         /// <summary>
         /// A branch with one payee and two 194C deductions paid on 10 May 2024: 200 of tax on 20000,
         /// paid by a challan of 300 (20 May) that it is linked to, and 50 on 5000 that no challan pays.
@@ -101,7 +87,7 @@ namespace Jalsano.TDS.Tests
                 Linked = NewDeduction(Branch, Payee, 20000, 200, audit: linkedAudit);
                 Unlinked = NewDeduction(Branch, Payee, 5000, 50);
                 Challan = NewChallan(Branch, 300);
-                Link(Branch, Challan, Linked);
+                EReturnJobsTests.Link(Branch, Challan, Linked);
             }
 
             public List<DataRow> Of(DataTable table) =>
@@ -262,27 +248,16 @@ namespace Jalsano.TDS.Tests
             var h = new Form15HFacade();
             var (valid, _) = NewPayee(branch);
             var (invalid, _) = NewPayee(branch, "PANNOTAVBL");
-            DateTime declared = new DateTime(2024, 4, 15);
+            DateTime declared = new DateTime(2024, 4, 15);   // Form15GHJobsTests.New15G's declaration date
 
-            int kept = g.SaveBasicDetails(new BasicDetails
-            {
-                DetailID = 0, BranchID = branch, DeducteeID = valid, Quarter = 1, Status = 1, ResStatus = "RES", TaxAssessedFlag = "N",
-                LatestAsstYR = 2024, EstimatedINC = 50000, EstimatedTotalIncPY = 150000, UniqueIDNumber = "", DeclarationDate = declared,
-                DateIncPaid = Common.DefaultDateF15GH, FinYearTan = "2024"
-            }, 0);
-            int excluded = g.SaveBasicDetails(new BasicDetails
-            {
-                DetailID = 0, BranchID = branch, DeducteeID = invalid, Quarter = 1, Status = 1, ResStatus = "RES", TaxAssessedFlag = "N",
-                LatestAsstYR = 2024, EstimatedINC = 20000, EstimatedTotalIncPY = 60000, UniqueIDNumber = "", DeclarationDate = declared,
-                DateIncPaid = Common.DefaultDateF15GH, FinYearTan = "2024", PAN = "PANNOTAVBL"
-            }, 0);
+            int kept = g.SaveBasicDetails(Form15GHJobsTests.New15G(branch, valid), 0);
+            BasicDetails noPAN = Form15GHJobsTests.New15G(branch, invalid);
+            noPAN.EstimatedINC = 20000;
+            noPAN.EstimatedTotalIncPY = 60000;
+            noPAN.PAN = "PANNOTAVBL";
+            int excluded = g.SaveBasicDetails(noPAN, 0);
             g.SaveIncomeDetails(new IncomeDetails { IncomeID = 0, DetailID = kept, IdentificationNo = "FD-1", NatureOfInc = "Interest", SectionName = "194A", AmtOfInc = 30000 });
-            int senior = h.SaveForm15HBasicDetail(new Form15HBasic
-            {
-                DetailID = 0, BranchID = branch, DeducteeID = invalid, Quarter = 1, AssesseeDOB = new DateTime(1950, 1, 1),
-                TaxAssessedFlag = "N", LatestAsstYR = 2024, EstimatedINC = 80000, EstimatedTotalIncPY = 200000, UniqueIDNumber = "",
-                DeclarationDate = declared, DateIncPaid = Common.DefaultDateF15GH, FinYearTan = "2024"
-            }, 0);
+            int senior = h.SaveForm15HBasicDetail(Form15GHJobsTests.New15H(branch, invalid), 0);
             h.SaveForm15HIncomeDetail(new Form15HIncome { DetailID = senior, IdentificationNo = "FD-2", NatureOfInc = "Interest", SectionName = "194A", AmtOfInc = 40000 });
 
             Assert.Equal(new[] { excluded }, RowsOf(mis.Get15GExcludedRecords(branch, 1)).Select(r => Convert.ToInt32(r["DETAILID"])));
@@ -319,7 +294,7 @@ namespace Jalsano.TDS.Tests
             int more = NewDeduction(branch, payee, 10000, 150);
             int less = NewDeduction(branch, payee, 10000, 50);
             int zero = NewDeduction(branch, payee, 10000, 0, 0);
-            Link(branch, NewChallan(branch, 150), more);
+            EReturnJobsTests.Link(branch, NewChallan(branch, 150), more);
             Func<DataTable, List<int>> mine = t => Ids(RowsOf(t).Where(r => Convert.ToString(r["BRANCHCODE"]) == code));
 
             Assert.Equal(new[] { more }, mine(tds.GetDeductionDetail(Paid, Paid, 1, false)));
@@ -470,7 +445,7 @@ namespace Jalsano.TDS.Tests
             var (branch, code) = NewBranch();
             int deduction = NewDeduction(branch, NewPayee(branch).ID, 100000, 1000, quarter: Quarter.Quarter4, on: new DateTime(2025, 1, 10));
             int challan = NewChallan(branch, 1000, new DateTime(2025, 3, 15), quarter: Quarter.Quarter4);
-            Link(branch, challan, deduction);
+            EReturnJobsTests.Link(branch, challan, deduction);
 
             Assert.Contains(code, RowsOf(tds.ChallanNotCreatedForBranch(1)).Select(r => Convert.ToString(r["BRANCHCODE"])));
             Assert.DoesNotContain(code, RowsOf(tds.ChallanNotCreatedForBranch(3)).Select(r => Convert.ToString(r["BRANCHCODE"])));

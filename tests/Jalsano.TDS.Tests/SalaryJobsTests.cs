@@ -20,12 +20,12 @@ namespace Jalsano.TDS.Tests
         private static readonly Random Rnd = new Random();
         private static string Unique(int digits) => Rnd.Next((int)Math.Pow(10, digits - 1), (int)Math.Pow(10, digits)).ToString();
 
-        /// <summary>A new branch with one employee; returns (branch, deductee).</summary>
-        internal static (int Branch, int Deductee) NewEmployee(int? comID = null, int branch = 0)
+        /// <summary>A new branch (or the branch given) with one employee (of the reference given, else a new one); returns (branch, deductee).</summary>
+        internal static (int Branch, int Deductee) NewEmployee(int? comID = null, int branch = 0, string reference = null)
         {
             if (branch == 0)
                 branch = DeductorJobsTests.NewBranch();
-            string reference = "S" + Unique(7);
+            reference = reference ?? "S" + Unique(7);
             Employee employee = DeducteeJobsTests.NewEmployee(branch, reference);
             employee.COMID = comID;
             var facade = new DeducteeFacade();

@@ -22,18 +22,6 @@ namespace Jalsano.TDS.Tests
         private static readonly Random Rnd = new Random();
         private static string Unique(int digits) => Rnd.Next((int)Math.Pow(10, digits - 1), (int)Math.Pow(10, digits)).ToString();
 
-        /// <summary>A branch with a numeric code (the text import looks branches up by number).</summary>
-        private static (int ID, string Code) NewNumericBranch()
-        {
-            string code = Unique(8);
-            var branch = new CompanyBranch
-            {
-                ID = -1, ParentID = -1, Name = "Branch " + code, Code = code,
-                CompanyAudit = new Audit { UserID = 1, AuditDate = DateTime.Now, AuditType = AuditType.Inserted, AuditRemarks = "test" }
-            };
-            return (new CompanyFacade().SaveCompanyBranch(code, branch, ""), code);
-        }
-
         private static string CodeOf(int branch) => new CompanyFacade().GetCompanyBranch(branch).Code;
 
         private static NonEmployee Payee(int branch, string name) => new NonEmployee
@@ -111,7 +99,7 @@ namespace Jalsano.TDS.Tests
         public void A_bank_file_is_staged_line_by_line_corrected_and_exported()
         {
             var facade = new TextImportFacade();
-            var (branch, code) = NewNumericBranch();
+            var (branch, code) = FormatImportJobsTests.NewBranch("");   // a numeric code: the text import looks branches up by number
             Assert.Equal(branch, facade.GetBranchIDforTextImport(code));
             Assert.Equal(0, facade.GetBranchIDforTextImport("0"));
             string tag = Unique(6);

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Configuration;
 using System.Data;
 using System.Linq;
-using System.Text.RegularExpressions;
 using Jalsano.Framework;
 using Jalsano.TDS.BusinessLayer.Facade;
 using Jalsano.TDS.BusinessObjects;
@@ -35,15 +34,6 @@ namespace Jalsano.TDS.Tests
 
         private static int SaveBranch(string code, int parent, bool zonal) =>
             new CompanyFacade().SaveCompanyBranch(code, new CompanyBranch { ID = -1, ParentID = parent, Name = "Branch " + code, Code = code, IsZonalOffice = zonal, CompanyAudit = AuditOf(AuditType.Inserted, 0, code) }, "");
-
-        // Runs the calls as a caller in a year session does: with the year database as the catalog.
-        private static void InCatalog(string catalog, Action action)
-        {
-            object saved = AppDomain.CurrentDomain.GetData("conStr");
-            AppDomain.CurrentDomain.SetData("conStr", Regex.Replace(saved.ToString(), "Initial Catalog=[^;]*", "Initial Catalog=" + catalog));
-            try { action(); }
-            finally { AppDomain.CurrentDomain.SetData("conStr", saved); }
-        }
 
         // UserFacade ------------------------------------------------------------------------------
 
@@ -152,19 +142,19 @@ namespace Jalsano.TDS.Tests
         {
             var users = new UserFacade();
             string name = "yr" + Unique(6);
-            InCatalog("TDS2024", () => NewUser(name, SomeBranch()));
-            InCatalog("TDS2025", () => NewUser(name, SomeBranch()));
+            DbFixture.InCatalog("TDS2024", () => NewUser(name, SomeBranch()));
+            DbFixture.InCatalog("TDS2025", () => NewUser(name, SomeBranch()));
 
             bool updated = false, missingYear = true;
-            InCatalog("TDS2025", () =>
+            DbFixture.InCatalog("TDS2025", () =>
             {
                 updated = users.UpdateUserDetail(new User { UserName = name, Password = "yr-pw" }, "2024,2025");
                 missingYear = users.UpdateUserDetail(new User { UserName = name, Password = "yr-pw" }, "2019");
             });
             Assert.True(updated);
             Assert.False(missingYear);
-            InCatalog("TDS2024", () => Assert.Equal("yr-pw", users.GetUserDetail(0, name).Password));
-            InCatalog("TDS2025", () => Assert.Equal("yr-pw", users.GetUserDetail(0, name).Password));
+            DbFixture.InCatalog("TDS2024", () => Assert.Equal("yr-pw", users.GetUserDetail(0, name).Password));
+            DbFixture.InCatalog("TDS2025", () => Assert.Equal("yr-pw", users.GetUserDetail(0, name).Password));
         }
 
         [Fact]
@@ -172,13 +162,13 @@ namespace Jalsano.TDS.Tests
         {
             var users = new UserFacade();
             string name = "mv" + Unique(6);
-            InCatalog("TDS2024", () => NewUser(name, SomeBranch()));
-            InCatalog("TDS2025", () => NewUser(name, SomeBranch()));
+            DbFixture.InCatalog("TDS2024", () => NewUser(name, SomeBranch()));
+            DbFixture.InCatalog("TDS2025", () => NewUser(name, SomeBranch()));
 
             users.UpdataUserInOtherDB(name + "n", "mv-pw", name);
 
             foreach (string year in new[] { "TDS2024", "TDS2025" })
-                InCatalog(year, () =>
+                DbFixture.InCatalog(year, () =>
                 {
                     Assert.Equal("mv-pw", users.GetUserDetail(0, name + "n").Password);
                     Assert.Equal(0, users.GetUserDetail(0, name).UserID);
