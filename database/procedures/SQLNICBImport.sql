@@ -5,16 +5,11 @@
 -- USP_TDS_SaveDeductionChallanLink in SqlChallan.sql.
 DELIMITER //
 
--- The remitting bank of a BSR code (made, from the import, when there is none); selects its id.
+-- The remitting bank of a BSR code (made, from the import, when there is none, named by its code);
+-- selects its id: USP_TDS_SaveRemittingBank's import path (SqlBank.sql).
 CREATE PROCEDURE USP_TDS_SaveRemittingBankFormat3(IN p_BSRCODE VARCHAR(7))
 BEGIN
-  DECLARE v_id INT DEFAULT NULL;
-  SELECT BANKID INTO v_id FROM REMITTINGBANK WHERE BSRCODE = p_BSRCODE;
-  IF v_id IS NULL THEN
-    INSERT INTO REMITTINGBANK (BANKNAME, BRANCHNAME, BSRCODE, ISFROMIMPORT) VALUES (p_BSRCODE, NULL, p_BSRCODE, 1);
-    SET v_id = LAST_INSERT_ID();
-  END IF;
-  SELECT v_id AS BANKID;
+  CALL USP_TDS_SaveRemittingBank(0, p_BSRCODE, NULL, p_BSRCODE, 1);
 END //
 
 -- The challan of an imported deduction: the branch's challan of the form and quarter with the same

@@ -67,11 +67,11 @@ BEGIN
   SELECT QUEUEID FROM ACKNOWLEDGEMENT WHERE ACKID = p_ACKID;
 END //
 
--- The TAN of the branch's deductor in the quarter (the first deductor row when there are several).
+-- The TAN of the branch's deductor in the quarter (the first deductor row when there are several):
+-- the same as USP_TDS_GETDEDUCTORTANbasedonQuarter (SqlDeductor.sql).
 CREATE PROCEDURE USP_TDS_GetDeductorTanForQuarter(IN p_BRANCHID INT, IN p_QUARTER INT)
 BEGIN
-  SELECT TAN FROM DEDUCTOR WHERE BRANCHID = p_BRANCHID AND QUARTER = p_QUARTER
-  ORDER BY DEDUCTORID LIMIT 1;
+  CALL USP_TDS_GETDEDUCTORTANbasedonQuarter(p_BRANCHID, p_QUARTER);
 END //
 
 DELIMITER ;
