@@ -152,7 +152,6 @@ sealed class Session(TcpClient client, Settings settings)
                 if (r.More) r.U8();   // batch separator: another RPC follows
                 int more = r.More ? 0x01 : 0;
                 if (proc != null) CallProc(proc, ps, more);
-                else if (procId == 10 && ps.Count >= 2) ExecuteSql(ps, more);
                 else Fail(0xFE, more, $"procedure id {procId} is not supported", "");
             }
         }
@@ -210,23 +209,6 @@ sealed class Session(TcpClient client, Settings settings)
             Fail(0xFE, more, e.Message, proc, Number(e));
             Log($"{dbName} {proc}({Show(ps)}) -> error: {e.Message}");
         }
-    }
-
-    /// <summary>sp_executesql: the statement (first parameter) runs as MariaDB text with the named parameters.</summary>
-    void ExecuteSql(List<Param> ps, int more)
-    {
-        try
-        {
-            EnsureOpen();
-            var cmd = new MySqlCommand((string)ps[0].Value, db) { CommandTimeout = 0 };
-            foreach (var p in ps.Skip(2)) cmd.Parameters.AddWithValue(p.Name, ToMySql(p.Value));
-            var (count, results) = RunReader(cmd, 0xFF);
-            RowCount(0xFF, count, results);
-            w.U8(0x79); w.I32(0);
-            w.Done(0xFE, more, 0xE0, 0);
-            Log($"{dbName} sp_executesql {ps[0].Value} -> {results} result sets, {count} rows affected");
-        }
-        catch (Exception e) when (e is not IOException) { Fail(0xFE, more, e.Message, "", Number(e)); }
     }
 
     /// <summary>A SQL batch runs on MariaDB as it is.</summary>

@@ -20,7 +20,6 @@ sealed class TdsReader(byte[] data)
     public int U16() { pos += 2; return BinaryPrimitives.ReadUInt16LittleEndian(data.AsSpan(pos - 2)); }
     public int I32() { pos += 4; return BinaryPrimitives.ReadInt32LittleEndian(data.AsSpan(pos - 4)); }
     public uint U32() { pos += 4; return BinaryPrimitives.ReadUInt32LittleEndian(data.AsSpan(pos - 4)); }
-    public long I64() { pos += 8; return BinaryPrimitives.ReadInt64LittleEndian(data.AsSpan(pos - 8)); }
     public ulong U64() { pos += 8; return BinaryPrimitives.ReadUInt64LittleEndian(data.AsSpan(pos - 8)); }
     public byte[] Bytes(int n) { var b = data.AsSpan(pos, n).ToArray(); pos += n; return b; }
     public string Ucs(int chars) { var s = Encoding.Unicode.GetString(data, pos, chars * 2); pos += chars * 2; return s; }
