@@ -4,6 +4,7 @@ using System.Linq;
 using Jalsano.Framework;
 using Jalsano.TDS.BusinessLayer.Facade;
 using Jalsano.TDS.BusinessObjects;
+using Jalsano.TDS.DataLayer.DataObjects;
 using Xunit;
 
 namespace Jalsano.TDS.Tests
@@ -51,6 +52,49 @@ namespace Jalsano.TDS.Tests
             Assert.True(banks.SaveBankDetail(new Bank { BankName = "First " + bsr, BranchName = "A", BankCode = bsr }) > 0);
             Assert.Equal(0, banks.SaveBankDetail(new Bank { BankName = "Second " + bsr, BranchName = "B", BankCode = bsr }));
             Assert.Equal(1, banks.GetRemittingBankCount("", bsr));
+        }
+
+        [Fact]
+        public void Banks_bulk_inserted_from_a_table_are_found()
+        {
+            string name = "Bulk " + Unique(6);
+            DataTable table = RemittingBanks("RemittingBank");
+            table.Rows.Add(0, name, "Fort", Unique(7), true);
+            table.Rows.Add(0, name, "Andheri", Unique(7), true);
+
+            Assert.True(DB.BulkInsert(table, "RemittingBank"));
+            var banks = new BankFacade();
+            Assert.Equal(2, banks.GetRemittingBankCount(name, ""));
+            Assert.Equal(new[] { "Fort", "Andheri" }, banks.GetBankDetailsPaged(0, 5, name, "").Select(b => b.BranchName));
+        }
+
+        [Fact]
+        public void A_bulk_insert_of_tables_whose_second_table_does_not_exist_loads_none()
+        {
+            string name = "Bulk " + Unique(6);
+            var dataset = new DataSet();
+            dataset.Tables.Add(RemittingBanks("REMITTINGBANK"));
+            dataset.Tables[0].Rows.Add(0, name, "Fort", Unique(7), true);
+            dataset.Tables.Add(RemittingBanks("NOSUCHTABLE"));
+            dataset.Tables[1].Rows.Add(0, name, "Fort", Unique(7), true);
+
+            Assert.False(DB.BulkInsert(dataset));
+            Assert.Equal(0, new BankFacade().GetRemittingBankCount(name, ""));
+
+            dataset.Tables.RemoveAt(1);
+            Assert.True(DB.BulkInsert(dataset));
+            Assert.Equal(1, new BankFacade().GetRemittingBankCount(name, ""));
+        }
+
+        private static DataTable RemittingBanks(string tableName)
+        {
+            var table = new DataTable(tableName);
+            table.Columns.Add("BANKID", typeof(int));
+            table.Columns.Add("BANKNAME", typeof(string));
+            table.Columns.Add("BRANCHNAME", typeof(string));
+            table.Columns.Add("BSRCODE", typeof(string));
+            table.Columns.Add("ISFROMIMPORT", typeof(bool));
+            return table;
         }
 
         [Fact]
