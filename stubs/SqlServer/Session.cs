@@ -4,11 +4,14 @@
 // case; a parameter the caller leaves out is passed as NULL, RPC parameters the procedure lacks are ignored. Every result
 // set, the summed DML row count, and OUT/INOUT parameters (as RETURNVALUE) go back. Transaction manager requests map to a
 // MariaDB transaction on this connection; MariaDB errors go back as SQL errors (class 16) and the connection stays usable.
+// A bulk copy (SqlBulkCopy) is answered with the target table's columns from MariaDB, and its rows go in as one parameterised
+// INSERT on this connection (see BulkTarget, BulkLoad).
 using System.Collections.Concurrent;
 using System.Data;
 using System.Diagnostics;
 using System.Net.Sockets;
 using System.Text;
+using System.Text.RegularExpressions;
 using MySqlConnector;
 
 namespace SqlServerStandIn;
@@ -26,6 +29,7 @@ sealed class Session(TcpClient client, Settings settings)
     MySqlConnection db;
     string dbName = "";
     byte[] tx;   // descriptor of the open transaction; null when none
+    string bulkTable;   // table of the last 'insert bulk' batch, which the next bulk-load message fills
 
     public void Run()
     {
@@ -49,6 +53,7 @@ sealed class Session(TcpClient client, Settings settings)
                     case 0x03: Rpc(r); break;
                     case 0x01: Batch(r); break;
                     case 0x0E: TransactionRequest(r); break;
+                    case 0x07: BulkLoad(r); break;
                     case 0x06: w.Done(0xFD, 0x20, 0, 0); w.End(); break;   // ATTENTION: all earlier replies are complete
                     default: Fail(0xFD, 0, $"message type 0x{type:X2} is not supported", ""); w.End(); break;
                 }
@@ -211,7 +216,7 @@ sealed class Session(TcpClient client, Settings settings)
         }
     }
 
-    /// <summary>A SQL batch runs on MariaDB as it is.</summary>
+    /// <summary>A SQL batch runs on MariaDB as it is, except the two batches SqlBulkCopy sends before its rows.</summary>
     void Batch(TdsReader r)
     {
         try
@@ -219,10 +224,73 @@ sealed class Session(TcpClient client, Settings settings)
             r.SkipAllHeaders();
             string sql = r.Ucs(r.Left / 2);
             EnsureOpen();
-            var (count, results) = RunReader(new MySqlCommand(sql, db) { CommandTimeout = 0 }, 0xFD);
-            RowCount(0xFD, count, results);
-            w.Done(0xFD, 0, 0, 0);
-            Log($"{dbName} batch {sql} -> {results} result sets, {count} rows affected");
+            if (Regex.Match(sql, @"^select @@trancount; SET FMTONLY ON select \* from (.+?) SET FMTONLY OFF exec ") is { Success: true } target)
+            {
+                BulkTarget(TableName(target.Groups[1].Value));
+                Log($"{dbName} batch {sql} -> bulk copy target");
+            }
+            else if (Regex.Match(sql, @"^insert bulk (.+?) \(\[") is { Success: true } insert)
+            {
+                bulkTable = TableName(insert.Groups[1].Value);
+                w.Done(0xFD, 0, 0, 0);
+                Log($"{dbName} batch {sql} -> bulk copy into {bulkTable}");
+            }
+            else
+            {
+                var (count, results) = RunReader(new MySqlCommand(sql, db) { CommandTimeout = 0 }, 0xFD);
+                RowCount(0xFD, count, results);
+                w.Done(0xFD, 0, 0, 0);
+                Log($"{dbName} batch {sql} -> {results} result sets, {count} rows affected");
+            }
+        }
+        catch (Exception e) when (e is not IOException) { Fail(0xFD, 0, e.Message, "", Number(e)); }
+        w.End();
+    }
+
+    /// <summary>SqlBulkCopy's first batch: the transaction count, the table's columns without rows (AUTO_INCREMENT flagged identity,
+    /// which the client leaves out unless KeepIdentity) and, as sp_tablecollations_100, each column's collation.</summary>
+    void BulkTarget(string table)
+    {
+        var cmd = new MySqlCommand($"SELECT @tc; SELECT * FROM `{table.Replace("`", "``")}` LIMIT 0; SELECT ORDINAL_POSITION colid, " +
+            "COLUMN_NAME name, CAST(NULL AS BINARY(5)) tds_collation_100, COLLATION_NAME collation_100 FROM information_schema.COLUMNS " +
+            "WHERE TABLE_SCHEMA = DATABASE() AND TABLE_NAME = @t ORDER BY ORDINAL_POSITION", db);
+        cmd.Parameters.AddWithValue("@tc", tx == null ? 0 : 1);
+        cmd.Parameters.AddWithValue("@t", table);
+        RunReader(cmd, 0xFD, identity: true);
+        w.U8(0x79); w.I32(0);   // RETURNSTATUS
+        w.Done(0xFE, 0, 0xE0, 0);
+    }
+
+    /// <summary>A bulk-load message (COLMETADATA, ROWs, DONE): its rows go into the table of the last 'insert bulk' as one INSERT.</summary>
+    void BulkLoad(TdsReader r)
+    {
+        try
+        {
+            EnsureOpen();
+            r.U8();   // COLMETADATA
+            var cols = new (TdsType Type, string Name)[r.U16()];
+            for (int i = 0; i < cols.Length; i++)
+            {
+                r.Skip(6);   // user type, flags
+                cols[i] = (TdsType.Read(r), r.BVarChar());
+            }
+            using var cmd = new MySqlCommand { Connection = db, CommandTimeout = 0 };
+            var rows = new List<string>();
+            while (r.U8() == 0xD1)   // ROW, until DONE
+            {
+                var ps = new string[cols.Length];
+                for (int i = 0; i < cols.Length; i++)
+                {
+                    ps[i] = $"@r{rows.Count}_{i}";
+                    cmd.Parameters.AddWithValue(ps[i], ToMySql(cols[i].Type.ReadValue(r)));
+                }
+                rows.Add($"({string.Join(",", ps)})");
+            }
+            cmd.CommandText = $"INSERT INTO `{bulkTable.Replace("`", "``")}` ({string.Join(",", cols.Select(c => $"`{c.Name.Replace("`", "``")}`"))}) "
+                + "VALUES " + string.Join(",", rows);
+            if (rows.Count > 0) cmd.ExecuteNonQuery();
+            w.Done(0xFD, 0x10, 0, rows.Count);
+            Log($"{dbName} bulk load into {bulkTable} -> {rows.Count} rows");
         }
         catch (Exception e) when (e is not IOException) { Fail(0xFD, 0, e.Message, "", Number(e)); }
         w.End();
@@ -288,7 +356,7 @@ sealed class Session(TcpClient client, Settings settings)
     }
 
     /// <summary>Sends every result set of the command; returns MariaDB's summed DML row count and the number of result sets.</summary>
-    (long Count, int Results) RunReader(MySqlCommand cmd, byte doneToken)
+    (long Count, int Results) RunReader(MySqlCommand cmd, byte doneToken, bool identity = false)
     {
         using (cmd)
         using (var rd = cmd.ExecuteReader())
@@ -310,7 +378,7 @@ sealed class Session(TcpClient client, Settings settings)
                 w.U8(0x81); w.U16(types.Length);   // COLMETADATA
                 for (int i = 0; i < types.Length; i++)
                 {
-                    w.I32(0); w.U16(0x09); types[i].WriteInfo(w);
+                    w.I32(0); w.U16(identity && schema[i].IsAutoIncrement == true ? 0x19 : 0x09); types[i].WriteInfo(w);
                     string name = schema[i].ColumnName;
                     w.BVarChar(name.Length > 128 ? name[..128] : name);
                 }
@@ -369,6 +437,9 @@ sealed class Session(TcpClient client, Settings settings)
             ?? ps.FirstOrDefault(p => Bare(p) != "" && procParam.Equals(Bare(p), StringComparison.OrdinalIgnoreCase))
             ?? (position < ps.Count && Bare(ps[position]) == "" ? ps[position] : null);
     }
+
+    /// <summary>The table of a name as SqlBulkCopy sends it ([schema].[table], schema.table or table).</summary>
+    static string TableName(string name) => name.Trim().Split('.')[^1].Trim('[', ']', ' ');
 
     static object ToMySql(object v) => v is Guid g ? g.ToString() : v;
 
