@@ -527,6 +527,12 @@ namespace Jalsano.TDS.Tests
             Assert.Equal("Payee " + b.Reference, audit.CustomerName);
             Assert.Empty(tds.GetAuditDetailSB(5, b.Branch, false, b.Branch + 1));
             Assert.Empty(tds.GetAuditDetailSB(6, b.Branch, false, -1));
+
+            // Once the deduction is deleted its audit reads what the audit row keeps.
+            Assert.True(new DeductionFacade().DeleteDeductionDetail(b.Linked, true));
+            audit = tds.GetAuditDetailSB(5, b.Branch, false, -1).Single();
+            Assert.Equal((b.Code, "Payee " + b.Reference, "194C", "20000.00", "200.00", ""),
+                (audit.BranchCode, audit.CustomerName, audit.LastModifiedSection, audit.LastModifiedPaymentMade, audit.LastModifiedTDSAmount, audit.LastModifiedTDSRate));
         }
     }
 }
