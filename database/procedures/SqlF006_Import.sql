@@ -142,13 +142,11 @@ BEGIN
   ORDER BY B.BRANCHCODE;
 END //
 
--- The PAN of each branch's deductor (its latest deductor row), one row per branch.
+-- The PAN of each branch's deductor (its latest deductor row), one row per branch: as the Form
+-- 15G/15H import reads it (SqlForm15GHImport.sql).
 CREATE PROCEDURE USP_TDS_GETALLPANCBI()
 BEGIN
-  SELECT R.BRANCHID, R.PAN
-  FROM DEDUCTOR R
-  WHERE R.DEDUCTORID = (SELECT MAX(R2.DEDUCTORID) FROM DEDUCTOR R2 WHERE R2.BRANCHID = R.BRANCHID)
-  ORDER BY R.BRANCHID;
+  CALL USP_F15GH_GETALLPAN();
 END //
 
 -- Deductees' reference numbers with their PAN and branch (the first row per reference number wins).
