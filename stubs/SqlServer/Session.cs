@@ -166,7 +166,7 @@ sealed class Session(TcpClient client, Settings settings)
 
     void CallProc(string rpcName, List<Param> ps, int more)
     {
-        string proc = rpcName.Trim().Split('.')[^1].Trim('[', ']', ' ');
+        string proc = ObjectName(rpcName);
         var watch = Stopwatch.StartNew();
         try
         {
@@ -226,12 +226,12 @@ sealed class Session(TcpClient client, Settings settings)
             EnsureOpen();
             if (Regex.Match(sql, @"^select @@trancount; SET FMTONLY ON select \* from (.+?) SET FMTONLY OFF exec ") is { Success: true } target)
             {
-                BulkTarget(TableName(target.Groups[1].Value));
+                BulkTarget(ObjectName(target.Groups[1].Value));
                 Log($"{dbName} batch {sql} -> bulk copy target");
             }
             else if (Regex.Match(sql, @"^insert bulk (.+?) \(\[") is { Success: true } insert)
             {
-                bulkTable = TableName(insert.Groups[1].Value);
+                bulkTable = ObjectName(insert.Groups[1].Value);
                 w.Done(0xFD, 0, 0, 0);
                 Log($"{dbName} batch {sql} -> bulk copy into {bulkTable}");
             }
@@ -438,8 +438,8 @@ sealed class Session(TcpClient client, Settings settings)
             ?? (position < ps.Count && Bare(ps[position]) == "" ? ps[position] : null);
     }
 
-    /// <summary>The table of a name as SqlBulkCopy sends it ([schema].[table], schema.table or table).</summary>
-    static string TableName(string name) => name.Trim().Split('.')[^1].Trim('[', ']', ' ');
+    /// <summary>The object of a name as the client sends it ([schema].[name], schema.name or name): a procedure's or a table's.</summary>
+    static string ObjectName(string name) => name.Trim().Split('.')[^1].Trim('[', ']', ' ');
 
     static object ToMySql(object v) => v is Guid g ? g.ToString() : v;
 
