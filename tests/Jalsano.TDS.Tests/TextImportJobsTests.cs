@@ -280,7 +280,7 @@ namespace Jalsano.TDS.Tests
             string token = "T" + Unique(9);
             Assert.True(new EReturnFacade().UpdateTokenNo(token, branch, (int)FormType.Form26, (int)Quarter.Quarter3));
             Assert.Contains(facade.GetForm3CDData(2).Tables[0].Rows.Cast<DataRow>(),
-                r => (string)r["TOKENNO"] == token && (string)r["FORMTYPE"] == "26Q" && Convert.ToInt32(r["QUARTER"]) == 3);
+                r => Equals(r["TOKENNO"], token) && (string)r["FORMTYPE"] == "26Q" && Convert.ToInt32(r["QUARTER"]) == 3);
 
             // No facade reads the RT file numbers or the load log back: the rows are read from MariaDB.
             string port = Environment.GetEnvironmentVariable("MARIADB_PORT") ?? "13306";
