@@ -38,9 +38,11 @@ BEGIN
     AND NOT EXISTS (SELECT 1 FROM DEDUCTIONCHALLANLINK L WHERE L.CHALLANID = C.CHALLANID);
 END //
 
--- The challan columns under the names eReturnChallan's reader takes.
-CREATE PROCEDURE USP_TDS_GetEReturnLinkedChallan(IN p_BRANCHID INT, IN p_FORMID INT, IN p_QUARTER INT,
-                                                 IN p_ISAUDITTRIAL TINYINT(1))
+-- The challan columns under the names eReturnChallan's reader takes: p_LINKED 1 = the challans that
+-- go in the statement (with linked deductions), 0 = those no deduction is linked to (reported with no
+-- deductee rows).
+CREATE PROCEDURE USP_TDS_EReturnChallanRows(IN p_LINKED TINYINT(1), IN p_BRANCHID INT, IN p_FORMID INT,
+                                            IN p_QUARTER INT, IN p_ISAUDITTRIAL TINYINT(1))
 BEGIN
   SELECT C.CHALLANID AS ChallanID, C.BRANCHID AS BranchID, C.QUARTER AS Quarter, C.FORMID AS FormType,
          IFNULL(C.ERETURNID, 0) AS eReturnID,
@@ -65,35 +67,19 @@ BEGIN
   WHERE C.BRANCHID = p_BRANCHID AND C.FORMID = p_FORMID AND C.QUARTER = p_QUARTER
     AND (IFNULL(p_ISAUDITTRIAL, 0) = 0 OR FN_TDS_ISAPPROVED(C.TRANSSTATUS))
     AND EXISTS (SELECT 1 FROM DEDUCTIONCHALLANLINK L JOIN DEDUCTION D ON D.DEDUCTIONID = L.DEDUCTIONID
-                WHERE L.CHALLANID = C.CHALLANID AND D.ISEXCLUDED = 0)
+                WHERE L.CHALLANID = C.CHALLANID AND D.ISEXCLUDED = 0) = p_LINKED
   ORDER BY C.SERIALNO, C.CHALLANID;
 END //
 
--- Challans of the quarter no deduction is linked to (reported with no deductee rows).
+CREATE PROCEDURE USP_TDS_GetEReturnLinkedChallan(IN p_BRANCHID INT, IN p_FORMID INT, IN p_QUARTER INT,
+                                                 IN p_ISAUDITTRIAL TINYINT(1))
+BEGIN
+  CALL USP_TDS_EReturnChallanRows(1, p_BRANCHID, p_FORMID, p_QUARTER, p_ISAUDITTRIAL);
+END //
+
 CREATE PROCEDURE USP_TDS_GetEReturnUnLinkedChallan(IN p_BRANCHID INT, IN p_FORMID INT, IN p_QUARTER INT)
 BEGIN
-  SELECT C.CHALLANID AS ChallanID, C.BRANCHID AS BranchID, C.QUARTER AS Quarter, C.FORMID AS FormType,
-         IFNULL(C.ERETURNID, 0) AS eReturnID, 0 AS LinkDeductionCount,
-         C.ISNILCHALLAN AS IsNillChallan, C.ISUPDATECHALLAN AS IsUpdateChallan,
-         IFNULL(C.MODEOFPAYMENT, 0) AS ModeOfPayment, C.BANKCHALLANNO AS BankChallanNumber,
-         C.LASTBANKCHALLANNO AS LastBankChallanNumber, C.TRNVOUCHERNO AS TransferVoucherNumber,
-         C.LASTTRNVOUCHERNO AS LastTransferVoucherNumber, IFNULL(C.BANKID, 0) AS BankID,
-         IFNULL(C.LASTBANKID, 0) AS LastBankID, C.CHALLANPAIDDATE AS ChallanPaidDate,
-         C.LASTCHALLANPAIDDATE AS LastChallanPaidDate, C.DATEOFDEBIT AS DateOfDebit,
-         IFNULL(C.SECTIONID, 0) AS SectionID, S.SECTIONNAME AS SectionName,
-         C.INCOMETAX AS IncomeTax, C.SURCHARGE AS Surcharge, C.EDUCATIONCESS AS EducationCess,
-         C.INTEREST AS Interest, C.PENALTY AS Penalty, C.OTHERS AS Others,
-         C.CHALLANTOTAL AS ChallanTotalAmount, C.LASTCHALLANTOTAL AS LastChallanTotalAmount,
-         C.ISCOMPANY AS IsCompany, C.CHEQUENO AS ChequeNumber, C.CHEQUEDATE AS ChequeDate,
-         C.CHEQUEDRAWNON AS ChequeDrawnOn, C.TRANREFNO AS TransferReferenceNumber,
-         B.BSRCODE AS BankCode, C.TVRECEIPTNUMBER, C.FEE, C.MINORHEAD
-  FROM CHALLAN C
-  LEFT JOIN TAXSECTION S ON S.SECTIONID = C.SECTIONID
-  LEFT JOIN REMITTINGBANK B ON B.BANKID = C.BANKID
-  WHERE C.BRANCHID = p_BRANCHID AND C.FORMID = p_FORMID AND C.QUARTER = p_QUARTER
-    AND NOT EXISTS (SELECT 1 FROM DEDUCTIONCHALLANLINK L JOIN DEDUCTION D ON D.DEDUCTIONID = L.DEDUCTIONID
-                    WHERE L.CHALLANID = C.CHALLANID AND D.ISEXCLUDED = 0)
-  ORDER BY C.SERIALNO, C.CHALLANID;
+  CALL USP_TDS_EReturnChallanRows(0, p_BRANCHID, p_FORMID, p_QUARTER, 0);
 END //
 
 -- The deductions linked to one challan, under the names eReturnDeductee's reader takes
