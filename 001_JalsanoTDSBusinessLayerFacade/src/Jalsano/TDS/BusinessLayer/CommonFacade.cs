@@ -209,13 +209,20 @@ namespace Jalsano.TDS.BusinessLayer
             HttpWebRequest objWebRequest = (HttpWebRequest)WebRequest.Create(panServiceUrl + "?PAN=" + strPAN);
             objWebRequest.Method = "POST";
             // Timeout is in milliseconds, so this is 5 seconds. When the time runs out,
-            // GetResponse throws a WebException instead of returning a status.
+            // GetResponse throws a WebException, and the answer is NOINTERNET.
             objWebRequest.Timeout = 5000;
 
-            Stream StatsStream = objWebRequest.GetResponse().GetResponseStream();
-            StreamReader objStatsResponseStreamReader = new StreamReader(StatsStream);
-            // The whole reply body is read into memory before its length is checked.
-            sContent = objStatsResponseStreamReader.ReadToEnd();
+            try
+            {
+                Stream StatsStream = objWebRequest.GetResponse().GetResponseStream();
+                StreamReader objStatsResponseStreamReader = new StreamReader(StatsStream);
+                // The whole reply body is read into memory before its length is checked.
+                sContent = objStatsResponseStreamReader.ReadToEnd();
+            }
+            catch (WebException)
+            {
+                return "NOINTERNET";
+            }
 
             // A reply with an empty body is treated as a valid PAN.
             if (sContent.Length == 0)
