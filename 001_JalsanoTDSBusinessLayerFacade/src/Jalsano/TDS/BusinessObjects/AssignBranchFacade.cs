@@ -6,7 +6,7 @@ namespace Jalsano.TDS.BusinessObjects
 {
     public class AssignBranchFacade
     {
-        TDS.DataLayer.DataObjects.GenericDAO.AssignBranchDAO _assignBranchDAO = DataAccess.AssignBranchDAO;
+        global::Jalsano.TDS.DataLayer.DataObjects.GenericDAO.AssignBranchDAO _assignBranchDAO = DataAccess.AssignBranchDAO;
         /// <summary>
         /// To Save / Delete Branches assigned to the User
         /// </summary>
