@@ -128,9 +128,9 @@ namespace Jalsano.TDS.DataLayer.DataObjects
                     challan.LastBankID = Convert.ToInt32(reader["LastBankID"]);
 
                 challan.ChallanPaidDate = Common.ConvertToDateTime(reader["ChallanPaidDate"]);
-                // LastChallanPaidDate uses Convert.ToDateTime instead of the helper used for the
-                // neighbouring dates, so a DBNull here gives DateTime.MinValue.
-                challan.LastChallanPaidDate = Convert.ToDateTime(reader["LastChallanPaidDate"]);
+                // LastChallanPaidDate uses the same helper as the neighbouring dates, so a DBNull
+                // here does not throw.
+                challan.LastChallanPaidDate = Common.ConvertToDateTime(reader["LastChallanPaidDate"]);
 
                 challan.DateOfDebit = Common.ConvertToDateTime(reader["DateOfDebit"]);
 
