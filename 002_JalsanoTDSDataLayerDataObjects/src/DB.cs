@@ -184,7 +184,7 @@ namespace Jalsano.TDS.DataLayer.DataObjects
                 
                 _dataConnection.ConnectionString = ConnectionString;
                 if (finYear == 2009)
-                    _dataConnection.ConnectionString = ConnectionString;
+                    _dataConnection.ConnectionString = ConStr;
                 else
                     _dataConnection.ConnectionString = ConStr + finYear;
                 cmd.Connection = _dataConnection;
@@ -229,7 +229,7 @@ namespace Jalsano.TDS.DataLayer.DataObjects
             {
                 
                 if (finYear == 2009)
-                    _dataConnection.ConnectionString = ConnectionString;
+                    _dataConnection.ConnectionString = ConStr;
                 else
                     _dataConnection.ConnectionString = ConStr + finYear.ToString();
                 cmd.Connection = _dataConnection;
@@ -315,14 +315,14 @@ namespace Jalsano.TDS.DataLayer.DataObjects
         public static DataSet GetDataSet(DbCommand cmd, int finYear)
         {
             
-            // The session-derived ConnectionString wins whenever it is non-empty, so finYear is
-            // used only when there is neither an AppDomain override nor an HttpContext.
+            // Year 2009 uses the base catalog; any other year appends its digits to the catalog
+            // name.
             using (DbConnection _dataConnection = _factory.CreateConnection())
             {
                 
                 _dataConnection.ConnectionString = ConnectionString;
                 if (ConnectionString != String.Empty)
-                    _dataConnection.ConnectionString = ConnectionString;
+                    _dataConnection.ConnectionString = ConStr + (finYear == 2009 ? "" : finYear.ToString());
                 else
                     _dataConnection.ConnectionString = ConStr + (finYear == 2009 ? "" : finYear.ToString()); 
 
@@ -350,7 +350,7 @@ namespace Jalsano.TDS.DataLayer.DataObjects
                 
                 _dataConnection.ConnectionString = ConnectionString;
                 if (finYear == 2009)
-                    _dataConnection.ConnectionString = ConnectionString;
+                    _dataConnection.ConnectionString = ConStr;
                 else
                     _dataConnection.ConnectionString = ConStr + finYear.ToString();
 
@@ -410,7 +410,14 @@ namespace Jalsano.TDS.DataLayer.DataObjects
                     
                   
                        
-                            bcp.WriteToServer(table);
+                            try
+                            {
+                                bcp.WriteToServer(table);
+                            }
+                            finally
+                            {
+                                bcp.Close();
+                            }
 
                         
 
