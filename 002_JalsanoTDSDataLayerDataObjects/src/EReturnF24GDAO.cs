@@ -199,7 +199,7 @@ namespace Jalsano.TDS.DataLayer.DataObjects
         }
 
         /// <summary>
-        /// Column-for-column copy of GetDeductorFromReader. The only difference is the final
+        /// Column-for-column copy of GetDeductorFromReader, including the final
         /// conversion of the two totals.
         /// </summary>
         protected eReturnDDOTDF24G GetCorrDDOTransactionDetails(DbDataReader reader)
@@ -229,10 +229,9 @@ namespace Jalsano.TDS.DataLayer.DataObjects
             oDeductor.GovtAddDDORegnNo = Convert.ToString(reader["GOVTADDDDOREGNNO"]);
             oDeductor.EmailAddress = Convert.ToString(reader["EMAILADDRESS"]);
 
-            // Convert.ToUInt32 and ToInt32 drop any fractional part from the totals and throw on
-            // values out of range. ToUInt32 also throws on a negative deducted total.
-            oDeductor.TotalDeducted = Convert.ToUInt32(reader["TOTALDEDUCTED"]);
-            oDeductor.TotalRemitted = Convert.ToInt32(reader["TOTALREMITTED"]);
+            // Both totals are converted to Double, keeping any fractional part and sign.
+            oDeductor.TotalDeducted = Convert.ToDouble(reader["TOTALDEDUCTED"]);
+            oDeductor.TotalRemitted = Convert.ToDouble(reader["TOTALREMITTED"]);
             return oDeductor;
         }
     }
