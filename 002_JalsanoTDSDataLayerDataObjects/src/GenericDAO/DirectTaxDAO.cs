@@ -189,11 +189,11 @@ namespace Jalsano.TDS.DataLayer.DataObjects.GenericDAO
 
         /// <summary>
         /// The doubled braces are the literal { and } of the string.Format pattern. The values are
-        /// inserted exactly as given, with no escaping.
+        /// escaped as JSON string content before they are inserted.
         /// </summary>
         private string AutoCompleteItem(string value, string id)
         {
-            return string.Format("{{\"First\":\"{0}\",\"Second\":\"{1}\"}}", value, id);
+            return string.Format("{{\"First\":\"{0}\",\"Second\":\"{1}\"}}", System.Web.HttpUtility.JavaScriptStringEncode(value), System.Web.HttpUtility.JavaScriptStringEncode(id));
         }
 
         /// <summary>
