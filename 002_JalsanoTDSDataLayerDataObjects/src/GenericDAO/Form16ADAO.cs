@@ -372,10 +372,10 @@ namespace Jalsano.TDS.DataLayer.DataObjects.GenericDAO
 
 		private string AutoCompleteItem(String value, String id)
 		{
-			// Builds a JSON-shaped object string by plain formatting; quotes or backslashes in
-			// value or id are not escaped, so such input yields text that is not valid JSON.
+			// Builds a JSON-shaped object string by formatting; value and id are escaped as JSON
+			// string content first.
 			// Example: ("Ravi", "12") gives {"First":"Ravi","Second":"12"}.
-			return string.Format("{{\"First\":\"{0}\",\"Second\":\"{1}\"}}", value, id);
+			return string.Format("{{\"First\":\"{0}\",\"Second\":\"{1}\"}}", System.Web.HttpUtility.JavaScriptStringEncode(value), System.Web.HttpUtility.JavaScriptStringEncode(id));
 		}
 
 		#endregion
