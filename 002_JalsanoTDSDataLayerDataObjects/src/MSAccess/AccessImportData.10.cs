@@ -202,7 +202,7 @@ namespace Jalsano.TDS.DataLayer.DataObjects.MSAccess
                         deductor = this.GetDeductorFromDataRow(dt.Rows[i]);
 
                         // SET QUARTER
-                        deductor.Quarter = (Quarter)i;
+                        deductor.Quarter = (Quarter)(i + 1);
                         this.deductors.Add(deductor);
                     }
                 }
