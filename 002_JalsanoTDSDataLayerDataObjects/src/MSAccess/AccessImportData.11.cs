@@ -106,7 +106,8 @@ namespace Jalsano.TDS.DataLayer.DataObjects.MSAccess
                 OleDbDataAdapter daSelect = new OleDbDataAdapter();
                 daSelect.SelectCommand = cmdSelect;
 
-                strState = Convert.ToInt32(cmdSelect.ExecuteScalar());
+                object stateValue = cmdSelect.ExecuteScalar();
+                strState = Convert.IsDBNull(stateValue) ? 0 : Convert.ToInt32(stateValue);
 
                 myConnection.Close();
             }
