@@ -69,7 +69,7 @@ namespace Jalsano.TDS.DataLayer.DataObjects.MSAccess
                     deduction.Surcharge = Common.ConvertToDouble(row["SURCHARGE"]);
                     deduction.EducationCessRate = Common.ConvertToDouble(row["CESSRATE"]);
                     deduction.EducationCess = Common.ConvertToDouble(row["CESS"]);
-                    deduction.TaxDeductedRate = Convert.ToDouble(row["TAXRATE"]);
+                    deduction.TaxDeductedRate = Common.ConvertToDouble(row["TAXRATE"]);
                     deduction.TaxDeducted = Common.ConvertToDouble(row["TAXDEDUCTED"]);
                     deduction.IsTaxInfoEditable = Common.ConvertToBoolean(row["FREELYEDIT"]);
                     deduction.DeductedDate = Common.ConvertToDateTime(row["TAXDEDUCTEDDATE"]);
@@ -159,6 +159,7 @@ namespace Jalsano.TDS.DataLayer.DataObjects.MSAccess
                                 partPayment.Surcharge = Common.ConvertToDouble(partRow["SURCHARGE"]);
                                 partPayment.EducationCessRate = deduction.EducationCessRate;
                                 partPayment.EducationCess = Common.ConvertToDouble(partRow["CESS"]);
+                                partPayment.TaxDeductedRate = deduction.TaxDeductedRate;
                                 partPayment.TaxDeducted = Common.ConvertToDouble(partRow["AMOUNT"]);
                                 partPayment.IsTaxInfoEditable = deduction.IsTaxInfoEditable;
                                 partPayment.DeductedDate = deduction.DeductedDate;
@@ -231,6 +232,7 @@ namespace Jalsano.TDS.DataLayer.DataObjects.MSAccess
                     {
                         // This path sends the same parameter set as a part payment, using the
                         // whole deduction's values.
+                        cmd.CommandText = "USP_TDS_SaveMSAccessDeductionDetail";
                         cmd.Parameters.Clear();
                         cmd.Parameters.Add("@BRANCHID", SqlDbType.Int).Value = branchId;
                         cmd.Parameters.Add("@FORMID", SqlDbType.Int).Value = (short)deduction.FormType;
