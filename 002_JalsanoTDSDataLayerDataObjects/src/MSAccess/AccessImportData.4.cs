@@ -54,7 +54,7 @@ namespace Jalsano.TDS.DataLayer.DataObjects.MSAccess
                     ded.Surcharge = Common.ConvertToDouble(row["SURCHARGE"]);
                     ded.EducationCessRate = Common.ConvertToDouble(row["CESSRATE"]);
                     ded.EducationCess = Common.ConvertToDouble(row["CESS"]);
-                    ded.TaxDeductedRate = Convert.ToDouble(row["TAXRATE"]);
+                    ded.TaxDeductedRate = Common.ConvertToDouble(row["TAXRATE"]);
                     ded.TaxDeducted = Common.ConvertToDouble(row["TAXDEDUCTED"]);
                     ded.IsTaxInfoEditable = Common.ConvertToBoolean(row["FREELYEDIT"]);
                     ded.DeductedDate = Common.ConvertToDateTime(row["TAXDEDUCTEDDATE"]);
@@ -125,6 +125,7 @@ namespace Jalsano.TDS.DataLayer.DataObjects.MSAccess
                                 part.SurchargeRate = ded.SurchargeRate;
                                 part.Surcharge = Common.ConvertToDouble(partRow["SURCHARGE"]);
                                 part.EducationCessRate = ded.EducationCessRate;
+                                part.TaxDeductedRate = ded.TaxDeductedRate;
                                 part.EducationCess = Common.ConvertToDouble(partRow["CESS"]);
                                 // The part's tax deducted is the part AMOUNT itself, which is the
                                 // same value used as the numerator in the split above.
@@ -200,6 +201,7 @@ namespace Jalsano.TDS.DataLayer.DataObjects.MSAccess
                     {
                         // This builds the same parameter set as the part-payment save, but from
                         // the whole deduction.
+                        cmd.CommandText = "USP_TDS_SaveMSAccessDeductionDetail";
                         cmd.Parameters.Clear();
                         cmd.Parameters.Add("@BRANCHID", SqlDbType.Int).Value = this.branchId;
                         cmd.Parameters.Add("@FORMID", SqlDbType.Int).Value = (short)ded.FormType;
