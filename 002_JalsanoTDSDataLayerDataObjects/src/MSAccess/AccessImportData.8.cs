@@ -190,7 +190,7 @@ namespace Jalsano.TDS.DataLayer.DataObjects.MSAccess
             string safeQuarter = (quarter ?? string.Empty).Replace("'", "''");
             // serialNo is an int, so only digits or a minus sign can enter the query through it.
             // The table name goes through QuoteAccessTableName before it is concatenated.
-            DataTable dt = GetData("SELECT F.TDSCERTNUM,F.REPCERTNUM,F.CERTDATE,F.CERTGIVEN,[D.SECTION] FROM " + QuoteAccessTableName(tableName) + " F INNER JOIN FORM26DDR D ON F.DEDUCTEERECNO=D.DEDUCTEERECNO AND F.QUARTER = D.QUARTER WHERE F.DEDUCTEERECNO= " + serialNo + " AND F.QUARTER='" + safeQuarter + "'");
+            DataTable dt = GetData("SELECT F.TDSCERTNUM,F.REPCERTNUM,F.CERTDATE,F.CERTGIVEN,D.[SECTION] FROM " + QuoteAccessTableName(tableName) + " F INNER JOIN FORM26DDR D ON F.DEDUCTEERECNO=D.DEDUCTEERECNO AND F.QUARTER = D.QUARTER WHERE F.DEDUCTEERECNO= " + serialNo + " AND F.QUARTER='" + safeQuarter + "'");
 
             if (dt.Rows.Count > 0)
             {
@@ -202,9 +202,9 @@ namespace Jalsano.TDS.DataLayer.DataObjects.MSAccess
                 {
                     objForm16A.BranchID = -1;
                     objForm16A.DeductionID = -1;
-                    // The column is read by the name D.SECTION because the query selects the
-                    // bracketed name [D.SECTION].
-                    objForm16A.SectionID = GetSectionID(Convert.ToString(row["D.SECTION"]));
+                    // The column is read by the name SECTION because the query selects the
+                    // qualified field D.[SECTION].
+                    objForm16A.SectionID = GetSectionID(Convert.ToString(row["SECTION"]));
                     objForm16A.TDSCertificateNo = Convert.ToInt32(row["TDSCERTNUM"]);
                     objForm16A.TDSUserCertNo = Convert.ToString(row["REPCERTNUM"]);
                     objForm16A.CertificateDate = Common.ConvertToDateTime(row["CERTDATE"]);
