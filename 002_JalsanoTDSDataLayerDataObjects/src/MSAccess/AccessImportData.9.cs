@@ -133,6 +133,9 @@ namespace Jalsano.TDS.DataLayer.DataObjects.MSAccess
                     salaryDetails.TotalITPayable = Common.ConvertToDouble(row["TOTINCOMETAX"]);
                     salaryDetails.ReliefUnderSection89 = Common.ConvertToDouble(row["ITRELIEF89"]);
                     salaryDetails.NetTaxPayable = Common.ConvertToDouble(row["NETTAXPAYABLE"]);
+                    salaryDetails.IncomeTaxDeducted = Common.ConvertToDouble(row["TDSINCOMETAX"]);
+                    salaryDetails.SurchargeDeducted = Common.ConvertToDouble(row["TDSSURCHARGE"]);
+                    salaryDetails.EducationCessDeducted = Common.ConvertToDouble(row["TDSEDUCESS"]);
                     salaryDetails.TotalTDS = Common.ConvertToDouble(row["TOTALINCOMETDS"]);
                     salaryDetails.TaxPayable = Common.ConvertToDouble(row["TAXPAYABLE"]);
                     salaryDetails.PrevEmpIncomeTax = Common.ConvertToDouble(row["INCTAXP"]);
@@ -181,8 +184,8 @@ namespace Jalsano.TDS.DataLayer.DataObjects.MSAccess
                     cmd.Parameters.Add("@DEDUCTIONUS16", SqlDbType.Decimal).Value = salaryDetails.DeductionUnderSection16;
                     cmd.Parameters.Add("@INCOMEFROMSALARIES", SqlDbType.Decimal).Value = salaryDetails.IncomeFromSalaries;
                     // These values are not set from the Access row anywhere in this method:
-                    // ExemptedAllowances, the other-income breakdown, salary from previous
-                    // employment and the TDS-deducted amounts. Whatever AccessSalaryDetails holds
+                    // ExemptedAllowances, the other-income breakdown and salary from previous
+                    // employment. Whatever AccessSalaryDetails holds
                     // by default is what gets sent.
                     cmd.Parameters.Add("@ISOTHERINCOMEDETAILSOPTED", SqlDbType.Decimal).Value = salaryDetails.IsOtherIncomeDetailsOpted;
                     cmd.Parameters.Add("@SALARYFROMPREVEMP", SqlDbType.Decimal).Value = salaryDetails.SalaryFromPrevEmployment;
