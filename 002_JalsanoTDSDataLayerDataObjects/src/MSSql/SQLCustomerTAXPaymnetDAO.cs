@@ -276,8 +276,8 @@ namespace Jalsano.TDS.DataLayer.DataObjects.MSSql
         }
 
         /// <summary>
-        /// Same mapping as GetCustomerTaxList plus the document bytes; the byte[] cast throws when
-        /// an audit row has no REFERENCEDOC.
+        /// Same mapping as GetCustomerTaxList plus the document bytes; an audit row with no
+        /// REFERENCEDOC gets a null document.
         /// </summary>
         public List<CustomerTaxPayment> GetCustomerTaxAuditList(DbDataReader reader)
         {
@@ -302,7 +302,7 @@ namespace Jalsano.TDS.DataLayer.DataObjects.MSSql
                                          CustomerPaidDate = System.Convert.ToDateTime(reader["CUSTOMERPAIDDATE"]),
                                          TaxRemittedDate = System.Convert.ToDateTime(reader["TAXREMITTEDDATE"]),
                                          AckNo = ((reader["ACKNO"]) == null) ? "" : (System.Convert.ToString(reader["ACKNO"])),
-                                         RefDocument = (byte[])reader["REFERENCEDOC"],
+                                         RefDocument = reader["REFERENCEDOC"] == DBNull.Value ? null : (byte[])reader["REFERENCEDOC"],
                                          ContentType = System.Convert.ToInt32(reader["CONTENTTYPE"]),
                                          Filename = System.Convert.ToString(reader["FILENAME"]),
                                      });
