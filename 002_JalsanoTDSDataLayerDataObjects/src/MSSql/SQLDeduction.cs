@@ -113,6 +113,8 @@ namespace Jalsano.TDS.DataLayer.DataObjects.MSSql
             // rejects a command that runs without it on a connection that has an open local
             // transaction.
             SqlTransaction sqlTransaction = sqlConnection.BeginTransaction();
+            try
+            {
             command.CommandType = CommandType.StoredProcedure;
             command.Connection = sqlConnection;
             command.Transaction = sqlTransaction;
@@ -236,6 +238,21 @@ namespace Jalsano.TDS.DataLayer.DataObjects.MSSql
             }//end audit transaction update
             else
                 sqlTransaction.Commit();
+            }
+            catch
+            {
+                sqlTransaction.Rollback();
+                throw;
+            }
+            finally
+            {
+                command.Dispose();
+                if (sqlConnection.State != ConnectionState.Closed)
+                {
+                    sqlConnection.Close();
+                }
+                sqlConnection.Dispose();
+            }
             return retVal;
         }// end SaveDeductionDetail
 
