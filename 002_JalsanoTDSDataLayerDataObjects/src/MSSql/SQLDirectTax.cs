@@ -113,8 +113,7 @@ namespace Jalsano.TDS.DataLayer.DataObjects.MSSql
             List<CustomerDTaxMaster> list = new List<CustomerDTaxMaster>();
             using (DbCommand command = new SqlCommand())
             {
-                // A failure anywhere in the query or mapping leaves the list empty, so callers
-                // cannot tell an error from a page with no matches.
+                // A failure anywhere in the query or mapping is passed on to the caller.
                 try
                 {
                     command.CommandType = CommandType.StoredProcedure;
@@ -147,6 +146,7 @@ namespace Jalsano.TDS.DataLayer.DataObjects.MSSql
                 }
                 catch (Exception)
                 {
+                    throw;
                 }
 
             }
@@ -184,7 +184,7 @@ namespace Jalsano.TDS.DataLayer.DataObjects.MSSql
                 command.Parameters.Add(new SqlParameter("@showApproved", showApproved));
 
                 DbDataReader dr = DB.GetDataReader(command);
-                // ItemsCount reads the count from the reader. Unlike the paged list, an exception
+                // ItemsCount reads the count from the reader. As in the paged list, an exception
                 // here is passed on to the caller.
                 retVal = ItemsCount(dr);
 
