@@ -603,9 +603,9 @@ namespace Jalsano.TDS.DataLayer.DataObjects.MSSql
                     cmd.Parameters.Add(new SqlParameter("@PANLEND3", deduction.salary.PANLend3));
                     cmd.Parameters.Add(new SqlParameter("@PANLEND4", deduction.salary.PANLend4));
                     cmd.Parameters.Add(new SqlParameter("@NAMELEND1", deduction.salary.NameLend1));
-                    cmd.Parameters.Add(new SqlParameter("@NAMELEND2", deduction.salary.NameLL2));
-                    cmd.Parameters.Add(new SqlParameter("@NAMELEND3", deduction.salary.NameLL3));
-                    cmd.Parameters.Add(new SqlParameter("@NAMELEND4", deduction.salary.NameLL4));
+                    cmd.Parameters.Add(new SqlParameter("@NAMELEND2", deduction.salary.NameLend2));
+                    cmd.Parameters.Add(new SqlParameter("@NAMELEND3", deduction.salary.NameLend3));
+                    cmd.Parameters.Add(new SqlParameter("@NAMELEND4", deduction.salary.NameLend4));
 
                     cmd.Parameters.Add(new SqlParameter("@SAFName", deduction.salary.SAFName));
                     // The SAF dates follow the same rule as the other optional dates. A value
