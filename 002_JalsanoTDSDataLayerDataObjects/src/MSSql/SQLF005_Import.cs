@@ -241,7 +241,7 @@ namespace Jalsano.TDS.DataLayer.DataObjects.MSSql
                         }
                         if (deduction1.challan.LastChallanPaidDate != Common.DefaultDate)
                         {
-                            cmd.Parameters.Add("@LASTCHALLANPAIDDATE", SqlDbType.SmallDateTime).Value = deduction1.challan.ChallanPaidDate;
+                            cmd.Parameters.Add("@LASTCHALLANPAIDDATE", SqlDbType.SmallDateTime).Value = deduction1.challan.LastChallanPaidDate;
                         }
                         cmd.Parameters.Add("@SECTIONID", SqlDbType.Int).Value = deduction1.challan.SectionID;
                         // The challan tax amounts come from the deduction itself, not from the
@@ -359,6 +359,8 @@ namespace Jalsano.TDS.DataLayer.DataObjects.MSSql
                     // list.
                     errdetails.Add(reader["SERIALNO"].ToString(), Convert.ToInt32(reader["ERRORID"]));
                 }
+                reader.Close();
+                reader.Dispose();
             }
 
             cmd.Dispose();
@@ -462,7 +464,7 @@ namespace Jalsano.TDS.DataLayer.DataObjects.MSSql
                     }
                     if (challan.LastChallanPaidDate != Common.DefaultDate)
                     {
-                        cmd.Parameters.Add("@LASTCHALLANPAIDDATE", SqlDbType.SmallDateTime).Value = challan.ChallanPaidDate;
+                        cmd.Parameters.Add("@LASTCHALLANPAIDDATE", SqlDbType.SmallDateTime).Value = challan.LastChallanPaidDate;
                     }
                     cmd.Parameters.Add("@SECTIONID", SqlDbType.Int).Value = challan.SectionID;
                     cmd.Parameters.Add("@INCOMETAX", SqlDbType.Decimal).Value = challan.IncomeTax;
@@ -549,7 +551,7 @@ namespace Jalsano.TDS.DataLayer.DataObjects.MSSql
                     }
                     if (challan.LastChallanPaidDate != Common.DefaultDate)
                     {
-                        cmd.Parameters.Add("@LASTCHALLANPAIDDATE", SqlDbType.SmallDateTime).Value = challan.ChallanPaidDate;
+                        cmd.Parameters.Add("@LASTCHALLANPAIDDATE", SqlDbType.SmallDateTime).Value = challan.LastChallanPaidDate;
                     }
                     cmd.Parameters.Add("@SECTIONID", SqlDbType.Int).Value = challan.SectionID;
                     cmd.Parameters.Add("@INCOMETAX", SqlDbType.Decimal).Value = challan.IncomeTax;
