@@ -563,13 +563,14 @@ namespace Jalsano.TDS.DataLayer.DataObjects.MSSql
             {
                 cmd.CommandType = CommandType.StoredProcedure;
 
-                // The reader is not closed in this method.
-                DbDataReader dbReader = DB.GetDataReader(cmd);
-
-                if (dbReader != null)
+                // The reader is closed when the using block ends.
+                using (DbDataReader dbReader = DB.GetDataReader(cmd))
                 {
-                    while (dbReader.Read())
-                        challanIDs.Add(Convert.ToInt32(dbReader["CHALLANID"]));
+                    if (dbReader != null)
+                    {
+                        while (dbReader.Read())
+                            challanIDs.Add(Convert.ToInt32(dbReader["CHALLANID"]));
+                    }
                 }
 
                 return challanIDs;
@@ -587,12 +588,13 @@ namespace Jalsano.TDS.DataLayer.DataObjects.MSSql
             {
                 cmd.CommandType = CommandType.StoredProcedure;
 
-                DbDataReader dbReader = DB.GetDataReader(cmd);
-
-                if (dbReader != null)
+                using (DbDataReader dbReader = DB.GetDataReader(cmd))
                 {
-                    while (dbReader.Read())
-                        BSRCodes.Add(dbReader["BSRCODE"].ToString());
+                    if (dbReader != null)
+                    {
+                        while (dbReader.Read())
+                            BSRCodes.Add(dbReader["BSRCODE"].ToString());
+                    }
                 }
 
                 return BSRCodes;
