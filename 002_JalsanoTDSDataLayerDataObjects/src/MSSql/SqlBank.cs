@@ -147,8 +147,7 @@ namespace Jalsano.TDS.DataLayer.DataObjects.MSSql
                 {
                     bankDetail.BankAudit.RecordID = result;
                     // The audit reuses the same command and transaction, so a failed audit rolls
-                    // back the bank save too. The positive result is still returned even after a
-                    // rollback.
+                    // back the bank save too. A rollback returns 0.
                     if (SaveBankAudit(cmd, bankDetail.BankAudit) == true)
                     {
                         trans.Commit();
@@ -156,6 +155,7 @@ namespace Jalsano.TDS.DataLayer.DataObjects.MSSql
                     else
                     {
                         trans.Rollback();
+                        result = 0;
                     }
                 }
                 else
@@ -172,6 +172,7 @@ namespace Jalsano.TDS.DataLayer.DataObjects.MSSql
             finally
             {
                 cmd.Dispose();
+                conn.Close();
             }
 
             return result;
@@ -242,6 +243,7 @@ namespace Jalsano.TDS.DataLayer.DataObjects.MSSql
             finally
             {
                 cmd.Dispose();
+                conn.Close();
             }
 
             return result;
