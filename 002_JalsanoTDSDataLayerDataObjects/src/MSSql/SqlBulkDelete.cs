@@ -311,14 +311,24 @@ namespace Jalsano.TDS.DataLayer.DataObjects.MSSql
                         // it after this method returns.
                         audit.AuditType = AuditType.Deleted;
                         audit.TransStatus  = (int)TransactionStatus.Deleted;
-                        status = UpdateDeductionStatus(audit, deductionIds);
+                        int deducteeID = audit.RecordID;
+                        foreach (int deductionID in deductionIds)
+                        {
+                            audit.RecordID = deductionID;
+                            status = UpdateDeductionStatus(cmd, audit);
+                            if (!status)
+                                break;
+                        }
+                        audit.RecordID = deducteeID;
 
                     }
                 }
                 else if (status && (audit.RecordID == 0))
                 {
-                    // The branch-wide path sends whatever TransStatus and AuditType the audit
-                    // already carries. Nothing in this method sets them first.
+                    // The branch-wide path marks the deductions Deleted with a Delete audit, as
+                    // the per-deductee path does.
+                    audit.AuditType = AuditType.Deleted;
+                    audit.TransStatus = (int)TransactionStatus.Deleted;
                     status = UpdateAllDeductionStatus(cmd, audit, branchID, IsEmployee);
                 }
 
@@ -570,6 +580,7 @@ namespace Jalsano.TDS.DataLayer.DataObjects.MSSql
             }
             catch
             {
+                status = -1;
                 sqltran.Rollback();
             }
             finally
