@@ -588,6 +588,7 @@ namespace Jalsano.TDS.DataLayer.DataObjects.MSSql
             }
             catch (Exception ex)
             {
+                _status = false;
                 trans.Rollback();
             }
             finally
@@ -598,7 +599,7 @@ namespace Jalsano.TDS.DataLayer.DataObjects.MSSql
                 }
                 con.Dispose();
             }
-            return true;
+            return _status;
         }
 
         /// <summary>
@@ -698,6 +699,7 @@ namespace Jalsano.TDS.DataLayer.DataObjects.MSSql
             }
             catch (Exception ex)
             {
+                _status = false;
                 trans.Rollback();
             }
             finally
@@ -708,7 +710,7 @@ namespace Jalsano.TDS.DataLayer.DataObjects.MSSql
                 }
                 con.Dispose();
             }
-            return true;
+            return _status;
         }
 
 
@@ -774,12 +776,15 @@ namespace Jalsano.TDS.DataLayer.DataObjects.MSSql
                 {
                     if (challanAudit != null)
                     {
-                        // If the audit write fails, the delete is rolled back. _status stays
-                        // positive, though, so the method still returns true in that case.
+                        // If the audit write fails, the delete is rolled back and the method
+                        // returns false.
                         if (UpdateChallanStatus(cmd, challanAudit))
                             trans.Commit();
                         else
+                        {
+                            _status = -1;
                             trans.Rollback();
+                        }
                     }
                     else
                     {
@@ -1715,6 +1720,11 @@ namespace Jalsano.TDS.DataLayer.DataObjects.MSSql
                             _status = false;
                         }
                     }
+                    else
+                    {
+                        trans.Rollback();
+                        _status = false;
+                    }
                 }
             }
             catch
@@ -2310,7 +2320,15 @@ namespace Jalsano.TDS.DataLayer.DataObjects.MSSql
             cmd.Parameters.Clear();
             cmd.CommandText = "USP_TDS_DeleteRecordsChallanMakepayment";
             cmd.Parameters.Add(new SqlParameter("@ID", ID));
-            _status = Common.ConvertToInt(cmd.ExecuteScalar());
+            try
+            {
+                _status = Common.ConvertToInt(cmd.ExecuteScalar());
+            }
+            finally
+            {
+                con.Close();
+                con.Dispose();
+            }
             return _status > 0;
         }
 
@@ -2334,7 +2352,15 @@ namespace Jalsano.TDS.DataLayer.DataObjects.MSSql
             cmd.CommandText = "USP_TDS_SetExcludeINAC";
             cmd.Parameters.Add(new SqlParameter("@ID", id));
             cmd.Parameters.Add(new SqlParameter("@SET", set));
-            _status = Common.ConvertToInt(cmd.ExecuteNonQuery());
+            try
+            {
+                _status = Common.ConvertToInt(cmd.ExecuteNonQuery());
+            }
+            finally
+            {
+                con.Close();
+                con.Dispose();
+            }
             return _status > 0;
         }
 
@@ -2392,7 +2418,15 @@ namespace Jalsano.TDS.DataLayer.DataObjects.MSSql
             // Raising the timeout only gives the procedure more time. A longer run still throws a
             // timeout exception.
             cmd.CommandTimeout = 180;
-            _status = Common.ConvertToInt(cmd.ExecuteNonQuery());
+            try
+            {
+                _status = Common.ConvertToInt(cmd.ExecuteNonQuery());
+            }
+            finally
+            {
+                con.Close();
+                con.Dispose();
+            }
             return _status > 0;
         }
 
