@@ -40,8 +40,8 @@ namespace Jalsano.TDS.DataLayer.DataObjects.MSSql
 			DbCommand cmd = new SqlCommand();
 			cmd.CommandType = CommandType.StoredProcedure;
 			cmd.CommandText = "USP_TDS_SaveCompany";
-			cmd.Parameters.Add(company.Name);
-			cmd.Parameters.Add(company.HeadBranch);
+			cmd.Parameters.Add(new SqlParameter() { Value = company.Name });
+			cmd.Parameters.Add(new SqlParameter() { Value = company.HeadBranch });
 			result = DB.ExecuteNonQuery(cmd);
 			cmd.Dispose();
 			return result;
