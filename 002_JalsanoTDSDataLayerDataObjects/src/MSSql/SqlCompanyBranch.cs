@@ -518,6 +518,8 @@ namespace Jalsano.TDS.DataLayer.DataObjects.MSSql
             SqlTransaction transaction = connection.BeginTransaction();
 
             bool isAdded = false;
+            try
+            {
             DbCommand dcmdCommand = new SqlCommand();
             dcmdCommand.CommandType = System.Data.CommandType.StoredProcedure;
             dcmdCommand.Connection = connection;
@@ -567,11 +569,19 @@ namespace Jalsano.TDS.DataLayer.DataObjects.MSSql
 
             transaction.Commit();
             isAdded = true;
+            }
+            catch
+            {
+                transaction.Rollback();
+                throw;
+            }
+            finally
+            {
+                if (connection.State != ConnectionState.Closed)
+                    connection.Close();
 
-            if (connection.State != ConnectionState.Closed)
-                connection.Close();
-
-            connection.Dispose();
+                connection.Dispose();
+            }
             return isAdded;
         }
 
@@ -721,9 +731,10 @@ namespace Jalsano.TDS.DataLayer.DataObjects.MSSql
                     cmd.Parameters.Add(new SqlParameter("USERNAME", item.UserName));
                     cmd.Parameters.Add(new SqlParameter("PASSWORD", item.Password));
                     cmd.Parameters.Add(new SqlParameter("ISBRANCHADMIN", item.IsBranchAdmin));
-                    // The command is run through the DB helper rather than on the opened
-                    // connection, so it is not given this transaction.
-                    DB.ExecuteNonQuery(cmd);
+                    // The command is run on the opened connection within this transaction.
+                    cmd.Connection = connection;
+                    cmd.Transaction = transaction;
+                    cmd.ExecuteNonQuery();
                 }
                 transaction.Commit();
                 success = true;
@@ -788,7 +799,7 @@ namespace Jalsano.TDS.DataLayer.DataObjects.MSSql
         }
 
         /// <summary>
-        /// Convert.ToInt32 on a null parent ID gives 0, so top-level branches read back with
+        /// A null parent ID is read as 0, so top-level branches read back with
         /// ParentBranchID 0.
         /// </summary>
         public override List<UserBranch> GetAllBranchesForImport()
@@ -807,7 +818,7 @@ namespace Jalsano.TDS.DataLayer.DataObjects.MSSql
                     BranchID=Convert.ToInt32(drdr["BRANCHID"]),
                     BranchName=Convert.ToString(drdr["BRANCHNAME"]),
                     BranchCode=Convert.ToString(drdr["BRANCHCODE"]),
-                    ParentBranchID=Convert.ToInt32(drdr["PARENTBRANCHID"]),
+                    ParentBranchID=drdr["PARENTBRANCHID"] == DBNull.Value ? 0 : Convert.ToInt32(drdr["PARENTBRANCHID"]),
                     IsZonalOffice=Convert.ToBoolean(drdr["ISZORO"])
 
                 });
