@@ -17,8 +17,8 @@ namespace Jalsano.TDS.DataLayer.DataObjects.MSSql
         #region Methods
         /// <summary>
         /// Runs the file-delete procedure for one branch, form and quarter inside its own
-        /// transaction, with the delete flag off. It returns nothing, so callers cannot tell
-        /// whether it succeeded.
+        /// transaction, with the delete flag off. On failure the transaction is rolled back and
+        /// the exception is passed on to the caller.
         /// </summary>
         public override void DeleteCorrectionRecords(int branchID, int formID, int quarter)
         {
@@ -53,6 +53,8 @@ namespace Jalsano.TDS.DataLayer.DataObjects.MSSql
             }
             catch
             {
+                transaction.Rollback();
+                throw;
             }
             finally
             {
