@@ -50,6 +50,8 @@ namespace Jalsano.TDS.DataLayer.DataObjects.MSSql
             // Running the procedure inside a transaction means its changes become visible only at
             // Commit.
             System.Data.SqlClient.SqlTransaction sqlTransaction = sqlConnection.BeginTransaction();
+            try
+            {
             System.Data.SqlClient.SqlCommand sqlCommand = new System.Data.SqlClient.SqlCommand();
 
             sqlCommand.CommandType = CommandType.StoredProcedure;
@@ -70,11 +72,20 @@ namespace Jalsano.TDS.DataLayer.DataObjects.MSSql
                 sqlCommand.Parameters.Add("@DEDUCTIONSERIALNO", System.Data.SqlDbType.VarChar).Value = deductionSNo;
             sqlCommand.ExecuteNonQuery();
             sqlTransaction.Commit();
-            if (sqlConnection.State != System.Data.ConnectionState.Closed)
-            {
-                sqlConnection.Close();
             }
-            sqlConnection.Dispose();
+            catch (Exception)
+            {
+                sqlTransaction.Rollback();
+                throw;
+            }
+            finally
+            {
+                if (sqlConnection.State != System.Data.ConnectionState.Closed)
+                {
+                    sqlConnection.Close();
+                }
+                sqlConnection.Dispose();
+            }
             return result;
         }
 
