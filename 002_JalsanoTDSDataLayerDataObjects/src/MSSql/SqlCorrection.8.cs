@@ -397,6 +397,8 @@ namespace Jalsano.TDS.DataLayer.DataObjects.MSSql
                     command.Parameters.Add("@AMTREPAID", SqlDbType.Decimal).Value = item.ContributionRepaid;
                     command.Parameters.Add("@SAFTAXRATE", SqlDbType.Decimal).Value = item.AverageTaxRate;
                     command.Parameters.Add("@SAFTAXDEDUCTED", SqlDbType.Decimal).Value = item.TaxDeducted;
+                    // The procedure takes one set of these parameters, so only the first item is sent.
+                    break;
                 
                 }
                 
