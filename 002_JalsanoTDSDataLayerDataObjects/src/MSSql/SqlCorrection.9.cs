@@ -281,13 +281,19 @@ namespace Jalsano.TDS.DataLayer.DataObjects.MSSql
             cmd.Parameters.Add("@FORMID", SqlDbType.SmallInt).Value = formID;
             cmd.Parameters.Add("@QUARTER", SqlDbType.SmallInt).Value = quarter;
             cmd.Parameters.Add("@REVISENUMBER", SqlDbType.Int).Value = reviseNumber;
-            // Only the first row is read, and the reader and command are left open when the method
+            // Only the first row is read, and the reader and command are closed before the method
             // returns.
             DbDataReader dr = DB.GetDataReader(cmd, financialYear);
             if (dr != null && dr.Read())
             {
                 acknowledgementDetails = GetAcknowledgementReviseNumberFromReader(dr);
             }
+            if (dr != null)
+            {
+                dr.Close();
+                dr.Dispose();
+            }
+            cmd.Dispose();
             return acknowledgementDetails;
         }
         /// <summary>
