@@ -309,26 +309,26 @@ namespace Jalsano.TDS.DataLayer.DataObjects.MSSql
                 objSqlCommand.Parameters.Add("@RPMOBILENO", SqlDbType.VarChar).Value = batchHeaderF24G.ResponsiblePersons.MobileNumber;
                 objSqlCommand.Parameters.Add("@FILLER5", SqlDbType.VarChar).Value = batchHeaderF24G.Filler5;
                 objSqlCommand.Parameters.Add("@FORM24QDDOTRANSACTIONSCOUNT", SqlDbType.Int).Value = batchHeaderF24G.Form24QDDOTransactionsCount;
-                // The (short) casts truncate each amount to 16 bits before it is sent as Int. For
-                // example, 40000 becomes -25536, so totals above 32767 are stored altered.
-                objSqlCommand.Parameters.Add("@TOTTAXDEDUCTDORCOLLECTDAMTFORM24Q", SqlDbType.Int).Value = (short)batchHeaderF24G.TotTaxDeductdOrCollectdAmtForm24Q;
-                objSqlCommand.Parameters.Add("@TOTTAXREMITTEDAMTFORM24Q", SqlDbType.Int).Value = (short)batchHeaderF24G.TotTaxDeductdOrCollectdAmtForm24Q;
+                // Each amount is sent as Int without narrowing to 16 bits, so totals above 32767
+                // are stored as they are.
+                objSqlCommand.Parameters.Add("@TOTTAXDEDUCTDORCOLLECTDAMTFORM24Q", SqlDbType.Int).Value = batchHeaderF24G.TotTaxDeductdOrCollectdAmtForm24Q;
+                objSqlCommand.Parameters.Add("@TOTTAXREMITTEDAMTFORM24Q", SqlDbType.Int).Value = batchHeaderF24G.TotTaxRemittedAmtForm24Q;
                 objSqlCommand.Parameters.Add("@FORM26QDDOTRANSACTIONSCOUNT", SqlDbType.Int).Value = batchHeaderF24G.Form26QDDOTransactionsCount;
-                objSqlCommand.Parameters.Add("@TOTTAXDEDUCTDORCOLLECTDAMTFORM26Q", SqlDbType.Int).Value = (short)batchHeaderF24G.TotTaxDeductdOrCollectdAmtForm26Q;
-                objSqlCommand.Parameters.Add("@TOTTAXREMITTEDAMTFORM26Q", SqlDbType.Int).Value = (short)batchHeaderF24G.TotTaxRemittedAmtForm26Q;
-                objSqlCommand.Parameters.Add("@FORM27QDDOTRANSACTIONSCOUNT", SqlDbType.Int).Value = batchHeaderF24G.Form27EQDDOTransactionsCount;
-                objSqlCommand.Parameters.Add("@TOTTAXDEDUCTDORCOLLECTDAMTFORM27Q", SqlDbType.Int).Value = (short)batchHeaderF24G.TotTaxDeductdOrCollectdAmtForm27Q;
-                objSqlCommand.Parameters.Add("@TOTTAXREMITTEDAMTFORM27Q", SqlDbType.Int).Value = (short)batchHeaderF24G.TotTaxRemittedAmtForm27Q;
+                objSqlCommand.Parameters.Add("@TOTTAXDEDUCTDORCOLLECTDAMTFORM26Q", SqlDbType.Int).Value = batchHeaderF24G.TotTaxDeductdOrCollectdAmtForm26Q;
+                objSqlCommand.Parameters.Add("@TOTTAXREMITTEDAMTFORM26Q", SqlDbType.Int).Value = batchHeaderF24G.TotTaxRemittedAmtForm26Q;
+                objSqlCommand.Parameters.Add("@FORM27QDDOTRANSACTIONSCOUNT", SqlDbType.Int).Value = batchHeaderF24G.Form27QDDOTransactionsCount;
+                objSqlCommand.Parameters.Add("@TOTTAXDEDUCTDORCOLLECTDAMTFORM27Q", SqlDbType.Int).Value = batchHeaderF24G.TotTaxDeductdOrCollectdAmtForm27Q;
+                objSqlCommand.Parameters.Add("@TOTTAXREMITTEDAMTFORM27Q", SqlDbType.Int).Value = batchHeaderF24G.TotTaxRemittedAmtForm27Q;
                 objSqlCommand.Parameters.Add("@FORM27EQDDOTRANSACTIONSCOUNT", SqlDbType.Int).Value = batchHeaderF24G.Form27EQDDOTransactionsCount;
-                objSqlCommand.Parameters.Add("@TOTTAXDEDUCTDORCOLLECTDAMTFORM27EQ", SqlDbType.Int).Value = (short)batchHeaderF24G.TotTaxDeductdOrCollectdAmtForm27EQ;
-                objSqlCommand.Parameters.Add("@TOTTAXREMITTEDAMTFORM27EQ", SqlDbType.Int).Value = (short)batchHeaderF24G.TotTaxRemittedAmtForm27EQ;
+                objSqlCommand.Parameters.Add("@TOTTAXDEDUCTDORCOLLECTDAMTFORM27EQ", SqlDbType.Int).Value = batchHeaderF24G.TotTaxDeductdOrCollectdAmtForm27EQ;
+                objSqlCommand.Parameters.Add("@TOTTAXREMITTEDAMTFORM27EQ", SqlDbType.Int).Value = batchHeaderF24G.TotTaxRemittedAmtForm27EQ;
                 objSqlCommand.Parameters.Add("@PAOREGISTRATIONNUMBER", SqlDbType.VarChar).Value = batchHeaderF24G.PAORegistrationNumber;
-                objSqlCommand.Parameters.Add("@COUNTOFDISTINCTDDOTAN", SqlDbType.VarChar).Value = batchHeaderF24G.PAORegistrationNumber;
+                objSqlCommand.Parameters.Add("@COUNTOFDISTINCTDDOTAN", SqlDbType.VarChar).Value = batchHeaderF24G.CountOfDistinctDDOTAN;
                 objSqlCommand.Parameters.Add("@TOTALAMOUNTOFTAXREMITTED", SqlDbType.Int).Value = batchHeaderF24G.TotalAmountOfTaxRemitted;
                 objSqlCommand.Parameters.Add("@COUNTOFDDORECORDSADDED", SqlDbType.Int).Value = batchHeaderF24G.CountOfDDORecordsAdded;
                 objSqlCommand.Parameters.Add("@COUNTOFDDORECORDSUPDATED", SqlDbType.Int).Value = batchHeaderF24G.CountOfDDORecordsUpdated;
                 objSqlCommand.Parameters.Add("@COUNTOFDDORECOREDDELETED", SqlDbType.Int).Value = batchHeaderF24G.CountOfDDORecoredDeleted;
-                objSqlCommand.Parameters.Add("@RECEIPTNO", SqlDbType.VarChar).Value = batchHeaderF24G.PAORegistrationNumber;
+                objSqlCommand.Parameters.Add("@RECEIPTNO", SqlDbType.VarChar).Value = batchHeaderF24G.ReceiptNo;
                 objSqlCommand.Parameters.Add("@PINCODE", SqlDbType.VarChar).Value = batchHeaderF24G.PinCode;
                 objSqlCommand.Parameters.Add("@GOVTADDSTATEID", SqlDbType.Int).Value = batchHeaderF24G.GovtAddStateID;
                 // Rows written through this path are always saved with correction status 1,
@@ -585,6 +585,14 @@ namespace Jalsano.TDS.DataLayer.DataObjects.MSSql
                     acknowledgementDetails = GetAcknowledgementReviseNumberFromReader(dtrAcknowledgementDetails);
                 }
             }
+
+            if (dtrAcknowledgementDetails != null)
+            {
+                dtrAcknowledgementDetails.Close();
+                dtrAcknowledgementDetails.Dispose();
+            }
+
+            cmdAcknowledgementDetails.Dispose();
 
             return acknowledgementDetails;
         }
