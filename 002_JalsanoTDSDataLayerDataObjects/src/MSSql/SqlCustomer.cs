@@ -34,8 +34,7 @@ namespace Jalsano.TDS.DataLayer.DataObjects.MSSql
             {
                 cmd.CommandType = CommandType.StoredProcedure;
                 cmd.Parameters.Add(new SqlParameter("@CUSTOMERID", customerID));
-                DbDataReader reader = DB.GetDataReader(cmd);
-
+                using (DbDataReader reader = DB.GetDataReader(cmd))
                 if (reader != null)
                 {
                     customers = new List<BusinessObjects.Customer.Customer>();
@@ -54,8 +53,8 @@ namespace Jalsano.TDS.DataLayer.DataObjects.MSSql
                         customers.Add(cust);
                     }
                 }
-                // The reader is never closed here; only the command is disposed by the using
-                // block.
+                // The reader is disposed by its using statement and the command by the outer
+                // using block.
                 return customers;
             }
         }
@@ -176,10 +175,12 @@ namespace Jalsano.TDS.DataLayer.DataObjects.MSSql
         {
 
             int rowAffected = 0;
-            // This uses the shared DB.Connection directly. Open throws if that connection is
-            // already open, and the connection is never closed here.
+            // This uses the shared DB.Connection directly. It is opened only when closed, and
+            // closed again only when it was opened here.
             SqlConnection conn = DB.Connection as SqlConnection;
-            conn.Open();
+            bool openedHere = conn.State == ConnectionState.Closed;
+            if (openedHere)
+                conn.Open();
             SqlCommand sqlCommand = new SqlCommand();
             sqlCommand.CommandType = System.Data.CommandType.StoredProcedure;
             sqlCommand.Connection = conn;
@@ -188,7 +189,16 @@ namespace Jalsano.TDS.DataLayer.DataObjects.MSSql
             sqlCommand.Parameters.Add(new SqlParameter("@CUSTOMERID", customerID));
             // Returns the rows-affected count from ExecuteNonQuery, which is -1 when the procedure
             // runs SET NOCOUNT ON.
-            rowAffected = sqlCommand.ExecuteNonQuery();
+            try
+            {
+                rowAffected = sqlCommand.ExecuteNonQuery();
+            }
+            finally
+            {
+                sqlCommand.Dispose();
+                if (openedHere)
+                    conn.Close();
+            }
             return rowAffected;
         }
         
