@@ -366,6 +366,8 @@ namespace Jalsano.TDS.DataLayer.DataObjects.MSSql
                         CustomerTaxPayment customer = new CustomerTaxPayment() { Name = reader["NAME"].ToString(), TaxAuditTrail = audit };
                         customers.Add(customer);
                     }
+                    reader.Close();
+                    reader.Dispose();
                 }
                 return customers;
             }
