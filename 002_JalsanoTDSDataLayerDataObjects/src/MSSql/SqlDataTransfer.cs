@@ -100,6 +100,7 @@ namespace Jalsano.TDS.DataLayer.DataObjects.MSSql
             }
             catch
             {
+                result = false;
                 tx.Rollback();
             }
             finally
