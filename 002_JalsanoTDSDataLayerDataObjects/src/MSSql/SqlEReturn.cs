@@ -487,8 +487,7 @@ namespace Jalsano.TDS.DataLayer.DataObjects.MSSql
                     new SqlParameter("@QUARTER",quarter)
 				};
             cmd.Parameters.AddRange(parameters);
-            DbDataReader dr = DB.GetDataReader(cmd);
-            // The data table comes from a second execution through GetDataSet. If the procedure
+            // The data table comes from one execution through GetDataSet. If the procedure
             // returns no result set, Tables[0] throws IndexOutOfRangeException.
             dt = DB.GetDataSet(cmd).Tables[0];
             cmd.Dispose();
@@ -521,6 +520,7 @@ namespace Jalsano.TDS.DataLayer.DataObjects.MSSql
                 percentage[0] = Convert.ToInt32(dr["TOTAL"]);
                 percentage[1] = Convert.ToInt32(dr["VALID"]);
             }
+            if (dr != null) { dr.Close(); dr.Dispose(); }
             command.Dispose();
             return percentage;
         }
