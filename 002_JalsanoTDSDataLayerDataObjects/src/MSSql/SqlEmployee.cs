@@ -317,10 +317,10 @@ namespace Jalsano.TDS.DataLayer.DataObjects.MSSql
            catch(Exception)
            {
                // Any exception from the procedures rolls everything back. The caller then gets
-               // whatever returnValue held at that point: 0 before the employee step finished, or
-               // the employee ID if the error came in the COM ID step.
+               // 0 when returnValue held a saved employee ID, since nothing was kept, or else
+               // whatever returnValue held at that point.
                dbTransaction.Rollback();
-               return returnValue;
+               return returnValue > 0 ? 0 : returnValue;
            }
            finally
            {
