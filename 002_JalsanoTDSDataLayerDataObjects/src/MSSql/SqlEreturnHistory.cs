@@ -87,7 +87,14 @@ namespace Jalsano.TDS.DataLayer.DataObjects.MSSql
             cmd.CommandText = "USP_TDS_ResetIsReqActive";
             cmd.Parameters.Add(new SqlParameter("@ACKID", ackid));
             // The result is always true; errors from the procedure propagate as exceptions.
-            cmd.ExecuteNonQuery();
+            try
+            {
+                cmd.ExecuteNonQuery();
+            }
+            finally
+            {
+                sqlConn.Close();
+            }
 
             return true;
         }
