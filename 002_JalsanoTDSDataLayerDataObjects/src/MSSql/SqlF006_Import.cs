@@ -87,6 +87,8 @@ namespace Jalsano.TDS.DataLayer.DataObjects.MSSql
                     {
                         list.Add(dr["BRANCHCODE"].ToString());
                     }
+                    dr.Close();
+                    dr.Dispose();
                 }
 
                 return list;
@@ -112,6 +114,8 @@ namespace Jalsano.TDS.DataLayer.DataObjects.MSSql
                     {
                         list.Add(dr["BRANCHCODE"].ToString());
                     } 
+                    dr.Close();
+                    dr.Dispose();
                 }
                 return list;
             }
@@ -192,6 +196,8 @@ namespace Jalsano.TDS.DataLayer.DataObjects.MSSql
             SqlConnection objConn = DB.Connection as SqlConnection;
             objConn.Open();
             transaction = objConn.BeginTransaction();
+            try
+            {
             
             SqlDataAdapter objAdapter = new SqlDataAdapter();
             objAdapter.UpdateCommand = new SqlCommand("USP_TDS_UpdateExistingDeducteesF006", objConn);
@@ -243,6 +249,20 @@ namespace Jalsano.TDS.DataLayer.DataObjects.MSSql
             srcTable = null;
             // Commit makes every row update visible together.
             transaction.Commit();           
+            }
+            catch
+            {
+                transaction.Rollback();
+                throw;
+            }
+            finally
+            {
+                if (objConn.State != ConnectionState.Closed)
+                {
+                    objConn.Close();
+                }
+                objConn.Dispose();
+            }
           
             return isTransactionSucessfull;
         }
@@ -266,6 +286,8 @@ namespace Jalsano.TDS.DataLayer.DataObjects.MSSql
                 {
                     list.Add(dr["BRANCHCODE"].ToString());
                 }
+                dr.Close();
+                dr.Dispose();
             }
             return list;
         }
@@ -342,7 +364,7 @@ namespace Jalsano.TDS.DataLayer.DataObjects.MSSql
             cmd.CommandType = CommandType.StoredProcedure;
             cmd.CommandText = "USP_TDS_GetCompanyBranchforExcel";
             DbDataReader _reader = DB.GetDataReader(cmd);
-            while (_reader.Read())
+            while (_reader != null && _reader.Read())
             {
                 _UserBranch.Add(new UserBranch
                 {
@@ -353,6 +375,11 @@ namespace Jalsano.TDS.DataLayer.DataObjects.MSSql
                     IsZonalOffice = Convert.ToBoolean(_reader["ISZORO"])
                 });
                
+            }
+            if (_reader != null)
+            {
+                _reader.Close();
+                _reader.Dispose();
             }
             return _UserBranch;
         }
