@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Data.Common;
 using System.Data.SqlClient;
 using System.Data;
+using System.Globalization;
 using Jalsano.TDS.DataLayer.DataObjects.GenericDAO;
 
 namespace Jalsano.TDS.DataLayer.DataObjects.MSSql
@@ -97,9 +98,9 @@ namespace Jalsano.TDS.DataLayer.DataObjects.MSSql
             cmd.CommandType = CommandType.StoredProcedure;
             cmd.CommandText = "USP_F15GH_UPDATEAMTTOINCOMEAMT";
             // The date is passed as text in "dd MMM yyyy HH:mm:ss" form, so 2 Oct 2012 14:05:09
-            // becomes "02 Oct 2012 14:05:09"; month names follow the current culture, and
-            // milliseconds are dropped.
-            cmd.Parameters.Add(new SqlParameter("@CREATEDDATE", CreatedDate.ToString("dd MMM yyyy HH:mm:ss")));
+            // becomes "02 Oct 2012 14:05:09"; month names use the invariant culture, and
+            // milliseconds are dropped (the procedures take the rows from that second on).
+            cmd.Parameters.Add(new SqlParameter("@CREATEDDATE", CreatedDate.ToString("dd MMM yyyy HH:mm:ss", CultureInfo.InvariantCulture)));
             cmd.Parameters.Add(new SqlParameter("@FORMTYPE", FormType));
             DB.ExecuteNonQuery(cmd);
         }
@@ -297,7 +298,7 @@ namespace Jalsano.TDS.DataLayer.DataObjects.MSSql
             DbCommand cmd = new SqlCommand();
             cmd.CommandText = "USP_F15GH_GENERATEUININIMPORT";
             cmd.CommandType = CommandType.StoredProcedure;
-            cmd.Parameters.Add(new SqlParameter("@CREATEDDATE", CreatedDate.ToString("dd MMM yyyy HH:mm:ss")));
+            cmd.Parameters.Add(new SqlParameter("@CREATEDDATE", CreatedDate.ToString("dd MMM yyyy HH:mm:ss", CultureInfo.InvariantCulture)));
             cmd.Parameters.Add(new SqlParameter("@FORMTYPE", FormType));
             DB.ExecuteNonQuery(cmd);
         }
@@ -310,7 +311,7 @@ namespace Jalsano.TDS.DataLayer.DataObjects.MSSql
             DbCommand cmd = new SqlCommand();
             cmd.CommandText = "USP_F15GH_UPDATETOTALNOOFFORM";
             cmd.CommandType = CommandType.StoredProcedure;
-            cmd.Parameters.Add(new SqlParameter("@CREATEDDATE", CreatedDate.ToString("dd MMM yyyy HH:mm:ss")));
+            cmd.Parameters.Add(new SqlParameter("@CREATEDDATE", CreatedDate.ToString("dd MMM yyyy HH:mm:ss", CultureInfo.InvariantCulture)));
             cmd.Parameters.Add(new SqlParameter("@FORMTYPE", FormType));
             DB.ExecuteNonQuery(cmd);
         }
