@@ -60,8 +60,9 @@ namespace Jalsano.TDS.DataLayer.DataObjects.MSSql
                 DbDataReader dbReader = DB.GetDataReader(command);
 
                 // Only HasRows is checked, so the procedure's result shape does not matter here.
-                // This reader is never closed in this method.
+                // The reader is closed once HasRows has been read.
                 result = dbReader.HasRows == true ? 1 : 0;
+                dbReader.Close();
                 return result;
             } 
         }
