@@ -179,7 +179,7 @@ namespace Jalsano.TDS.DataLayer.DataObjects.MSSql
                         cmd.Parameters.Add("@OTHERS", SqlDbType.Decimal).Value =  challan.Others;
                         cmd.Parameters.Add("@CHALLANTOTAL", SqlDbType.Decimal).Value = challan.TotalChallanAmount;
                         cmd.Parameters.Add("@LASTCHALLANTOTAL", SqlDbType.Decimal).Value = challan.LastTotalChallanAmount;
-                        cmd.Parameters.Add("@ISCOMPANY", SqlDbType.Bit).Value = (challan.IsCompany == true ? 1 : 1);
+                        cmd.Parameters.Add("@ISCOMPANY", SqlDbType.Bit).Value = (challan.IsCompany == true ? 1 : 0);
                         cmd.Parameters.Add("@CHEQUENO", SqlDbType.VarChar).Value = challan.ChequeNumber;
                         if (challan.ChequeDate != Common.DefaultDate)
                         {
@@ -503,12 +503,14 @@ namespace Jalsano.TDS.DataLayer.DataObjects.MSSql
                             {
                                 outerTransaction.Rollback();
                                 result = false;
+                                return result;
                             }
                         }
                         else
                         {
                             outerTransaction.Rollback();
                             result = false;
+                            return result;
                         }
                     }
                 }
