@@ -56,7 +56,7 @@ namespace Jalsano.TDS.DataLayer.DataObjects.MSSql
                 if (batchHeader.ReturnType != null)
                     returnTypeParam.Value = batchHeader.ReturnType;
                 else
-                    returnTypeParam.Value = batchHeader.ReturnType;
+                    returnTypeParam.Value = DBNull.Value;
 
                 // A null designation is sent as an empty string rather than as a database null.
                 Cmd.Parameters.Add("@AODESIGNATION", SqlDbType.VarChar).Value = batchHeader.AODesignation != null ? batchHeader.AODesignation : "";
@@ -161,7 +161,7 @@ namespace Jalsano.TDS.DataLayer.DataObjects.MSSql
                     if (batchHeader.ReturnType != null)
                         returnTypeParam.Value = batchHeader.ReturnType;
                     else
-                        returnTypeParam.Value = batchHeader.ReturnType;
+                        returnTypeParam.Value = DBNull.Value;
 
                     Cmd.Parameters.Add("@STATUSID", SqlDbType.SmallInt).Value = batchHeader.StatusID;
                     Cmd.Parameters.Add("@DEDUCTORTYPEID", SqlDbType.Int).Value = batchHeader.DeductorTypeID; ;
@@ -251,7 +251,7 @@ namespace Jalsano.TDS.DataLayer.DataObjects.MSSql
                         if (batchHeader.ReturnType != null)
                             returnTypeParam.Value = batchHeader.ReturnType;
                         else
-                            returnTypeParam.Value = batchHeader.ReturnType;
+                            returnTypeParam.Value = DBNull.Value;
 
                         Cmd.Parameters.Add("@AODESIGNATION", SqlDbType.VarChar).Value = batchHeader.AODesignation != null ? batchHeader.AODesignation : "";
                         Cmd.Parameters.Add("@STATUSID", SqlDbType.SmallInt).Value = batchHeader.StatusID;
@@ -367,7 +367,7 @@ namespace Jalsano.TDS.DataLayer.DataObjects.MSSql
                         if (batchHeader.ReturnType != null)
                             returnTypeParam.Value = batchHeader.ReturnType;
                         else
-                            returnTypeParam.Value = batchHeader.ReturnType;
+                            returnTypeParam.Value = DBNull.Value;
 
                         Cmd.Parameters.Add("@STATUSID", SqlDbType.SmallInt).Value = batchHeader.StatusID;
                         Cmd.Parameters.Add("@DEDUCTORTYPEID", SqlDbType.Int).Value = batchHeader.DeductorTypeID; ;
