@@ -180,6 +180,7 @@ namespace Jalsano.TDS.DataLayer.DataObjects.MSSql
         public override DataTable GetChallanBalance(int branchID, string fromDate, string toDate)
         {
             SqlCommand command = new SqlCommand { CommandType = CommandType.StoredProcedure, CommandText = "USP_TDS_GETCHALLANBALANCE" };
+            command.Parameters.Add("@BRANCHID", SqlDbType.Int).Value = branchID;
             // The dates are sent as text exactly as received; the procedure parses them.
             command.Parameters.Add("@FROMDATE",SqlDbType.NVarChar).Value = fromDate;
             command.Parameters.Add("@TODATE", SqlDbType.NVarChar).Value = toDate;
