@@ -130,6 +130,8 @@ namespace Jalsano.TDS.DataLayer.DataObjects.MSSql
             // Every command below runs under this transaction, so each Commit or Rollback branch
             // decides the fate of all steps together.
             SqlTransaction transaction = cnn.BeginTransaction(); //Start transaction
+            try
+            {
 
             SqlCommand cmd = new SqlCommand();
             cmd.CommandType = CommandType.StoredProcedure;
@@ -324,6 +326,10 @@ namespace Jalsano.TDS.DataLayer.DataObjects.MSSql
                 _nonEmployee.DeducteeID = status;
                 
             }
+            }
+            finally
+            {
+            transaction.Dispose();
             // The connection is closed only if it is still open. It is then disposed in every
             // case.
             if (!(cnn.State == ConnectionState.Closed))
@@ -331,6 +337,7 @@ namespace Jalsano.TDS.DataLayer.DataObjects.MSSql
                 cnn.Close();
             }
             cnn.Dispose();
+            }
             return _nonEmployee;
         }
 
@@ -726,6 +733,11 @@ namespace Jalsano.TDS.DataLayer.DataObjects.MSSql
                 cmd.Parameters.Add(new SqlParameter("@RECORDCOUNT", count));
                 DbDataReader reader =DB.GetDataReader(cmd);
                 deducteeList = GetDeducteesForPOAutoComplete(reader);
+                if (reader != null)
+                {
+                    reader.Close();
+                    reader.Dispose();
+                }
                 return deducteeList;
             }
         }
@@ -844,6 +856,13 @@ namespace Jalsano.TDS.DataLayer.DataObjects.MSSql
                     });
                 }
             }
+
+            if (reader != null)
+            {
+                reader.Close();
+                reader.Dispose();
+            }
+            cmd.Dispose();
 
             return certDetails;
         }
