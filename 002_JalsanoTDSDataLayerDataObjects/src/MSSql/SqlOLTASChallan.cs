@@ -32,13 +32,10 @@ namespace Jalsano.TDS.DataLayer.DataObjects.MSSql
                 cmd.Connection = sqlConnection;
                 cmd.Transaction = sqlTransaction;
 
-                // DeleteExistingOLTASChallanList opens its own connection taken from
-                // DB.Connection.
-                if (!DeleteExistingOLTASChallanList(branchID, finYear))
-                {
-                    sqlTransaction.Rollback();
-                    success = false;
-                }
+                // The existing challans are deleted on this connection, inside the same transaction.
+                cmd.CommandText = "USP_TDS_DeleteExistingOLTASChallan";
+                cmd.Parameters.Add(new SqlParameter("@BRANCHID", branchID));
+                cmd.ExecuteNonQuery();
 
                 cmd.Parameters.Clear();
                 cmd.CommandText = "USP_TDS_SAVEOLTASCHALLANS";
