@@ -214,7 +214,8 @@ namespace Jalsano.TDS.DataLayer.DataObjects.MSSql
                 // left to the procedure.
                 cm.Parameters.Add(new SqlParameter("@COMIDS", comIDs));
 
-                DbDataReader dr = DB.GetDataReader(cm);
+                using (DbDataReader dr = DB.GetDataReader(cm))
+                {
                 List<Employee> pdfEmpDetails = new List<Employee>();
 
                 // With no matching rows the loop never runs and an empty list is returned, never
@@ -243,6 +244,7 @@ namespace Jalsano.TDS.DataLayer.DataObjects.MSSql
                 // Returning inside the using block disposes the command only after the list has
                 // been fully built.
                 return pdfEmpDetails;
+                }
             }
         }
 
@@ -257,7 +259,8 @@ namespace Jalsano.TDS.DataLayer.DataObjects.MSSql
             {
                 cm.CommandType = CommandType.StoredProcedure;
                 cm.Parameters.Add(new SqlParameter("@COMIDS", comIDs));
-                DbDataReader dr = DB.GetDataReader(cm);
+                using (DbDataReader dr = DB.GetDataReader(cm))
+                {
                 List<Deduction> lstAllPDFDeductions = new List<Deduction>();
 
                 while (dr.Read())
@@ -271,6 +274,7 @@ namespace Jalsano.TDS.DataLayer.DataObjects.MSSql
                     });
                 }
                 return lstAllPDFDeductions;
+                }
             }
         }
 
@@ -285,7 +289,8 @@ namespace Jalsano.TDS.DataLayer.DataObjects.MSSql
             {
                 cm.CommandType = CommandType.StoredProcedure;
                 cm.Parameters.Add(new SqlParameter("@COMIDS", comIDs));
-                DbDataReader dr = DB.GetDataReader(cm);
+                using (DbDataReader dr = DB.GetDataReader(cm))
+                {
                 List<Challan> lstAllPDFChallans = new List<Challan>();
 
                 while (dr.Read())
@@ -304,6 +309,7 @@ namespace Jalsano.TDS.DataLayer.DataObjects.MSSql
                     });
                 }
                 return lstAllPDFChallans;
+                }
             }
         }
 
@@ -317,7 +323,8 @@ namespace Jalsano.TDS.DataLayer.DataObjects.MSSql
             {
                 cm.CommandType = CommandType.StoredProcedure;
                 cm.Parameters.Add(new SqlParameter("@COMIDS", comIDs));
-                DbDataReader dr = DB.GetDataReader(cm);
+                using (DbDataReader dr = DB.GetDataReader(cm))
+                {
                 List<Allowance> lstPDFSalaryHeads = new List<Allowance>();
 
                 while (dr.Read())
@@ -330,6 +337,7 @@ namespace Jalsano.TDS.DataLayer.DataObjects.MSSql
                     });
                 }
                 return lstPDFSalaryHeads;
+                }
             }
         }
 
@@ -375,7 +383,8 @@ namespace Jalsano.TDS.DataLayer.DataObjects.MSSql
                 // procedure's declaration order.
                 cm.Parameters.Add(new SqlParameter("@COMIDS", comIDs));
                 cm.Parameters.Add(new SqlParameter("@BRANCHID", branchID));
-                DbDataReader dr = DB.GetDataReader(cm);
+                using (DbDataReader dr = DB.GetDataReader(cm))
+                {
                 List<Allowance> lstPDFSalaryHeads = new List<Allowance>();
 
                 while (dr.Read())
@@ -390,6 +399,7 @@ namespace Jalsano.TDS.DataLayer.DataObjects.MSSql
                     });
                 }
                 return lstPDFSalaryHeads;
+                }
             }
         }
 
@@ -406,7 +416,8 @@ namespace Jalsano.TDS.DataLayer.DataObjects.MSSql
                 cm.CommandType = CommandType.StoredProcedure;
                 cm.Parameters.Add(new SqlParameter("@BRANCHID", branchID));
                 cm.Parameters.Add(new SqlParameter("@COMIDS", comIDs));
-                DbDataReader dr = DB.GetDataReader(cm);
+                using (DbDataReader dr = DB.GetDataReader(cm))
+                {
                 List<CVIA80C> lst80CPDFDetails = new List<CVIA80C>();
 
                 while (dr.Read())
@@ -420,6 +431,7 @@ namespace Jalsano.TDS.DataLayer.DataObjects.MSSql
                     });
                 }
                 return lst80CPDFDetails;
+                }
             }
         }
 
@@ -434,7 +446,8 @@ namespace Jalsano.TDS.DataLayer.DataObjects.MSSql
             {
                 cm.CommandType = CommandType.StoredProcedure;
                 cm.Parameters.Add(new SqlParameter("@COMIDS", comIDs));
-                DbDataReader dr = DB.GetDataReader(cm);
+                using (DbDataReader dr = DB.GetDataReader(cm))
+                {
                 List<TaxablePerquisite> lstTaxablePerquisites = new List<TaxablePerquisite>();
 
                 while (dr.Read())
@@ -449,6 +462,7 @@ namespace Jalsano.TDS.DataLayer.DataObjects.MSSql
                     });
                 }
                 return lstTaxablePerquisites;
+                }
             }
         }
 
@@ -462,7 +476,8 @@ namespace Jalsano.TDS.DataLayer.DataObjects.MSSql
             {
                 cm.CommandType = CommandType.StoredProcedure;
                 // No parameters are added. The procedure is called with its defaults only.
-                DbDataReader dr = DB.GetDataReader(cm);
+                using (DbDataReader dr = DB.GetDataReader(cm))
+                {
                 List<TaxablePerquisite> lstTaxablePerquisites = new List<TaxablePerquisite>();
 
                 // Each row becomes one perquisite entry. A COMID with several PERKIDs yields
@@ -479,6 +494,7 @@ namespace Jalsano.TDS.DataLayer.DataObjects.MSSql
                     });
                 }
                 return lstTaxablePerquisites;
+                }
             }
         }
     }
