@@ -227,7 +227,6 @@ namespace Jalsano.TDS.DataLayer.DataObjects.MSSql
                         command.Parameters.Add("@SAFTAXDEDUCTED", System.Data.SqlDbType.Decimal).Value = moreDetails.TaxDeducted;
                     }
                 }
-                command.ExecuteNonQuery();
                 // The ID used for all child rows comes from this scalar result. Any non-numeric
                 // value makes Convert.ToInt32 throw, and that rolls back the whole save.
                 SalaryDetailsID = Convert.ToInt32(command.ExecuteScalar());
@@ -480,7 +479,7 @@ namespace Jalsano.TDS.DataLayer.DataObjects.MSSql
                 };
 
                 cmd.Parameters.Add(new SqlParameter("@SALARYDETAILID", section10Details[i].SalaryDetailID));
-                cmd.Parameters.Add(new SqlParameter("@SECTION16DETAILID", section10Details[i].Section10DetailID));
+                cmd.Parameters.Add(new SqlParameter("@SECTION10DETAILID", section10Details[i].Section10DetailID));
                 cmd.Parameters.Add(new SqlParameter("@SALARYSECTIONID", section10Details[i].SalarySectionID));
                 cmd.Parameters.Add(new SqlParameter("@AMOUNT", section10Details[i].Amount));
                 cmd.Parameters.Add(new SqlParameter("@REMARKS", section10Details[i].Remarks));
