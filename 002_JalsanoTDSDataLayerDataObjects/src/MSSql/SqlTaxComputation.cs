@@ -925,9 +925,13 @@ namespace Jalsano.TDS.DataLayer.DataObjects.MSSql
             try
             {
                 #region
-                // Rent details are deleted through DB on a separate command outside
-                // sqlTransaction, so they stay deleted even if the rollback below runs.
-                status = DeleteRentDetails(comID, month);
+                // Rent details are deleted on the same command inside sqlTransaction, so the
+                // rollback below restores them too.
+                cmd.CommandText = "USP_TDS_DeleteRentDetails";
+                cmd.Parameters.Add(new SqlParameter("@COMID", comID));
+                cmd.Parameters.Add(new SqlParameter("@MONTHID", month));
+                cmd.ExecuteScalar();
+                cmd.Parameters.Clear();
 
                 if (status)
                 {
@@ -1189,8 +1193,10 @@ namespace Jalsano.TDS.DataLayer.DataObjects.MSSql
             cmd.Parameters.Add(new SqlParameter("@SGAIN", taxComputation.ShortTermCapitalGains));
             cmd.Parameters.Add(new SqlParameter("@BUSINESSPROF", taxComputation.BusinessProfession));
 
-            // These statements are not inside try, so an exception leaves the transaction
-            // uncommitted and the connection open.
+            // An exception from these statements rolls back the transaction and closes the
+            // connection.
+            try
+            {
             otherIncomeID = Convert.ToInt32(cmd.ExecuteScalar());
 
 
@@ -1223,9 +1229,17 @@ namespace Jalsano.TDS.DataLayer.DataObjects.MSSql
                 sqlTransaction.Commit();
             else
                 sqlTransaction.Rollback();
-
+            }
+            catch (Exception ex)
+            {
+                sqlTransaction.Rollback();
+                success = false;
+            }
+            finally
+            {
             if (conn.State != ConnectionState.Closed)
                 conn.Close();
+            }
             return success;
             #endregion
         }
@@ -1519,6 +1533,8 @@ namespace Jalsano.TDS.DataLayer.DataObjects.MSSql
             cmd.Parameters.Clear();
             cmd.Parameters.Add(new SqlParameter("@COMID", comID));
             cmd.Parameters.Add(new SqlParameter("@DELETEALL", false));
+            try
+            {
             // The delete must report more than zero. If it reports zero, nothing is saved and the
             // transaction is rolled back.
             success = Convert.ToInt32(cmd.ExecuteScalar()) > 0;
@@ -1565,12 +1581,18 @@ namespace Jalsano.TDS.DataLayer.DataObjects.MSSql
                     sqlTransaction.Rollback();
                 else
                     sqlTransaction.Commit();
-                // The connection is closed only on the paths that reach this line. An exception
-                // from ExecuteScalar is not caught in this method and leaves the connection open.
+                // The finally block below closes the connection on every other path, including
+                // an exception from ExecuteScalar.
                 if (conn.State != ConnectionState.Closed)
                     conn.Close();
                 return success;
                 #endregion
+            }
+            }
+            finally
+            {
+                if (conn.State != ConnectionState.Closed)
+                    conn.Close();
             }
         }
         #endregion
@@ -2421,9 +2443,7 @@ namespace Jalsano.TDS.DataLayer.DataObjects.MSSql
                 cmd.Parameters.Add(new SqlParameter("@DEDUCTEEID", deducteeID));
                 cmd.Parameters.Add(new SqlParameter("@BRANCHID", branchID));
                 cmd.Parameters.Add(new SqlParameter("@FINYEAR", finYear));
-                // On an exception, status keeps its value from before the failure. If
-                // ExecuteScalar threw, that is still true, so the caller sees success after a
-                // rollback.
+                // On an exception the transaction is rolled back and false is returned.
                 status = Convert.ToInt32(cmd.ExecuteScalar()) > 0;
                 if (status)
                     sqlTransaction.Commit();
@@ -2433,6 +2453,7 @@ namespace Jalsano.TDS.DataLayer.DataObjects.MSSql
             catch (Exception ex)
             {
                 sqlTransaction.Rollback();
+                status = false;
             }
             finally
             {
@@ -2575,19 +2596,21 @@ namespace Jalsano.TDS.DataLayer.DataObjects.MSSql
                 int index = 0;
                 foreach (DataRow row in srcTable.Rows)
                 {
-                    // Matching resumes after the last destination row already looked at, so both
-                    // tables must be sorted on the same key. A source row with no match makes
-                    // index run to the end of the table, and no later source row can then match.
+                    // Matching resumes after the last matched destination row, so both tables
+                    // must be sorted on the same key. A source row with no match leaves index
+                    // where it was, so later source rows can still match.
+                    int pos = index;
                     foreach (DataRow item in destTable.AsEnumerable().Skip(index).Select(item => item))
                     {
-                        // index counts every row examined, not just matches, so a matched row is
-                        // never visited again.
-                        index++;
+                        // pos counts every row examined; index moves past a row only when it
+                        // matches, so a matched row is never visited again.
+                        pos++;
                         if (Convert.ToInt32(item["MONTHID"]) == Convert.ToInt32(row["MONTHID"]) &&
                             Convert.ToInt32(item["COMID"]) == Convert.ToInt32(row["COMID"]) &&
                             Convert.ToInt32(item["SALARYHEADID"]) == Convert.ToInt32(row["SALARYHEADID"]) &&
                             Convert.ToInt32(item["BRANCHID"]) == Convert.ToInt32(row["BRANCHID"]))
                         {
+                            index = pos;
                             // The exempt part is capped at the head's exempt limit. Gross is this
                             // row's GrossAmount1 plus the stored GrossAmt2 and GrossAmt3, less
                             // RECOVERYAMT. Example: 1000 + 200 + 0 - 100 = 1100 with a limit of
@@ -2636,8 +2659,8 @@ namespace Jalsano.TDS.DataLayer.DataObjects.MSSql
             conn.Open();
           
             // There is no catch. An exception propagates with the transaction uncommitted, and the
-            // connection is not closed by this method. success is always true when the method
-            // returns.
+            // connection is closed in finally, which rolls it back. success is always true when
+            // the method returns.
             SqlTransaction sqlTransaction = conn.BeginTransaction();
             SqlCommand cmd = new SqlCommand();
             cmd.CommandType = CommandType.StoredProcedure;
@@ -2650,16 +2673,21 @@ namespace Jalsano.TDS.DataLayer.DataObjects.MSSql
             // A 900-second timeout allows this monthly procedure to run longer than the 300
             // seconds used elsewhere.
             cmd.CommandTimeout = 900;
-            cmd.ExecuteNonQuery();
-            sqlTransaction.Commit();
-
-            if (conn != null)
+            try
             {
-                if (conn.State != ConnectionState.Closed)
+                cmd.ExecuteNonQuery();
+                sqlTransaction.Commit();
+            }
+            finally
+            {
+                if (conn != null)
                 {
-                    conn.Close();
+                    if (conn.State != ConnectionState.Closed)
+                    {
+                        conn.Close();
+                    }
+                    conn.Dispose();
                 }
-                conn.Dispose();
             }
            
             return success;
@@ -2820,8 +2848,8 @@ namespace Jalsano.TDS.DataLayer.DataObjects.MSSql
                 cmd.CommandType = CommandType.StoredProcedure;
                 cmd.Parameters.Add(new SqlParameter("@BRANCHCODES", branchcodes));
                 cmd.Parameters.Add(new SqlParameter("@QUARTER", quarter));
-                // The reader is never closed here. Only the command is disposed by the using
-                // block.
+                // The reader is closed once all rows are read. The command is disposed by the
+                // using block.
                 DbDataReader dr = DB.GetDataReader(cmd);
                 Dictionary<string, int> lst = new Dictionary<string, int>();
                 if (dr != null)
@@ -2832,6 +2860,11 @@ namespace Jalsano.TDS.DataLayer.DataObjects.MSSql
                         // return each branch at most once.
                         lst.Add(dr["BRANCHCODE"].ToString(), Convert.ToInt32(dr["STATEID"]));
                     }
+                }
+                if (dr != null)
+                {
+                    dr.Close();
+                    dr.Dispose();
                 }
                 return lst;
             }
@@ -3035,11 +3068,13 @@ namespace Jalsano.TDS.DataLayer.DataObjects.MSSql
             {
                 // Same forward-only scan as the salary update: both tables must share BRANCHID and
                 // REFERENCENO order, or later rows are skipped.
+                int pos = index;
                 foreach (DataRow item in destTable.AsEnumerable().Skip(index).Select(item => item))
                 {
-                    index++;
+                    pos++;
                     if (Convert.ToInt32(item["BRANCHID"]) == Convert.ToInt32(row["BRANCHID"]) && item["REFERENCENO"].ToString() == row["REFERENCENO"].ToString())
                     {
+                        index = pos;
                         item["NAME"] = Convert.ToString(row["NAME"]);
                         item["DESIGNATION"] = Convert.ToString(row["DESIGNATION"]);
                         item["EMPLOYMENTFROM"] = Convert.ToDateTime(row["EMPLOYMENTFROM"]);
@@ -3143,12 +3178,18 @@ namespace Jalsano.TDS.DataLayer.DataObjects.MSSql
 
             cmd.CommandText = "USP_TDS_UpdateAccomodation";
             cmd.Parameters.Add(new SqlParameter("@COMIDS", selectedItems));
-            // There is no try. A failure leaves the transaction uncommitted and the connection
-            // open, and the exception reaches the caller.
-            cmd.ExecuteNonQuery();
-            sqlTransaction.Commit();
+            // A failure leaves the transaction uncommitted and the exception reaches the caller.
+            // The connection is closed in finally, which rolls the transaction back.
+            try
+            {
+                cmd.ExecuteNonQuery();
+                sqlTransaction.Commit();
+            }
+            finally
+            {
             if (conn.State != ConnectionState.Closed)
                 conn.Close();            
+            }
             return success;
         }
 
@@ -3157,11 +3198,11 @@ namespace Jalsano.TDS.DataLayer.DataObjects.MSSql
         public override bool UpdateSalary(string selectedItems,int finYear)
         {
             bool success = true;
+            SqlConnection conn = DB.Connection as SqlConnection;
             try
             {
-                // The connection is closed only after a successful commit. After an exception,
-                // false is returned with no explicit rollback or close.
-                SqlConnection conn = DB.Connection as SqlConnection;
+                // After an exception, false is returned and the connection is closed, which
+                // rolls back the transaction.
                 conn.Open();
                 SqlCommand cmd = new SqlCommand();
                 cmd.Connection = conn;
@@ -3183,6 +3224,8 @@ namespace Jalsano.TDS.DataLayer.DataObjects.MSSql
             catch(Exception)
             {
                 success = false;
+                if (conn != null && conn.State != ConnectionState.Closed)
+                    conn.Close();
             }
             return success;
         }
