@@ -203,10 +203,9 @@ namespace Jalsano.TDS.DataLayer.DataObjects.MSSql
         #region
         public override bool SaveText(List<VALLARATextDeduction> records, int branchID, int monthID)
         {
-            // The connection is opened here, but the delete below goes through DB.ExecuteNonQuery
-            // before this connection is attached to the command.
+            // The connection is opened inside the try below, and the delete goes through
+            // DB.ExecuteNonQuery before this connection is attached to the command.
             var con = DB.Connection as SqlConnection;
-            con.Open();
             var oCmd = new SqlCommand();
             oCmd.CommandType = CommandType.StoredProcedure;
             //Delete the data.
@@ -221,6 +220,7 @@ namespace Jalsano.TDS.DataLayer.DataObjects.MSSql
             try
             {
                 //Save the data.
+                con.Open();
                 oCmd.Connection = con;
                 foreach (var oRecord in records)
                 {
@@ -239,6 +239,14 @@ namespace Jalsano.TDS.DataLayer.DataObjects.MSSql
             catch
             {
                 return false;
+            }
+            finally
+            {
+                if (con.State != ConnectionState.Closed)
+                {
+                    con.Close();
+                }
+                con.Dispose();
             }
         }
 
@@ -265,6 +273,8 @@ namespace Jalsano.TDS.DataLayer.DataObjects.MSSql
             if (dr != null)
             {
                 oRecords = GetDataFromReader(dr);
+                dr.Close();
+                dr.Dispose();
             }
             return oRecords;
         }
@@ -310,6 +320,8 @@ namespace Jalsano.TDS.DataLayer.DataObjects.MSSql
                     oRecord.Text = dr["Text"].ToString();
                     oRecord.IsCorrect = Convert.ToBoolean(dr["iscorrect"]);
                 }
+                dr.Close();
+                dr.Dispose();
             }
             return oRecord;
 
@@ -366,6 +378,8 @@ namespace Jalsano.TDS.DataLayer.DataObjects.MSSql
             if (dr != null)
             {
                 oRecords = GetDataFromReader(dr);
+                dr.Close();
+                dr.Dispose();
             }
             return oRecords;
         }
