@@ -134,6 +134,8 @@ namespace Jalsano.TDS.DataLayer.DataObjects.MSSql
 
             SqlTransaction trans = conn.BeginTransaction();
             cmd.Transaction = trans;
+            try
+            {
 
             cmd.Parameters.Clear();
             cmd.CommandText = "USP_TDS_SaveUser";
@@ -195,7 +197,19 @@ namespace Jalsano.TDS.DataLayer.DataObjects.MSSql
                 }
                 #endregion
             }
-            cmd.Dispose();
+            else
+                trans.Rollback();
+            }
+            catch
+            {
+                trans.Rollback();
+                throw;
+            }
+            finally
+            {
+                cmd.Dispose();
+                conn.Close();
+            }
             return userID;
         }
         #endregion
@@ -368,6 +382,7 @@ namespace Jalsano.TDS.DataLayer.DataObjects.MSSql
             finally
             {
                 cmd.Dispose();
+                conn.Close();
             }
 
             return count;
