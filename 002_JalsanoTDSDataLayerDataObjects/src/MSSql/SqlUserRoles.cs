@@ -41,7 +41,7 @@ namespace Jalsano.TDS.DataLayer.DataObjects.MSSql
             using (DbCommand sqlCommand = new SqlCommand("USP_TDS_GetAllRoles"))
             {
                 sqlCommand.CommandType = CommandType.StoredProcedure;
-                DbDataReader dataReader = DB.GetDataReader(sqlCommand);
+                using (DbDataReader dataReader = DB.GetDataReader(sqlCommand))
 
                 if (dataReader != null)
                 {
@@ -103,7 +103,7 @@ namespace Jalsano.TDS.DataLayer.DataObjects.MSSql
             using (DbCommand sqlCommand = new SqlCommand("USP_TDS_GetAccessFeatures"))
             {
                 sqlCommand.CommandType = CommandType.StoredProcedure;
-                DbDataReader dataReader = DB.GetDataReader(sqlCommand);
+                using (DbDataReader dataReader = DB.GetDataReader(sqlCommand))
 
                 if (dataReader != null)
                 {
@@ -139,8 +139,10 @@ namespace Jalsano.TDS.DataLayer.DataObjects.MSSql
                     SqlCommand cmd = new SqlCommand();
                     cmd.CommandType = CommandType.StoredProcedure;
                     cmd.CommandText = "USP_TDS_DeleteFeaturesofRole";
+                    cmd.Connection = sqlConnection;
+                    cmd.Transaction = sqlTransaction;
                     cmd.Parameters.Add(new SqlParameter("@ROLEID", userRoleFeatures.RoleID));
-                    DB.ExecuteNonQuery(cmd);
+                    cmd.ExecuteNonQuery();
 
                     cmd.CommandText = "USP_TDS_SaveRoleFeatures";
                     // Only the dictionary keys are sent; the feature names are not used.
@@ -151,7 +153,7 @@ namespace Jalsano.TDS.DataLayer.DataObjects.MSSql
                         cmd.Parameters.Clear();
                         cmd.Parameters.Add(new SqlParameter("@ROLEID", userRoleFeatures.RoleID));
                         cmd.Parameters.Add(new SqlParameter("@FEATUREID", accessFeature.Key));
-                        DB.ExecuteNonQuery(cmd);
+                        cmd.ExecuteNonQuery();
                     }
                     sqlTransaction.Commit();
                     // 1 means the whole delete-and-insert sequence ran; 0 means an exception was
@@ -161,7 +163,10 @@ namespace Jalsano.TDS.DataLayer.DataObjects.MSSql
                 catch (System.Exception)
                 {
                     result = 0;
-                    sqlTransaction.Commit();
+                    if (sqlTransaction != null)
+                    {
+                        sqlTransaction.Rollback();
+                    }
                 }
             }
             return result;
@@ -182,7 +187,7 @@ namespace Jalsano.TDS.DataLayer.DataObjects.MSSql
                 sqlCommand.CommandType = CommandType.StoredProcedure;
                 sqlCommand.Parameters.Add(new SqlParameter("@ROLEID", roleID));
 
-                DbDataReader dataReader = DB.GetDataReader(sqlCommand);
+                using (DbDataReader dataReader = DB.GetDataReader(sqlCommand))
 
                 if (dataReader != null)
                 {
@@ -218,7 +223,7 @@ namespace Jalsano.TDS.DataLayer.DataObjects.MSSql
                 sqlCommand.Parameters.Add(new SqlParameter("@ROLEID", roleID));
                 sqlCommand.Parameters.Add(new SqlParameter("@USERNAME", userName));
                 sqlCommand.Parameters.Add(new SqlParameter("@USERTYPE", userType));
-                DbDataReader dataReader = DB.GetDataReader(sqlCommand);
+                using (DbDataReader dataReader = DB.GetDataReader(sqlCommand))
 
                 if (dataReader != null)
                 {
