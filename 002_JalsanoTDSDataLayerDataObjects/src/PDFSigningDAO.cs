@@ -580,7 +580,7 @@ namespace Jalsano.TDS.DataLayer.DataObjects
                         cVIADetails.SalarySectionID = (int)Framework.ITSection.EmployerPFSection80CCD2;
                         cVIADetails.GrossAmount = amount;
                         cVIADetails.QualifyingAmount = Framework.Common.ConvertToDouble(reader["QUALIFYINGAMOUNT80CCD2"]);
-                        cVIADetails.DeductibleAmount = Framework.Common.ConvertToDouble(reader["QUALIFYINGAMOUNT80CCD2"]);
+                        cVIADetails.DeductibleAmount = Framework.Common.ConvertToDouble(reader["DEDUCTIBLEAMOUNT80CCD2"]);
                         pdfSalaryDetail.ChapterVIADetails.Add(cVIADetails);
                     }
 
