@@ -499,9 +499,14 @@ namespace Jalsano.TDS.DataLayer.DataObjects
             command.CommandText = "USP_TDS_GETPARENT";
             command.Parameters.Add(new SqlParameter("@BRANCHID", branchID));
             DbDataReader reader = DB.GetDataReader(command);
-            // The reader returned here is never closed, so its connection may stay open until it
-            // is collected.
+            // The reader is closed once the name has been read from it.
             string parentBranchName = GetParentName(reader);
+            if (reader != null)
+            {
+                reader.Close();
+                reader.Dispose();
+            }
+            command.Dispose();
             return parentBranchName;
         }
 
@@ -515,6 +520,12 @@ namespace Jalsano.TDS.DataLayer.DataObjects
             DbDataReader reader = DB.GetDataReader(command);
             // Reuses GetParentName, so only the last returned row is kept, in "name-code" form.
             string branchName = GetParentName(reader);
+            if (reader != null)
+            {
+                reader.Close();
+                reader.Dispose();
+            }
+            command.Dispose();
             return branchName;
         }
 
