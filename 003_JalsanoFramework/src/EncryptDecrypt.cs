@@ -100,7 +100,8 @@ namespace Jalsano.Framework
             byte[] toEncryptArray = UTF8Encoding.UTF8.GetBytes(toEncrypt);
 
             string key = ConfigurationManager.AppSettings.Get("SecurityKey");
-            key = string.IsNullOrEmpty(key) ? string.Empty : key;
+            if (string.IsNullOrEmpty(key))
+                throw new ConfigurationErrorsException("SecurityKey is not configured.");
 
             if (useHashing)
             {
