@@ -365,6 +365,7 @@ namespace Jalsano.Framework
         public string GetSheetName(int Index)
         {
             object varResult = "";
+            object prevSheet = objSheet;
 
             try
             {
@@ -378,9 +379,8 @@ namespace Jalsano.Framework
             {
                 throw new Exception(Ex.Message, Ex);
             }
-            // The current sheet field is cleared, so a cell call after this fails until a sheet is
-            // chosen again with ActivateSheet.
-            objSheet = null;
+            // The current sheet field is put back to the sheet that was current before this call.
+            objSheet = prevSheet;
             // A null name comes back as an empty string, never as null.
             if (varResult == null) varResult = "";
             return varResult.ToString();
@@ -1212,8 +1212,8 @@ namespace Jalsano.Framework
         }
 
         /// <summary>
-        /// Move is called with a single argument, which fills Before, so MoveAfterSheet is also
-        /// placed in front of SheetName.
+        /// Move is called with Before missing and After set, so MoveAfterSheet is placed after
+        /// SheetName.
         /// </summary>
         public void MoveSheetAfter(string MoveAfterSheet, string SheetName)
         {
@@ -1225,7 +1225,9 @@ namespace Jalsano.Framework
             varIndex[0] = SheetName;
             object objSheet = objSheets.GetType().InvokeMember("Item", BindingFlags.GetProperty, null, objSheets, varIndex);
 
-            varIndex[0] = objSheet;
+            varIndex = new object[2];
+            varIndex[0] = System.Reflection.Missing.Value;
+            varIndex[1] = objSheet;
             objMoveAfter.GetType().InvokeMember("Move", BindingFlags.InvokeMethod, null, objMoveAfter, varIndex);
         }
 
@@ -1704,6 +1706,10 @@ namespace Jalsano.Framework
 
             objBooks = objExcelApp.GetType().InvokeMember("Workbooks", BindingFlags.GetProperty, null, objExcelApp, null);
             objBook = objBooks.GetType().InvokeMember("Add", BindingFlags.InvokeMethod, null, objBooks, null);
+            objSheets = objBook.GetType().InvokeMember("Worksheets", BindingFlags.GetProperty, null, objBook, null);
+            varIndex = new object[1];
+            varIndex[0] = 1;
+            objSheet = objSheets.GetType().InvokeMember("Item", BindingFlags.GetProperty, null, objSheets, varIndex);
             SaveWorkBook(FilePath, true);
 
 
@@ -1796,12 +1802,14 @@ namespace Jalsano.Framework
                     // nothing.
                     if (Convert.ToInt32(totalrows) < CheckAterRows)
                     {
-                        // Deleting through the name puts the current sheet field to null, as
-                        // GetSheetName does.
-                        this.RemoveWorksheet(this.GetSheetName(i));
-                        // Step back because the sheets after the deleted one move down by one
-                        // index.
-                        i--;
+                        // Deleting through the name leaves the current sheet field as it was
+                        // before GetSheetName.
+                        int sheetCount = this.GetSheetCount();
+                        int remaining = this.RemoveWorksheet(this.GetSheetName(i));
+                        // Step back only when a sheet was removed, because the sheets after the
+                        // deleted one move down by one index.
+                        if (remaining > 0 && remaining < sheetCount)
+                            i--;
                     }
                 }
             }
