@@ -189,34 +189,6 @@ namespace Jalsano.Framework
             [HumanReadable("Deductible Amount")]
             DeductibleAmount6,
 
-            [HumanReadable("Particulars")]
-            Particular7,
-            [HumanReadable("Gross Amount")]
-            GrossAmount7,
-            [HumanReadable("Deductible Amount")]
-            DeductibleAmount7,
-
-            [HumanReadable("Particulars")]
-            Particular8,
-            [HumanReadable("Gross Amount")]
-            GrossAmount8,
-            [HumanReadable("Deductible Amount")]
-            DeductibleAmount8,
-
-            [HumanReadable("Particulars")]
-            Particular9,
-            [HumanReadable("Gross Amount")]
-            GrossAmount9,
-            [HumanReadable("Deductible Amount")]
-            DeductibleAmount9,
-
-            [HumanReadable("Particulars")]
-            Particular10,
-            [HumanReadable("Gross Amount")]
-            GrossAmount10,
-            [HumanReadable("Deductible Amount")]
-            DeductibleAmount10,
-
 
 
             /// <summary>
