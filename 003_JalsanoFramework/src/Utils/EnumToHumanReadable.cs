@@ -82,7 +82,7 @@ namespace Jalsano.Framework.Utils
             }
             else
             {
-                hrp.HumanReadableName = resourceManager.GetString(FormatEnumValue(enumType, hrp.Value));
+                hrp.HumanReadableName = resourceManager.GetString(FormatEnumValue(enumType, hrp.Value), cultureInfo);
                 if (null == hrp.HumanReadableName && null != hra)
                 {
                     hrp.HumanReadableName = resourceManager.GetString(hra.ResourceName, cultureInfo);
@@ -122,7 +122,7 @@ namespace Jalsano.Framework.Utils
             {
                 HumanReadableAttribute hra = Attribute.GetCustomAttribute(field, typeof(HumanReadableAttribute)) as HumanReadableAttribute;
                 if (skipValue == field.Name) continue;
-                al.Add(hra.ResourceName.ToString());
+                al.Add(null == hra ? FormatEnumValue(enumType, field.GetValue(obj)) : hra.ResourceName.ToString());
             }
             return al;
         }
@@ -162,7 +162,7 @@ namespace Jalsano.Framework.Utils
             {
                 HumanReadableAttribute hra = Attribute.GetCustomAttribute(field, typeof(HumanReadableAttribute)) as HumanReadableAttribute;
                 if (skipValue == field.Name) continue;
-                if (hra.ResourceName == humanReadableString)
+                if (null != hra && hra.ResourceName == humanReadableString)
                 {
                     retValue = Enum.Parse(enumType, field.GetValue(retValue).ToString());
                     break;
