@@ -734,8 +734,8 @@ namespace Jalsano.TDS.BusinessObjects
 
             // Equality checks only these fields. Amounts, bank details, dates and serial numbers
             // are ignored, so two challans that differ only in amount compare equal.
-            // IsNillChallan, ChallanAudit and CINStatus are dereferenced here, so a null value on
-            // this side throws a NullReferenceException.
+            // IsNillChallan, ChallanAudit and CINStatus are compared null-safely, so two null
+            // values compare equal.
             if (RowNo.Equals(challan.RowNo)
              && ChallanID.Equals(challan.ChallanID)
              && BranchID.Equals(challan.BranchID)
@@ -743,10 +743,10 @@ namespace Jalsano.TDS.BusinessObjects
              && Quarter.Equals(challan.Quarter)
              && EReturnID.Equals(challan.EReturnID)
              && LinkDeductionCount.Equals(challan.LinkDeductionCount)
-             && IsNillChallan.Equals(challan.IsNillChallan)
+             && object.Equals(IsNillChallan, challan.IsNillChallan)
              && CorrectionStatus.Equals(challan.CorrectionStatus)
-             && ChallanAudit.Equals(challan.ChallanAudit)
-             && CINStatus.Equals(challan.CINStatus)
+             && object.Equals(ChallanAudit, challan.ChallanAudit)
+             && object.Equals(CINStatus, challan.CINStatus)
              && Month.Equals(challan.Month)
             )
             {
@@ -765,6 +765,11 @@ namespace Jalsano.TDS.BusinessObjects
             // Any change here must still return equal hashes for objects that Equals(Challan)
             // treats as equal.
             return 1;
+        }
+
+        public override bool Equals(object obj)
+        {
+            return Equals(obj as Challan);
         }
 
     }
