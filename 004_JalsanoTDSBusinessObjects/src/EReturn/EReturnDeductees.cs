@@ -54,13 +54,12 @@ namespace Jalsano.TDS.BusinessObjects.EReturn
         }
 
         /// <summary>
-        /// The hash uses the same two fields as Equals. It throws NullReferenceException if either
-        /// field is null.
+        /// The hash uses the same two fields as Equals. A null field contributes zero to the hash.
         /// </summary>
         public override int GetHashCode()
         {
-            int hashDeducteeName = DeducteeName.GetHashCode();
-            int hashCode = PAN.GetHashCode();
+            int hashDeducteeName = DeducteeName == null ? 0 : DeducteeName.GetHashCode();
+            int hashCode = PAN == null ? 0 : PAN.GetHashCode();
             return hashDeducteeName ^ hashCode;
         }
     }
