@@ -674,6 +674,8 @@ namespace Jalsano.TDS.BusinessObjects.EReturn
                         batchheader.Append(this.TextWithDelimeter(PAN != null ? PAN : String.Empty));
                     else if (BatchUpdationIndicator == "0")
                         batchheader.Append(this.TextWithDelimeter(String.Empty));
+                    else
+                        batchheader.Append(this.TextWithDelimeter(String.Empty));
                     
                     batchheader.Append(this.TextWithDelimeter(this.AssesmentYear.ToString() + (Convert.ToInt32(this.AssesmentYear.ToString().Substring(2)) + 1).ToString()));
                     batchheader.Append(this.TextWithDelimeter(this.FinancialYear.ToString() + (Convert.ToInt32(this.FinancialYear.ToString().Substring(2)) + 1).ToString()));
@@ -979,6 +981,8 @@ namespace Jalsano.TDS.BusinessObjects.EReturn
                     if (BatchUpdationIndicator == "1")
                         batchheader.Append(this.TextWithDelimeter(PAN != null ? PAN : String.Empty));
                     else if (BatchUpdationIndicator == "0")
+                        batchheader.Append(this.TextWithDelimeter(String.Empty));
+                    else
                         batchheader.Append(this.TextWithDelimeter(String.Empty));
 
                     batchheader.Append(this.TextWithDelimeter(this.AssesmentYear.ToString() + (Convert.ToInt32(this.AssesmentYear.ToString().Substring(2)) + 1).ToString()));
