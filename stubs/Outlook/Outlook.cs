@@ -152,9 +152,28 @@ namespace Microsoft.Office.Interop.Outlook
             set { Set("SaveSentMessageFolder", value); }
         }
 
+        public Attachments Attachments
+        {
+            get
+            {
+                object attachments = Get("Attachments");
+                return attachments == null ? null : new Attachments(attachments);
+            }
+        }
+
         public void Send()
         {
             Call("Send");
+        }
+    }
+
+    public class Attachments : OutlookObject
+    {
+        internal Attachments(object target) : base(target) { }
+
+        public object Add(object Source, object Type, object Position, object DisplayName)
+        {
+            return Call("Add", Source, Type, Position, DisplayName);
         }
     }
 }

@@ -49,6 +49,10 @@ namespace Jalsano.TDS.BusinessObjects.Email
                 // escaped first.
                 mailMessage.HTMLBody = Body;
                 mailMessage.SaveSentMessageFolder = officeSentItemsFolder;
+                if (!string.IsNullOrEmpty(attachment))
+                {
+                    mailMessage.Attachments.Add(attachment, Type.Missing, Type.Missing, Type.Missing);
+                }
                 mailMessage.Send();
 
                
