@@ -45,6 +45,8 @@ namespace Jalsano.TDS.BusinessObjects.Email
                 msg.From = new MailAddress(_userName);
                 msg.To.Add(new MailAddress(to));
                 msg.Subject = Subject;
+                if (!string.IsNullOrEmpty(attachment))
+                    msg.Attachments.Add(new Attachment(attachment));
 
                 smtp = new SmtpClient();
                 // Zero or a negative port leaves SmtpClient on its default port.
