@@ -36,8 +36,8 @@ namespace Jalsano.TDS.BusinessObjects
         public string PanReference { get { return _panReference; } set { _panReference = value; } }
 
         /// <summary>
-        /// Compares all four fields; the string checks are case-sensitive and call Equals on this
-        /// instance's values, so a null name, PAN or reference here throws NullReferenceException.
+        /// Compares all four fields; the string checks are case-sensitive and treat two null
+        /// values as equal and a null against a set value as different.
         /// </summary>
         public bool Equals(NonEmp nonemployee)
         {
@@ -56,20 +56,19 @@ namespace Jalsano.TDS.BusinessObjects
 
                 // Return true if the fields match:
 
-                return (this.DeducteeName.Equals(nonemployee.DeducteeName) && this.PAN.Equals(nonemployee.PAN)&&this.DeducteeCode.Equals(nonemployee.DeducteeCode)&&this.PanReference.Equals(nonemployee.PanReference)); 
+                return (string.Equals(this.DeducteeName, nonemployee.DeducteeName) && string.Equals(this.PAN, nonemployee.PAN)&&this.DeducteeCode.Equals(nonemployee.DeducteeCode)&&string.Equals(this.PanReference, nonemployee.PanReference)); 
      
         }
 
         /// <summary>
-        /// Equal field values give equal hashes, which Equals needs. A default NonEmp has null
-        /// strings, so this throws until all three strings are set.
+        /// Equal field values give equal hashes, which Equals needs. A null string hashes as 0.
         /// </summary>
         public override int GetHashCode()
         {
-            int x = DeducteeName.GetHashCode();
-            int y = PAN.GetHashCode();
+            int x = DeducteeName == null ? 0 : DeducteeName.GetHashCode();
+            int y = PAN == null ? 0 : PAN.GetHashCode();
             int z = DeducteeCode.GetHashCode();
-            int k = PanReference.GetHashCode();
+            int k = PanReference == null ? 0 : PanReference.GetHashCode();
             // XOR ignores field order, so records that only swap equal string values between
             // fields collide; that is allowed for a hash.
             return x ^ y ^ z ^ k;
