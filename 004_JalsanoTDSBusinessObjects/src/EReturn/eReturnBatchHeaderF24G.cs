@@ -935,6 +935,8 @@ namespace Jalsano.TDS.BusinessObjects.EReturn
                         strTemp.Append(TextWithDelimeter(PAN == null ? string.Empty : PAN));
                     else if (BatchUpdationIndicator == "0")
                         strTemp.Append(TextWithDelimeter(string.Empty));
+                    else
+                        strTemp.Append(TextWithDelimeter(string.Empty));
 
                     
                   
@@ -1274,6 +1276,8 @@ namespace Jalsano.TDS.BusinessObjects.EReturn
                     if (BatchUpdationIndicator == "1")
                         strTemp.Append(TextWithDelimeter(PAN == null ? string.Empty : PAN));
                     else if (BatchUpdationIndicator == "0")
+                        strTemp.Append(TextWithDelimeter(string.Empty));
+                    else
                         strTemp.Append(TextWithDelimeter(string.Empty));
                     
                     strTemp.Append(TextWithDelimeter(AssesmentYear + "" + (Convert.ToInt32(AssesmentYear.ToString().Substring(2)) + 1)));
