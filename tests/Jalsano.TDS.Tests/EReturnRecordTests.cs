@@ -122,6 +122,7 @@ namespace Jalsano.TDS.Tests
         [Theory]
         [InlineData("1", "AAACA1234A", "HO")]
         [InlineData("0", "", "")]
+        [InlineData("", "", "")]
         public void BatchHeaderCorrectionC2WritesDeductorDetailsOnlyWhenIndicatorIs1(string indicator, string pan, string branch)
         {
             var bh = Batch();
