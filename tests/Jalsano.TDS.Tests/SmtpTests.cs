@@ -37,6 +37,25 @@ namespace Jalsano.TDS.Tests
         }
 
         [Fact]
+        public void SendAttachesTheGivenFile()
+        {
+            string maildir = Environment.GetEnvironmentVariable("JALSANO_MAILDIR");
+            Assert.False(string.IsNullOrEmpty(maildir), "JALSANO_MAILDIR is not set; start .ci/services");
+            string subject = "Return file " + Guid.NewGuid().ToString("N");
+            string file = Path.Combine(Path.GetTempPath(), subject.Replace(' ', '_') + ".txt");
+            File.WriteAllText(file, "^FH^NS1^R");
+            var smtp = new SMTP("127.0.0.1", "tds@example.com", "secret", Port, false) { Subject = subject, Body = "<p>Return attached.</p>" };
+
+            Assert.Equal(string.Empty, smtp.Send("deductee@example.com", file));
+            File.Delete(file);
+
+            string mail = Directory.GetFiles(Path.Combine(maildir, "new"))
+                .Concat(Directory.GetFiles(Path.Combine(maildir, "cur")))
+                .Select(File.ReadAllText).Single(m => m.Contains(subject));
+            Assert.Contains("filename=" + Path.GetFileName(file), mail);
+        }
+
+        [Fact]
         public void SendReturnsFalseWhenNoServerAnswers()
         {
             var smtp = new SMTP("127.0.0.1", "tds@example.com", "secret", 1, false) { Subject = "s", Body = "b" };
