@@ -318,7 +318,7 @@ namespace Jalsano.TDS.DataLayer.DataObjects.MSSql
                 if (challan.ChallanPaidDate != Common.DefaultDate)
                     _command.Parameters.Add("@CHALLANPAIDDATE", SqlDbType.SmallDateTime).Value = challan.ChallanPaidDate;
                 if (challan.LastChallanPaidDate != Common.DefaultDate)
-                    _command.Parameters.Add("@LASTCHALLANPAIDDATE", SqlDbType.SmallDateTime).Value = challan.ChallanPaidDate;
+                    _command.Parameters.Add("@LASTCHALLANPAIDDATE", SqlDbType.SmallDateTime).Value = challan.LastChallanPaidDate;
                 if (challan.DateOfDebit != Common.DefaultDate)
                     _command.Parameters.Add("@DATEOFDEBIT", SqlDbType.SmallDateTime).Value = challan.DateOfDebit;
                 _command.Parameters.Add("@SECTIONID", SqlDbType.Int).Value = challan.SectionID;
@@ -528,7 +528,7 @@ namespace Jalsano.TDS.DataLayer.DataObjects.MSSql
                     }
                     if (challan.LastChallanPaidDate != Common.DefaultDate)
                     {
-                        command.Parameters.Add("@LASTCHALLANPAIDDATE", SqlDbType.SmallDateTime).Value = challan.ChallanPaidDate;
+                        command.Parameters.Add("@LASTCHALLANPAIDDATE", SqlDbType.SmallDateTime).Value = challan.LastChallanPaidDate;
                     }
                     if (challan.DateOfDebit != Common.DefaultDate)
                     {
@@ -644,7 +644,7 @@ namespace Jalsano.TDS.DataLayer.DataObjects.MSSql
                     }
                     if (challan.LastChallanPaidDate != Common.DefaultDate)
                     {
-                        command.Parameters.Add("@LASTCHALLANPAIDDATE", SqlDbType.SmallDateTime).Value = challan.ChallanPaidDate;
+                        command.Parameters.Add("@LASTCHALLANPAIDDATE", SqlDbType.SmallDateTime).Value = challan.LastChallanPaidDate;
                     }
                     if (challan.DateOfDebit != Common.DefaultDate)
                     {
@@ -1215,7 +1215,7 @@ namespace Jalsano.TDS.DataLayer.DataObjects.MSSql
                     }
                     if (challanDeductionLink.Challan.LastChallanPaidDate != Common.DefaultDate)
                     {
-                        cmd.Parameters.Add("@LASTCHALLANPAIDDATE", SqlDbType.SmallDateTime).Value = challanDeductionLink.Challan.ChallanPaidDate;
+                        cmd.Parameters.Add("@LASTCHALLANPAIDDATE", SqlDbType.SmallDateTime).Value = challanDeductionLink.Challan.LastChallanPaidDate;
                     }
                     if (challanDeductionLink.Challan.DateOfDebit != Common.DefaultDate)
                     {
@@ -1677,7 +1677,7 @@ namespace Jalsano.TDS.DataLayer.DataObjects.MSSql
                     }
                     if (challanDeductionLink.Challan.LastChallanPaidDate != Common.DefaultDate)
                     {
-                        command.Parameters.Add("@LASTCHALLANPAIDDATE", SqlDbType.SmallDateTime).Value = challanDeductionLink.Challan.ChallanPaidDate;
+                        command.Parameters.Add("@LASTCHALLANPAIDDATE", SqlDbType.SmallDateTime).Value = challanDeductionLink.Challan.LastChallanPaidDate;
                     }
                     if (challanDeductionLink.Challan.DateOfDebit != Common.DefaultDate)
                     {
