@@ -504,5 +504,16 @@ namespace Jalsano.TDS.Tests
             Assert.Equal(500000, replaced.TotalTaxableIncome);
             Assert.Single(new DeducteeFacade().GetEmployeesDetail(branch));
         }
+
+        [Fact]
+        public void A_format_004_salary_file_saves_the_lender_names()
+        {
+            int branch = DeductorJobsTests.NewBranch();
+            LORVIBEXDeduction row = Row(branch, "S" + Unique(6), 0, 1000, FormType.Form24, 2, "EMP" + Unique(6));
+            row.salary = new Salary { NameLend2 = "Lender two", NameLL2 = "Landlord two" };
+            Assert.True(new F004_ImportFacade().ImportSalaryDetails(new List<LORVIBEXDeduction> { row }, "", false));
+            MoreDetails more = new SalaryDetailsFacade().GetSalaryDetail(row.DeducteeID, branch).MoreDetails.Single();
+            Assert.Equal("Lender two", more.NameLend2);
+        }
     }
 }
