@@ -130,6 +130,18 @@ namespace Jalsano.TDS.Tests
         }
 
         [Fact]
+        public void Format005_import_stores_the_last_challan_paid_date()
+        {
+            var (branch, _) = NewBranch();
+            LORVIBEXDeduction row = Row005(branch, "L" + Unique(6), 500, "33333");
+            row.challan.LastChallanPaidDate = Paid.AddDays(3);
+            Assert.True(new F005_ImportFacade().Import(new List<LORVIBEXDeduction> { row }, true, branch, 1, 8, 2));
+            int id = Convert.ToInt32(new F005_ImportFacade().GetDeductionDetailF005(branch, 1).Rows[0]["DEDUCTIONID"]);
+            Challan challan = new ChallanFacade().GetChallanDetail(new DeductionFacade().GetDeductionDetail(id).ChallanID);
+            Assert.Equal(Paid.AddDays(3), challan.LastChallanPaidDate);
+        }
+
+        [Fact]
         public void A_format005_file_with_a_bad_row_is_not_imported_at_all()
         {
             var import = new F005_ImportFacade();
