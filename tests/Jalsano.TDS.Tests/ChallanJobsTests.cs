@@ -254,6 +254,24 @@ namespace Jalsano.TDS.Tests
             Assert.False(challans.LockUnlock(branch, form, quarter));
         }
 
+        [Fact]
+        public void A_bulk_challan_that_links_no_deduction_is_reported_unsaved()
+        {
+            var challans = new ChallanFacade();
+            int branch = DeductorJobsTests.NewBranch();
+            Assert.False(challans.SaveChallanInBulk(new List<Challan> { NewChallan(branch, 200, new DateTime(2024, 6, 7)) }));
+            Assert.Empty(challans.GetChallansBasedOnBranchFormID(branch, (int)FormType.Form26));
+        }
+
+        [Fact]
+        public void A_saved_challan_keeps_its_last_paid_date()
+        {
+            var challans = new ChallanFacade();
+            Challan challan = NewChallan(DeductorJobsTests.NewBranch(), 100, new DateTime(2024, 6, 7));
+            challan.LastChallanPaidDate = new DateTime(2024, 6, 1);
+            Assert.Equal(new DateTime(2024, 6, 1), challans.GetChallanDetail(challans.SaveChallan(challan)).LastChallanPaidDate);
+        }
+
         // ChallanFacade J3: unlinked and auto-generated challans ---------------------------------------
 
         [Fact]
