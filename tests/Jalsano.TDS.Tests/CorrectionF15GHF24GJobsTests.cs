@@ -8,6 +8,7 @@ using Jalsano.TDS.BusinessObjects;
 using Jalsano.TDS.BusinessObjects.EReturn;
 using Jalsano.TDS.BusinessObjects.EReturnF24G;
 using Jalsano.TDS.BusinessObjects.Form15GH;
+using MySqlConnector;
 using Xunit;
 
 namespace Jalsano.TDS.Tests
@@ -312,6 +313,33 @@ namespace Jalsano.TDS.Tests
             corr.ClearAndStartAgain(branch, Month, true);
             Assert.Empty(corr.GetDDODetailsFrmCorrDDODTLS(0, 10, Month, branch));
             Assert.Empty(corr.GetCorrDeductorDetailsF24G(branch, Month));
+        }
+
+        [Fact]
+        public void A_loaded_24G_header_is_stored_with_its_own_totals_counts_and_receipt()
+        {
+            int branch = DeductorJobsTests.NewBranch();
+            eReturnBatchHeaderF24G header = NewHeader(branch, "PAO " + Unique(6));
+            header.TotTaxDeductdOrCollectdAmtForm24Q = 40000; header.TotTaxRemittedAmtForm24Q = 39000;
+            header.Form27QDDOTransactionsCount = 2; header.Form27EQDDOTransactionsCount = 3;
+            header.PAORegistrationNumber = "PAO77"; header.CountOfDistinctDDOTAN = "4"; header.ReceiptNo = "R" + Unique(8);
+            Assert.True(new CorrectionFacadeF24G().SaveFVUDeductor(header));
+
+            // The loaded header's totals are read by no call; the row is read from MariaDB.
+            string port = Environment.GetEnvironmentVariable("MARIADB_PORT") ?? "13306";
+            using (var db = new MySqlConnection($"Server=127.0.0.1;Port={port};User ID=tds;Password=tds;Database=TDS"))
+            {
+                db.Open();
+                var read = new MySqlCommand("SELECT TOTTAXDEDUCTDORCOLLECTDAMTFORM24Q, TOTTAXREMITTEDAMTFORM24Q, FORM27QDDOTRANSACTIONSCOUNT," +
+                    " COUNTOFDISTINCTDDOTAN, RECEIPTNO FROM CORRF24GBATCHHEADER WHERE BRANCHID = @b", db);
+                read.Parameters.AddWithValue("@b", branch);
+                using (var row = read.ExecuteReader())
+                {
+                    Assert.True(row.Read());
+                    Assert.Equal(new object[] { 40000m, 39000m, 2, "4", header.ReceiptNo },
+                        new object[] { row.GetDecimal(0), row.GetDecimal(1), row.GetInt32(2), row.GetString(3), row.GetString(4) });
+                }
+            }
         }
 
         [Fact]
