@@ -1219,6 +1219,7 @@ namespace Jalsano.TDS.DataLayer.DataObjects.MSSql
             }
             catch (Exception dataLayerException)
             {
+                throw;
             }
         }
 
