@@ -131,6 +131,20 @@ namespace Jalsano.TDS.Tests
         }
 
         [Fact]
+        public void An_imported_challan_not_for_companies_is_not_stored_as_a_company_challan()
+        {
+            int branch = DeductorJobsTests.NewBranch();
+            eReturnBatchHeader header = NewStatement(branch, FormType.Form26, Quarter.Quarter3, "MUMF" + Unique(5) + "E");
+            eReturnChallan paid = NewChallan(header, 1, 700);
+            paid.LinkedDeductees.Add(NewDeductee(paid, header, "Payee " + Unique(6), NewPan("C"), 700));
+            header.LinkedChallans.Add(paid);
+            Assert.True(new ImportFVUFacade().ImportFvu(header));
+
+            Challan challan = new ChallanFacade().GetChallansBasedOnBranchFormID(branch, (int)FormType.Form26).Single();
+            Assert.False(new ChallanFacade().GetChallanDetail(challan.ChallanID).IsCompany);
+        }
+
+        [Fact]
         public void Importing_only_the_deductor_keeps_its_alternate_contact()
         {
             int branch = DeductorJobsTests.NewBranch();
