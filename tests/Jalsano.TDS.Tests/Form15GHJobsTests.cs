@@ -386,6 +386,22 @@ namespace Jalsano.TDS.Tests
         }
 
         [Fact]
+        public void An_import_run_under_another_culture_still_gets_its_amount()
+        {
+            var facade = new Form15GFacade();
+            int branch = DeductorJobsTests.NewBranch();
+            DateTime importedAt = DateTime.Now;
+            int detail = facade.SaveBasicDetails(New15G(branch, NewDeclarant(branch)), 1);
+            facade.SaveIncomeDetails(NewIncome(detail, "194A", 4000));
+
+            System.Globalization.CultureInfo culture = System.Globalization.CultureInfo.CurrentCulture;
+            System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("fr-FR");
+            try { new Form15GHImportFacade().UpdateAmtToIncomeAmt(importedAt, 1); }
+            finally { System.Globalization.CultureInfo.CurrentCulture = culture; }
+            Assert.Equal(4000, facade.GetBasicDetailsByDetailID(detail, branch).AmtToIncPaid);
+        }
+
+        [Fact]
         public void Existing_deductees_are_updated_from_the_imported_rows_in_one_transaction()
         {
             var import = new Form15GHImportFacade();
