@@ -230,6 +230,28 @@ namespace Jalsano.TDS.Tests
         }
 
         [Fact]
+        public void A_pay_file_row_with_no_saved_salary_does_not_stop_the_later_rows()
+        {
+            var facade = new TaxComputationFacade();
+            int comID = NewComID();
+            var (branch, deductee) = SalaryJobsTests.NewEmployee(comID);
+            string code = new CompanyFacade().GetCompanyBranch(branch).Code;
+            string refNo = new DeducteeFacade().GetEmployeeDetail(deductee).ReferenceNumber;
+            int basic = NewHead(true);
+            Assert.True(facade.SaveSalaryDetails(new List<Allowance> { Pay(basic, 40000) }, comID, 4, branch, false, FinYear));
+
+            DataTable saved = facade.GetAllSalDetailsTable(code, 4, refNo);
+            DataTable file = facade.GetAllMonthSalaryDetailsforUpdate(code, 4, refNo);
+            DataRow arrears = file.NewRow();
+            arrears.ItemArray = file.Rows[0].ItemArray;
+            arrears["SALARYHEADID"] = NewHead(true);   // a head the month has no saved row for
+            file.Rows.InsertAt(arrears, 0);
+            file.Rows[1]["GROSSAMOUNT1"] = 45000m;
+            Assert.True(facade.UpdateSalaryDetails(file, saved));
+            Assert.Equal(45000, facade.GetAllowance(4, comID, basic).GrossAmount1);
+        }
+
+        [Fact]
         public void The_taxable_income_is_read_under_the_new_branch_right_after_a_transfer()
         {
             var facade = new TaxComputationFacade();
