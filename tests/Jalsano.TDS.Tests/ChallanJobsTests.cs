@@ -426,5 +426,16 @@ namespace Jalsano.TDS.Tests
             Assert.True(oltas.DeleteExistingOLTASChallanList(branch, "2024"));
             Assert.Equal(0, oltas.GetOLTASChallanList(branch).Rows.Count);
         }
+
+        [Fact]
+        public void A_failed_OLTAS_save_keeps_the_branchs_list()
+        {
+            var oltas = new OLTASChallanFacade();
+            int branch = DeductorJobsTests.NewBranch();
+            Assert.True(oltas.SaveOLTASChallanList(branch, "2024", "0510032|150624|00042|1000", new DateTime(2024, 7, 1)));
+            // No as-on date given: the save fails and the list stays as it was.
+            Assert.False(oltas.SaveOLTASChallanList(branch, "2024", "0510032|170624|00044|300", default(DateTime)));
+            Assert.Equal("0510032|150624|00042|1000", oltas.GetOLTASChallanList(branch).Rows.Cast<DataRow>().Single()["RECORD"]);
+        }
     }
 }
