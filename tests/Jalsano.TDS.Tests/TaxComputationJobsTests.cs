@@ -143,6 +143,19 @@ namespace Jalsano.TDS.Tests
             Assert.Equal(5000, facade.GetGrossTotalIncome(comID, branch));
         }
 
+        [Fact]
+        public void A_month_delete_that_fails_keeps_the_months_rent()
+        {
+            var facade = new TaxComputationFacade();
+            int comID = NewComID();
+            var (branch, _) = SalaryJobsTests.NewEmployee(comID);
+            Assert.True(facade.SaveSalaryDetails(new List<Allowance> { Pay(NewHead(true), 50000) }, comID, 4, branch, false, FinYear));
+            Assert.True(facade.SaveHRAExemtionAmount(comID, 5, branch, new Allowance { GrossAmount1 = 8000, RentPaid = 10000 }, FinYear));
+            // Month 5 has no salary rows, so the delete fails and nothing of the month goes.
+            Assert.False(facade.DeleteSalaryDetails(comID, 5, branch, FinYear));
+            Assert.Equal(10000, facade.GetHRAAmount(comID, 5, branch).RentPaid);
+        }
+
         // J3: Chapter VI-A, 80C and perquisites ----------------------------------------------------------
 
         [Fact]
