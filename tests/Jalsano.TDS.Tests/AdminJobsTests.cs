@@ -468,6 +468,20 @@ namespace Jalsano.TDS.Tests
             Assert.Equal(3, pdf.GetPDFTaxablePerquisitesData().Single(p => p.COMID == comID).PerkID);
         }
 
+        [Fact]
+        public void The_certificate_shows_the_deductible_80CCD2_amount()
+        {
+            var (branch, employee) = SalaryJobsTests.NewEmployee();
+            Assert.True(new SalaryDetailsFacade().SaveSalaryDetail(new SalaryDetails
+            {
+                SalaryDetailID = -1, DeducteeID = employee, BranchID = branch, BasicSalary = 600000, GrossSalary = 600000,
+                Section16Details = new List<Section16Details>(), Section10Details = new List<Section10Details>(),
+                ChapterVIADetails = new List<ChapterVIADetails> { new ChapterVIADetails { SalarySectionID = 21, GrossAmount = 90000, QualifyingAmount = 90000, DeductibleAmount = 60000 } },
+                C80CDetails = new List<CVIA80C>(), ReliefUS89Details = new List<ReliefUS89Details>()
+            }) > 0);
+            Assert.Equal(60000, new PDFSigningFacade().GetForm16PdfSalaryDetail(branch).Single().ChapterVIADetails.Single().DeductibleAmount);
+        }
+
         // AuditFacade -----------------------------------------------------------------------------
 
         [Fact]
