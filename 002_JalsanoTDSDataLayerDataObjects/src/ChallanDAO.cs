@@ -1019,9 +1019,9 @@ namespace Jalsano.TDS.DataLayer.DataObjects
     /// <returns></returns>
     private string AutoCompleteItem(string value, string id)
     {
-      // The doubled braces emit literal braces, and both values are inserted as they are. For
-      // example, value "12" and id "7;X" give {"First":"12","Second":"7;X"}.
-      return string.Format("{{\"First\":\"{0}\",\"Second\":\"{1}\"}}", value, id);
+      // The doubled braces emit literal braces, and both values are escaped as JSON
+      // string content. For example, value "12" and id "7;X" give {"First":"12","Second":"7;X"}.
+      return string.Format("{{\"First\":\"{0}\",\"Second\":\"{1}\"}}", System.Web.HttpUtility.JavaScriptStringEncode(value), System.Web.HttpUtility.JavaScriptStringEncode(id));
     }
 
     /// <summary>
