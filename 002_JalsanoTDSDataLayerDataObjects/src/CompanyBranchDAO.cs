@@ -207,9 +207,8 @@ namespace Jalsano.TDS.DataLayer.DataObjects
         private string AutoCompleteItem(string value, string id)
         {
             // Builds a JSON-shaped string with First holding the value and Second holding the id.
-            // The value is concatenated as is, so a name containing a double quote or backslash
-            // yields malformed JSON.
-            return @"{""First"":""" + value + @""",""Second"":""" + id + @"""}";
+            // Both are escaped as JSON string content.
+            return @"{""First"":""" + System.Web.HttpUtility.JavaScriptStringEncode(value) + @""",""Second"":""" + System.Web.HttpUtility.JavaScriptStringEncode(id) + @"""}";
         }
         #endregion
     }
