@@ -1012,12 +1012,11 @@ namespace Jalsano.TDS.DataLayer.DataObjects
 
         /// <summary>
         /// This builds a JSON-like pair of the form {"First":value,"Second":id} for the
-        /// autocomplete lists. The values are inserted without escaping, so a quote or backslash in
-        /// a name ends up in the output as is.
+        /// autocomplete lists. The values are escaped as JSON string content.
         /// </summary>
         private string AutoCompleteItem(string value, string id)
         {
-            string item = string.Format("{{\"First\":\"{0}\",\"Second\":\"{1}\"}}", value, id);
+            string item = string.Format("{{\"First\":\"{0}\",\"Second\":\"{1}\"}}", System.Web.HttpUtility.JavaScriptStringEncode(value), System.Web.HttpUtility.JavaScriptStringEncode(id));
 
             return item;
         }
