@@ -363,9 +363,8 @@ namespace Jalsano.TDS.DataLayer.DataObjects
         private string AutoCompleteItem(string value, string id)
         {
             // The doubled braces are format escapes that produce literal { and }. The name and id
-            // are inserted without escaping, so a quote or backslash in a name yields invalid
-            // JSON.
-            return string.Format("{{\"First\":\"{0}\",\"Second\":\"{1}\"}}", value, id);
+            // are escaped as JSON string content.
+            return string.Format("{{\"First\":\"{0}\",\"Second\":\"{1}\"}}", System.Web.HttpUtility.JavaScriptStringEncode(value), System.Web.HttpUtility.JavaScriptStringEncode(id));
         }
     }
 }
