@@ -493,9 +493,9 @@ namespace Jalsano.TDS.DataLayer.DataObjects
         private string AutoCompleteItem(string value, string id)
         {
             // Doubled braces are literal braces in string.Format. For example, value "ABC" and id
-            // "12" give {"First":"ABC","Second":"12"}. Both values go in exactly as passed, with
-            // no escaping.
-            return string.Format("{{\"First\":\"{0}\",\"Second\":\"{1}\"}}", value, id);
+            // "12" give {"First":"ABC","Second":"12"}. Both values are escaped as JSON
+            // string content.
+            return string.Format("{{\"First\":\"{0}\",\"Second\":\"{1}\"}}", System.Web.HttpUtility.JavaScriptStringEncode(value), System.Web.HttpUtility.JavaScriptStringEncode(id));
         }
 
         /// <summary>
