@@ -169,12 +169,12 @@ namespace Jalsano.TDS.DataLayer.DataObjects
         }
 
         /// <summary>
-        /// The name and id are inserted without escaping. For example, "Main" and "4" give
+        /// The name and id are escaped as JSON string content. For example, "Main" and "4" give
         /// {"First":"Main","Second":"4"}.
         /// </summary>
         private string AutoCompleteItem(string value, string id)
         {
-            return string.Format("{{\"First\":\"{0}\",\"Second\":\"{1}\"}}", value, id); 
+            return string.Format("{{\"First\":\"{0}\",\"Second\":\"{1}\"}}", System.Web.HttpUtility.JavaScriptStringEncode(value), System.Web.HttpUtility.JavaScriptStringEncode(id)); 
         }
 
 
