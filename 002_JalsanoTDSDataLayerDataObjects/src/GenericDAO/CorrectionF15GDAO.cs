@@ -405,9 +405,8 @@ namespace Jalsano.TDS.DataLayer.DataObjects.GenericDAO
         {
             // Builds a JSON-shaped object string, e.g. value "A" and id "7" give
             // {"First":"A","Second":"7"}. The doubled braces are literal braces in string.Format,
-            // and the values are inserted as-is, so a quote or backslash in a name lands unescaped
-            // in the output.
-            return string.Format("{{\"First\":\"{0}\",\"Second\":\"{1}\"}}", value, id);
+            // and the values are escaped as JSON string content.
+            return string.Format("{{\"First\":\"{0}\",\"Second\":\"{1}\"}}", System.Web.HttpUtility.JavaScriptStringEncode(value), System.Web.HttpUtility.JavaScriptStringEncode(id));
         }
 
         /// <summary>
