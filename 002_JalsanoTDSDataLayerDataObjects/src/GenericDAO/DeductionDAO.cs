@@ -1122,11 +1122,11 @@ namespace Jalsano.TDS.DataLayer.DataObjects.GenericDAO
 
         /// <summary>
         /// Builds one JSON-shaped autocomplete entry. For value "Audit" and id "7", the result is
-        /// {"First":"Audit","Second":"7"}. Both strings are inserted as they are.
+        /// {"First":"Audit","Second":"7"}. Both strings are escaped as JSON string content.
         /// </summary>
         private string AutoCompleteItem(string value, string id)
         {
-            return string.Format("{{\"First\":\"{0}\",\"Second\":\"{1}\"}}", value, id);
+            return string.Format("{{\"First\":\"{0}\",\"Second\":\"{1}\"}}", System.Web.HttpUtility.JavaScriptStringEncode(value), System.Web.HttpUtility.JavaScriptStringEncode(id));
         }
 
         /// <summary>
