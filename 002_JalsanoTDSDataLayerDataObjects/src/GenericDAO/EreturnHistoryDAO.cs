@@ -43,9 +43,9 @@ namespace Jalsano.TDS.DataLayer.DataObjects.GenericDAO
         private string AutoCompleteItem(string value, string id)
         {
             // Builds one JSON-like item per branch, e.g. name "Pune" and id 7 give
-            // {"First":"Pune","Second":"7"}. Values are inserted as-is, so a quote or backslash in
-            // a branch name is not escaped.
-            return string.Format("{{\"First\":\"{0}\",\"Second\":\"{1}\"}}", value, id);
+            // {"First":"Pune","Second":"7"}. Values are escaped as JSON string
+            // content.
+            return string.Format("{{\"First\":\"{0}\",\"Second\":\"{1}\"}}", System.Web.HttpUtility.JavaScriptStringEncode(value), System.Web.HttpUtility.JavaScriptStringEncode(id));
         }
         #endregion
     }
