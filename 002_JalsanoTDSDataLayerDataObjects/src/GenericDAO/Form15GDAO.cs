@@ -125,7 +125,7 @@ namespace Jalsano.TDS.DataLayer.DataObjects.GenericDAO
        {
            // The braces are doubled because String.Format treats single braces as placeholders.
            // Calling it with ("RAM", "12") yields {"First":"RAM","Second":"12"}.
-           String item = String.Format("{{\"First\":\"{0}\",\"Second\":\"{1}\"}}", value, id);
+           String item = String.Format("{{\"First\":\"{0}\",\"Second\":\"{1}\"}}", System.Web.HttpUtility.JavaScriptStringEncode(value), System.Web.HttpUtility.JavaScriptStringEncode(id));
            return item;
        }
        protected List<IncomeDetails> GetIncomeDetailsFromReader(DbDataReader reader)
