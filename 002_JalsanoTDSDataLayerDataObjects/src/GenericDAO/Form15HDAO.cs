@@ -166,7 +166,7 @@ namespace Jalsano.TDS.DataLayer.DataObjects.GenericDAO
         /// </summary>
         private string AutoCompleteItem(string value, string id)
         {
-            return string.Format("{{\"First\":\"{0}\",\"Second\":\"{1}\"}}", value, id);
+            return string.Format("{{\"First\":\"{0}\",\"Second\":\"{1}\"}}", System.Web.HttpUtility.JavaScriptStringEncode(value), System.Web.HttpUtility.JavaScriptStringEncode(id));
         }
 
         /// <summary>
