@@ -509,8 +509,8 @@ namespace Jalsano.TDS.DataLayer.DataObjects.GenericDAO
             {
                 // The doubled braces in the format string produce literal braces. For value "abc"
                 // and id "7" the result is {"First":"abc","Second":"7"}. The value and id are
-                // inserted as they are, and nothing separates one item from the next.
-                return string.Format(@"{{""First"":""{0}"",""Second"":""{1}""}}", value, id);
+                // escaped as JSON string content, and nothing separates one item from the next.
+                return string.Format(@"{{""First"":""{0}"",""Second"":""{1}""}}", System.Web.HttpUtility.JavaScriptStringEncode(value), System.Web.HttpUtility.JavaScriptStringEncode(id));
             }
 
             #endregion
