@@ -230,9 +230,9 @@ namespace Jalsano.TDS.DataLayer.DataObjects.GenericDAO
         /// <returns>string</returns>
         private string AutoCompleteItem(string value, string id)
         {
-            // Builds {"First":"name","Second":"id"} with plain formatting and no escaping, so a
-            // quote or backslash in a deductor name yields invalid JSON.
-            return string.Format("{{\"First\":\"{0}\",\"Second\":\"{1}\"}}", value, id);
+            // Builds {"First":"name","Second":"id"} with both values escaped as JSON string
+            // content.
+            return string.Format("{{\"First\":\"{0}\",\"Second\":\"{1}\"}}", HttpUtility.JavaScriptStringEncode(value), HttpUtility.JavaScriptStringEncode(id));
         }
 
         #endregion
