@@ -57,8 +57,8 @@ namespace Jalsano.TDS.DataLayer.DataObjects.MSSql
         string AutoCompleteItem(string value, string id)
         {
             // Doubled braces emit literal braces, so "Ann" and 7 become
-            // {"First":"Ann","Second":"7"}. Quotes inside the name are not escaped.
-            return string.Format("{{\"First\":\"{0}\",\"Second\":\"{1}\"}}", value, id);
+            // {"First":"Ann","Second":"7"}. Both are escaped as JSON string content.
+            return string.Format("{{\"First\":\"{0}\",\"Second\":\"{1}\"}}", System.Web.HttpUtility.JavaScriptStringEncode(value), System.Web.HttpUtility.JavaScriptStringEncode(id));
         }
 
 
