@@ -657,13 +657,13 @@ namespace Jalsano.TDS.DataLayer.DataObjects.MSSql
        }
 
        /// <summary>
-       /// Builds {"First":"&lt;value&gt;","Second":"&lt;id&gt;"} by plain string formatting, so the
-       /// values are inserted without any escaping. For example, value "E12" and id "Ram" give
+       /// Builds {"First":"&lt;value&gt;","Second":"&lt;id&gt;"} with the values escaped
+       /// as JSON string content. For example, value "E12" and id "Ram" give
        /// {"First":"E12","Second":"Ram"}.
        /// </summary>
        private string AutoCompleteItem(string value, string id)
        {
-           return string.Format("{{\"First\":\"{0}\",\"Second\":\"{1}\"}}", value, id);
+           return string.Format("{{\"First\":\"{0}\",\"Second\":\"{1}\"}}", System.Web.HttpUtility.JavaScriptStringEncode(value), System.Web.HttpUtility.JavaScriptStringEncode(id));
        }
 
        /// <summary>Gets the salary employee ids based on its reference number.</summary>
