@@ -324,8 +324,8 @@ namespace Jalsano.TDS.DataLayer.DataObjects.MSSql
         private string AutoCompleteCustomer(string value, string branch)
         {
             // Double braces are literal braces in string.Format. For example, ("Ravi","Main")
-            // gives {"First":"Ravi","Second":"Main"}. The values are inserted as they are.
-            return string.Format("{{\"First\":\"{0}\",\"Second\":\"{1}\"}}", value, branch);
+            // gives {"First":"Ravi","Second":"Main"}. The values are escaped as JSON string content.
+            return string.Format("{{\"First\":\"{0}\",\"Second\":\"{1}\"}}", System.Web.HttpUtility.JavaScriptStringEncode(value), System.Web.HttpUtility.JavaScriptStringEncode(branch));
         }
 
 
@@ -401,7 +401,7 @@ namespace Jalsano.TDS.DataLayer.DataObjects.MSSql
         {
             // Same {"First":...,"Second":...} layout as AutoCompleteCustomer. For example,
             // ("AB123","North") gives {"First":"AB123","Second":"North"}.
-            return string.Format("{{\"First\":\"{0}\",\"Second\":\"{1}\"}}", value, comRateName);
+            return string.Format("{{\"First\":\"{0}\",\"Second\":\"{1}\"}}", System.Web.HttpUtility.JavaScriptStringEncode(value), System.Web.HttpUtility.JavaScriptStringEncode(comRateName));
         }
 
 
@@ -479,7 +479,7 @@ namespace Jalsano.TDS.DataLayer.DataObjects.MSSql
             // {"First":"P01"}.
             if (value != "")
             {
-                return string.Format("{{\"First\":\"{0}\"}}", value);
+                return string.Format("{{\"First\":\"{0}\"}}", System.Web.HttpUtility.JavaScriptStringEncode(value));
             }
             else
             {
