@@ -247,7 +247,7 @@ namespace Jalsano.TDS.DataLayer.DataObjects
             // Builds a two-field item string. For example, value "X" and id "12;3;True" give
             // {"First":"X","Second":"12;3;True"}. Braces are doubled because string.Format treats
             // a single brace as a placeholder.
-            return string.Format("{{\"First\":\"{0}\",\"Second\":\"{1}\"}}", value, id);
+            return string.Format("{{\"First\":\"{0}\",\"Second\":\"{1}\"}}", System.Web.HttpUtility.JavaScriptStringEncode(value), System.Web.HttpUtility.JavaScriptStringEncode(id));
         }
 
         protected virtual List<NonEmployee> GetNonEmployeeCollectionBulkDelete(DbDataReader reader)
