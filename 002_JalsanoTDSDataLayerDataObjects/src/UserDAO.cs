@@ -192,9 +192,8 @@ namespace Jalsano.TDS.DataLayer.DataObjects
             {
                 while (reader.Read())
                 {
-                    // The branch name goes into the JSON string as-is, unlike the non-employee
-                    // names, which have their double quotes replaced. A branch named Main with ID
-                    // 5 gives {"First":"Main","Second":"5"}.
+                    // The branch name is escaped as JSON string content. A branch named Main
+                    // with ID 5 gives {"First":"Main","Second":"5"}.
                     branches.Add(AutoCompleteItem(reader["BRANCHNAME"].ToString(), Convert.ToString(reader["BRANCHID"])));
                 }
             }
@@ -207,7 +206,7 @@ namespace Jalsano.TDS.DataLayer.DataObjects
         /// </summary>
         private String AutoCompleteItem(String value, String id)
         {
-            String item = String.Format("{{\"First\":\"{0}\",\"Second\":\"{1}\"}}", value, id);
+            String item = String.Format("{{\"First\":\"{0}\",\"Second\":\"{1}\"}}", System.Web.HttpUtility.JavaScriptStringEncode(value), System.Web.HttpUtility.JavaScriptStringEncode(id));
             return item;
         }
 
