@@ -146,6 +146,15 @@ namespace Jalsano.TDS.Tests
         }
 
         [Fact]
+        public void A_quote_in_a_branch_name_is_escaped_in_the_autocomplete_item()
+        {
+            string code = "Q" + Unique(7);
+            int zone = SaveBranch(code, zonal: true, name: "O\"Neil " + code);
+            Assert.Equal(new[] { "{\"First\":\"O\\\"Neil " + code + "\",\"Second\":\"" + zone + "\"}" },
+                         new CompanyFacade().GetZOBranchesForAutoComplete("O\"Neil " + code, 10));
+        }
+
+        [Fact]
         public void A_changed_code_is_renamed_in_the_year_databases()
         {
             // UpdateCompanyBranchDetail cuts a four-digit year off the catalog, so it runs on a
