@@ -225,6 +225,8 @@ namespace Jalsano.TDS.DataLayer.DataObjects.MSSql
                         command.Parameters.Add("@AMTREPAID", System.Data.SqlDbType.Decimal).Value = moreDetails.ContributionRepaid;
                         command.Parameters.Add("@SAFTAXRATE", System.Data.SqlDbType.Decimal).Value = moreDetails.AverageTaxRate;
                         command.Parameters.Add("@SAFTAXDEDUCTED", System.Data.SqlDbType.Decimal).Value = moreDetails.TaxDeducted;
+                        // The procedure takes one set of these parameters, so only the first item is sent.
+                        break;
                     }
                 }
                 // The ID used for all child rows comes from this scalar result. Any non-numeric
