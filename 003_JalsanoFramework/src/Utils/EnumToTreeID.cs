@@ -63,7 +63,7 @@ namespace Jalsano.Framework.Utils
             }
             else
             {
-                hrp.HumanReadableName = resourceManager.GetString(FormatEnumValue(enumType, hrp.Value));
+                hrp.HumanReadableName = resourceManager.GetString(FormatEnumValue(enumType, hrp.Value), cultureInfo);
                 if (null == hrp.HumanReadableName && null != hra)
                 {
                     hrp.HumanReadableName = resourceManager.GetString(hra.ResourceName, cultureInfo);
