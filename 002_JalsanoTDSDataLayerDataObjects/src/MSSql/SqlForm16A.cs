@@ -707,10 +707,10 @@ namespace Jalsano.TDS.DataLayer.DataObjects.MSSql
             cmd.Parameters.Add("@FORMID", SqlDbType.Int).Value = formid;
             cmd.Parameters.Add("@QUARTER", SqlDbType.Int).Value = quarter;
             cmd.Parameters.Add("@ISREQACTIVE", SqlDbType.Int).Value = isreqactive;
-            // filePath is declared as SqlDbType.Char with no size, and financialYear is accepted
-            // but not sent to this procedure.
+            // filePath is declared as SqlDbType.Char with no size; financialYear picks the year's
+            // database, as for GetFileDownloadStatus.
             cmd.Parameters.Add("@FILEPATH", SqlDbType.Char).Value = filePath;
-            int recordCount = DB.ExecuteNonQuery(cmd);
+            int recordCount = DB.ExecuteNonQuery(cmd, financialYear);
             return recordCount;
            
         }
