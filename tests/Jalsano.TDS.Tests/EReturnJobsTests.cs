@@ -401,6 +401,15 @@ namespace Jalsano.TDS.Tests
             Assert.Equal(new[] { good }, BranchIDs(er.GetBulkEreturnISREQCheck(true, parent)));
         }
 
+        [Fact]
+        public void A_process_marker_is_read_from_the_year_it_was_saved_in()
+        {
+            var er = new EReturnFacade();
+            int branch = DeductorJobsTests.NewBranch();
+            Assert.Equal(1, er.SaveRemoveProcessID(branch, Form26, Q1, 4712, 2024, true));
+            Assert.Equal(4712, Convert.ToInt32(er.GetProcessID(branch, Form26, Q1, 2024).Rows.Cast<DataRow>().Single()["PROCESSID"]));
+        }
+
         private static int[] BranchIDs(DataTable table) => table.Rows.Cast<DataRow>().Select(r => Convert.ToInt32(r["BRANCHID"])).ToArray();
 
         // J5: TRACES ----------------------------------------------------------------------------------------
