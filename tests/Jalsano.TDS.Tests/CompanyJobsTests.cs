@@ -556,6 +556,12 @@ namespace Jalsano.TDS.Tests
             }
         }
 
+        [Fact]
+        public void An_unreachable_PAN_service_gives_NOINTERNET()
+        {
+            Assert.Equal("NOINTERNET", new CommonFacade().VerifyPANFromNSDL("ABCPE1234F"));
+        }
+
         /// <summary>Runs stubs/PanService (built by the solution) on 127.0.0.1 for one test.</summary>
         private sealed class PanServiceProcess : IDisposable
         {
