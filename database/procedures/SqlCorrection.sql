@@ -1,5 +1,5 @@
--- Procedures called by SqlCorrection (002/MSSql/SqlCorrection.cs, SqlCorrection.2.cs ..
--- SqlCorrection.9.cs, SQLCorrection.10.cs): the correction of a filed 24Q/26Q/27Q statement.
+-- Procedures called by SqlCorrection (002/MSSql/SqlCorrection.cs and its SqlCorrection.<part>.cs
+-- pieces): the correction of a filed 24Q/26Q/27Q statement.
 -- The workspace of one branch, form and quarter lives in database/tables/correction.sql
 -- (CORRBATCHHEADER, CORRCHALLAN, CORRDEDUCTEE, CORRDEDUCTION, CORRSALARY, CORRECTIONDETAILS); the
 -- receipt numbers in core ACKNOWLEDGEMENT / REVACKNOWLEDGEMENT. CORRECTIONSTATUS: 1 = as loaded,
