@@ -132,7 +132,7 @@ namespace Jalsano.TDS.DataLayer.DataObjects.MSAccess
                     cmd.Parameters.Clear();
                     cmd.Parameters.Add("@BRANCHID", SqlDbType.Int).Value = branchId;
                     // Vouchers read from FORM24CDR are always saved under form id 1.
-                    cmd.Parameters.Add("@FORMID", SqlDbType.Int).Value = (Int16)1;
+                    cmd.Parameters.Add("@FORMID", SqlDbType.Int).Value = (short)FormType.Form24;
                     cmd.Parameters.Add("@QUARTER", SqlDbType.TinyInt).Value = (Int16)accessChallan.Quarter;
                     cmd.Parameters.Add("@CHALLANID", SqlDbType.Int).Value = accessChallan.ChallanID;
                     cmd.Parameters.Add("@ERETURNID", SqlDbType.TinyInt).Value = accessChallan.EReturnID;

@@ -150,7 +150,7 @@ LEFT JOIN BRANCHCODE B ON C.BANKBRCODE=B.BRANCHCODE");
                     cmd.Parameters.Add("@BRANCHID", SqlDbType.Int).Value = this.branchId;
                     cmd.Parameters.Add("@QUARTER", SqlDbType.TinyInt).Value = (short)cd.Quarter;
                     // Form No 2 is the form this table holds, as the method summary states.
-                    cmd.Parameters.Add("@FORMID", SqlDbType.Int).Value = (short)2;
+                    cmd.Parameters.Add("@FORMID", SqlDbType.Int).Value = (short)FormType.Form26;
                     cmd.Parameters.Add("@ERETURNID", SqlDbType.TinyInt).Value = cd.EReturnID;
                     cmd.Parameters.Add("@LINKDEDCOUNT", SqlDbType.TinyInt).Value = cd.LinkDeductionCount;
                     cmd.Parameters.Add("@ISNILCHALLAN", SqlDbType.VarChar).Value = cd.IsNillChallan;
