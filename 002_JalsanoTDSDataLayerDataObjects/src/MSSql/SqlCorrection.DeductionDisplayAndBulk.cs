@@ -88,7 +88,7 @@ namespace Jalsano.TDS.DataLayer.DataObjects.MSSql
             cmd.CommandType = CommandType.StoredProcedure;
             // Form ID 1 uses the Form 24 count procedure; every other form ID uses the Form 26/27
             // one.
-            cmd.CommandText = (formID == 1 ?
+            cmd.CommandText = (formID == (int)FormType.Form24 ?
                     "USP_TDS_GetForm24UpdatedDedsCount" : "USP_TDS_GetForm2627UpdatedDedsCount");
             cmd.Parameters.Add("@BRANCHID", SqlDbType.Int).Value = branchID;
             cmd.Parameters.Add("@FORMID", SqlDbType.Int).Value = formID;
@@ -465,7 +465,7 @@ namespace Jalsano.TDS.DataLayer.DataObjects.MSSql
             DbCommand cmd = new SqlCommand();
             // Form ID 1 selects the Form 24 procedure; every other form ID selects the Form 26/27
             // update-and-delete procedure.
-            cmd.CommandText = (formID == 1 ?
+            cmd.CommandText = (formID == (int)FormType.Form24 ?
                   "USP_TDS_GetForm24CorrUpdatedDeductions" : "USP_TDS_GetForm2627UpdatedDeductionsUpdateDeleteBulk");
             cmd.CommandType = CommandType.StoredProcedure;
             SqlParameter[] parameters = new SqlParameter[]
@@ -506,7 +506,7 @@ namespace Jalsano.TDS.DataLayer.DataObjects.MSSql
             DbCommand cmd = new SqlCommand();
             // For form ID 1 the command text is empty, so only the Form 26/27 count procedure has
             // a name here.
-            cmd.CommandText = (formID == 1 ?
+            cmd.CommandText = (formID == (int)FormType.Form24 ?
                  "" : "USP_TDS_GetForm2627UpdatedDeductionsUpdateDeleteBulkCount");
             cmd.CommandType = CommandType.StoredProcedure;
             SqlParameter[] parameters = new SqlParameter[]
@@ -635,7 +635,7 @@ namespace Jalsano.TDS.DataLayer.DataObjects.MSSql
                         _deducteeSlNo = Common.ConvertToInt(_ssqlCommand.ExecuteScalar());
 
                     }
-                    else if (_form26Deductees.FormID == 2 || _form26Deductees.FormID == 3)     // 2-26,3-27
+                    else if (_form26Deductees.FormID == (int)FormType.Form26 || _form26Deductees.FormID == (int)FormType.Form27)
                     {
 
                         _ssqlCommand.Parameters.Clear();
@@ -648,8 +648,8 @@ namespace Jalsano.TDS.DataLayer.DataObjects.MSSql
                         _ssqlCommand.Parameters.Add("@NAME", SqlDbType.VarChar).Value = _form26Deductees.DeducteeName;
                         // Exactly one of the two applicability flags is set, taken from the form
                         // ID: 2 sets the Form 26 flag and 3 sets the Form 27 flag.
-                        _ssqlCommand.Parameters.Add("@ISAPPLICABLE26", SqlDbType.Bit).Value = (_form26Deductees.FormID == 2) ? true : false;
-                        _ssqlCommand.Parameters.Add("@ISAPPLICABLE27", SqlDbType.Bit).Value = (_form26Deductees.FormID == 3) ? true : false;
+                        _ssqlCommand.Parameters.Add("@ISAPPLICABLE26", SqlDbType.Bit).Value = (_form26Deductees.FormID == (int)FormType.Form26) ? true : false;
+                        _ssqlCommand.Parameters.Add("@ISAPPLICABLE27", SqlDbType.Bit).Value = (_form26Deductees.FormID == (int)FormType.Form27) ? true : false;
                         _ssqlCommand.Parameters.Add("@PAN", SqlDbType.VarChar).Value = _form26Deductees.PAN;
                         // The same PAN is sent both as the current and as the last PAN.
                         _ssqlCommand.Parameters.Add("@LASTPAN", SqlDbType.VarChar).Value = _form26Deductees.PAN;
@@ -748,7 +748,7 @@ namespace Jalsano.TDS.DataLayer.DataObjects.MSSql
             DbCommand cmd = new SqlCommand();
             // Form ID 1 selects the Form 24 procedure; every other form ID selects the Form 26/27
             // delete procedure.
-            cmd.CommandText = (formID == 1 ?
+            cmd.CommandText = (formID == (int)FormType.Form24 ?
                    "USP_TDS_GetForm24UpdatedDeductions" : "USP_TDS_GetForm2627UpdatedDeductionsDeleteBulk");
             cmd.CommandType = CommandType.StoredProcedure;
             SqlParameter[] parameters = new SqlParameter[]

@@ -26,7 +26,7 @@ namespace Jalsano.TDS.DataLayer.DataObjects.MSSql
             // procedure.
             var command = new SqlCommand
                               {
-                                  CommandText = formID == 1 ? "USP_TDS_GetForm24ExistingDeds" : "USP_TDS_GetForm2627ExistingDeds",
+                                  CommandText = formID == (int)FormType.Form24 ? "USP_TDS_GetForm24ExistingDeds" : "USP_TDS_GetForm2627ExistingDeds",
                                   CommandType = CommandType.StoredProcedure
                               };
             // Paging is by start row and page size; the count method below takes the same filters
@@ -64,7 +64,7 @@ namespace Jalsano.TDS.DataLayer.DataObjects.MSSql
             int count = 0;
             var command = new SqlCommand()
                               {
-                                  CommandText = formID == 1 ? "USP_TDS_GetForm24ExistingDedsCount" : "USP_TDS_GetForm2627ExistingDedsCount",
+                                  CommandText = formID == (int)FormType.Form24 ? "USP_TDS_GetForm24ExistingDedsCount" : "USP_TDS_GetForm2627ExistingDedsCount",
                                   CommandType = CommandType.StoredProcedure
                               };
             var parameters = new[]
@@ -96,7 +96,7 @@ namespace Jalsano.TDS.DataLayer.DataObjects.MSSql
             SqlCommand command = new SqlCommand()
                 {
                     CommandText =
-                        formID == 1 ? "USP_TDS_GetForm24UpdatedDeductions" : "USP_TDS_GetForm2627UpdatedDeductions",
+                        formID == (int)FormType.Form24 ? "USP_TDS_GetForm24UpdatedDeductions" : "USP_TDS_GetForm2627UpdatedDeductions",
                     CommandType = CommandType.StoredProcedure
                 };
 

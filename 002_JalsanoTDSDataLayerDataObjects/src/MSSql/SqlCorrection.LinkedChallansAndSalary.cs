@@ -286,8 +286,8 @@ namespace Jalsano.TDS.DataLayer.DataObjects.MSSql
                 command.Parameters.Add("@BRANCHID", SqlDbType.Int).Value = salaryDetail.BranchID;
                 // Form and quarter are fixed for salary corrections, whatever values the caller's
                 // object carries.
-                command.Parameters.Add("@FORMID", SqlDbType.Int).Value = 1;
-                command.Parameters.Add("@QUARTER", SqlDbType.Int).Value = 4;
+                command.Parameters.Add("@FORMID", SqlDbType.Int).Value = (int)FormType.Form24;
+                command.Parameters.Add("@QUARTER", SqlDbType.Int).Value = (int)Quarter.Quarter4;
                 command.Parameters.Add("@DEDUCTEESERIALNO", SqlDbType.Int).Value = salaryDetail.EmployeeSerialNo;
                 command.Parameters.Add("@DEDUCTEEID", SqlDbType.Int).Value = salaryDetail.DeducteeID;
                 command.Parameters.Add("@NAME", SqlDbType.VarChar).Value = salaryDetail.EmployeeName;
