@@ -601,10 +601,10 @@ namespace Jalsano.TDS.DataLayer.DataObjects.MSSql
 
             try
             {
-                SqlCommand _ssqlCommand = new SqlCommand();
-                _ssqlCommand.CommandType = System.Data.CommandType.StoredProcedure;
-                _ssqlCommand.Connection = _conn;
-                _ssqlCommand.Transaction = _trans;
+                SqlCommand _sqlCommand = new SqlCommand();
+                _sqlCommand.CommandType = System.Data.CommandType.StoredProcedure;
+                _sqlCommand.Connection = _conn;
+                _sqlCommand.Transaction = _trans;
                 int _deducteeSlNo;
                 // Every row is saved through the same command and transaction, so one failing row
                 // rolls back the whole import and the method returns false; rows saved earlier in
@@ -619,91 +619,91 @@ namespace Jalsano.TDS.DataLayer.DataObjects.MSSql
                     // Form27 is saved as an employee even if its FormID is 2 or 3.
                     if (_form26Deductees.FormType == FormType.Form27 )
                     {
-                        _ssqlCommand.Parameters.Clear();
-                        _ssqlCommand.CommandText = "USP_TDS_SaveCorrEmployee";
-                        _ssqlCommand.Parameters.Add("@BRANCHID", SqlDbType.Int).Value = _form26Deductees.BranchID;
-                        _ssqlCommand.Parameters.Add("@FORMID", SqlDbType.Int).Value = _form26Deductees.FormID;
-                        _ssqlCommand.Parameters.Add("@QUARTER", SqlDbType.Int).Value = _form26Deductees.Quarter;
-                        _ssqlCommand.Parameters.Add("@DEDUCTEESERIALNO", SqlDbType.Int).Value = _form26Deductees.DeducteeSerialNo;
-                        _ssqlCommand.Parameters.Add("@DEDUCTEEID", SqlDbType.Int).Value = _form26Deductees.DeducteeID;
-                        _ssqlCommand.Parameters.Add("@NAME", SqlDbType.VarChar).Value = _form26Deductees.DeducteeName;
-                        _ssqlCommand.Parameters.Add("@PAN", SqlDbType.VarChar).Value = _form26Deductees.PAN;
+                        _sqlCommand.Parameters.Clear();
+                        _sqlCommand.CommandText = "USP_TDS_SaveCorrEmployee";
+                        _sqlCommand.Parameters.Add("@BRANCHID", SqlDbType.Int).Value = _form26Deductees.BranchID;
+                        _sqlCommand.Parameters.Add("@FORMID", SqlDbType.Int).Value = _form26Deductees.FormID;
+                        _sqlCommand.Parameters.Add("@QUARTER", SqlDbType.Int).Value = _form26Deductees.Quarter;
+                        _sqlCommand.Parameters.Add("@DEDUCTEESERIALNO", SqlDbType.Int).Value = _form26Deductees.DeducteeSerialNo;
+                        _sqlCommand.Parameters.Add("@DEDUCTEEID", SqlDbType.Int).Value = _form26Deductees.DeducteeID;
+                        _sqlCommand.Parameters.Add("@NAME", SqlDbType.VarChar).Value = _form26Deductees.DeducteeName;
+                        _sqlCommand.Parameters.Add("@PAN", SqlDbType.VarChar).Value = _form26Deductees.PAN;
 
                         // The deductee serial number returned by the procedure links the deduction
                         // saved next to this deductee; a null or non-numeric result becomes
                         // whatever Common.ConvertToInt gives for it.
-                        _deducteeSlNo = Common.ConvertToInt(_ssqlCommand.ExecuteScalar());
+                        _deducteeSlNo = Common.ConvertToInt(_sqlCommand.ExecuteScalar());
 
                     }
                     else if (_form26Deductees.FormID == (int)FormType.Form26 || _form26Deductees.FormID == (int)FormType.Form27)
                     {
 
-                        _ssqlCommand.Parameters.Clear();
-                        _ssqlCommand.CommandText = "USP_TDS_SaveCorrNonEmployee";
-                        _ssqlCommand.Parameters.Add("@BRANCHID", SqlDbType.Int).Value = _form26Deductees.BranchID;
-                        _ssqlCommand.Parameters.Add("@FORMID", SqlDbType.Int).Value = _form26Deductees.FormID;
-                        _ssqlCommand.Parameters.Add("@QUARTER", SqlDbType.Int).Value = _form26Deductees.Quarter;
-                        _ssqlCommand.Parameters.Add("@DEDUCTEESERIALNO", SqlDbType.Int).Value = _form26Deductees.DeducteeSerialNo;
-                        _ssqlCommand.Parameters.Add("@DEDUCTEEID", SqlDbType.Int).Value = _form26Deductees.DeducteeID;
-                        _ssqlCommand.Parameters.Add("@NAME", SqlDbType.VarChar).Value = _form26Deductees.DeducteeName;
+                        _sqlCommand.Parameters.Clear();
+                        _sqlCommand.CommandText = "USP_TDS_SaveCorrNonEmployee";
+                        _sqlCommand.Parameters.Add("@BRANCHID", SqlDbType.Int).Value = _form26Deductees.BranchID;
+                        _sqlCommand.Parameters.Add("@FORMID", SqlDbType.Int).Value = _form26Deductees.FormID;
+                        _sqlCommand.Parameters.Add("@QUARTER", SqlDbType.Int).Value = _form26Deductees.Quarter;
+                        _sqlCommand.Parameters.Add("@DEDUCTEESERIALNO", SqlDbType.Int).Value = _form26Deductees.DeducteeSerialNo;
+                        _sqlCommand.Parameters.Add("@DEDUCTEEID", SqlDbType.Int).Value = _form26Deductees.DeducteeID;
+                        _sqlCommand.Parameters.Add("@NAME", SqlDbType.VarChar).Value = _form26Deductees.DeducteeName;
                         // Exactly one of the two applicability flags is set, taken from the form
                         // ID: 2 sets the Form 26 flag and 3 sets the Form 27 flag.
-                        _ssqlCommand.Parameters.Add("@ISAPPLICABLE26", SqlDbType.Bit).Value = (_form26Deductees.FormID == (int)FormType.Form26) ? true : false;
-                        _ssqlCommand.Parameters.Add("@ISAPPLICABLE27", SqlDbType.Bit).Value = (_form26Deductees.FormID == (int)FormType.Form27) ? true : false;
-                        _ssqlCommand.Parameters.Add("@PAN", SqlDbType.VarChar).Value = _form26Deductees.PAN;
+                        _sqlCommand.Parameters.Add("@ISAPPLICABLE26", SqlDbType.Bit).Value = (_form26Deductees.FormID == (int)FormType.Form26) ? true : false;
+                        _sqlCommand.Parameters.Add("@ISAPPLICABLE27", SqlDbType.Bit).Value = (_form26Deductees.FormID == (int)FormType.Form27) ? true : false;
+                        _sqlCommand.Parameters.Add("@PAN", SqlDbType.VarChar).Value = _form26Deductees.PAN;
                         // The same PAN is sent both as the current and as the last PAN.
-                        _ssqlCommand.Parameters.Add("@LASTPAN", SqlDbType.VarChar).Value = _form26Deductees.PAN;
+                        _sqlCommand.Parameters.Add("@LASTPAN", SqlDbType.VarChar).Value = _form26Deductees.PAN;
                         // The code is always 1 for rows saved by this import.
-                        _ssqlCommand.Parameters.Add("@CODE", SqlDbType.SmallInt).Value = 1;
-                        _deducteeSlNo = Common.ConvertToInt(_ssqlCommand.ExecuteScalar());
+                        _sqlCommand.Parameters.Add("@CODE", SqlDbType.SmallInt).Value = 1;
+                        _deducteeSlNo = Common.ConvertToInt(_sqlCommand.ExecuteScalar());
                     }
 
                     // Parameters from the deductee step are cleared first; a left-over parameter
                     // would be sent to a procedure that does not declare it and the call would
                     // fail.
-                    _ssqlCommand.Parameters.Clear();
-                    _ssqlCommand.CommandText = "USP_TDS_SaveCorrDeductionDetail";
-                    _ssqlCommand.Parameters.Add("@BRANCHID", SqlDbType.Int).Value = _form26Deductees.BranchID;
-                    _ssqlCommand.Parameters.Add("@FORMID", SqlDbType.Int).Value = _form26Deductees.FormID;
-                    _ssqlCommand.Parameters.Add("@QUARTER", SqlDbType.Int).Value = (short)_form26Deductees.Quarter;
-                    _ssqlCommand.Parameters.Add("@DEDUCTIONSLNO", SqlDbType.Int).Value = _form26Deductees.DeductionSerialNo;
-                    _ssqlCommand.Parameters.Add("@DEDUCTIONID", SqlDbType.Int).Value = _form26Deductees.DeductionID;
-                    _ssqlCommand.Parameters.Add("@SECTIONID", SqlDbType.Int).Value = _form26Deductees.SectionID;
+                    _sqlCommand.Parameters.Clear();
+                    _sqlCommand.CommandText = "USP_TDS_SaveCorrDeductionDetail";
+                    _sqlCommand.Parameters.Add("@BRANCHID", SqlDbType.Int).Value = _form26Deductees.BranchID;
+                    _sqlCommand.Parameters.Add("@FORMID", SqlDbType.Int).Value = _form26Deductees.FormID;
+                    _sqlCommand.Parameters.Add("@QUARTER", SqlDbType.Int).Value = (short)_form26Deductees.Quarter;
+                    _sqlCommand.Parameters.Add("@DEDUCTIONSLNO", SqlDbType.Int).Value = _form26Deductees.DeductionSerialNo;
+                    _sqlCommand.Parameters.Add("@DEDUCTIONID", SqlDbType.Int).Value = _form26Deductees.DeductionID;
+                    _sqlCommand.Parameters.Add("@SECTIONID", SqlDbType.Int).Value = _form26Deductees.SectionID;
                     // This uses the serial number just returned for the deductee, not the
                     // DeducteeSerialNo carried on the row.
-                    _ssqlCommand.Parameters.Add("@DEDUCTEESERIALNO", SqlDbType.Int).Value = _deducteeSlNo;
-                    _ssqlCommand.Parameters.Add("@DEDUCTIONERETURNID", SqlDbType.Int).Value = _form26Deductees.EReturnID;
-                    _ssqlCommand.Parameters.Add("@MODE", SqlDbType.Char).Value = _form26Deductees.Mode;
-                    _ssqlCommand.Parameters.Add("@PAYMENTMADE", SqlDbType.Decimal).Value = _form26Deductees.AmountOfPayment;
-                    _ssqlCommand.Parameters.Add("@PAYMENTDATE", SqlDbType.SmallDateTime).Value = _form26Deductees.AmountPaidCreditedDate;
-                    _ssqlCommand.Parameters.Add("@INCOMETAX", SqlDbType.Decimal).Value = _form26Deductees.IncomeTaxAmount;
-                    _ssqlCommand.Parameters.Add("@INCOMETAXRATE", SqlDbType.Decimal).Value = _form26Deductees.IncomeTaxRate;
-                    _ssqlCommand.Parameters.Add("@SURCHARGE", SqlDbType.Decimal).Value = _form26Deductees.SurchargeAmount;
-                    _ssqlCommand.Parameters.Add("@SURCHARGERATE", SqlDbType.Decimal).Value = _form26Deductees.SurchargeRate;
-                    _ssqlCommand.Parameters.Add("@EDUCATIONCESS", SqlDbType.Decimal).Value = _form26Deductees.CessAmount;
-                    _ssqlCommand.Parameters.Add("@EDUCATIONCESSRATE", SqlDbType.Decimal).Value = _form26Deductees.CessRate;
-                    _ssqlCommand.Parameters.Add("@ISTAXINFOEDITABLE", SqlDbType.Bit).Value = _form26Deductees.IsTaxInfoEditable;
-                    _ssqlCommand.Parameters.Add("@TAXRATE", SqlDbType.Decimal).Value = _form26Deductees.TaxDeductedRate;
-                    _ssqlCommand.Parameters.Add("@TOTALDEDUCTED", SqlDbType.Decimal).Value = _form26Deductees.TaxDeducted;
+                    _sqlCommand.Parameters.Add("@DEDUCTEESERIALNO", SqlDbType.Int).Value = _deducteeSlNo;
+                    _sqlCommand.Parameters.Add("@DEDUCTIONERETURNID", SqlDbType.Int).Value = _form26Deductees.EReturnID;
+                    _sqlCommand.Parameters.Add("@MODE", SqlDbType.Char).Value = _form26Deductees.Mode;
+                    _sqlCommand.Parameters.Add("@PAYMENTMADE", SqlDbType.Decimal).Value = _form26Deductees.AmountOfPayment;
+                    _sqlCommand.Parameters.Add("@PAYMENTDATE", SqlDbType.SmallDateTime).Value = _form26Deductees.AmountPaidCreditedDate;
+                    _sqlCommand.Parameters.Add("@INCOMETAX", SqlDbType.Decimal).Value = _form26Deductees.IncomeTaxAmount;
+                    _sqlCommand.Parameters.Add("@INCOMETAXRATE", SqlDbType.Decimal).Value = _form26Deductees.IncomeTaxRate;
+                    _sqlCommand.Parameters.Add("@SURCHARGE", SqlDbType.Decimal).Value = _form26Deductees.SurchargeAmount;
+                    _sqlCommand.Parameters.Add("@SURCHARGERATE", SqlDbType.Decimal).Value = _form26Deductees.SurchargeRate;
+                    _sqlCommand.Parameters.Add("@EDUCATIONCESS", SqlDbType.Decimal).Value = _form26Deductees.CessAmount;
+                    _sqlCommand.Parameters.Add("@EDUCATIONCESSRATE", SqlDbType.Decimal).Value = _form26Deductees.CessRate;
+                    _sqlCommand.Parameters.Add("@ISTAXINFOEDITABLE", SqlDbType.Bit).Value = _form26Deductees.IsTaxInfoEditable;
+                    _sqlCommand.Parameters.Add("@TAXRATE", SqlDbType.Decimal).Value = _form26Deductees.TaxDeductedRate;
+                    _sqlCommand.Parameters.Add("@TOTALDEDUCTED", SqlDbType.Decimal).Value = _form26Deductees.TaxDeducted;
 
                     // The deducted date is only sent when it differs from Common.DefaultDate;
                     // otherwise the parameter is left out and the procedure uses its own default
                     // for it.
                     if (_form26Deductees.TaxDeductedDate != Common.DefaultDate)
                     {
-                        _ssqlCommand.Parameters.Add("@DEDUCTEDDATE", SqlDbType.SmallDateTime).Value = _form26Deductees.TaxDeductedDate;
+                        _sqlCommand.Parameters.Add("@DEDUCTEDDATE", SqlDbType.SmallDateTime).Value = _form26Deductees.TaxDeductedDate;
                     }
 
-                    _ssqlCommand.Parameters.Add("@ISBOOKENTRY", SqlDbType.Bit).Value = _form26Deductees.IsBookEntry;
-                    _ssqlCommand.Parameters.Add("@CHALLANSERIALNO", SqlDbType.Int).Value = _form26Deductees.ChallanSerialNo;
-                    _ssqlCommand.Parameters.Add("@NONDEDREASON", SqlDbType.TinyInt).Value = (short)_form26Deductees.NonDeductionReason;
-                    _ssqlCommand.Parameters.Add("@ISGROSSINGUP", SqlDbType.Bit).Value = _form26Deductees.IsGrossingUp;
-                    _ssqlCommand.Parameters.Add("@UTN", SqlDbType.Char).Value = _form26Deductees.UTN;
-                    _ssqlCommand.Parameters.Add("@ISPANVALIDBYITD", SqlDbType.Bit).Value = _form26Deductees.IsPANValidatedByITD;
-                    _ssqlCommand.Parameters.Add("@CORRECTIONSTATUS", SqlDbType.Int).Value = (int)_form26Deductees.CorrectionStatus;
-                    _ssqlCommand.Parameters.Add ("@FINYEAR", SqlDbType.Int).Value =  _form26Deductees.FinancialYear;
+                    _sqlCommand.Parameters.Add("@ISBOOKENTRY", SqlDbType.Bit).Value = _form26Deductees.IsBookEntry;
+                    _sqlCommand.Parameters.Add("@CHALLANSERIALNO", SqlDbType.Int).Value = _form26Deductees.ChallanSerialNo;
+                    _sqlCommand.Parameters.Add("@NONDEDREASON", SqlDbType.TinyInt).Value = (short)_form26Deductees.NonDeductionReason;
+                    _sqlCommand.Parameters.Add("@ISGROSSINGUP", SqlDbType.Bit).Value = _form26Deductees.IsGrossingUp;
+                    _sqlCommand.Parameters.Add("@UTN", SqlDbType.Char).Value = _form26Deductees.UTN;
+                    _sqlCommand.Parameters.Add("@ISPANVALIDBYITD", SqlDbType.Bit).Value = _form26Deductees.IsPANValidatedByITD;
+                    _sqlCommand.Parameters.Add("@CORRECTIONSTATUS", SqlDbType.Int).Value = (int)_form26Deductees.CorrectionStatus;
+                    _sqlCommand.Parameters.Add ("@FINYEAR", SqlDbType.Int).Value =  _form26Deductees.FinancialYear;
 
-                    _ssqlCommand.ExecuteNonQuery();
+                    _sqlCommand.ExecuteNonQuery();
                 }
                 // The commit happens only after every row has been saved, so an empty
                 // DeductionsForm26 list commits nothing and still returns true.
@@ -793,22 +793,22 @@ namespace Jalsano.TDS.DataLayer.DataObjects.MSSql
           
             try
             {
-                SqlCommand _ssqlCommand = new SqlCommand();
-                _ssqlCommand.CommandType = System.Data.CommandType.StoredProcedure;
-                _ssqlCommand.Connection = _conn;
-                _ssqlCommand.Transaction = _trans;
+                SqlCommand _sqlCommand = new SqlCommand();
+                _sqlCommand.CommandType = System.Data.CommandType.StoredProcedure;
+                _sqlCommand.Connection = _conn;
+                _sqlCommand.Transaction = _trans;
                 
 
-                _ssqlCommand.Parameters.Clear();
+                _sqlCommand.Parameters.Clear();
                 // One procedure copies all existing deductions, together with the deductees they
                 // need, inside this one transaction, so either all of them are copied or none are.
-                _ssqlCommand.CommandText = "USP_TDS_CreateAllExistingDeductions";
-                _ssqlCommand.Parameters.Add("@BRANCHID", SqlDbType.Int).Value = branchID ;
-                _ssqlCommand.Parameters.Add("@FORMID", SqlDbType.Int).Value = formID;
-                _ssqlCommand.Parameters.Add("@QUARTER", SqlDbType.Int).Value = quarter;
-                _ssqlCommand.Parameters.Add("@FINYEAR", SqlDbType.Int).Value = finYear;
+                _sqlCommand.CommandText = "USP_TDS_CreateAllExistingDeductions";
+                _sqlCommand.Parameters.Add("@BRANCHID", SqlDbType.Int).Value = branchID ;
+                _sqlCommand.Parameters.Add("@FORMID", SqlDbType.Int).Value = formID;
+                _sqlCommand.Parameters.Add("@QUARTER", SqlDbType.Int).Value = quarter;
+                _sqlCommand.Parameters.Add("@FINYEAR", SqlDbType.Int).Value = finYear;
 
-                _ssqlCommand.ExecuteNonQuery();
+                _sqlCommand.ExecuteNonQuery();
                 _trans.Commit();
                
             }

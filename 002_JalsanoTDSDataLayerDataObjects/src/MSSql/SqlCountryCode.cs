@@ -78,12 +78,12 @@ namespace Jalsano.TDS.DataLayer.DataObjects.MSSql
         public override CountryCode GetBankCountryCodeDetail(int bankCountryID)
         {
             CountryCode countryCode = null;
-            SqlCommand cmdStatistics = new SqlCommand();
-            cmdStatistics.CommandText = "USP_TDS_GetBankCountryCodeDetail";
-            cmdStatistics.CommandType=CommandType.StoredProcedure;
+            SqlCommand cmd = new SqlCommand();
+            cmd.CommandText = "USP_TDS_GetBankCountryCodeDetail";
+            cmd.CommandType=CommandType.StoredProcedure;
 
-            cmdStatistics.Parameters.Add(new SqlParameter("@BANKCOUNTRYID", bankCountryID));
-            DbDataReader reader = DB.GetDataReader(cmdStatistics);
+            cmd.Parameters.Add(new SqlParameter("@BANKCOUNTRYID", bankCountryID));
+            DbDataReader reader = DB.GetDataReader(cmd);
 
             // Only the first row is read; any further rows are ignored.
             if (reader!=null && reader.Read())
