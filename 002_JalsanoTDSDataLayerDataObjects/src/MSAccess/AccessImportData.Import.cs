@@ -385,7 +385,7 @@ namespace Jalsano.TDS.DataLayer.DataObjects.MSAccess
             {
                 // The exception text becomes the return value, so callers see either "Success",
                 // "FinYear mismatch" or an error message.
-                ImportSuccessStatus = ex.Message.ToString();
+                ImportSuccessStatus = ex.Message;
                 sqlTrans.Rollback();
             }
             finally
