@@ -55,7 +55,9 @@ namespace Jalsano.TDS.Tests
             var challans = new ChallanFacade();
             int branch = DeductorJobsTests.NewBranch();
             int first = challans.SaveChallan(NewChallan(branch, 1000, new DateTime(2024, 5, 7)));
-            int second = challans.SaveChallan(NewChallan(branch, 250, new DateTime(2024, 6, 7)));
+            Challan paidLater = NewChallan(branch, 250, new DateTime(2024, 6, 7));
+            paidLater.LastChallanPaidDate = new DateTime(2024, 6, 1);
+            int second = challans.SaveChallan(paidLater);
             Assert.True(first > 0 && second > first);
 
             Challan read = challans.GetChallanDetail(second);
@@ -64,6 +66,7 @@ namespace Jalsano.TDS.Tests
             Assert.Equal(250, read.TotalChallanAmount);
             Assert.Equal("194C", read.SectionName);
             Assert.Equal(new DateTime(2024, 6, 7), read.ChallanPaidDate);
+            Assert.Equal(new DateTime(2024, 6, 1), read.LastChallanPaidDate);
 
             Challan bySerial = challans.GetChallanDetail(branch, (int)FormType.Form26, (int)Quarter.Quarter1, 8, 1);
             Assert.Equal(first, bySerial.ChallanID);
@@ -261,15 +264,6 @@ namespace Jalsano.TDS.Tests
             int branch = DeductorJobsTests.NewBranch();
             Assert.False(challans.SaveChallanInBulk(new List<Challan> { NewChallan(branch, 200, new DateTime(2024, 6, 7)) }));
             Assert.Empty(challans.GetChallansBasedOnBranchFormID(branch, (int)FormType.Form26));
-        }
-
-        [Fact]
-        public void A_saved_challan_keeps_its_last_paid_date()
-        {
-            var challans = new ChallanFacade();
-            Challan challan = NewChallan(DeductorJobsTests.NewBranch(), 100, new DateTime(2024, 6, 7));
-            challan.LastChallanPaidDate = new DateTime(2024, 6, 1);
-            Assert.Equal(new DateTime(2024, 6, 1), challans.GetChallanDetail(challans.SaveChallan(challan)).LastChallanPaidDate);
         }
 
         // ChallanFacade J3: unlinked and auto-generated challans ---------------------------------------

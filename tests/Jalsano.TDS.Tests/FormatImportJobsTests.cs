@@ -95,8 +95,9 @@ namespace Jalsano.TDS.Tests
             string customer = "K" + Unique(7);
             Assert.Equal(code, import.GetBranchCode(branch));
 
-            Assert.True(import.Import(new List<LORVIBEXDeduction> { Row005(branch, customer, 1000, "11111") }, true, branch,
-                (int)Quarter.Quarter1, 8, (int)FormType.Form26));
+            LORVIBEXDeduction row = Row005(branch, customer, 1000, "11111");
+            row.challan.LastChallanPaidDate = Paid.AddDays(3);
+            Assert.True(import.Import(new List<LORVIBEXDeduction> { row }, true, branch, (int)Quarter.Quarter1, 8, (int)FormType.Form26));
             DataTable first = import.GetDeductionDetailF005(branch, (int)Quarter.Quarter1);
             int firstID = Convert.ToInt32(first.Rows.Cast<DataRow>().Single()["DEDUCTIONID"]);
             Assert.Equal(new DateTime(2024, 7, 15), first.Rows[0]["CERTDATE"]);
@@ -107,6 +108,7 @@ namespace Jalsano.TDS.Tests
             Challan challan = new ChallanFacade().GetChallanDetail(read.ChallanID);
             Assert.Equal("11111", challan.BankChallanNumber);
             Assert.Equal(1000, challan.TotalChallanAmount);
+            Assert.Equal(Paid.AddDays(3), challan.LastChallanPaidDate);
             Assert.Equal(1, challan.LinkDeductionCount);
 
             // The same row again is reported by its serial number as a repeat (same name and PAN: error 1).
@@ -127,18 +129,6 @@ namespace Jalsano.TDS.Tests
 
             Assert.True(import.DeleteExistingF005Records(branch, (int)FormType.Form26, (int)Quarter.Quarter1, 8));
             Assert.Equal(0, import.GetDeductionDetailF005(branch, (int)Quarter.Quarter1).Rows.Count);
-        }
-
-        [Fact]
-        public void Format005_import_stores_the_last_challan_paid_date()
-        {
-            var (branch, _) = NewBranch();
-            LORVIBEXDeduction row = Row005(branch, "L" + Unique(6), 500, "33333");
-            row.challan.LastChallanPaidDate = Paid.AddDays(3);
-            Assert.True(new F005_ImportFacade().Import(new List<LORVIBEXDeduction> { row }, true, branch, 1, 8, 2));
-            int id = Convert.ToInt32(new F005_ImportFacade().GetDeductionDetailF005(branch, 1).Rows[0]["DEDUCTIONID"]);
-            Challan challan = new ChallanFacade().GetChallanDetail(new DeductionFacade().GetDeductionDetail(id).ChallanID);
-            Assert.Equal(Paid.AddDays(3), challan.LastChallanPaidDate);
         }
 
         [Fact]
