@@ -326,10 +326,8 @@ namespace Jalsano.TDS.Tests
             Assert.True(new CorrectionFacadeF24G().SaveFVUDeductor(header));
 
             // The loaded header's totals are read by no call; the row is read from MariaDB.
-            string port = Environment.GetEnvironmentVariable("MARIADB_PORT") ?? "13306";
-            using (var db = new MySqlConnection($"Server=127.0.0.1;Port={port};User ID=tds;Password=tds;Database=TDS"))
+            using (var db = DbFixture.MariaDb())
             {
-                db.Open();
                 var read = new MySqlCommand("SELECT TOTTAXDEDUCTDORCOLLECTDAMTFORM24Q, TOTTAXREMITTEDAMTFORM24Q, FORM27QDDOTRANSACTIONSCOUNT," +
                     " COUNTOFDISTINCTDDOTAN, RECEIPTNO FROM CORRF24GBATCHHEADER WHERE BRANCHID = @b", db);
                 read.Parameters.AddWithValue("@b", branch);

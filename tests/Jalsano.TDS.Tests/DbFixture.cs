@@ -28,6 +28,15 @@ namespace Jalsano.TDS.Tests
             try { action(); }
             finally { AppDomain.CurrentDomain.SetData("conStr", saved); }
         }
+
+        /// <summary>An open connection to the MariaDB database TDS behind the stand-in (MARIADB_PORT), for rows no facade reads back.</summary>
+        internal static MySqlConnector.MySqlConnection MariaDb()
+        {
+            string port = Environment.GetEnvironmentVariable("MARIADB_PORT") ?? "13306";
+            var db = new MySqlConnector.MySqlConnection($"Server=127.0.0.1;Port={port};User ID=tds;Password=tds;Database=TDS");
+            db.Open();
+            return db;
+        }
     }
 
     [CollectionDefinition("db")]

@@ -283,10 +283,8 @@ namespace Jalsano.TDS.Tests
                 r => Equals(r["TOKENNO"], token) && (string)r["FORMTYPE"] == "26Q" && Convert.ToInt32(r["QUARTER"]) == 3);
 
             // No facade reads the RT file numbers or the load log back: the rows are read from MariaDB.
-            string port = Environment.GetEnvironmentVariable("MARIADB_PORT") ?? "13306";
-            using (var db = new MySqlConnector.MySqlConnection($"Server=127.0.0.1;Port={port};User ID=tds;Password=tds;Database=TDS"))
+            using (var db = DbFixture.MariaDb())
             {
-                db.Open();
                 Func<string, string> read = sql => Convert.ToString(new MySqlConnector.MySqlCommand(sql, db).ExecuteScalar());
                 const string lastRT = "SELECT CONCAT(RTFILENO, '|', ISTTUMGENERATED) FROM RTFILENO ORDER BY RTFILENOID DESC LIMIT 1";
                 const string lastLog = "SELECT CONCAT(DBNAME, '|', ISSTARTED) FROM DATABASELOG ORDER BY DATABASELOGID DESC LIMIT 1";
