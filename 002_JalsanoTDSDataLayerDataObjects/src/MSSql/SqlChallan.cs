@@ -2312,23 +2312,12 @@ namespace Jalsano.TDS.DataLayer.DataObjects.MSSql
         public override bool DeleteChallanFromTemp(string ID)
         {
             int _status = -1; // denotes invalid
-            SqlConnection con = DB.Connection as SqlConnection;
-            con.Open();
             SqlCommand cmd = new SqlCommand();
             cmd.CommandType = CommandType.StoredProcedure;
-            cmd.Connection = con;
             cmd.Parameters.Clear();
             cmd.CommandText = "USP_TDS_DeleteRecordsChallanMakepayment";
             cmd.Parameters.Add(new SqlParameter("@ID", ID));
-            try
-            {
-                _status = Common.ConvertToInt(cmd.ExecuteScalar());
-            }
-            finally
-            {
-                con.Close();
-                con.Dispose();
-            }
+            _status = Common.ConvertToInt(DB.ExecuteScalar(cmd));
             return _status > 0;
         }
 
@@ -2343,24 +2332,13 @@ namespace Jalsano.TDS.DataLayer.DataObjects.MSSql
         public override bool SetExcludeINAC(string id, bool set)
         {
             int _status = -1; // denotes invalid
-            SqlConnection con = DB.Connection as SqlConnection;
-            con.Open();
             SqlCommand cmd = new SqlCommand();
             cmd.CommandType = CommandType.StoredProcedure;
-            cmd.Connection = con;
             cmd.Parameters.Clear();
             cmd.CommandText = "USP_TDS_SetExcludeINAC";
             cmd.Parameters.Add(new SqlParameter("@ID", id));
             cmd.Parameters.Add(new SqlParameter("@SET", set));
-            try
-            {
-                _status = Common.ConvertToInt(cmd.ExecuteNonQuery());
-            }
-            finally
-            {
-                con.Close();
-                con.Dispose();
-            }
+            _status = Common.ConvertToInt(DB.ExecuteNonQuery(cmd));
             return _status > 0;
         }
 
@@ -2408,25 +2386,13 @@ namespace Jalsano.TDS.DataLayer.DataObjects.MSSql
         public override bool DeleteNullChallan()
         {
             int _status = -1; // denotes invalid
-            SqlConnection con = DB.Connection as SqlConnection;
-            con.Open();
             SqlCommand cmd = new SqlCommand();
             cmd.CommandType = CommandType.StoredProcedure;
-            cmd.Connection = con;
             cmd.Parameters.Clear();
             cmd.CommandText = "USP_TDS_ChallanPaymentCancelProcess";
             // Raising the timeout only gives the procedure more time. A longer run still throws a
             // timeout exception.
-            cmd.CommandTimeout = 180;
-            try
-            {
-                _status = Common.ConvertToInt(cmd.ExecuteNonQuery());
-            }
-            finally
-            {
-                con.Close();
-                con.Dispose();
-            }
+            _status = Common.ConvertToInt(DB.ExecuteNonQuery(cmd, (short)180));
             return _status > 0;
         }
 

@@ -175,30 +175,15 @@ namespace Jalsano.TDS.DataLayer.DataObjects.MSSql
         {
 
             int rowAffected = 0;
-            // This uses the shared DB.Connection directly. It is opened only when closed, and
-            // closed again only when it was opened here.
-            SqlConnection conn = DB.Connection as SqlConnection;
-            bool openedHere = conn.State == ConnectionState.Closed;
-            if (openedHere)
-                conn.Open();
             SqlCommand sqlCommand = new SqlCommand();
             sqlCommand.CommandType = System.Data.CommandType.StoredProcedure;
-            sqlCommand.Connection = conn;
             sqlCommand.Parameters.Clear();
             sqlCommand.CommandText = "USP_CUS_DELETECUSTOMER";
             sqlCommand.Parameters.Add(new SqlParameter("@CUSTOMERID", customerID));
             // Returns the rows-affected count from ExecuteNonQuery, which is -1 when the procedure
             // runs SET NOCOUNT ON.
-            try
-            {
-                rowAffected = sqlCommand.ExecuteNonQuery();
-            }
-            finally
-            {
-                sqlCommand.Dispose();
-                if (openedHere)
-                    conn.Close();
-            }
+            rowAffected = DB.ExecuteNonQuery(sqlCommand);
+            sqlCommand.Dispose();
             return rowAffected;
         }
         

@@ -75,26 +75,13 @@ namespace Jalsano.TDS.DataLayer.DataObjects.MSSql
 
         public override bool ResetIsReqActive(int ackid)
         {
-            // Unlike the other methods, this one opens the shared connection itself and runs the
-            // command directly instead of going through the DB helper.
-            SqlConnection sqlConn = DB.Connection as SqlConnection;
-            sqlConn.Open();
-
             SqlCommand cmd = new SqlCommand();
             cmd.CommandType = CommandType.StoredProcedure;
-            cmd.Connection = sqlConn;
             cmd.Parameters.Clear();
             cmd.CommandText = "USP_TDS_ResetIsReqActive";
             cmd.Parameters.Add(new SqlParameter("@ACKID", ackid));
             // The result is always true; errors from the procedure propagate as exceptions.
-            try
-            {
-                cmd.ExecuteNonQuery();
-            }
-            finally
-            {
-                sqlConn.Close();
-            }
+            DB.ExecuteNonQuery(cmd);
 
             return true;
         }
