@@ -311,15 +311,7 @@ namespace Jalsano.TDS.DataLayer.DataObjects.MSSql
                         // it after this method returns.
                         audit.AuditType = AuditType.Deleted;
                         audit.TransStatus  = (int)TransactionStatus.Deleted;
-                        int deducteeID = audit.RecordID;
-                        foreach (int deductionID in deductionIds)
-                        {
-                            audit.RecordID = deductionID;
-                            status = UpdateDeductionStatus(cmd, audit);
-                            if (!status)
-                                break;
-                        }
-                        audit.RecordID = deducteeID;
+                        status = UpdateDeductionStatus(cmd, audit, deductionIds);
 
                     }
                 }
@@ -771,24 +763,7 @@ namespace Jalsano.TDS.DataLayer.DataObjects.MSSql
             sqlcom.CommandType = CommandType.StoredProcedure;
             try
             {
-                foreach (int id in recordIDs)
-                {
-                    sqlcom.CommandText = "USP_TDS_SaveDeductionAuditTrail";
-                    sqlcom.Parameters.Clear();
-                    sqlcom.Parameters.Add(new SqlParameter("@USERID", deductionAudit.UserID));
-                    sqlcom.Parameters.Add(new SqlParameter("@TRANSSTATUS", deductionAudit.TransStatus));
-                    sqlcom.Parameters.Add(new SqlParameter("@DEDUCTIONID", id));
-                    sqlcom.Parameters.Add(new SqlParameter("@AUDITDATE", deductionAudit.AuditDate));
-                    sqlcom.Parameters.Add(new SqlParameter("@AUDITREMARKS", deductionAudit.AuditRemarks));
-                    sqlcom.Parameters.Add(new SqlParameter("@AUDITTYPE", (int)deductionAudit.AuditType));
-                    // Stops at the first id whose audit row is not confirmed. The rollback then
-                    // discards the ids already written.
-                    status = Common.ConvertToInt(sqlcom.ExecuteScalar()) > 0;
-                    if (!status)
-                    {
-                        break;
-                    }
-                }
+                status = UpdateDeductionStatus(sqlcom, deductionAudit, recordIDs);
                 if (status)
                     sqltran.Commit();
                 else
@@ -805,6 +780,33 @@ namespace Jalsano.TDS.DataLayer.DataObjects.MSSql
                     strcon.Close();
             }
 
+            return status;
+        }
+
+        /// <summary>
+        /// Writes a deduction audit row for each id on the caller's command and transaction.
+        /// </summary>
+        private bool UpdateDeductionStatus(SqlCommand sqlcom, Audit deductionAudit, List<int> recordIDs)
+        {
+            bool status = true;
+            foreach (int id in recordIDs)
+            {
+                sqlcom.CommandText = "USP_TDS_SaveDeductionAuditTrail";
+                sqlcom.Parameters.Clear();
+                sqlcom.Parameters.Add(new SqlParameter("@USERID", deductionAudit.UserID));
+                sqlcom.Parameters.Add(new SqlParameter("@TRANSSTATUS", deductionAudit.TransStatus));
+                sqlcom.Parameters.Add(new SqlParameter("@DEDUCTIONID", id));
+                sqlcom.Parameters.Add(new SqlParameter("@AUDITDATE", deductionAudit.AuditDate));
+                sqlcom.Parameters.Add(new SqlParameter("@AUDITREMARKS", deductionAudit.AuditRemarks));
+                sqlcom.Parameters.Add(new SqlParameter("@AUDITTYPE", (int)deductionAudit.AuditType));
+                // Stops at the first id whose audit row is not confirmed. The rollback then
+                // discards the ids already written.
+                status = Common.ConvertToInt(sqlcom.ExecuteScalar()) > 0;
+                if (!status)
+                {
+                    break;
+                }
+            }
             return status;
         }
 
