@@ -718,6 +718,9 @@ namespace Jalsano.TDS.DataLayer.DataObjects.MSSql
 
                 DbCommand cmd = new SqlCommand();
                 cmd.CommandType = System.Data.CommandType.StoredProcedure;
+                // The command is run on the opened connection within this transaction.
+                cmd.Connection = connection;
+                cmd.Transaction = transaction;
 
                 foreach (var item in userbranchs)
                 {
@@ -731,9 +734,6 @@ namespace Jalsano.TDS.DataLayer.DataObjects.MSSql
                     cmd.Parameters.Add(new SqlParameter("USERNAME", item.UserName));
                     cmd.Parameters.Add(new SqlParameter("PASSWORD", item.Password));
                     cmd.Parameters.Add(new SqlParameter("ISBRANCHADMIN", item.IsBranchAdmin));
-                    // The command is run on the opened connection within this transaction.
-                    cmd.Connection = connection;
-                    cmd.Transaction = transaction;
                     cmd.ExecuteNonQuery();
                 }
                 transaction.Commit();
