@@ -321,10 +321,7 @@ namespace Jalsano.TDS.DataLayer.DataObjects
             {
                 
                 _dataConnection.ConnectionString = ConnectionString;
-                if (ConnectionString != String.Empty)
-                    _dataConnection.ConnectionString = ConStr + (finYear == 2009 ? "" : finYear.ToString());
-                else
-                    _dataConnection.ConnectionString = ConStr + (finYear == 2009 ? "" : finYear.ToString()); 
+                _dataConnection.ConnectionString = ConStr + (finYear == 2009 ? "" : finYear.ToString());
 
                 cmd.Connection = _dataConnection;
                 _dataConnection.Open();
