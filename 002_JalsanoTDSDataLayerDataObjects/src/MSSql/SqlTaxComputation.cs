@@ -933,8 +933,6 @@ namespace Jalsano.TDS.DataLayer.DataObjects.MSSql
                 cmd.ExecuteScalar();
                 cmd.Parameters.Clear();
 
-                if (status)
-                {
                     cmd.CommandText = "USP_TDS_DeleteSalDetails";
                     cmd.Parameters.Add(new SqlParameter("@COMID", comID));
                     cmd.Parameters.Add(new SqlParameter("@MONTH", month));
@@ -948,7 +946,6 @@ namespace Jalsano.TDS.DataLayer.DataObjects.MSSql
                         status = UpdateSection80CAmount(cmd, comID, branchID);
                     if (status)
                         status = UpdateChapterVIADetails(cmd, comID, -1, finYear) > 0;
-                }
 
                 if (status)
                     sqlTransaction.Commit();
@@ -1581,10 +1578,8 @@ namespace Jalsano.TDS.DataLayer.DataObjects.MSSql
                     sqlTransaction.Rollback();
                 else
                     sqlTransaction.Commit();
-                // The finally block below closes the connection on every other path, including
-                // an exception from ExecuteScalar.
-                if (conn.State != ConnectionState.Closed)
-                    conn.Close();
+                // The finally block below closes the connection on every path, including an
+                // exception from ExecuteScalar.
                 return success;
                 #endregion
             }
@@ -2860,9 +2855,6 @@ namespace Jalsano.TDS.DataLayer.DataObjects.MSSql
                         // return each branch at most once.
                         lst.Add(dr["BRANCHCODE"].ToString(), Convert.ToInt32(dr["STATEID"]));
                     }
-                }
-                if (dr != null)
-                {
                     dr.Close();
                     dr.Dispose();
                 }
