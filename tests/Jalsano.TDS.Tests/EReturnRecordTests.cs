@@ -249,6 +249,22 @@ namespace Jalsano.TDS.Tests
             Assert.Equal(expected, new[] { f[5], f[7], f[8], f[12], f[17], f[21], f[32] });
         }
 
+        [Fact]
+        public void DeducteeReportLineKeepsTheRegularColumns()
+        {
+            var d = Deductee(FormType.Form27, 2016);
+            d.SectionName = "195";
+            d.AckNo = "ACK9";
+            d.DeducteePANReference = null;
+            d.emailDed = "e@x.com";
+            d.contactNoDed = "9820000000";
+            d.addressDed = "ADDR";
+            d.identNumDed = "ID1";
+            d.RecordHash = "H";
+
+            Assert.Equal(d.RegularString(2016), d.CorrectionString(CorrectionType.ReportGeneration));
+        }
+
         static eReturnSalaryDetail Salary(int year = 2014) => new eReturnSalaryDetail
         {
             BatchNumber = 1, EmployeeSerialNo = 1, CorrEmployeeSerialNo = 4, EmployeePAN = "ABCPS1234K", EmployeePANReference = "R1",

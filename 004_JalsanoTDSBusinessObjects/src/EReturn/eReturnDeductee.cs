@@ -1002,14 +1002,16 @@ namespace Jalsano.TDS.BusinessObjects.EReturn
                         ToReturn.Append(this.TextWithDelimeter(string.Empty));
                     }
 
-                    // The report line has no 2016 email or contact columns. Its column count
-                    // therefore differs from the regular and correction lines from this point on.
                     ToReturn.Append(this.TextWithDelimeter(FY2013 ? this.SectionName : string.Empty));
                     ToReturn.Append(this.TextWithDelimeter(FY2013 ? this.CertNo : string.Empty));
                     ToReturn.Append(this.TextWithDelimeter(FY2013 && FormType == FormType.Form27 && TDSRateasPer.ToString().Length > 0 ? TDSRateasPer.ToString().Trim() : string.Empty));
                     ToReturn.Append(this.TextWithDelimeter(FY2013 && FormType == FormType.Form27 && this.RemittanceID > 0 ? this.RemittanceID.ToString() : string.Empty));
                     ToReturn.Append(this.TextWithDelimeter(FY2013 && FormType == FormType.Form27 && this.AckNo.Length > 0 ? this.AckNo : string.Empty));
                     ToReturn.Append(this.TextWithDelimeter(FY2013 && FormType == FormType.Form27 && this.CountryID > 0 ? this.CountryID.ToString() : string.Empty));
+                    ToReturn.Append(this.TextWithDelimeter((FinancialYear >= 2016 && FormType == FormType.Form27) ? emailDed : string.Empty));
+                    ToReturn.Append(this.TextWithDelimeter((FinancialYear >= 2016 && FormType == FormType.Form27) ? contactNoDed : string.Empty));
+                    ToReturn.Append(this.TextWithDelimeter((FinancialYear >= 2016 && FormType == FormType.Form27) ? addressDed : string.Empty));
+                    ToReturn.Append(this.TextWithDelimeter((FinancialYear >= 2016 && FormType == FormType.Form27) ? identNumDed : string.Empty));
 
                     if (FormType == FormType.Form24)
                         ToReturn.Append(this.TextWithDelimeter(string.Empty));
