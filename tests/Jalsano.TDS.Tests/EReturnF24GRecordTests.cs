@@ -1,4 +1,5 @@
 using System;
+using Jalsano.Framework;
 using Jalsano.TDS.BusinessObjects;
 using Jalsano.TDS.BusinessObjects.EReturn;
 using Jalsano.TDS.BusinessObjects.EReturnF24G;
@@ -76,6 +77,19 @@ namespace Jalsano.TDS.Tests
             Assert.Equal("PAO MUMBAI,-1,400001,,,,,,2014,S,0,0.00,7",
                          string.Join(",", cancel[6], cancel[12], cancel[13], cancel[14], cancel[15], cancel[16], cancel[17], cancel[18], cancel[19], cancel[21], cancel[27], cancel[28], cancel[33]));
             Assert.Equal(",,,,,,,,,,,,19,1,-1,,0,0.00,0.00,0,0.00,0.00,0,0.00,0.00,0,0.00,0.00,,0,0.00,0,0,0,RCPT1,", string.Join(",", cancel, 34, 36));
+        }
+
+        [Fact]
+        public void BatchHeaderCorrectionYearLabelsKeepTwoDigits()
+        {
+            var bh = Batch();
+            bh.DeductorType = "S";
+            bh.AssesmentYear = 2009;
+            bh.FinancialYear = 2008;
+
+            string[] f = bh.CorrectionString(CorrectionType.C1).Split('^');
+
+            Assert.Equal("200910,200809", f[15] + "," + f[16]);
         }
 
         static eReturnDDOTDF24G Ddo(string mode) => new eReturnDDOTDF24G

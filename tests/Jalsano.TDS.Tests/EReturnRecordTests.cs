@@ -89,6 +89,13 @@ namespace Jalsano.TDS.Tests
             Assert.Equal(",,,,OTHER MIN,ABCPS1234K,,", string.Join(",", f, 53, 8));
             // Alternate contacts and AIN only from financial year 2013.
             Assert.Equal(",,,,,,,27AAACA1234A1Z5,", string.Join(",", f, 61, 9));
+
+            // Financial year 2008 keeps two digits in both labels; no approval number gives N.
+            bh.FinancialYear = 2008;
+            bh.AssesmentYear = 2009;
+            bh.AOApprovalNumber = null;
+            f = bh.RegularString().Split('^');
+            Assert.Equal(new[] { "200910", "200809", "N" }, new[] { f[15], f[16], f[51] });
         }
 
         [Fact]

@@ -271,15 +271,14 @@ namespace Jalsano.TDS.BusinessObjects.EReturn
            batchheader.Append(this.TextWithDelimeter(PAN != null ? PAN : String.Empty));
 
             // A single year is expanded into the six-digit span form, for example 2010 → "2010" +
-            // (10 + 1) → "201011", and 2019 → "201920". The result is six digits only when the
-            // last two digits run from 09 to 98. 2099 gives "2099100" and 2005 gives "20056",
-            // because the incremented number is not zero-padded. The substring step needs a year
-            // of at least three digits.
-            batchheader.Append(this.TextWithDelimeter(this.AssesmentYear.ToString()+(Convert.ToInt32(this.AssesmentYear.ToString().Substring(2)) + 1).ToString()));
+            // (10 + 1) → "201011", and 2019 → "201920". The incremented number is zero-padded to
+            // two digits, so 2005 gives "200506"; only 2099 gives seven digits, "2099100". The
+            // substring step needs a year of at least three digits.
+            batchheader.Append(this.TextWithDelimeter(this.AssesmentYear.ToString()+(Convert.ToInt32(this.AssesmentYear.ToString().Substring(2)) + 1).ToString("00")));
             // The financial year is expanded the same way as the assessment year, for example 2012
             // → "201213". It is converted from FinancialYear's own string form, so that form must
             // be the plain four-digit year.
-            batchheader.Append(this.TextWithDelimeter(this.FinancialYear.ToString()+(Convert.ToInt32(this.FinancialYear.ToString().Substring(2)) + 1).ToString()));
+            batchheader.Append(this.TextWithDelimeter(this.FinancialYear.ToString()+(Convert.ToInt32(this.FinancialYear.ToString().Substring(2)) + 1).ToString("00")));
 
             // The quarter is written as "Q" followed by the numeric value of the inherited Quarter
             // enum member, not the Period property. The digit printed is therefore whatever number
@@ -357,9 +356,8 @@ namespace Jalsano.TDS.BusinessObjects.EReturn
                  batchheader.Append(this.TextWithDelimeter( string.Empty));
             }
             batchheader.Append(this.TextWithDelimeter(this.IsAOApproved.ToString() == "true" ? "N" : "N"));
-            // Only an exact empty string yields "N". A null approval number is not equal to
-            // string.Empty, so it yields "Y".
-            batchheader.Append(this.TextWithDelimeter(this.AOApprovalNumber != string.Empty ? "Y" : "N"));
+            // A null or empty approval number yields "N".
+            batchheader.Append(this.TextWithDelimeter(!string.IsNullOrEmpty(this.AOApprovalNumber) ? "Y" : "N"));
             batchheader.Append(this.TextWithDelimeter(this.LastDeductorType != null ? this.LastDeductorType : string.Empty));
 
             // DeductorType is read with Equals on the instance, so it must be non-null before this
@@ -526,8 +524,8 @@ namespace Jalsano.TDS.BusinessObjects.EReturn
                    batchheader.Append(this.TextWithDelimeter(String.Empty));
                     batchheader.Append(this.TextWithDelimeter(PAN != null ? PAN : String.Empty));
 
-                    batchheader.Append(this.TextWithDelimeter(this.AssesmentYear.ToString()+(Convert.ToInt32(this.AssesmentYear.ToString().Substring(2)) + 1).ToString()));
-                    batchheader.Append(this.TextWithDelimeter(this.FinancialYear.ToString()+(Convert.ToInt32(this.FinancialYear.ToString().Substring(2)) + 1).ToString()));
+                    batchheader.Append(this.TextWithDelimeter(this.AssesmentYear.ToString()+(Convert.ToInt32(this.AssesmentYear.ToString().Substring(2)) + 1).ToString("00")));
+                    batchheader.Append(this.TextWithDelimeter(this.FinancialYear.ToString()+(Convert.ToInt32(this.FinancialYear.ToString().Substring(2)) + 1).ToString("00")));
 
                     batchheader.Append(this.TextWithDelimeter("Q" + Convert.ToInt16(this.Quarter)));
                     batchheader.Append(this.TextWithDelimeter(DeductorName));
@@ -677,8 +675,8 @@ namespace Jalsano.TDS.BusinessObjects.EReturn
                     else
                         batchheader.Append(this.TextWithDelimeter(String.Empty));
                     
-                    batchheader.Append(this.TextWithDelimeter(this.AssesmentYear.ToString() + (Convert.ToInt32(this.AssesmentYear.ToString().Substring(2)) + 1).ToString()));
-                    batchheader.Append(this.TextWithDelimeter(this.FinancialYear.ToString() + (Convert.ToInt32(this.FinancialYear.ToString().Substring(2)) + 1).ToString()));
+                    batchheader.Append(this.TextWithDelimeter(this.AssesmentYear.ToString() + (Convert.ToInt32(this.AssesmentYear.ToString().Substring(2)) + 1).ToString("00")));
+                    batchheader.Append(this.TextWithDelimeter(this.FinancialYear.ToString() + (Convert.ToInt32(this.FinancialYear.ToString().Substring(2)) + 1).ToString("00")));
 
                     batchheader.Append(this.TextWithDelimeter("Q" + Convert.ToInt16(this.Quarter)));
                     batchheader.Append(this.TextWithDelimeter(DeductorName));
@@ -985,8 +983,8 @@ namespace Jalsano.TDS.BusinessObjects.EReturn
                     else
                         batchheader.Append(this.TextWithDelimeter(String.Empty));
 
-                    batchheader.Append(this.TextWithDelimeter(this.AssesmentYear.ToString() + (Convert.ToInt32(this.AssesmentYear.ToString().Substring(2)) + 1).ToString()));
-                    batchheader.Append(this.TextWithDelimeter(this.FinancialYear.ToString() + (Convert.ToInt32(this.FinancialYear.ToString().Substring(2)) + 1).ToString()));
+                    batchheader.Append(this.TextWithDelimeter(this.AssesmentYear.ToString() + (Convert.ToInt32(this.AssesmentYear.ToString().Substring(2)) + 1).ToString("00")));
+                    batchheader.Append(this.TextWithDelimeter(this.FinancialYear.ToString() + (Convert.ToInt32(this.FinancialYear.ToString().Substring(2)) + 1).ToString("00")));
 
                     batchheader.Append(this.TextWithDelimeter("Q" + Convert.ToInt16(this.Quarter)));
                     batchheader.Append(this.TextWithDelimeter(DeductorName));
@@ -1279,8 +1277,8 @@ namespace Jalsano.TDS.BusinessObjects.EReturn
                     batchheader.Append(this.TextWithDelimeter(String.Empty));
                     batchheader.Append(this.TextWithDelimeter(String.Empty));
 
-                    batchheader.Append(this.TextWithDelimeter(this.AssesmentYear.ToString() + (Convert.ToInt32(this.AssesmentYear.ToString().Substring(2)) + 1).ToString()));
-                    batchheader.Append(this.TextWithDelimeter(this.FinancialYear.ToString() + (Convert.ToInt32(this.FinancialYear.ToString().Substring(2)) + 1).ToString()));
+                    batchheader.Append(this.TextWithDelimeter(this.AssesmentYear.ToString() + (Convert.ToInt32(this.AssesmentYear.ToString().Substring(2)) + 1).ToString("00")));
+                    batchheader.Append(this.TextWithDelimeter(this.FinancialYear.ToString() + (Convert.ToInt32(this.FinancialYear.ToString().Substring(2)) + 1).ToString("00")));
 
                     batchheader.Append(this.TextWithDelimeter("Q" + Convert.ToInt16(this.Quarter)));
                     batchheader.Append(this.TextWithDelimeter(DeductorName));
@@ -1393,8 +1391,8 @@ namespace Jalsano.TDS.BusinessObjects.EReturn
                     batchheader.Append(this.TextWithDelimeter(String.Empty));
                     batchheader.Append(this.TextWithDelimeter(String.Empty));
 
-                    batchheader.Append(this.TextWithDelimeter(this.AssesmentYear.ToString() + (Convert.ToInt32(this.AssesmentYear.ToString().Substring(2)) + 1).ToString()));
-                    batchheader.Append(this.TextWithDelimeter(this.FinancialYear.ToString() + (Convert.ToInt32(this.FinancialYear.ToString().Substring(2)) + 1).ToString()));
+                    batchheader.Append(this.TextWithDelimeter(this.AssesmentYear.ToString() + (Convert.ToInt32(this.AssesmentYear.ToString().Substring(2)) + 1).ToString("00")));
+                    batchheader.Append(this.TextWithDelimeter(this.FinancialYear.ToString() + (Convert.ToInt32(this.FinancialYear.ToString().Substring(2)) + 1).ToString("00")));
 
                     batchheader.Append(this.TextWithDelimeter("Q" + Convert.ToInt16(this.Quarter)));
                     batchheader.Append(this.TextWithDelimeter(DeductorName));
@@ -1503,8 +1501,8 @@ namespace Jalsano.TDS.BusinessObjects.EReturn
                     batchheader.Append(this.TextWithDelimeter(String.Empty));
                     batchheader.Append(this.TextWithDelimeter(String.Empty));
 
-                    batchheader.Append(this.TextWithDelimeter(this.AssesmentYear.ToString() + (Convert.ToInt32(this.AssesmentYear.ToString().Substring(2)) + 1).ToString()));
-                    batchheader.Append(this.TextWithDelimeter(this.FinancialYear.ToString() + (Convert.ToInt32(this.FinancialYear.ToString().Substring(2)) + 1).ToString()));
+                    batchheader.Append(this.TextWithDelimeter(this.AssesmentYear.ToString() + (Convert.ToInt32(this.AssesmentYear.ToString().Substring(2)) + 1).ToString("00")));
+                    batchheader.Append(this.TextWithDelimeter(this.FinancialYear.ToString() + (Convert.ToInt32(this.FinancialYear.ToString().Substring(2)) + 1).ToString("00")));
 
                     batchheader.Append(this.TextWithDelimeter("Q" + Convert.ToInt16(this.Quarter)));
                     batchheader.Append(this.TextWithDelimeter(DeductorName));
@@ -1603,8 +1601,8 @@ namespace Jalsano.TDS.BusinessObjects.EReturn
                     batchheader.Append(this.TextWithDelimeter(String.Empty));
                     batchheader.Append(this.TextWithDelimeter(String.Empty));
 
-                    batchheader.Append(this.TextWithDelimeter(this.AssesmentYear.ToString() + (Convert.ToInt32(this.AssesmentYear.ToString().Substring(2)) + 1).ToString()));
-                    batchheader.Append(this.TextWithDelimeter(this.FinancialYear.ToString() + (Convert.ToInt32(this.FinancialYear.ToString().Substring(2)) + 1).ToString()));
+                    batchheader.Append(this.TextWithDelimeter(this.AssesmentYear.ToString() + (Convert.ToInt32(this.AssesmentYear.ToString().Substring(2)) + 1).ToString("00")));
+                    batchheader.Append(this.TextWithDelimeter(this.FinancialYear.ToString() + (Convert.ToInt32(this.FinancialYear.ToString().Substring(2)) + 1).ToString("00")));
 
                     batchheader.Append(this.TextWithDelimeter("Q" + Convert.ToInt16(this.Quarter)));
                     batchheader.Append(this.TextWithDelimeter(DeductorName));

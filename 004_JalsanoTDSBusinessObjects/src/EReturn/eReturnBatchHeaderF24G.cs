@@ -745,12 +745,13 @@ namespace Jalsano.TDS.BusinessObjects.EReturn
                     strTemp.Append(TextWithDelimeter(PAN == null ? string.Empty : PAN));
 
                     // Builds a two-year label from a four-digit year. The year's last two digits,
-                    // plus one, are appended. For example 2010 gives "10", then 11, so the result
-                    // is "201011". Substring(2) throws if the year has fewer than three digits.
-                    strTemp.Append(TextWithDelimeter(AssesmentYear+""+(Convert.ToInt32(AssesmentYear.ToString().Substring(2)) + 1)));
+                    // plus one, are appended as two digits. For example 2010 gives "10", then 11,
+                    // so the result is "201011"; 2008 gives "200809". Substring(2) throws if the
+                    // year has fewer than three digits.
+                    strTemp.Append(TextWithDelimeter(AssesmentYear+""+(Convert.ToInt32(AssesmentYear.ToString().Substring(2)) + 1).ToString("00")));
                     // Same derivation for the financial year: 2009 gives "09", then 10, so the
                     // result is "200910".
-                    strTemp.Append(TextWithDelimeter(FinancialYear + "" + (Convert.ToInt32(FinancialYear.ToString().Substring(2)) + 1)));
+                    strTemp.Append(TextWithDelimeter(FinancialYear + "" + (Convert.ToInt32(FinancialYear.ToString().Substring(2)) + 1).ToString("00")));
 
                     // Writes the numeric value of Quarter after a "Q". For example a value of 3
                     // gives "Q3".
@@ -940,9 +941,9 @@ namespace Jalsano.TDS.BusinessObjects.EReturn
 
                     
                   
-                    strTemp.Append(TextWithDelimeter(AssesmentYear+""+(Convert.ToInt32(AssesmentYear.ToString().Substring(2)) + 1)));
+                    strTemp.Append(TextWithDelimeter(AssesmentYear+""+(Convert.ToInt32(AssesmentYear.ToString().Substring(2)) + 1).ToString("00")));
 
-                    strTemp.Append(TextWithDelimeter(FinancialYear+""+(Convert.ToInt32(FinancialYear.ToString().Substring(2)) + 1)));
+                    strTemp.Append(TextWithDelimeter(FinancialYear+""+(Convert.ToInt32(FinancialYear.ToString().Substring(2)) + 1).ToString("00")));
 
                     strTemp.Append(TextWithDelimeter("Q" + Convert.ToInt16(Quarter)));
 
@@ -1280,9 +1281,9 @@ namespace Jalsano.TDS.BusinessObjects.EReturn
                     else
                         strTemp.Append(TextWithDelimeter(string.Empty));
                     
-                    strTemp.Append(TextWithDelimeter(AssesmentYear + "" + (Convert.ToInt32(AssesmentYear.ToString().Substring(2)) + 1)));
+                    strTemp.Append(TextWithDelimeter(AssesmentYear + "" + (Convert.ToInt32(AssesmentYear.ToString().Substring(2)) + 1).ToString("00")));
 
-                    strTemp.Append(TextWithDelimeter(FinancialYear + "" + (Convert.ToInt32(FinancialYear.ToString().Substring(2)) + 1)));
+                    strTemp.Append(TextWithDelimeter(FinancialYear + "" + (Convert.ToInt32(FinancialYear.ToString().Substring(2)) + 1).ToString("00")));
 
                     strTemp.Append(TextWithDelimeter("Q" + Convert.ToInt16(Quarter)));
 
@@ -1608,9 +1609,9 @@ namespace Jalsano.TDS.BusinessObjects.EReturn
                     strTemp.Append(TextWithDelimeter(string.Empty));
                     strTemp.Append(TextWithDelimeter(string.Empty));
 
-                    strTemp.Append(TextWithDelimeter(AssesmentYear+""+(Convert.ToInt32(AssesmentYear.ToString().Substring(2)) + 1)));
+                    strTemp.Append(TextWithDelimeter(AssesmentYear+""+(Convert.ToInt32(AssesmentYear.ToString().Substring(2)) + 1).ToString("00")));
 
-                    strTemp.Append(TextWithDelimeter(FinancialYear+""+(Convert.ToInt32(FinancialYear.ToString().Substring(2)) + 1)));
+                    strTemp.Append(TextWithDelimeter(FinancialYear+""+(Convert.ToInt32(FinancialYear.ToString().Substring(2)) + 1).ToString("00")));
 
                     strTemp.Append(TextWithDelimeter("Q" + Convert.ToInt16(Quarter)));
 
@@ -1713,9 +1714,9 @@ namespace Jalsano.TDS.BusinessObjects.EReturn
 
                   
                
-                    strTemp.Append(TextWithDelimeter(AssesmentYear+""+(Convert.ToInt32(AssesmentYear.ToString().Substring(2)) + 1)));
+                    strTemp.Append(TextWithDelimeter(AssesmentYear+""+(Convert.ToInt32(AssesmentYear.ToString().Substring(2)) + 1).ToString("00")));
 
-                    strTemp.Append(TextWithDelimeter(FinancialYear+""+(Convert.ToInt32(FinancialYear.ToString().Substring(2)) + 1)));
+                    strTemp.Append(TextWithDelimeter(FinancialYear+""+(Convert.ToInt32(FinancialYear.ToString().Substring(2)) + 1).ToString("00")));
 
                     strTemp.Append(TextWithDelimeter("Q" + Convert.ToInt16(Quarter)));
 
@@ -1811,9 +1812,9 @@ namespace Jalsano.TDS.BusinessObjects.EReturn
 
                  
                   
-                    strTemp.Append(TextWithDelimeter(AssesmentYear+""+(Convert.ToInt32(AssesmentYear.ToString().Substring(2)) + 1)));
+                    strTemp.Append(TextWithDelimeter(AssesmentYear+""+(Convert.ToInt32(AssesmentYear.ToString().Substring(2)) + 1).ToString("00")));
 
-                    strTemp.Append(TextWithDelimeter(FinancialYear+""+(Convert.ToInt32(FinancialYear.ToString().Substring(2)) + 1)));
+                    strTemp.Append(TextWithDelimeter(FinancialYear+""+(Convert.ToInt32(FinancialYear.ToString().Substring(2)) + 1).ToString("00")));
 
                     strTemp.Append(TextWithDelimeter("Q" + Convert.ToInt16(Quarter)));
 
@@ -1905,9 +1906,9 @@ namespace Jalsano.TDS.BusinessObjects.EReturn
 
                   
                     
-                    strTemp.Append(TextWithDelimeter(AssesmentYear+""+(Convert.ToInt32(AssesmentYear.ToString().Substring(2)) + 1)));
+                    strTemp.Append(TextWithDelimeter(AssesmentYear+""+(Convert.ToInt32(AssesmentYear.ToString().Substring(2)) + 1).ToString("00")));
 
-                    strTemp.Append(TextWithDelimeter(FinancialYear+""+(Convert.ToInt32(FinancialYear.ToString().Substring(2)) + 1)));
+                    strTemp.Append(TextWithDelimeter(FinancialYear+""+(Convert.ToInt32(FinancialYear.ToString().Substring(2)) + 1).ToString("00")));
 
                     strTemp.Append(TextWithDelimeter("Q" + Convert.ToInt16(Quarter)));
 
