@@ -125,6 +125,10 @@ namespace Jalsano.TDS.Tests
             // Saving the file again replaces the month's lines.
             Assert.True(facade.SaveText(lines.Take(1).ToList(), branch, 7));
             Assert.Equal(1, facade.GetTextCount(branch, true, 7));
+            // A file that fails part way (a line longer than the 4000 characters a line holds) keeps the month's lines.
+            var tooLong = new VALLARATextDeduction { Text = new string('x', 4001), IsCorrect = true, BranchID = branch, monthID = 7 };
+            Assert.False(facade.SaveText(new List<VALLARATextDeduction> { lines[1], tooLong }, branch, 7));
+            Assert.Equal(new[] { "A|" + tag }, facade.GetTextOnBranchId(branch, 7).Select(l => l.Text));
             Assert.Equal(1, facade.DeleteTextReocrds(branch, 7));
             Assert.Empty(facade.GetTextOnBranchId(branch, 7));
         }

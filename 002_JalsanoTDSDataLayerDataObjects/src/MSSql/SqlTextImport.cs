@@ -203,8 +203,7 @@ namespace Jalsano.TDS.DataLayer.DataObjects.MSSql
         #region
         public override bool SaveText(List<VALLARATextDeduction> records, int branchID, int monthID)
         {
-            // The connection is opened inside the try below, and the delete goes through
-            // DB.ExecuteNonQuery before this connection is attached to the command.
+            // The delete and the saves run in one transaction on this connection.
             var con = DB.Connection as SqlConnection;
             var oCmd = new SqlCommand();
             oCmd.CommandType = CommandType.StoredProcedure;
@@ -214,14 +213,16 @@ namespace Jalsano.TDS.DataLayer.DataObjects.MSSql
             // stored procedures.
             oCmd.Parameters.Add(new SqlParameter("BRANCHID", branchID));
             oCmd.Parameters.Add(new SqlParameter("MONTHID", monthID));
-            DB.ExecuteNonQuery(oCmd);
-            // The saves have no transaction. A failure part way leaves the rows saved so far in
-            // place, with the old rows already deleted, and returns false.
+            con.Open();
+            var tran = con.BeginTransaction();
+            // A failure part way rolls back the delete and the rows saved so far, and returns
+            // false.
             try
             {
-                //Save the data.
-                con.Open();
                 oCmd.Connection = con;
+                oCmd.Transaction = tran;
+                oCmd.ExecuteNonQuery();
+                //Save the data.
                 foreach (var oRecord in records)
                 {
                     oCmd.CommandText = "USP_TDS_SaveTextRecords";
@@ -232,12 +233,14 @@ namespace Jalsano.TDS.DataLayer.DataObjects.MSSql
                     // Each row carries its own BranchID and monthID, which are not checked against
                     // the branchID and monthID arguments used for the delete.
                     oCmd.Parameters.Add(new SqlParameter("MONTHID", oRecord.monthID));
-                    DB.ExecuteNonQuery(oCmd);
+                    oCmd.ExecuteNonQuery();
                 }
+                tran.Commit();
                 return true;
             }
             catch
             {
+                tran.Rollback();
                 return false;
             }
             finally
