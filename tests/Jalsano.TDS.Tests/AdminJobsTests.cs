@@ -112,6 +112,10 @@ namespace Jalsano.TDS.Tests
             string receipt = "R" + Unique(8);
             Assert.True(defaults.SaveCorrectionDefalut(NewDefaults(branch, receipt, 130)));
             Assert.True(defaults.SaveCorrectionDefalut(NewDefaults(branch, receipt, 150)));
+            // A save that fails part way (a late payment with no due date) leaves the saved default as it was.
+            Defaults broken = NewDefaults(branch, receipt, 170);
+            broken.LatePaymentDetails[0].DueDate = default(DateTime);
+            Assert.ThrowsAny<Exception>(() => defaults.SaveCorrectionDefalut(broken));
 
             DataSet loaded = defaults.LoadDefaults(branch, 2, 1);
             Assert.Equal(5, loaded.Tables.Count);

@@ -17,18 +17,25 @@ namespace Jalsano.TDS.DataLayer.DataObjects.MSSql
         /// <summary>
         /// Stores the header through one procedure, then each receipt, short-deduction,
         /// short-payment and late-payment row through its own procedure, all linked by the returned
-        /// default id. Each call stands alone with no shared transaction, so a failure part way
-        /// leaves the header and earlier rows saved. The method returns true whenever no exception
+        /// default id. All calls run in one transaction, so a failure part way rolls back the
+        /// header and earlier rows and rethrows. The method returns true whenever no exception
         /// is thrown, whatever the child calls reported.
         /// </summary>
         public override bool SaveCorrectionDefalut(Defaults defaults)
         {
             int defaultID;
             bool IsDefStatement=false;
+            SqlConnection con = DB.Connection as SqlConnection;
+            con.Open();
+            SqlTransaction trans = con.BeginTransaction();
+            try
+            {
             SqlCommand command = new SqlCommand
             {
                 CommandType = CommandType.StoredProcedure,
-                CommandText = "USP_TDS_SaveCorrDeFaultDetails"
+                CommandText = "USP_TDS_SaveCorrDeFaultDetails",
+                Connection = con,
+                Transaction = trans
             };
             command.Parameters.Add("@TAN", SqlDbType.VarChar).Value = defaults.TAN;
             command.Parameters.Add("@NAME", SqlDbType.VarChar).Value = defaults.DeductorName;
@@ -44,7 +51,7 @@ namespace Jalsano.TDS.DataLayer.DataObjects.MSSql
             // The first column of the first row returned by the header procedure becomes the key
             // for every child row. If the procedure returns nothing, ConvertToInt decides the
             // value, and the child rows are saved under that value.
-            defaultID = Common.ConvertToInt(DB.ExecuteScalar(command));
+            defaultID = Common.ConvertToInt(command.ExecuteScalar());
             command.Dispose();
             // An empty list skips its procedure entirely, so a return with no receipts stores only
             // the header and the other lists.
@@ -57,7 +64,9 @@ namespace Jalsano.TDS.DataLayer.DataObjects.MSSql
                 command = new SqlCommand
                 {
                     CommandType = CommandType.StoredProcedure,
-                    CommandText = "USP_TDS_SaveCorrDefaultStatement"
+                    CommandText = "USP_TDS_SaveCorrDefaultStatement",
+                    Connection = con,
+                    Transaction = trans
                 };
                 command.Parameters.Add("@DEFAULTID", SqlDbType.Int).Value = defaultID;
                 command.Parameters.Add("@SNO", SqlDbType.Int).Value = objCorrReciptDetails.Sno;
@@ -65,7 +74,7 @@ namespace Jalsano.TDS.DataLayer.DataObjects.MSSql
                 command.Parameters.Add("@PRNDATE", SqlDbType.SmallDateTime).Value = objCorrReciptDetails.ReceiptDate;
                 // Holds the result of only the most recent child call. Each later call overwrites
                 // it, and the method's return value never reads it.
-                IsDefStatement = Common.ConvertToInt(DB.ExecuteNonQuery(command)) > 0;
+                IsDefStatement = Common.ConvertToInt(command.ExecuteNonQuery()) > 0;
 
             }
             // Short-deduction rows. Serial numbers, challan numbers and record numbers are passed
@@ -76,7 +85,9 @@ namespace Jalsano.TDS.DataLayer.DataObjects.MSSql
                 command = new SqlCommand
                 {
                     CommandType = CommandType.StoredProcedure,
-                    CommandText = "USP_TDS_SAVESHORTDEDS"
+                    CommandText = "USP_TDS_SAVESHORTDEDS",
+                    Connection = con,
+                    Transaction = trans
                 };
                 command.Parameters.Add("@DEFAULTID", SqlDbType.Int).Value = defaultID;
                 command.Parameters.Add("@SNO", SqlDbType.Int).Value = objShortDed.SerialNo;
@@ -100,7 +111,7 @@ namespace Jalsano.TDS.DataLayer.DataObjects.MSSql
                 command.Parameters.Add("@CHALLANNO", SqlDbType.Int).Value = objShortDed.ChallanNo;
                 command.Parameters.Add("@CORRTYPE", SqlDbType.Int).Value = objShortDed.CorrectionType;
                 command.Parameters.Add("@REASON", SqlDbType.VarChar).Value = objShortDed.Reason;
-                IsDefStatement = Common.ConvertToInt(DB.ExecuteNonQuery(command)) > 0;
+                IsDefStatement = Common.ConvertToInt(command.ExecuteNonQuery()) > 0;
             }
             // Short-payment rows. The deposit date here is sent as DateTime, where the other lists
             // use SmallDateTime. SmallDateTime only covers 1900 to 2079 and rounds to the minute.
@@ -110,7 +121,9 @@ namespace Jalsano.TDS.DataLayer.DataObjects.MSSql
                 command = new SqlCommand
                 {
                     CommandType = CommandType.StoredProcedure,
-                    CommandText = "USP_TDS_SaveCorrShortPayments"
+                    CommandText = "USP_TDS_SaveCorrShortPayments",
+                    Connection = con,
+                    Transaction = trans
                 };
                 command.Parameters.Add("@DEFAULTID", SqlDbType.Int).Value = defaultID;
                 command.Parameters.Add("@SNO", SqlDbType.Int).Value = objShortPayDed.SerialNo;
@@ -129,7 +142,7 @@ namespace Jalsano.TDS.DataLayer.DataObjects.MSSql
                 // lists. A procedure change must keep each list's own type.
                 command.Parameters.Add("@CORRTYPE", SqlDbType.VarChar).Value = objShortPayDed.CorrectionType;
                 command.Parameters.Add("@REASON", SqlDbType.VarChar).Value = objShortPayDed.Reason;
-                IsDefStatement = Common.ConvertToInt(DB.ExecuteNonQuery(command)) > 0;
+                IsDefStatement = Common.ConvertToInt(command.ExecuteNonQuery()) > 0;
             }
             // Late-payment rows carry both the due date and the deposit date with a
             // months-of-default count. The count is taken as supplied and is not derived from the
@@ -140,7 +153,9 @@ namespace Jalsano.TDS.DataLayer.DataObjects.MSSql
                 command = new SqlCommand
                 {
                     CommandType = CommandType.StoredProcedure,
-                    CommandText = "USP_TDS_SAVECORRDEFLATEPAYMENTS"
+                    CommandText = "USP_TDS_SAVECORRDEFLATEPAYMENTS",
+                    Connection = con,
+                    Transaction = trans
                 };
                 command.Parameters.Add("@DEFAULTID", SqlDbType.Int).Value = defaultID;
                 command.Parameters.Add("@SNO", SqlDbType.Int).Value = objLatePayInterest.SerialNo;
@@ -160,9 +175,20 @@ namespace Jalsano.TDS.DataLayer.DataObjects.MSSql
                 command.Parameters.Add("@CHALLANNO", SqlDbType.Int).Value = objLatePayInterest.ChallanNo;
                 command.Parameters.Add("@CORRECTIONTYPE", SqlDbType.Int).Value = objLatePayInterest.CorrectionType;
                 command.Parameters.Add("@REASON", SqlDbType.VarChar).Value = objLatePayInterest.Reason;
-                IsDefStatement = Common.ConvertToInt(DB.ExecuteNonQuery(command)) > 0;
+                IsDefStatement = Common.ConvertToInt(command.ExecuteNonQuery()) > 0;
             }
+            trans.Commit();
             return true;
+            }
+            catch
+            {
+                trans.Rollback();
+                throw;
+            }
+            finally
+            {
+                con.Close();
+            }
         }
 
         /// <summary>
