@@ -109,8 +109,8 @@ namespace Jalsano.TDS.DataLayer.DataObjects.MSSql
                 {
                     con.Close();
                 }
-                // The shared connection is disposed here, so later calls through DB.Connection
-                // receive a disposed object.
+                // DB.Connection hands out a new connection on each read, so this call owns and
+                // disposes its own; later calls get fresh connections.
                 con.Dispose();
             }
             return result;
