@@ -383,9 +383,9 @@ namespace Jalsano.Framework {
 
         public static string RemoveSpecialCharacterInIdentificationNo27Q(string strText)
         {
-            // After special characters are removed and the text is trimmed, every '0' is also
-            // dropped, including zeros in the middle. For example, "A-1020" becomes "A12".
-            strText = Regex.Replace(strText, @"[`~!@#$%^&*( )_+,./?;:'" + @"""\[{\]}\\|]", string.Empty).Trim().Replace("0", "");
+            // Special characters (not the hyphen) are removed and the text is trimmed; every digit,
+            // zeros included, is kept. For example, "A/1020" becomes "A1020".
+            strText = Regex.Replace(strText, @"[`~!@#$%^&*( )_+,./?;:'" + @"""\[{\]}\\|]", string.Empty).Trim();
             return strText;
         }
 

@@ -57,6 +57,14 @@ namespace Jalsano.TDS.Tests
         }
 
         [Theory]
+        [InlineData("A/1020", "A1020")]
+        [InlineData("FD/0042 ", "FD0042")]
+        public void RemoveSpecialCharacterInIdentificationNo27QKeepsLettersAndDigits(string text, string cleaned)
+        {
+            Assert.Equal(cleaned, Common.RemoveSpecialCharacterInIdentificationNo27Q(text));
+        }
+
+        [Theory]
         [InlineData(1, "G")]
         [InlineData(16, "Q")]
         [InlineData(0, "")]
