@@ -1,7 +1,9 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
+using System.IO;
 using System.Linq;
+using System.Runtime.Serialization.Formatters.Binary;
 using Jalsano.Framework;
 using Jalsano.TDS.BusinessLayer.Facade;
 using Jalsano.TDS.BusinessObjects;
@@ -276,6 +278,11 @@ namespace Jalsano.TDS.Tests
             Form15GHDetail detail15H = mis.Form15GHDetail(branch, 2, 1);
             Assert.Equal(new DateTime(1950, 1, 1), detail15H.BasicDetails.Single().AssesseeDOB);
             Assert.Equal(40000, detail15H.IncomeDetails.Single().AmtOfInc);
+            // A filled detail can be kept in out-of-process session state (binary serialized).
+            var stored = new MemoryStream();
+            new BinaryFormatter().Serialize(stored, detail15G);
+            stored.Position = 0;
+            Assert.Equal(valid, ((Form15GHDetail)new BinaryFormatter().Deserialize(stored)).BasicDetails[0].DeducteeID);
 
             // Tax deducted from a declarant for the quarter is reported by PAN.
             string pan = new DeducteeFacade().GetNonEmployees(branch).Single(n => n.DeducteeID == valid).PAN;

@@ -5,6 +5,7 @@ namespace Jalsano.TDS.BusinessObjects.Form15GH
     /// <summary>
     /// used to hold the basic Form15GH details 
     /// </summary>
+    [Serializable]
     public class Form15GHBasicDetails
     {
         /// <summary>

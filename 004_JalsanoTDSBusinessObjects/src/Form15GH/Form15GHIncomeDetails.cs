@@ -1,9 +1,12 @@
+using System;
+
 namespace Jalsano.TDS.BusinessObjects.Form15GH
 {
     /// <summary>
     /// One income line of a Form 15G/15H declaration. Every field is a plain value with no checks,
     /// so whatever the caller sets is stored as is.
     /// </summary>
+    [Serializable]
     public class Form15GHIncomeDetails
     {
          
