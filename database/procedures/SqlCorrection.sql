@@ -956,6 +956,13 @@ BEGIN
          OR FIND_IN_SET(DEDUCTIONSERIALNO, IFNULL(p_DELETEITEMS, '')) > 0);
 END //
 
+CREATE PROCEDURE USP_TDS_GetForm24CorrUpdatedDeductionsCount(IN p_BRANCHID INT, IN p_FORMID INT, IN p_QUARTER INT,
+                                                             IN p_UPDATEITEMS TEXT, IN p_DELETEITEMS TEXT)
+BEGIN
+  CALL USP_TDS_GetForm2627UpdatedDeductionsUpdateDeleteBulkCount(p_BRANCHID, p_FORMID, p_QUARTER, p_UPDATEITEMS,
+                                                                 p_DELETEITEMS);
+END //
+
 CREATE PROCEDURE USP_TDS_GetForm2627UpdatedDeductionsDeleteBulk(IN p_STARTROW INT, IN p_PAGESIZE INT,
                                                                 IN p_BRANCHID INT, IN p_FORMID INT,
                                                                 IN p_QUARTER INT, IN p_DELETEITEMS TEXT)

@@ -317,6 +317,7 @@ namespace Jalsano.TDS.Tests
             string pan = "ABCPE" + Unique(4) + "F";
             Assert.True(Load(NewStatement(branch, FormType.Form24, Quarter.Quarter2, "MUMC" + Unique(5) + "E",
                 NewDeductee(branch, FormType.Form24, Quarter.Quarter2, "Employee One", pan, 500, 1)), "3" + Unique(8)));
+            Assert.Equal(1, facade.GetUpdatedDeductionDetailsBulkUpdateCount(branch, 1, 2, "1", ""));   // the 24Q bulk screen
 
             Employee employee = facade.GetCorrEmployeeDetail(branch, 1, 2, 1);
             Assert.Equal(pan, employee.PAN);

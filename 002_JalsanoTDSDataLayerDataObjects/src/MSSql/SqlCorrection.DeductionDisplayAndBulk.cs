@@ -504,10 +504,10 @@ namespace Jalsano.TDS.DataLayer.DataObjects.MSSql
           int branchID,int formID, int quarter, string updateItems ,string deleteItems)
         {
             DbCommand cmd = new SqlCommand();
-            // For form ID 1 the command text is empty, so only the Form 26/27 count procedure has
-            // a name here.
+            // Form ID 1 selects the Form 24 count procedure; every other form ID selects the Form
+            // 26/27 one, as in GetUpdatedDeductionDetailsBulkUpdate.
             cmd.CommandText = (formID == (int)FormType.Form24 ?
-                 "" : "USP_TDS_GetForm2627UpdatedDeductionsUpdateDeleteBulkCount");
+                 "USP_TDS_GetForm24CorrUpdatedDeductionsCount" : "USP_TDS_GetForm2627UpdatedDeductionsUpdateDeleteBulkCount");
             cmd.CommandType = CommandType.StoredProcedure;
             SqlParameter[] parameters = new SqlParameter[]
                    {   
