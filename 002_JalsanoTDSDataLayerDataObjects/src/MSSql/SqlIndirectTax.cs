@@ -680,8 +680,7 @@ namespace Jalsano.TDS.DataLayer.DataObjects.MSSql
                 CommandType = CommandType.StoredProcedure,
                 CommandText = "USP_CUS_GetItaxPayCount"
             };
-            // Filters mirror GetITaxPayPaged, except the transaction id and total range, which are
-            // not sent here.
+            // Filters mirror GetITaxPayPaged.
             SqlParameter[] parameters = new SqlParameter[] 
             {              
                  new SqlParameter("@BRANCHID", branchId),
@@ -693,7 +692,10 @@ namespace Jalsano.TDS.DataLayer.DataObjects.MSSql
                  new SqlParameter("@AMTCODE2",indirectTaxPayment.AmtPay2),
                  new SqlParameter("@CHAREFNO",indirectTaxPayment.ChaRefno),
                  new SqlParameter("@BANKREFNO",indirectTaxPayment.BankRefno),
-                 new SqlParameter("@USERID",userID)
+                 new SqlParameter("@USERID",userID),
+                 new SqlParameter("@FINACLETRANSID",indirectTaxPayment.FinacleTransID),
+                 new SqlParameter("@ITAXTOTALFROM",indirectTaxPayment.ItaxTotalFrom),
+                 new SqlParameter("@ITAXTOTALTO",indirectTaxPayment.ItaxTotalTo)
                  
             };
             // Dates equal to Common.DefaultDate are omitted, the same way as in GetITaxPayPaged.
