@@ -290,7 +290,9 @@ END //
 -- NOOFITEMS: the payments the paged list shows for the same filters.
 CREATE PROCEDURE USP_CUS_GetNumberOfPayments(IN p_BranchID INT, IN p_isChecker TINYINT(1), IN p_NAME VARCHAR(150),
                                              IN p_customerID VARCHAR(50), IN p_PAN VARCHAR(10), IN p_TAN VARCHAR(10),
-                                             IN p_challanType INT, IN p_incomeTaxFrom DECIMAL(18,2),
+                                             IN p_challanType INT, IN p_finacleTransID VARCHAR(50),
+                                             IN p_totalFrom DECIMAL(18,2), IN p_totalTo DECIMAL(18,2),
+                                             IN p_incomeTaxFrom DECIMAL(18,2),
                                              IN p_incomeTaxTo DECIMAL(18,2), IN p_interestFrom DECIMAL(18,2),
                                              IN p_interestTo DECIMAL(18,2), IN p_transdateFrom DATETIME,
                                              IN p_transdateTo DATETIME, IN p_USERID INT)
@@ -302,6 +304,9 @@ BEGIN
     AND (IFNULL(p_PAN, '') = '' OR P.PAN LIKE CONCAT('%', p_PAN, '%'))
     AND (IFNULL(p_TAN, '') = '' OR P.TAN LIKE CONCAT('%', p_TAN, '%'))
     AND (IFNULL(p_challanType, 0) <= 0 OR P.CHALLANTYPE = p_challanType)
+    AND (IFNULL(p_finacleTransID, '') = '' OR P.FINACLETRANSID LIKE CONCAT('%', p_finacleTransID, '%'))
+    AND (IFNULL(p_totalFrom, 0) = 0 OR P.TOTAL >= p_totalFrom)
+    AND (IFNULL(p_totalTo, 0) = 0 OR P.TOTAL <= p_totalTo)
     AND (IFNULL(p_incomeTaxFrom, 0) = 0 OR P.INCOMETAX >= p_incomeTaxFrom)
     AND (IFNULL(p_incomeTaxTo, 0) = 0 OR P.INCOMETAX <= p_incomeTaxTo)
     AND (IFNULL(p_interestFrom, 0) = 0 OR P.INTEREST >= p_interestFrom)

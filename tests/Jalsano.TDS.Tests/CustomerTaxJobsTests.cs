@@ -239,6 +239,11 @@ namespace Jalsano.TDS.Tests
 
             Assert.Equal(1, dtax.GetNumberOfPaymentsMade(DTaxFilter(customer.CustomerID), branch, false, 0));
             CustomerDTaxPayment listed = dtax.GetCustomerDTaxPayDetailsPaged(DTaxFilter(customer.CustomerID), 1, 10, branch, false, 0).Single();
+            // The count takes the transaction id and total range as the paged list does (the total is 1042).
+            CustomerDTaxPayment other = DTaxFilter(customer.CustomerID); other.FinacleTransID = "X" + Unique(9);
+            CustomerDTaxPayment above = DTaxFilter(customer.CustomerID); above.PaymentRange.TotalFrom = 1100;
+            Assert.Equal((0, 0), (dtax.GetNumberOfPaymentsMade(other, branch, false, 0), dtax.GetCustomerDTaxPayDetailsPaged(other, 1, 10, branch, false, 0).Count));
+            Assert.Equal((0, 0), (dtax.GetNumberOfPaymentsMade(above, branch, false, 0), dtax.GetCustomerDTaxPayDetailsPaged(above, 1, 10, branch, false, 0).Count));
             Assert.Equal(1000m, listed.IncomeTax);
             Assert.Equal(customer.Name, listed.CustomerMaster.Name);
 
@@ -366,6 +371,11 @@ namespace Jalsano.TDS.Tests
 
             Assert.Equal(1, itax.GetItaxPayCount(ITaxFilter(customer.CustomerID), branch, false, 0));
             IndirectTaxPayment listed = itax.GetITaxPayPaged(ITaxFilter(customer.CustomerID), 0, 10, branch, false, 0).Single();
+            // The count takes the transaction id and total range as the paged list does (the total is 750).
+            IndirectTaxPayment other = ITaxFilter(customer.CustomerID); other.FinacleTransID = "X" + Unique(9);
+            IndirectTaxPayment above = ITaxFilter(customer.CustomerID); above.ItaxTotalFrom = 800;
+            Assert.Equal((0, 0), (itax.GetItaxPayCount(other, branch, false, 0), itax.GetITaxPayPaged(other, 0, 10, branch, false, 0).Count));
+            Assert.Equal((0, 0), (itax.GetItaxPayCount(above, branch, false, 0), itax.GetITaxPayPaged(above, 0, 10, branch, false, 0).Count));
             Assert.Equal("0038", listed.AccCode1);
             Assert.Equal(700m, listed.AmtPay1);
 

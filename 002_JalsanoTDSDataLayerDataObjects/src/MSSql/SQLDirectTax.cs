@@ -574,7 +574,10 @@ namespace Jalsano.TDS.DataLayer.DataObjects.MSSql
                 command.Parameters.Add(new SqlParameter("@PAN", customerPayment.CustomerMaster.PAN));
                 command.Parameters.Add(new SqlParameter("@TAN", customerPayment.CustomerMaster.TAN));
                 command.Parameters.Add(new SqlParameter("@challanType", customerPayment.ChallanType));
+                command.Parameters.Add(new SqlParameter("@finacleTransID", customerPayment.FinacleTransID));
 
+                command.Parameters.Add(new SqlParameter("@totalFrom", customerPayment.PaymentRange.TotalFrom));
+                command.Parameters.Add(new SqlParameter("@totalTo", customerPayment.PaymentRange.TotalTo));
                 command.Parameters.Add(new SqlParameter("@incomeTaxFrom", customerPayment.PaymentRange.IncomeTaxFrom));
                 command.Parameters.Add(new SqlParameter("@incomeTaxTo", customerPayment.PaymentRange.IncomeTaxTo));
                 command.Parameters.Add(new SqlParameter("@interestFrom", customerPayment.PaymentRange.InterestFrom));
