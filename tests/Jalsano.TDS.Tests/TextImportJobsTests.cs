@@ -404,6 +404,14 @@ namespace Jalsano.TDS.Tests
             Assert.True(facade.Import(branch, 1, (int)FormType.Form26, true, new List<LORVIBEXDeduction> { next }, new List<int>()));
             Assert.Null(new DeductionFacade().GetDeductionDetail(payment.DeductionID));
             Assert.Equal(100m, (decimal)ReportRows(branch).Single()["TOTALDEDUCTED"]);
+
+            // A file whose second row fails (two phone numbers, too long to keep) imports nothing and
+            // keeps the quarter's records.
+            LORVIBEXDeduction bad = Row(branch, "C" + Unique(6), 3000, 60, section: 8);
+            bad.PhoneNumber = "022-23456789 / 022-23456790";
+            Assert.False(facade.Import(branch, 1, (int)FormType.Form26, true,
+                new List<LORVIBEXDeduction> { Row(branch, "C" + Unique(6), 4000, 80, section: 8), bad }, new List<int>()));
+            Assert.Equal(100m, (decimal)ReportRows(branch).Single()["TOTALDEDUCTED"]);
         }
 
         [Fact]

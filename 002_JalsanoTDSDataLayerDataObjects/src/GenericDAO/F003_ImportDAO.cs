@@ -14,7 +14,7 @@ namespace Jalsano.TDS.DataLayer.DataObjects.GenericDAO
 	public abstract class F003_ImportDAO
 	{
 		#region Methods
-		public abstract bool DeleteExistingRecords(List<LORVIBEXDeduction> deductions, int formID, int quarter);
+		public abstract bool DeleteExistingRecords(List<LORVIBEXDeduction> deductions, int formID, int quarter, DbTransaction transaction = null);
 		public abstract bool Import(int branchID, int quarter, int formID, bool delete194ADeductions, List<LORVIBEXDeduction> deductions, List<int> ids);
 		public abstract List<TaxSections> GetTaxSections(int branchID, int quarter, int formID);
 		public abstract int GetBranchID(string branchCode);

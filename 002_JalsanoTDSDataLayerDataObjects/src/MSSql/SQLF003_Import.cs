@@ -18,24 +18,27 @@ namespace Jalsano.TDS.DataLayer.DataObjects.MSSql
 		/// Refreshes the import staging rows and then clears earlier imports for the form and
 		/// quarter; returns false instead of throwing on any failure.
 		/// </summary>
-		public override bool DeleteExistingRecords(List<LORVIBEXDeduction> deductions, int formID, int quarter)
+		public override bool DeleteExistingRecords(List<LORVIBEXDeduction> deductions, int formID, int quarter, DbTransaction transaction = null)
 		{
-			// This opens its own connection, separate from any transaction the caller holds, so
-			// its work is not undone by the caller's rollback.
-			SqlConnection trmDeductionConnection = (SqlConnection)DB.Connection;
-			trmDeductionConnection.Open();
+			// Given the caller's transaction, this runs on its connection, so the caller's rollback
+			// also undoes it; otherwise it opens a connection of its own.
+			SqlConnection trmDeductionConnection = transaction != null ? (SqlConnection)transaction.Connection : (SqlConnection)DB.Connection;
+			if (transaction == null)
+				trmDeductionConnection.Open();
 			bool retVal;
 			try
 			{
 				DbCommand trmDeductionCommand = new SqlCommand();
 				trmDeductionCommand.Connection = trmDeductionConnection;
+				trmDeductionCommand.Transaction = transaction;
+				trmDeductionCommand.CommandTimeout = 600;
 				trmDeductionCommand.CommandType = CommandType.StoredProcedure;
 				trmDeductionCommand.Parameters.Clear();
 
 				// The staging table is emptied first, so each call leaves only the rows from this
 				// batch.
 				trmDeductionCommand.CommandText = "USP_TDS_DeleteExistingTextRecords";
-				DB.ExecuteNonQuery(trmDeductionCommand);
+				trmDeductionCommand.ExecuteNonQuery();
 				
 				int returnKey;
 				foreach (LORVIBEXDeduction deduction in deductions)
@@ -72,7 +75,7 @@ namespace Jalsano.TDS.DataLayer.DataObjects.MSSql
 					trmDeductionCommand.Parameters.Add(new SqlParameter("@NONDEDREASON" , deduction.NonDeductionReason));
 
 					// The scalar returned by each insert is read but not kept.
-					returnKey = Convert.ToInt32(DB.ExecuteScalar(trmDeductionCommand));
+					returnKey = Convert.ToInt32(trmDeductionCommand.ExecuteScalar());
 				}
 
 				trmDeductionCommand.Parameters.Clear();
@@ -81,7 +84,7 @@ namespace Jalsano.TDS.DataLayer.DataObjects.MSSql
 				// Runs only after every staging row is saved, so a failure while staging leaves
 				// earlier imported records in place.
 				trmDeductionCommand.CommandText = "USP_TDS_DeleteExistingRecordsForImport_F003";
-				DB.ExecuteNonQuery(trmDeductionCommand,true);
+				trmDeductionCommand.ExecuteNonQuery();
 
 				retVal = true;
 			}
@@ -91,13 +94,15 @@ namespace Jalsano.TDS.DataLayer.DataObjects.MSSql
 			}
 			finally
 			{
-				if (trmDeductionConnection.State != ConnectionState.Closed)
+				// The caller's connection is left open for the caller to finish its transaction.
+				if (transaction == null && trmDeductionConnection.State != ConnectionState.Closed)
 				{
 					trmDeductionConnection.Close();
 				}
 				// Dispose runs after Close, so DB.Connection has to hand out a new connection on
 				// each call.
-				trmDeductionConnection.Dispose();
+				if (transaction == null)
+					trmDeductionConnection.Dispose();
 			}
 			return retVal;
 
@@ -124,9 +129,9 @@ namespace Jalsano.TDS.DataLayer.DataObjects.MSSql
 				trmDeductionCommand.CommandType = CommandType.StoredProcedure;
 				if (deleteExistingDeductions)
 				{
-					// This call opens a second connection outside the transaction below, so its
-					// deletes are not rolled back if a later save fails.
-					if (!DeleteExistingRecords(deductions, formID, quarter))
+					// The delete runs in the transaction below, so a later failed save rolls it
+					// back too and the existing records stay.
+					if (!DeleteExistingRecords(deductions, formID, quarter, trmDeductionTransaction))
 					{
 						// After this rollback retVal stays false, so the save loop and Commit are
 						// skipped.
