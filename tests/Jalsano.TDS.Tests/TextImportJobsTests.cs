@@ -450,6 +450,15 @@ namespace Jalsano.TDS.Tests
             Assert.Null(new DeductionFacade().GetDeductionDetail(first.DeductionID));
             Assert.Equal(400, new DeductionFacade().GetDeductionDetail(second.DeductionID).TaxDeducted);
             Assert.Equal(new[] { 8 }, facade.GetTaxSectionForF004(1, branch).Select(s => s.SectionId));
+
+            // A file with a row that fails (two phone numbers, too long to keep) keeps the existing
+            // records, and imports once corrected.
+            LORVIBEXDeduction bad = Row(branch, "Cust " + customer, 3000, 300, section: 8, customerID: customer);
+            bad.PhoneNumber = "022-23456789 / 022-23456790";
+            Assert.ThrowsAny<Exception>(() => facade.Import(new List<LORVIBEXDeduction> { bad }, (int)FormType.Form26, 1, true, new List<int> { branch }));
+            Assert.Equal(400, new DeductionFacade().GetDeductionDetail(second.DeductionID).TaxDeducted);
+            bad.PhoneNumber = "022-23456789";
+            Assert.True(facade.Import(new List<LORVIBEXDeduction> { bad }, (int)FormType.Form26, 1, true, new List<int> { branch }));
         }
 
         private static LORVIBEXChallan Slip(int branch, string bsr, string number, double amount) => new LORVIBEXChallan

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Data.Common;
 using Jalsano.TDS.BusinessObjects;
 using Jalsano.TDS.BusinessObjects.Customization;
 
@@ -12,9 +13,9 @@ namespace Jalsano.TDS.DataLayer.DataObjects.GenericDAO
     {
         /// <summary>
         /// Removes stored deductions matching the given list for one form and quarter; returns
-        /// whether it succeeded.
+        /// whether it succeeded. Given a transaction, it runs in it.
         /// </summary>
-        public abstract bool DeleteExistingRecords(List<LORVIBEXDeduction> deductions, int formID, int quarter);
+        public abstract bool DeleteExistingRecords(List<LORVIBEXDeduction> deductions, int formID, int quarter, DbTransaction transaction = null);
         /// <summary>
         /// When deleteExistingDeduction is true, existing deductions for the given branches are to
         /// be replaced rather than kept alongside the new ones.
