@@ -484,6 +484,11 @@ namespace Jalsano.TDS.Tests
             Assert.True(facade.SaveChallans(new List<LORVIBEXChallan> { Slip(branch, bsr, number, 900) }, true));
             Challan replaced = new ChallanFacade().GetChallansBasedOnBranchFormID(branch, (int)FormType.Form26).Single();
             Assert.Equal(900, new ChallanFacade().GetChallanDetail(replaced.ChallanID).TotalChallanAmount);
+
+            // An overriding file with a bad challan (a BSR code of eight digits) saves nothing and keeps
+            // the challan it would replace.
+            Assert.False(facade.SaveChallans(new List<LORVIBEXChallan> { Slip(branch, bsr, number, 1100), Slip(branch, bsr + "1", number, 300) }, true));
+            Assert.Equal(replaced.ChallanID, new ChallanFacade().GetChallansBasedOnBranchFormID(branch, (int)FormType.Form26).Single().ChallanID);
         }
 
         [Fact]

@@ -33,7 +33,7 @@ namespace Jalsano.TDS.DataLayer.DataObjects.GenericDAO
         /// </summary>
         /// <param name="challans">list of challans</param>
         /// <returns>Count of deleted challans</returns>
-        public abstract int DeleteExistngChallanF004(List<LORVIBEXChallan> challans);
+        public abstract int DeleteExistngChallanF004(List<LORVIBEXChallan> challans, DbTransaction transaction = null);
          /// <summary>
         /// Get TaxSection For F004
         /// </summary>

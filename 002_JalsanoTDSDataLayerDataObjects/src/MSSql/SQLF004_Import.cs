@@ -295,7 +295,7 @@ namespace Jalsano.TDS.DataLayer.DataObjects.MSSql
         /// Deletes each existing challan that matches a challan in the list by branch, quarter,
         /// section, bank challan number, paid date and BSR code.
         /// </summary>
-        public override int DeleteExistngChallanF004(List<LORVIBEXChallan> challans)
+        public override int DeleteExistngChallanF004(List<LORVIBEXChallan> challans, DbTransaction transaction = null)
         {
             // Each delete overwrites this value, so the method returns the result for the last
             // challan only, or 0 when the list is empty.
@@ -305,6 +305,10 @@ namespace Jalsano.TDS.DataLayer.DataObjects.MSSql
              cmd = new SqlCommand();
              cmd.CommandType = CommandType.StoredProcedure;
              cmd.CommandText = "USP_TDS_DeleteExistingChallanF004";
+             // Given the caller's transaction, the deletes run in it, so the caller's rollback
+             // also undoes them.
+             cmd.Connection = (SqlConnection)transaction?.Connection;
+             cmd.Transaction = (SqlTransaction)transaction;
 
              foreach (LORVIBEXChallan challan in challans)
              {
@@ -317,7 +321,7 @@ namespace Jalsano.TDS.DataLayer.DataObjects.MSSql
                  cmd.Parameters.Add("@BANKCHALLANDATE", SqlDbType.DateTime).Value = challan.ChallanPaidDate;
                  cmd.Parameters.Add("@BANKBRANCHCODE", SqlDbType.Int).Value = challan.BankBSRCode;
 
-                 challanId =  Convert.ToInt32(DB.ExecuteScalar(cmd));
+                 challanId =  Convert.ToInt32(transaction != null ? cmd.ExecuteScalar() : DB.ExecuteScalar(cmd));
              }
 
             return challanId;
@@ -329,7 +333,7 @@ namespace Jalsano.TDS.DataLayer.DataObjects.MSSql
 
         /// <summary>
         /// Saves every challan in the list, deleting the matching existing challans first when
-        /// overrideChallans is set. It returns false when any step throws.
+        /// overrideChallans is set. It returns false, keeping nothing, when any step throws.
         /// </summary>
         public override bool SaveChallans(List<LORVIBEXChallan> challans,bool overrideChallans)
         {
@@ -342,12 +346,14 @@ namespace Jalsano.TDS.DataLayer.DataObjects.MSSql
             try
             {
                 // When overriding, the matching existing challans are deleted before the new ones
-                // are saved.
+                // are saved, in the same transaction, so a failed save keeps them.
                 if (overrideChallans)
-                    DeleteExistngChallanF004(challans);
+                    DeleteExistngChallanF004(challans, tx);
                 
 
                 SqlCommand cmd = new SqlCommand();
+                cmd.Connection = cn;
+                cmd.Transaction = tx;
 
                 cmd.CommandType = CommandType.StoredProcedure;
                 cmd.CommandText = "USP_TDS_SaveChallanF004";
@@ -410,8 +416,10 @@ namespace Jalsano.TDS.DataLayer.DataObjects.MSSql
                     cmd.Parameters.Add("TVRECEIPTNUMBER", SqlDbType.VarChar).Value = challan.TVReceiptNo;
                     cmd.Parameters.Add("@TRANREFNO", SqlDbType.VarChar).Value = challan.TransactionReferenceNumber;
 
-                    challanId = Convert.ToInt32(DB.ExecuteScalar(cmd));
+                    challanId = Convert.ToInt32(cmd.ExecuteScalar());
                 }
+
+                tx.Commit();
 
                 // Only the ID returned for the last challan is checked. An empty list leaves
                 // challanId at 0 and returns true.
