@@ -136,11 +136,13 @@ namespace Jalsano.TDS.Tests
         {
             var import = new F005_ImportFacade();
             var (branch, _) = NewBranch();
+            Assert.True(import.Import(new List<LORVIBEXDeduction> { Row005(branch, "X" + Unique(6), 700, "7") }, true, branch, 1, 8, 2));
             LORVIBEXDeduction bad = Row005(branch, "Z" + Unique(6), 300, "2");
             bad.Form16A = null;
             Assert.False(import.Import(new List<LORVIBEXDeduction> { Row005(branch, "Y" + Unique(6), 100, "1"), bad }, true, branch, 1, 8, 2));
-            Assert.Equal(0, import.GetDeductionDetailF005(branch, 1).Rows.Count);
-            Assert.Empty(new DeducteeFacade().GetNonEmployees(branch));
+            // The period's earlier record stays: its clearing is undone with the file's rows.
+            Assert.Equal(700m, import.GetDeductionDetailF005(branch, 1).Rows.Cast<DataRow>().Single()["TOTALDEDUCTED"]);
+            Assert.Single(new DeducteeFacade().GetNonEmployees(branch));
         }
 
         [Fact]

@@ -25,7 +25,7 @@ namespace Jalsano.TDS.DataLayer.DataObjects.GenericDAO
         public abstract bool Import(List<LORVIBEXDeduction> deduction, bool overrideDedChall, int branchID, int quarter,
                                     int sectionID, int formID);
         public abstract bool DeleteDedChallans(List<LORVIBEXDeduction> deductions, int branchID, int quarter, int sectionID,
-                                               int formID);
+                                               int formID, DbTransaction transaction = null);
         public abstract Dictionary<string, int> GetDeductionSerNo(List<LORVIBEXDeduction> deductions);
         public abstract string GetBranchCode(int branchID);
         /// <summary>

@@ -25,15 +25,17 @@ namespace Jalsano.TDS.DataLayer.DataObjects.MSSql
         /// Runs two stored procedures in one transaction. First, USP_TDS_SaveRecordsF005 runs once
         /// per deduction. Then USP_TDS_DeleteExistingRecords_F005 runs once for the branch,
         /// quarter, form and section. Either both steps commit or neither does. Returns false after
-        /// a rollback and never rethrows.
+        /// a rollback and never rethrows. Given the caller's transaction, both steps run in it and
+        /// commit or roll back with the caller's work.
         /// </summary>
-        public override bool DeleteDedChallans(List<LORVIBEXDeduction> deductions, int branchID, int quarter, int sectionID, int formID)
+        public override bool DeleteDedChallans(List<LORVIBEXDeduction> deductions, int branchID, int quarter, int sectionID, int formID, DbTransaction transaction = null)
         {
             Boolean Result = true;
-            SqlConnection Conn = DB.Connection as SqlConnection;
+            SqlConnection Conn = transaction != null ? (SqlConnection)transaction.Connection : DB.Connection as SqlConnection;
 
-            Conn.Open();
-            SqlTransaction Transaction = Conn.BeginTransaction();
+            if (transaction == null)
+                Conn.Open();
+            SqlTransaction Transaction = transaction != null ? (SqlTransaction)transaction : Conn.BeginTransaction();
             SqlCommand cmd = new SqlCommand();
             cmd.Connection = Conn;
             cmd.Transaction = Transaction;
@@ -73,8 +75,10 @@ namespace Jalsano.TDS.DataLayer.DataObjects.MSSql
                 cmd.ExecuteNonQuery();
                 
                 // Commit is reached only if every call above succeeded. Any exception falls
-                // through to the rollback and a false result.
-                Transaction.Commit();
+                // through to the rollback and a false result. The caller's transaction is left to
+                // the caller to commit.
+                if (transaction == null)
+                    Transaction.Commit();
 
             }
             catch (Exception)
@@ -116,7 +120,9 @@ namespace Jalsano.TDS.DataLayer.DataObjects.MSSql
                 // saved.
                 if (hasChallan)
                 {
-                    if (!DeleteDedChallans( deduction,  branchID,  quarter,  sectionID,  formID))
+                    // The clearing runs in this import's transaction, so a row that fails below
+                    // rolls it back too and the period's records stay.
+                    if (!DeleteDedChallans( deduction,  branchID,  quarter,  sectionID,  formID, Transaction))
                         return false;
                 }
                 // The steps inside this loop run in a fixed order. Each step feeds the identifier
