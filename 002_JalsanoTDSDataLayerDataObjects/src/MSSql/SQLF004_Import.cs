@@ -124,150 +124,150 @@ namespace Jalsano.TDS.DataLayer.DataObjects.MSSql
 
             try
             {
-                // The existing records are deleted first, so the import replaces them instead of
-                // adding to them.
-                if (deleteExistingDeduction)
+            // The existing records are deleted first, so the import replaces them instead of
+            // adding to them.
+            if (deleteExistingDeduction)
+            {
+                if (!DeleteExistingRecords(deductions, formID, quarter, tx))
                 {
-                    if (!DeleteExistingRecords(deductions, formID, quarter, tx))
-                    {
-                        tx.Rollback();
-                        return false;
-                    }
+                    tx.Rollback();
+                    return false;
                 }
+            }
 
-                foreach (LORVIBEXDeduction deduction in deductions)
+            foreach (LORVIBEXDeduction deduction in deductions)
+            {
+                // Form ID 1 takes the employee path. Every other form ID saves a non-employee
+                // deductee.
+                if (formID != 1)
                 {
-                    // Form ID 1 takes the employee path. Every other form ID saves a non-employee
-                    // deductee.
-                    if (formID != 1)
-                    {
-                        cmd.CommandText = "USP_TDS_SaveNonEmployeeFormat4";
-                        cmd.Parameters.Clear();
-
-                        cmd.Parameters.Add(new SqlParameter("@DEDUCTEEID", deduction.DeducteeID));
-                        cmd.Parameters.Add(new SqlParameter("@CUSTOMERID", deduction.CustomerID));
-                        cmd.Parameters.Add(new SqlParameter("@NONEMPLOYEEID", deduction.NonEmployeeID));
-                        cmd.Parameters.Add(new SqlParameter("@BRANCHID", deduction.BranchId));
-                        cmd.Parameters.Add(new SqlParameter("@SALUTATION", Convert.ToInt16(deduction.Salutation)));
-                        cmd.Parameters.Add(new SqlParameter("@NAME", deduction.DeducteeName));
-                        cmd.Parameters.Add(new SqlParameter("@PAN", deduction.DeducteePAN));
-                        cmd.Parameters.Add(new SqlParameter("@PANREFERENCE", deduction.DeducteePANReference));
-
-                        cmd.Parameters.Add(new SqlParameter("@ADDRESS1", deduction.Address1));
-                        cmd.Parameters.Add(new SqlParameter("@ADDRESS2", deduction.Address2));
-                        cmd.Parameters.Add(new SqlParameter("@ADDRESS3", deduction.Address3));
-                        cmd.Parameters.Add(new SqlParameter("@ADDRESS4", deduction.Address4));
-                        cmd.Parameters.Add(new SqlParameter("@ADDRESS5", deduction.City));
-                        cmd.Parameters.Add(new SqlParameter("@STATEID", deduction.StateID));
-                        cmd.Parameters.Add(new SqlParameter("@PINCODE", deduction.Pincode));
-                        cmd.Parameters.Add(new SqlParameter("@PHONENO", deduction.PhoneNumber));
-                        cmd.Parameters.Add(new SqlParameter("@EMAILADDRESS", deduction.EmailAddress));
-                        cmd.Parameters.Add(new SqlParameter("@DEDUCTEECODE", deduction.DeducteeCode));
-                        cmd.Parameters.Add(new SqlParameter("@ISAPPLICABLE26", deduction.IsApplicable26));
-                        cmd.Parameters.Add(new SqlParameter("@ISAPPLICABLE27", deduction.IsApplicable27));
-                        cmd.Parameters.Add(new SqlParameter("@ISTRANSPORTER", deduction.IsTransporter));
-                        cmd.Parameters.Add(new SqlParameter("@ISEXCLUDED", Convert.ToInt16(deduction.IsExcluded)));
-
-                        // The saved or matched deductee ID replaces the value on the record because
-                        // the deduction detail saved next refers to it through @DEDUCTEEID.
-                        deduction.DeducteeID = Convert.ToInt32(cmd.ExecuteScalar());
-                    }
-                    else if (formID == 1)
-                    {
-                        cmd.CommandText = "USP_TDS_SaveEmployeeFormat4";
-                        cmd.Parameters.Clear();
-
-                        cmd.Parameters.Add(new SqlParameter("@DEDUCTEEID", deduction.DeducteeID));
-                        cmd.Parameters.Add(new SqlParameter("@CUSTOMERID", deduction.CustomerID));
-                        cmd.Parameters.Add(new SqlParameter("@EMPLOYEEID", deduction.EmployeeID));
-                        cmd.Parameters.Add(new SqlParameter("@BRANCHID", deduction.BranchId));
-                        cmd.Parameters.Add(new SqlParameter("@SALUTATION", Convert.ToInt16(deduction.Salutation)));
-                        cmd.Parameters.Add(new SqlParameter("@NAME", deduction.DeducteeName));
-                        cmd.Parameters.Add(new SqlParameter("@PAN", deduction.DeducteePAN));
-                        cmd.Parameters.Add(new SqlParameter("@PANREFERENCE", deduction.DeducteePANReference));
-
-                        cmd.Parameters.Add(new SqlParameter("@ADDRESS1", deduction.Address1));
-                        cmd.Parameters.Add(new SqlParameter("@ADDRESS2", deduction.Address2));
-                        cmd.Parameters.Add(new SqlParameter("@ADDRESS3", deduction.Address3));
-                        cmd.Parameters.Add(new SqlParameter("@ADDRESS4", deduction.Address4));
-                        cmd.Parameters.Add(new SqlParameter("@ADDRESS5", deduction.City));
-                        cmd.Parameters.Add(new SqlParameter("@STATEID", deduction.StateID));
-                        cmd.Parameters.Add(new SqlParameter("@PINCODE", deduction.Pincode));
-                        cmd.Parameters.Add(new SqlParameter("@PHONENO", deduction.PhoneNumber));
-                        cmd.Parameters.Add(new SqlParameter("@EMAILADDRESS", deduction.EmailAddress));
-                        cmd.Parameters.Add(new SqlParameter("@ISEXCLUDED", Convert.ToInt16(deduction.IsExcluded)));
-                        cmd.Parameters.Add(new SqlParameter("@DESIGNATION", deduction.Designation));
-                        // The employment dates are only sent when they differ from Common.DefaultDate.
-                        // When they match, the parameter is left out and the procedure's own default
-                        // applies. They are typed SmallDateTime, which only accepts dates from
-                        // 1900-01-01 through 2079-06-06.
-                        if (Convert.ToDateTime(deduction.EmployeementFrom) != Common.DefaultDate)
-                        {
-                            cmd.Parameters.Add("@EMPLOYEMENTFROM", SqlDbType.SmallDateTime).Value = deduction.EmployeementFrom;
-                        }
-                        if (Convert.ToDateTime(deduction.EmployeementTo) != Common.DefaultDate)
-                        {
-                            cmd.Parameters.Add("@EMPLOYEMENTTO", SqlDbType.SmallDateTime).Value = deduction.EmployeementTo;
-                        }
-                        cmd.Parameters.Add(new SqlParameter("@GENDER", Convert.ToInt16(deduction.Gender)));
-                        cmd.Parameters.Add(new SqlParameter("@ISSENIORCITIZEN", Convert.ToInt16(deduction.SeniorCitizen)));
-
-                        deduction.DeducteeID = Convert.ToInt32(cmd.ExecuteScalar());
-                    }
-
-                    // The deductee ID written back by the save above is passed here, so a new deductee
-                    // and its deduction detail are linked within the same pass over the list.
-                    cmd.CommandText = "USP_TDS_SaveDeductionDetailFormat4";
+                    cmd.CommandText = "USP_TDS_SaveNonEmployeeFormat4";
                     cmd.Parameters.Clear();
 
-                    cmd.Parameters.Add(new SqlParameter("@DEDUCTIONID", deduction.DeductionID));
-                    cmd.Parameters.Add(new SqlParameter("@QUARTER", deduction.Quarter));
-                    cmd.Parameters.Add(new SqlParameter("@BRANCHID", deduction.BranchId));
-                    cmd.Parameters.Add(new SqlParameter("@FORMID", (int)deduction.FormType));
                     cmd.Parameters.Add(new SqlParameter("@DEDUCTEEID", deduction.DeducteeID));
-                    cmd.Parameters.Add(new SqlParameter("@ERETURNID", deduction.EReturnID));
-                    cmd.Parameters.Add(new SqlParameter("@MODE", deduction.Mode));
-                    cmd.Parameters.Add(new SqlParameter("@INCOMETAX", deduction.IncomeTax));
-                    cmd.Parameters.Add(new SqlParameter("@SURCHARGE", deduction.Surcharge));
-                    cmd.Parameters.Add(new SqlParameter("@EDUCATIONCESS", deduction.EducationCess));
-                    cmd.Parameters.Add(new SqlParameter("@TOTALDEDUCTED", deduction.TaxDeducted));
-                    cmd.Parameters.Add(new SqlParameter("@PAYMENTMADE", deduction.PaymentMade));
-                    // The payment and deducted dates are only passed when they differ from
-                    // Common.DefaultDate, so the procedure receives its default instead of that
-                    // placeholder date.
-                    if (deduction.PaymentDate != Common.DefaultDate)
-                    {
-                        cmd.Parameters.Add(new SqlParameter("@PAYMENTDATE", deduction.PaymentDate));
-                    }
-                    if (deduction.DeductedDate != Common.DefaultDate)
-                    {
-                        cmd.Parameters.Add(new SqlParameter("@DEDUCTEDDATE", deduction.DeductedDate));
-                    }
-                    cmd.Parameters.Add(new SqlParameter("@SECTIONID", deduction.SectionID));
-                    cmd.Parameters.Add(new SqlParameter("@INCOMETAXRATE", deduction.IncomeTaxRate));
-                    cmd.Parameters.Add(new SqlParameter("@SURCHARGERATE", deduction.SurchargeRate));
-                    cmd.Parameters.Add(new SqlParameter("@EDUCATIONCESSRATE", deduction.EducationCessRate));
-                    cmd.Parameters.Add(new SqlParameter("@TAXRATE", deduction.IncomeTaxRate));
-                    cmd.Parameters.Add(new SqlParameter("@ISTAXINFOEDITABLE", deduction.IsTaxInfoEditable));
-                    cmd.Parameters.Add(new SqlParameter("@NONDEDREASON", deduction.NonDeductionReason));
-                    cmd.Parameters.Add(new SqlParameter("@ISBOOKENTRY", deduction.BookEntry));
-                    cmd.Parameters.Add(new SqlParameter("@ISGROSSINGUP", deduction.GrossingUp));
-                    cmd.Parameters.Add(new SqlParameter("@UTN", deduction.UTN));
-                    cmd.Parameters.Add(new SqlParameter("@ISPANVALIDBYITD", deduction.IsPANValidatedByITD));
-                    cmd.Parameters.Add(new SqlParameter("@ORGINCOMETAX", deduction.OriginalIncomeTax));
-                    cmd.Parameters.Add(new SqlParameter("@ORGSURCHARGE", deduction.OriginalSurcharge));
-                    cmd.Parameters.Add(new SqlParameter("@ORGEDUCATIONCESS", deduction.OriginalEducationCess));
-                    cmd.Parameters.Add(new SqlParameter("@ORGTOTALDEDUCTED", deduction.OriginalTaxDeducted));
-                    cmd.Parameters.Add(new SqlParameter("@ORGPAYMENTMADE", deduction.OriginalPaymentMade));
-                    cmd.Parameters.Add(new SqlParameter("@PARTPAYMENTID", deduction.PartPaymentID));
-                    cmd.Parameters.Add(new SqlParameter("@ISORIGINALENTRY", deduction.IsOriginalEntry));
+                    cmd.Parameters.Add(new SqlParameter("@CUSTOMERID", deduction.CustomerID));
+                    cmd.Parameters.Add(new SqlParameter("@NONEMPLOYEEID", deduction.NonEmployeeID));
+                    cmd.Parameters.Add(new SqlParameter("@BRANCHID", deduction.BranchId));
+                    cmd.Parameters.Add(new SqlParameter("@SALUTATION", Convert.ToInt16(deduction.Salutation)));
+                    cmd.Parameters.Add(new SqlParameter("@NAME", deduction.DeducteeName));
+                    cmd.Parameters.Add(new SqlParameter("@PAN", deduction.DeducteePAN));
+                    cmd.Parameters.Add(new SqlParameter("@PANREFERENCE", deduction.DeducteePANReference));
 
-                    // The returned ID is written back into the record, so after a successful import
-                    // the caller's list holds the database IDs of the saved deductions.
-                    deduction.DeductionID = Convert.ToInt32(cmd.ExecuteScalar());
+                    cmd.Parameters.Add(new SqlParameter("@ADDRESS1", deduction.Address1));
+                    cmd.Parameters.Add(new SqlParameter("@ADDRESS2", deduction.Address2));
+                    cmd.Parameters.Add(new SqlParameter("@ADDRESS3", deduction.Address3));
+                    cmd.Parameters.Add(new SqlParameter("@ADDRESS4", deduction.Address4));
+                    cmd.Parameters.Add(new SqlParameter("@ADDRESS5", deduction.City));
+                    cmd.Parameters.Add(new SqlParameter("@STATEID", deduction.StateID));
+                    cmd.Parameters.Add(new SqlParameter("@PINCODE", deduction.Pincode));
+                    cmd.Parameters.Add(new SqlParameter("@PHONENO", deduction.PhoneNumber));
+                    cmd.Parameters.Add(new SqlParameter("@EMAILADDRESS", deduction.EmailAddress));
+                    cmd.Parameters.Add(new SqlParameter("@DEDUCTEECODE", deduction.DeducteeCode));
+                    cmd.Parameters.Add(new SqlParameter("@ISAPPLICABLE26", deduction.IsApplicable26));
+                    cmd.Parameters.Add(new SqlParameter("@ISAPPLICABLE27", deduction.IsApplicable27));
+                    cmd.Parameters.Add(new SqlParameter("@ISTRANSPORTER", deduction.IsTransporter));
+                    cmd.Parameters.Add(new SqlParameter("@ISEXCLUDED", Convert.ToInt16(deduction.IsExcluded)));
+
+                    // The saved or matched deductee ID replaces the value on the record because
+                    // the deduction detail saved next refers to it through @DEDUCTEEID.
+                    deduction.DeducteeID = Convert.ToInt32(cmd.ExecuteScalar());
+                }
+                else if (formID == 1)
+                {
+                    cmd.CommandText = "USP_TDS_SaveEmployeeFormat4";
+                    cmd.Parameters.Clear();
+
+                    cmd.Parameters.Add(new SqlParameter("@DEDUCTEEID", deduction.DeducteeID));
+                    cmd.Parameters.Add(new SqlParameter("@CUSTOMERID", deduction.CustomerID));
+                    cmd.Parameters.Add(new SqlParameter("@EMPLOYEEID", deduction.EmployeeID));
+                    cmd.Parameters.Add(new SqlParameter("@BRANCHID", deduction.BranchId));
+                    cmd.Parameters.Add(new SqlParameter("@SALUTATION", Convert.ToInt16(deduction.Salutation)));
+                    cmd.Parameters.Add(new SqlParameter("@NAME", deduction.DeducteeName));
+                    cmd.Parameters.Add(new SqlParameter("@PAN", deduction.DeducteePAN));
+                    cmd.Parameters.Add(new SqlParameter("@PANREFERENCE", deduction.DeducteePANReference));
+
+                    cmd.Parameters.Add(new SqlParameter("@ADDRESS1", deduction.Address1));
+                    cmd.Parameters.Add(new SqlParameter("@ADDRESS2", deduction.Address2));
+                    cmd.Parameters.Add(new SqlParameter("@ADDRESS3", deduction.Address3));
+                    cmd.Parameters.Add(new SqlParameter("@ADDRESS4", deduction.Address4));
+                    cmd.Parameters.Add(new SqlParameter("@ADDRESS5", deduction.City));
+                    cmd.Parameters.Add(new SqlParameter("@STATEID", deduction.StateID));
+                    cmd.Parameters.Add(new SqlParameter("@PINCODE", deduction.Pincode));
+                    cmd.Parameters.Add(new SqlParameter("@PHONENO", deduction.PhoneNumber));
+                    cmd.Parameters.Add(new SqlParameter("@EMAILADDRESS", deduction.EmailAddress));
+                    cmd.Parameters.Add(new SqlParameter("@ISEXCLUDED", Convert.ToInt16(deduction.IsExcluded)));
+                    cmd.Parameters.Add(new SqlParameter("@DESIGNATION", deduction.Designation));
+                    // The employment dates are only sent when they differ from Common.DefaultDate.
+                    // When they match, the parameter is left out and the procedure's own default
+                    // applies. They are typed SmallDateTime, which only accepts dates from
+                    // 1900-01-01 through 2079-06-06.
+                    if (Convert.ToDateTime(deduction.EmployeementFrom) != Common.DefaultDate)
+                    {
+                        cmd.Parameters.Add("@EMPLOYEMENTFROM", SqlDbType.SmallDateTime).Value = deduction.EmployeementFrom;
+                    }
+                    if (Convert.ToDateTime(deduction.EmployeementTo) != Common.DefaultDate)
+                    {
+                        cmd.Parameters.Add("@EMPLOYEMENTTO", SqlDbType.SmallDateTime).Value = deduction.EmployeementTo;
+                    }
+                    cmd.Parameters.Add(new SqlParameter("@GENDER", Convert.ToInt16(deduction.Gender)));
+                    cmd.Parameters.Add(new SqlParameter("@ISSENIORCITIZEN", Convert.ToInt16(deduction.SeniorCitizen)));
+
+                    deduction.DeducteeID = Convert.ToInt32(cmd.ExecuteScalar());
                 }
 
-                tx.Commit();
+                // The deductee ID written back by the save above is passed here, so a new deductee
+                // and its deduction detail are linked within the same pass over the list.
+                cmd.CommandText = "USP_TDS_SaveDeductionDetailFormat4";
+                cmd.Parameters.Clear();
+
+                cmd.Parameters.Add(new SqlParameter("@DEDUCTIONID", deduction.DeductionID));
+                cmd.Parameters.Add(new SqlParameter("@QUARTER", deduction.Quarter));
+                cmd.Parameters.Add(new SqlParameter("@BRANCHID", deduction.BranchId));
+                cmd.Parameters.Add(new SqlParameter("@FORMID", (int)deduction.FormType));
+                cmd.Parameters.Add(new SqlParameter("@DEDUCTEEID", deduction.DeducteeID));
+                cmd.Parameters.Add(new SqlParameter("@ERETURNID", deduction.EReturnID));
+                cmd.Parameters.Add(new SqlParameter("@MODE", deduction.Mode));
+                cmd.Parameters.Add(new SqlParameter("@INCOMETAX", deduction.IncomeTax));
+                cmd.Parameters.Add(new SqlParameter("@SURCHARGE", deduction.Surcharge));
+                cmd.Parameters.Add(new SqlParameter("@EDUCATIONCESS", deduction.EducationCess));
+                cmd.Parameters.Add(new SqlParameter("@TOTALDEDUCTED", deduction.TaxDeducted));
+                cmd.Parameters.Add(new SqlParameter("@PAYMENTMADE", deduction.PaymentMade));
+                // The payment and deducted dates are only passed when they differ from
+                // Common.DefaultDate, so the procedure receives its default instead of that
+                // placeholder date.
+                if (deduction.PaymentDate != Common.DefaultDate)
+                {
+                    cmd.Parameters.Add(new SqlParameter("@PAYMENTDATE", deduction.PaymentDate));
+                }
+                if (deduction.DeductedDate != Common.DefaultDate)
+                {
+                    cmd.Parameters.Add(new SqlParameter("@DEDUCTEDDATE", deduction.DeductedDate));
+                }
+                cmd.Parameters.Add(new SqlParameter("@SECTIONID", deduction.SectionID));
+                cmd.Parameters.Add(new SqlParameter("@INCOMETAXRATE", deduction.IncomeTaxRate));
+                cmd.Parameters.Add(new SqlParameter("@SURCHARGERATE", deduction.SurchargeRate));
+                cmd.Parameters.Add(new SqlParameter("@EDUCATIONCESSRATE", deduction.EducationCessRate));
+                cmd.Parameters.Add(new SqlParameter("@TAXRATE", deduction.IncomeTaxRate));
+                cmd.Parameters.Add(new SqlParameter("@ISTAXINFOEDITABLE", deduction.IsTaxInfoEditable));
+                cmd.Parameters.Add(new SqlParameter("@NONDEDREASON", deduction.NonDeductionReason));
+                cmd.Parameters.Add(new SqlParameter("@ISBOOKENTRY", deduction.BookEntry));
+                cmd.Parameters.Add(new SqlParameter("@ISGROSSINGUP", deduction.GrossingUp));
+                cmd.Parameters.Add(new SqlParameter("@UTN", deduction.UTN));
+                cmd.Parameters.Add(new SqlParameter("@ISPANVALIDBYITD", deduction.IsPANValidatedByITD));
+                cmd.Parameters.Add(new SqlParameter("@ORGINCOMETAX", deduction.OriginalIncomeTax));
+                cmd.Parameters.Add(new SqlParameter("@ORGSURCHARGE", deduction.OriginalSurcharge));
+                cmd.Parameters.Add(new SqlParameter("@ORGEDUCATIONCESS", deduction.OriginalEducationCess));
+                cmd.Parameters.Add(new SqlParameter("@ORGTOTALDEDUCTED", deduction.OriginalTaxDeducted));
+                cmd.Parameters.Add(new SqlParameter("@ORGPAYMENTMADE", deduction.OriginalPaymentMade));
+                cmd.Parameters.Add(new SqlParameter("@PARTPAYMENTID", deduction.PartPaymentID));
+                cmd.Parameters.Add(new SqlParameter("@ISORIGINALENTRY", deduction.IsOriginalEntry));
+
+                // The returned ID is written back into the record, so after a successful import
+                // the caller's list holds the database IDs of the saved deductions.
+                deduction.DeductionID = Convert.ToInt32(cmd.ExecuteScalar());
+            }
+
+            tx.Commit();
             }
             catch (Exception)
             {
