@@ -408,6 +408,14 @@ namespace Jalsano.TDS.Tests
             Assert.True(facade.Import(branch, 1, (int)FormType.Form26, true, new List<LORVIBEXDeduction> { next }, new List<int>()));
             Assert.Null(new DeductionFacade().GetDeductionDetail(payment.DeductionID));
             Assert.Equal(100m, (decimal)ReportRows(branch).Single()["TOTALDEDUCTED"]);
+
+            // A file whose second row fails (two phone numbers, too long to keep) imports nothing and
+            // keeps the quarter's records.
+            LORVIBEXDeduction bad = Row(branch, "C" + Unique(6), 3000, 60, section: 8);
+            bad.PhoneNumber = "022-23456789 / 022-23456790";
+            Assert.False(facade.Import(branch, 1, (int)FormType.Form26, true,
+                new List<LORVIBEXDeduction> { Row(branch, "C" + Unique(6), 4000, 80, section: 8), bad }, new List<int>()));
+            Assert.Equal(100m, (decimal)ReportRows(branch).Single()["TOTALDEDUCTED"]);
         }
 
         [Fact]
@@ -446,6 +454,15 @@ namespace Jalsano.TDS.Tests
             Assert.Null(new DeductionFacade().GetDeductionDetail(first.DeductionID));
             Assert.Equal(400, new DeductionFacade().GetDeductionDetail(second.DeductionID).TaxDeducted);
             Assert.Equal(new[] { 8 }, facade.GetTaxSectionForF004(1, branch).Select(s => s.SectionId));
+
+            // A file with a row that fails (two phone numbers, too long to keep) keeps the existing
+            // records, and imports once corrected.
+            LORVIBEXDeduction bad = Row(branch, "Cust " + customer, 3000, 300, section: 8, customerID: customer);
+            bad.PhoneNumber = "022-23456789 / 022-23456790";
+            Assert.ThrowsAny<Exception>(() => facade.Import(new List<LORVIBEXDeduction> { bad }, (int)FormType.Form26, 1, true, new List<int> { branch }));
+            Assert.Equal(400, new DeductionFacade().GetDeductionDetail(second.DeductionID).TaxDeducted);
+            bad.PhoneNumber = "022-23456789";
+            Assert.True(facade.Import(new List<LORVIBEXDeduction> { bad }, (int)FormType.Form26, 1, true, new List<int> { branch }));
         }
 
         private static LORVIBEXChallan Slip(int branch, string bsr, string number, double amount) => new LORVIBEXChallan
@@ -471,6 +488,11 @@ namespace Jalsano.TDS.Tests
             Assert.True(facade.SaveChallans(new List<LORVIBEXChallan> { Slip(branch, bsr, number, 900) }, true));
             Challan replaced = new ChallanFacade().GetChallansBasedOnBranchFormID(branch, (int)FormType.Form26).Single();
             Assert.Equal(900, new ChallanFacade().GetChallanDetail(replaced.ChallanID).TotalChallanAmount);
+
+            // An overriding file with a bad challan (a BSR code of eight digits) saves nothing and keeps
+            // the challan it would replace.
+            Assert.False(facade.SaveChallans(new List<LORVIBEXChallan> { Slip(branch, bsr, number, 1100), Slip(branch, bsr + "1", number, 300) }, true));
+            Assert.Equal(replaced.ChallanID, new ChallanFacade().GetChallansBasedOnBranchFormID(branch, (int)FormType.Form26).Single().ChallanID);
         }
 
         [Fact]

@@ -19,21 +19,26 @@ namespace Jalsano.TDS.DataLayer.DataObjects.MSSql
         /// USP_TDS_SaveImport_F004Text, and then deletes the existing records for the given form
         /// and quarter. It returns true once all calls complete.
         /// </summary>
-        public override bool DeleteExistingRecords(List<LORVIBEXDeduction> deductions, int formID, int quarter)
+        public override bool DeleteExistingRecords(List<LORVIBEXDeduction> deductions, int formID, int quarter, DbTransaction transaction = null)
         {
-            SqlConnection cn = DB.Connection as SqlConnection;
-            cn.Open();
+            // Given the caller's transaction, this runs on its connection, so the caller's rollback
+            // also undoes it; otherwise it opens a connection of its own.
+            SqlConnection cn = transaction != null ? (SqlConnection)transaction.Connection : DB.Connection as SqlConnection;
+            if (transaction == null)
+                cn.Open();
 
             bool res = false;
 
             DbCommand cmd = new SqlCommand();
             cmd.Connection = cn;
+            cmd.Transaction = transaction;
+            cmd.CommandTimeout = 600;
 
             cmd.CommandType = CommandType.StoredProcedure;
             cmd.Parameters.Clear();
             cmd.CommandText = "USP_TDS_DeleteImportF004TextRecords";
             // The staging data is cleared before the rows for this import are saved.
-            DB.ExecuteNonQuery(cmd);
+            cmd.ExecuteNonQuery();
 
             int deductionId;
 
@@ -71,7 +76,7 @@ namespace Jalsano.TDS.DataLayer.DataObjects.MSSql
                 cmd.Parameters.Add(new SqlParameter("@CESSAMOUNT", deduction.EducationCess));
                 cmd.Parameters.Add(new SqlParameter("@TOTALTAXDEDUCTED", deduction.TaxDeducted));
 
-                deductionId = Convert.ToInt32(DB.ExecuteScalar(cmd));
+                deductionId = Convert.ToInt32(cmd.ExecuteScalar());
             }
 
             cmd.Parameters.Clear();
@@ -80,15 +85,17 @@ namespace Jalsano.TDS.DataLayer.DataObjects.MSSql
             // This delete runs after every row has been staged, and only the form ID and quarter
             // are passed to it.
             cmd.CommandText = "USP_TDS_DeleteExistingRecordsForImport_F004";
-            DB.ExecuteNonQuery(cmd, true);
+            cmd.ExecuteNonQuery();
             res = true;
 
-            if (cn.State != ConnectionState.Closed)
+            // The caller's connection is left open for the caller to finish its transaction.
+            if (transaction == null && cn.State != ConnectionState.Closed)
             {
                 cn.Close();
             }
 
-            cn.Dispose();
+            if (transaction == null)
+                cn.Dispose();
 
             return res;
         }
@@ -105,8 +112,8 @@ namespace Jalsano.TDS.DataLayer.DataObjects.MSSql
             bool res = true;
             SqlConnection cn = DB.Connection as SqlConnection;
             cn.Open();
-            // The deductee and deduction saves below run in this transaction, so a failure before
-            // the commit leaves none of them committed.
+            // The delete of the existing records and the deductee and deduction saves below run in
+            // this transaction, so a failure before the commit leaves none of them committed.
             SqlTransaction tx = cn.BeginTransaction();
 
             SqlCommand cmd = new SqlCommand();
@@ -115,11 +122,13 @@ namespace Jalsano.TDS.DataLayer.DataObjects.MSSql
 
             cmd.CommandType = CommandType.StoredProcedure;
 
+            try
+            {
             // The existing records are deleted first, so the import replaces them instead of
             // adding to them.
             if (deleteExistingDeduction)
             {
-                if (!DeleteExistingRecords(deductions, formID, quarter))
+                if (!DeleteExistingRecords(deductions, formID, quarter, tx))
                 {
                     tx.Rollback();
                     return false;
@@ -259,6 +268,15 @@ namespace Jalsano.TDS.DataLayer.DataObjects.MSSql
             }
 
             tx.Commit();
+            }
+            catch (Exception)
+            {
+                // A failed row undoes the whole import, the delete of the existing records
+                // included, before the exception goes on to the caller.
+                tx.Rollback();
+                cn.Dispose();
+                throw;
+            }
 
             // The connection is closed and disposed after the commit.
             if (cn.State != ConnectionState.Closed)
@@ -277,7 +295,7 @@ namespace Jalsano.TDS.DataLayer.DataObjects.MSSql
         /// Deletes each existing challan that matches a challan in the list by branch, quarter,
         /// section, bank challan number, paid date and BSR code.
         /// </summary>
-        public override int DeleteExistngChallanF004(List<LORVIBEXChallan> challans)
+        public override int DeleteExistngChallanF004(List<LORVIBEXChallan> challans, DbTransaction transaction = null)
         {
             // Each delete overwrites this value, so the method returns the result for the last
             // challan only, or 0 when the list is empty.
@@ -287,6 +305,10 @@ namespace Jalsano.TDS.DataLayer.DataObjects.MSSql
              cmd = new SqlCommand();
              cmd.CommandType = CommandType.StoredProcedure;
              cmd.CommandText = "USP_TDS_DeleteExistingChallanF004";
+             // Given the caller's transaction, the deletes run in it, so the caller's rollback
+             // also undoes them.
+             cmd.Connection = (SqlConnection)transaction?.Connection;
+             cmd.Transaction = (SqlTransaction)transaction;
 
              foreach (LORVIBEXChallan challan in challans)
              {
@@ -299,7 +321,7 @@ namespace Jalsano.TDS.DataLayer.DataObjects.MSSql
                  cmd.Parameters.Add("@BANKCHALLANDATE", SqlDbType.DateTime).Value = challan.ChallanPaidDate;
                  cmd.Parameters.Add("@BANKBRANCHCODE", SqlDbType.Int).Value = challan.BankBSRCode;
 
-                 challanId =  Convert.ToInt32(DB.ExecuteScalar(cmd));
+                 challanId =  Convert.ToInt32(transaction != null ? cmd.ExecuteScalar() : DB.ExecuteScalar(cmd));
              }
 
             return challanId;
@@ -311,7 +333,7 @@ namespace Jalsano.TDS.DataLayer.DataObjects.MSSql
 
         /// <summary>
         /// Saves every challan in the list, deleting the matching existing challans first when
-        /// overrideChallans is set. It returns false when any step throws.
+        /// overrideChallans is set. It returns false, keeping nothing, when any step throws.
         /// </summary>
         public override bool SaveChallans(List<LORVIBEXChallan> challans,bool overrideChallans)
         {
@@ -324,12 +346,14 @@ namespace Jalsano.TDS.DataLayer.DataObjects.MSSql
             try
             {
                 // When overriding, the matching existing challans are deleted before the new ones
-                // are saved.
+                // are saved, in the same transaction, so a failed save keeps them.
                 if (overrideChallans)
-                    DeleteExistngChallanF004(challans);
+                    DeleteExistngChallanF004(challans, tx);
                 
 
                 SqlCommand cmd = new SqlCommand();
+                cmd.Connection = cn;
+                cmd.Transaction = tx;
 
                 cmd.CommandType = CommandType.StoredProcedure;
                 cmd.CommandText = "USP_TDS_SaveChallanF004";
@@ -392,8 +416,10 @@ namespace Jalsano.TDS.DataLayer.DataObjects.MSSql
                     cmd.Parameters.Add("TVRECEIPTNUMBER", SqlDbType.VarChar).Value = challan.TVReceiptNo;
                     cmd.Parameters.Add("@TRANREFNO", SqlDbType.VarChar).Value = challan.TransactionReferenceNumber;
 
-                    challanId = Convert.ToInt32(DB.ExecuteScalar(cmd));
+                    challanId = Convert.ToInt32(cmd.ExecuteScalar());
                 }
+
+                tx.Commit();
 
                 // Only the ID returned for the last challan is checked. An empty list leaves
                 // challanId at 0 and returns true.
