@@ -511,8 +511,7 @@ namespace Jalsano.TDS.DataLayer.DataObjects.MSSql
                     cmd.CommandTimeout = 300;
 
                     DbDataReader dr = DB.GetDataReader(cmd);
-                    // Null is returned when no row exists or when any exception is swallowed
-                    // below, so callers cannot tell the two apart.
+                    // Null is returned when no row exists; a failing procedure throws to the caller.
                     if (dr != null && dr.Read())
                     {
                         salaryDetails = new SalaryDetails();
@@ -535,7 +534,7 @@ namespace Jalsano.TDS.DataLayer.DataObjects.MSSql
                 }
                 catch (Exception)
                 {
-                    
+                    throw;
                 }
                 finally
                 {
